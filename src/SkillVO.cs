@@ -1,0 +1,99 @@
+/// <summary>
+/// Plain holder for one skill's display fields; every field except ID is stored as text.
+/// </summary>
+public class SkillVO
+{
+    private static SkillVO m_instance;
+
+    private int id;
+    private string skill_name;             //技能名称
+    private string skill_my;               //修炼程度
+    private string skill_level;             //等级
+    private string skill_magic;           //自身魔法
+    private string skill_detail;           //详情
+
+
+    /// <summary>
+    /// Lazily created single shared copy; every reader sees the values the last writer set, and
+    /// nothing resets them.
+    /// </summary>
+    public static SkillVO Instance
+    {
+        get
+        {
+            if (m_instance == null)
+            {
+                m_instance = new SkillVO();
+            }
+            return m_instance;
+        }
+    }
+
+    public int ID
+    {
+        get
+        {
+            return id;
+        }
+        set
+        {
+            id = value;
+        }
+    }
+
+    public string Name
+    {
+        get
+        {
+            return skill_name;
+        }
+        set
+        {
+            skill_name = value;
+        }
+    }
+    public string My
+    {
+        get
+        {
+            return skill_my;
+        }
+        set
+        {
+            skill_my = value;
+        }
+    }
+    public string Level
+    {
+        get
+        {
+            return skill_level;
+        }
+        set
+        {
+            skill_level = value;
+        }
+    }
+    public string Magic
+    {
+        get
+        {
+            return skill_magic;
+        }
+        set
+        {
+            skill_magic = value;
+        }
+    }
+    public string Detail
+    {
+        get
+        {
+            return skill_detail;
+        }
+        set
+        {
+            skill_detail = value;
+        }
+    }
+}
