@@ -63,6 +63,13 @@ namespace UnityEngine
 	public struct Quaternion
 	{
 		public Vector3 eulerAngles;
+
+		public Quaternion (float x, float y, float z, float w)
+		{
+			eulerAngles = new Vector3 ((float)Math.Asin (Mathf.Clamp (2 * (w * x - y * z), -1, 1)), Mathf.Atan2 (2 * (w * y + x * z), 1 - 2 * (x * x + y * y)),
+				Mathf.Atan2 (2 * (w * z + x * y), 1 - 2 * (x * x + z * z))) * Mathf.Rad2Deg;
+		}
+
 		public static Quaternion identity { get { return new Quaternion (); } }
 		public static Quaternion Euler (float x, float y, float z) { return new Quaternion { eulerAngles = new Vector3 (x, y, z) }; }
 		public static Quaternion Euler (Vector3 e) { return new Quaternion { eulerAngles = e }; }
@@ -131,5 +138,12 @@ namespace UnityEngine
 		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
 		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
 		public static float Sign (float f) { return f >= 0f ? 1f : -1f; }
+	}
+
+	/// <summary>Random numbers from a fixed seed (set again by EngineLoop.Reset), so runs are repeatable.</summary>
+	public static class Random
+	{
+		internal static System.Random rnd = new System.Random (0);
+		public static int Range (int min, int max) { return min < max ? rnd.Next (min, max) : min; }
 	}
 }

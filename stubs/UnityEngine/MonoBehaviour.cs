@@ -41,6 +41,7 @@ namespace UnityEngine
 	{
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator> ();
 		internal IEnumerator routine;
+		internal string method;
 		internal object waiting;
 		internal float resumeAt;
 		internal bool done;
@@ -132,8 +133,12 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine (string methodName)
 		{
-			return StartCoroutine ((IEnumerator)EngineLoop.call (this, methodName, null));
+			Coroutine c = StartCoroutine ((IEnumerator)EngineLoop.call (this, methodName, null));
+			c.method = methodName;
+			return c;
 		}
+
+		public void StopCoroutine (string methodName) { coroutines.RemoveAll (c => c.method == methodName); }
 
 		public void StopCoroutine (Coroutine routine) { coroutines.Remove (routine); }
 		public void StopCoroutine (IEnumerator routine) { coroutines.RemoveAll (c => c.routine == routine); }
@@ -208,9 +213,12 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in behaviours.ToArray ())
 				if (!b.destroyed && b.go.activeInHierarchy)
 					b.stepCoroutines (true);
-			foreach (Object o in pending.ToArray ())
+			// Objects destroyed by an OnDestroy go too.
+			while (pending.Count > 0) {
+				Object o = pending [0];
+				pending.RemoveAt (0);
 				destroyNow (o);
-			pending.Clear ();
+			}
 		}
 
 		public static void Run (int frames)
@@ -229,6 +237,7 @@ namespace UnityEngine
 			pending.Clear ();
 			Time.time = 0;
 			Time.frameCount = 0;
+			Random.rnd = new System.Random (0);
 		}
 
 		internal static void added (MonoBehaviour b)

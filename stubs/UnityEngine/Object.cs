@@ -42,6 +42,16 @@ namespace UnityEngine
 			return o;
 		}
 
+		/// <summary>The active objects of the scene (game objects or components) of that type.</summary>
+		public static Object[] FindObjectsOfType (Type type)
+		{
+			List<Object> found = new List<Object> ();
+			foreach (GameObject root in EngineLoop.Roots)
+				foreach (Transform t in root.GetComponentsInChildren<Transform> ())
+					found.AddRange (t.gameObject.components.Cast<Object> ().Append (t.gameObject).Where (type.IsInstanceOfType));
+			return found.ToArray ();
+		}
+
 		public static bool operator == (Object a, Object b)
 		{
 			bool an = (object)a == null || a.destroyed, bn = (object)b == null || b.destroyed;
@@ -271,6 +281,7 @@ namespace UnityEngine
 		public void Rotate (Vector3 euler) { localEulerAngles = localEulerAngles + euler; }
 		public void Rotate (float x, float y, float z) { Rotate (new Vector3 (x, y, z)); }
 		public void Rotate (Vector3 euler, Space relativeTo) { Rotate (euler); }
+		public void Rotate (Vector3 axis, float angle, Space relativeTo) { Rotate (axis * angle); }
 
 		/// <summary>Finds a child by name, or by a path of names separated by '/'.</summary>
 		public Transform Find (string path)
