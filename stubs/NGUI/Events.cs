@@ -35,13 +35,23 @@ public class UICamera : MonoBehaviour
 
 	/// <summary>The touch being handled, set only while its events are sent.</summary>
 	public static MouseOrTouch currentTouch;
+	/// <summary>Where the last press or click hit: the object's position.</summary>
+	public static RaycastHit lastHit;
+
+	/// <summary>The camera beside the first UICamera of the scene.</summary>
+	public static Camera mainCamera {
+		get {
+			Object[] all = FindObjectsOfType (typeof (UICamera));
+			return all.Length > 0 ? ((UICamera)all [0]).GetComponent<Camera> () : null;
+		}
+	}
 
 	/// <summary>Presses (true) or releases (false) the object, as a finger on its collider does.</summary>
 	public static void Press (GameObject go, bool isPressed)
 	{
 		if (go == null || !go.activeInHierarchy)
 			return;
-		currentTouch = new MouseOrTouch { current = go, pressed = go };
+		touch (go);
 		go.SendMessage ("OnPress", isPressed, SendMessageOptions.DontRequireReceiver);
 		currentTouch = null;
 	}
@@ -53,9 +63,15 @@ public class UICamera : MonoBehaviour
 			return;
 		Press (go, true);
 		Press (go, false);
-		currentTouch = new MouseOrTouch { current = go, pressed = go };
+		touch (go);
 		go.SendMessage ("OnClick", null, SendMessageOptions.DontRequireReceiver);
 		currentTouch = null;
+	}
+
+	private static void touch (GameObject go)
+	{
+		currentTouch = new MouseOrTouch { current = go, pressed = go };
+		lastHit = new RaycastHit { point = go.transform.position, collider = go.GetComponent<Collider> () };
 	}
 }
 

@@ -33,6 +33,7 @@ public class UILabel : UIWidget
 	private string mText = "";
 	private int mFontSize = 16;
 	private Overflow mOverflow;
+	public FontStyle fontStyle;
 	public Effect effectStyle;
 	public Color effectColor = Color.black;
 	public int spacingX, spacingY;
@@ -112,6 +113,8 @@ public class UISpriteData
 /// <summary>An atlas without art: it holds no sprite, so every lookup answers null (a blank placeholder).</summary>
 public class UIAtlas : MonoBehaviour
 {
+	public Texture texture;
+
 	public UISpriteData GetSprite (string name) { return null; }
 }
 
