@@ -28,12 +28,12 @@ public class BuyHornWidnow : Window {
     {
         setSize(345, 191);
         content.transform.localPosition = new Vector3(0, 107, 0);
-        gi = UICreate.createLabel(content, LanUtil.getValue(110238), 33, -151, 100, 30, 20);
-		gi.name = "titleLabel";
-		gi.fontSize = 24;
-		gi.color = Color.black;
-		gi.depth = 1;
-		gi.effectStyle = UILabel.Effect.None;
+        titleLabel = UICreate.createLabel(content, LanUtil.getValue(110238), 33, -151, 100, 30, 20);
+		titleLabel.name = "titleLabel";
+		titleLabel.fontSize = 24;
+		titleLabel.color = Color.black;
+		titleLabel.depth = 1;
+		titleLabel.effectStyle = UILabel.Effect.None;
 
         add = UICreate.createCustomInlayButton(content, "add", "add", "add", "", 195, -200, onBtnClick, "mall");
         add.setSize(35, 35);

@@ -27,7 +27,7 @@ public class FactionRaceResultWindow : Window
 	private void initUI()
 	{
 		setSize(644, 431);
-		ge.depth = -1;
+		bgSprite.depth = -1;
 		setBGStyle("defaultBaseboard7");
 		UICreate.createUISprite(content, "defaultBaseboard2", 321, -160, null, null, 0).SetDimensions(619, 292);
 		UICreate.createUISprite(content, "defaultBaseboard6", 321, -147, null, null, 0).SetDimensions(598, 249);

@@ -24,7 +24,7 @@ public class FactionVsMyBidWindow : Window
 	private void initUI()
 	{
 		setSize(615, 298);
-		ge.depth = -1; 
+		bgSprite.depth = -1; 
 		setBGStyle("defaultBaseboard7");
 		UICreate.createUISprite(content, "defaultBaseboard2", 307, -126).SetDimensions(585,215);
 		UICreate.createUISprite(content, "defaultBaseboard6", 307, -144).SetDimensions(563,161);

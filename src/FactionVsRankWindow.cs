@@ -20,7 +20,7 @@ public class FactionVsRankWindow : Window
 	private void initUI()
 	{
 		setSize(615, 455);
-		ge.depth = -1; 
+		bgSprite.depth = -1; 
 		setBGStyle("defaultBaseboard7");
 		UICreate.createUISprite(content, "defaultBaseboard2", 307, -206).SetDimensions(581,373);
 		UICreate.createUISprite(content, "defaultBaseboard6", 307, -224).SetDimensions(563,322);

@@ -24,7 +24,7 @@ public class FubenTeamConfirm : Window
         // isDispose is set before show so that closing the window disposes of it.
         isDispose = true;
         setBGStyle("cellbg1");
-        gh.gameObject.SetActive(false);
+        closeBtn.gameObject.SetActive(false);
     }
     private void initUI()
     {

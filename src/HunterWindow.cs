@@ -120,7 +120,7 @@ public class HunterWindow : Window
 		                                       -(int)gameObject.transform.localPosition.x,- (int)gameObject.transform.localPosition.y, 1125, 626);
 		centerBg.depth = 0;
 		centerBg.name = "centerBg";
-		if (ge != null) ge.gameObject.SetActive (false);
+		if (bgSprite != null) bgSprite.gameObject.SetActive (false);
 	}
 	
 	//充值

@@ -21,7 +21,7 @@ public class LuckySpinWindow : Window
     protected override void OnStart()
     {
         base.OnStart();
-        ge.gameObject.SetActive(false);
+        bgSprite.gameObject.SetActive(false);
         setSize(974, 583);
 
         // Every newly opened window starts unlocked, whatever state the last spin left behind.
@@ -61,7 +61,7 @@ public class LuckySpinWindow : Window
         SimpleBg bg = UICreate.createSimpleBg(this.gameObject, UrlManager.GetImagesPath("vip/vip_board.png"), 500, -330, 1028, 646);
         bg.depth = -2;
 
-        gh.gameObject.SetActive(false);
+        base.closeBtn.gameObject.SetActive(false);
 
         closeBtn = UICreate.createCustomInlayButton(content, "closeBtn", "closebtn_up", "closebtn_press", "", 962, -36, OnCloseClick);
         closeBtn.setDepth(10);

@@ -48,7 +48,7 @@ public class MasterpieceTalent : Window
 
     private void initUI()
     {
-        ge.gameObject.SetActive(false);
+        bgSprite.gameObject.SetActive(false);
         bg = UICreate.createUISprite(gameObject, "defaultBaseboard7", 0, 0);
         bg.depth = -1;
         bg.name = "Background";
@@ -99,7 +99,7 @@ public class MasterpieceTalent : Window
         btnUse.setSize(110, 55);
         btnUse.onClick = useTalentDrug;
 
-        gh.gameObject.SetActive(false);
+        closeBtn.gameObject.SetActive(false);
 
         btnClose = UICreate.createButton(gameObject, "", 204, 66, 125, 60, 24);
         btnClose.name = "closeButton";

@@ -14,14 +14,14 @@ public class MoneyCatAwardWindow: Window
     {
         initUI();
         setSize(974, 535);
-        ge.gameObject.SetActive(false);
+        bgSprite.gameObject.SetActive(false);
     }
 
     private void initUI()
     {
-        gh.gameObject.SetActive(false);
+        closeBtn.gameObject.SetActive(false);
 
-        ge.depth = -2;
+        bgSprite.depth = -2;
 
         //图标
         awardBg = UICreate.createUIAtlasSimpleBg(imageContain, UrlManager.ModuleAtlasPath("moneyCat", "getBg", "uiatlas"), 500, -250 - 55, 1, 1, 0);

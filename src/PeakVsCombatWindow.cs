@@ -24,7 +24,7 @@ public class PeakVsCombatWindow : Window
     {    
         z = -500;
         setSize(890, 514);
-        this.ge.depth = -1;
+        this.bgSprite.depth = -1;
         setBGStyle("defaultBaseboard7");
 
         // bg and bg1 both start on the first sprite; bg1 is then reassigned to the inner board

@@ -29,7 +29,7 @@ public class PeakVsMyBidWindow : Window
     private void initUI()
     {
         setSize(689, 408);
-        this.ge.depth = -1;
+        this.bgSprite.depth = -1;
         setBGStyle("defaultBaseboard7");
 
         bg = UICreate.createUISprite(content, "defaultBaseboard2", 345, -155);

@@ -27,7 +27,7 @@ public class PeakVsRankWindow : Window
     private void initUI()
     {
         setSize(689, 472);
-        this.ge.depth = -1;
+        this.bgSprite.depth = -1;
         setBGStyle("defaultBaseboard7");
 
         bg = UICreate.createUISprite(content, "defaultBaseboard2", 345, -188);

@@ -26,7 +26,7 @@ public class PeakVsRecordWindow : Window
     private void initUI()
     {
         setSize(689, 408);
-        this.ge.depth = -1;
+        this.bgSprite.depth = -1;
         setBGStyle("defaultBaseboard7");
 
 

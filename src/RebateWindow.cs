@@ -54,12 +54,12 @@ public class RebateWindow : Window
 
     private void initUI()
     {
-        ge.gameObject.SetActive(false);
+        bgSprite.gameObject.SetActive(false);
         rebateBg = UICreate.createSimpleBg(gameObject, UrlManager.GetImagesPath("Rebate/bg_rebate.png"), 514, -313);
         rebateBg.depth = 0;
         rebateBg.name = "rebateBg";
 
-        gh.gameObject.SetActive(false);
+        base.closeBtn.gameObject.SetActive(false);
 
         this.closeBtn = UICreate.createCustomInlayButton(content, "closeBtn", "close_up", "close_press", "", 930, -160,
           new UIEventListener.VoidDelegate(this.OnCloseClick), "MyUISettings");

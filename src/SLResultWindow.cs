@@ -25,8 +25,8 @@ public class SLResultWindow : Window{
 		setBGStyle("cellbg1");
 		setSize(912,525);
 		// Hides the standard background so the sliced newBg drawn at depth -2 shows instead.
-		ge.gameObject.SetActive(false);
-		ge.spriteName = "defaultBaseboard7";
+		bgSprite.gameObject.SetActive(false);
+		bgSprite.spriteName = "defaultBaseboard7";
 		newBg = 	UICreate.createUISprite(gameObject,"defaultBaseboard7",0,0,null,null,0);
 		newBg.depth = -2;
 		newBg.type = UISprite.Type.Sliced;

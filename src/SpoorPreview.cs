@@ -31,8 +31,8 @@ public class SpoorPreview : Window
     {
         z = -300;
         setSize(974, 535);
-        ge.gameObject.SetActive(false);
-        gh.gameObject.SetActive(false);
+        bgSprite.gameObject.SetActive(false);
+        closeBtn.gameObject.SetActive(false);
 
         bg = UICreate.createUISprite(content, "defaultBaseboard2", 414, -274);
         bg.SetDimensions(310, 450);

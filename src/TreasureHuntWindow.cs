@@ -57,7 +57,7 @@ public class TreasureHuntWindow : Window
         AppFacade.getInstance().RegisterMediator(new TreasureHuntMediator(this));
 
         // Hidden after initUI, so the setup above cannot turn it back on.
-        ge.gameObject.SetActive(false);
+        bgSprite.gameObject.SetActive(false);
 
         // Cleared after registering the mediator; this reads as the base Window's module name.
         moduleName = null;
@@ -82,7 +82,7 @@ public class TreasureHuntWindow : Window
     void initUI()
     {
         setSize(974, 535);
-        gh.gameObject.SetActive(false);
+        base.closeBtn.gameObject.SetActive(false);
 
         // These two are only created when absent, unlike the atlas widgets below, and destroy
         // unloads them and sets them to null.

@@ -75,7 +75,7 @@ public class TreasurePavilionWindow : Window
         // Cleared again in destroy, so outside code can tell whether the window is open.
         instance = this;
         setSize(972, 602);
-        gh.gameObject.SetActive(false);
+        base.closeBtn.gameObject.SetActive(false);
         AppFacade.getInstance().RegisterMediator(new TreasureGeMediator(this));
         // Requested only after the mediator is registered, so the reply has a receiver.
         AppFacade.getInstance().SendNotification("sGetTreasureInfo");
@@ -86,7 +86,7 @@ public class TreasurePavilionWindow : Window
     {
         base.OnLaterStart();
 
-        ge.gameObject.SetActive(false);
+        bgSprite.gameObject.SetActive(false);
 
         InitUI();
     }

@@ -210,8 +210,8 @@ public class TreasureWindow : Window
     void initUI()
     {
     	setSize(974, 535);
-		// gh is hidden for this window.
-		gh.gameObject.SetActive(false);
+		// base.closeBtn is hidden for this window.
+		base.closeBtn.gameObject.SetActive(false);
 		
 		closeBtn = UICreate.createCustomInlayButton(content, "closeBtn",
 			"close_up", "close_press", "", 822+166, -34,

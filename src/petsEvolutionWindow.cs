@@ -89,8 +89,8 @@ public class petsEvolutionWindow : Window
     protected override void OnLaterStart()
     {
         base.OnLaterStart();
-        título.gameObject.SetActive(true);
-        títuloLabel.text = "宠物进化";
+        titleSprite.gameObject.SetActive(true);
+        titleLabel.text = "宠物进化";
     }
 
     private void initUI()

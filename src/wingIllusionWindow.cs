@@ -48,31 +48,31 @@ public class wingIllusionWindow : Window {
 	public static Dictionary<int, int> wingPro = new Dictionary<int, int>();
 
 	/// <summary>
-	/// Panels gi, ge and gh are hidden, and the UI is only built once the module atlas has loaded,
+	/// Panels titleLabel, bgSprite and closeBtn are hidden, and the UI is only built once the module atlas has loaded,
 	/// because InitUI needs that atlas.
 	/// </summary>
 	protected override void OnStart () {
 		instance = this;
 		setSize (974, 535);
-		gi.gameObject.SetActive (false);
-		ge.gameObject.SetActive (false);
-		gh.gameObject.SetActive (false);
+		titleLabel.gameObject.SetActive (false);
+		bgSprite.gameObject.SetActive (false);
+		closeBtn.gameObject.SetActive (false);
 		LoadManager.getInstance ().LoadModuleResource (UrlManager.ModuleAtlasPath ("wingIllusion", "", "uiatlas").Replace ("?", ""), InitUI);
 		AppFacade.getInstance().RegisterMediator(new WingIllusionMediator(this));
 	}
 
 	/// <summary>
-	/// gf is hidden here rather than in OnStart, presumably after the base class has set it up.
+	/// titleSprite is hidden here rather than in OnStart, presumably after the base class has set it up.
 	/// </summary>
 	protected override void OnLaterStart ()
 	{
 		base.OnLaterStart ();
-		gf.gameObject.SetActive (false);
+		titleSprite.gameObject.SetActive (false);
 	}
 
 	private void InitUI (LoadParam param) {
 		atlas = param.uiatlas;
-		gi.transform.localPosition = new Vector3 (480, -69, 0);
+		titleLabel.transform.localPosition = new Vector3 (480, -69, 0);
 		config = ConfigManager.getInstance ().getMiniJson ("wing_illusion") as Dictionary<string, object>;
 
 		//创建背景面板
