@@ -29,8 +29,7 @@ public class UICamera : MonoBehaviour
 {
 	public class MouseOrTouch
 	{
-		public GameObject current, pressed;
-		public Vector2 delta, totalDelta;
+		public Vector2 totalDelta;
 	}
 
 	/// <summary>The touch being handled, set only while its events are sent.</summary>
@@ -70,7 +69,7 @@ public class UICamera : MonoBehaviour
 
 	private static void touch (GameObject go)
 	{
-		currentTouch = new MouseOrTouch { current = go, pressed = go };
+		currentTouch = new MouseOrTouch ();
 		lastHit = new RaycastHit { point = go.transform.position, collider = go.GetComponent<Collider> () };
 	}
 }

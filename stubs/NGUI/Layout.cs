@@ -11,7 +11,7 @@ public class UIGrid : MonoBehaviour
 	public Arrangement arrangement;
 	public float cellWidth = 200f, cellHeight = 200f;
 	public int maxPerLine;
-	public bool hideInactive = true, repositionNow;
+	public bool repositionNow;
 	public UIWidget.Pivot pivot = UIWidget.Pivot.TopLeft;
 
 	void Start () { Reposition (); }
@@ -22,13 +22,13 @@ public class UIGrid : MonoBehaviour
 			Reposition ();
 	}
 
-	/// <summary>Places the children in rows (or columns) of maxPerLine cells, then moves the block so its pivot sits on the grid.</summary>
+	/// <summary>Places the active children in rows (or columns) of maxPerLine cells, then moves the block so its pivot sits on the grid.</summary>
 	public void Reposition ()
 	{
 		repositionNow = false;
 		List<Transform> list = new List<Transform> ();
 		foreach (Transform t in transform)
-			if (!hideInactive || t.gameObject.activeSelf)
+			if (t.gameObject.activeSelf)
 				list.Add (t);
 		int x = 0, y = 0, maxX = 0, maxY = 0;
 		foreach (Transform t in list) {

@@ -104,11 +104,7 @@ public class UISlicedSprite : UISprite
 	public UISlicedSprite () { type = Type.Sliced; }
 }
 
-public class UISpriteData
-{
-	public string name;
-	public int width, height;
-}
+public class UISpriteData { }
 
 /// <summary>An atlas without art: it holds no sprite, so every lookup answers null (a blank placeholder).</summary>
 public class UIAtlas : MonoBehaviour
@@ -126,7 +122,6 @@ public class UIDrawCall
 public class UIPanel : MonoBehaviour
 {
 	public int depth;
-	public float alpha = 1f;
 	public UIDrawCall.Clipping clipping;
 	public Vector4 baseClipRegion;
 	public Vector2 clipSoftness = new Vector2 (4, 4), clipOffset;
