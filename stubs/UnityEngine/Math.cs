@@ -146,4 +146,33 @@ namespace UnityEngine
 		internal static System.Random rnd = new System.Random (0);
 		public static int Range (int min, int max) { return min < max ? rnd.Next (min, max) : min; }
 	}
+
+	public struct Keyframe
+	{
+		public float time, value, inTangent, outTangent;
+		public Keyframe (float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
+	}
+
+	/// <summary>A curve through keyframes, each span a cubic Hermite segment from its end tangents.</summary>
+	public class AnimationCurve
+	{
+		public Keyframe[] keys;
+		public AnimationCurve (params Keyframe[] keys) { this.keys = keys; }
+
+		public float Evaluate (float t)
+		{
+			if (keys.Length == 0)
+				return 0;
+			if (t <= keys [0].time)
+				return keys [0].value;
+			for (int i = 1; i < keys.Length; i++) {
+				Keyframe a = keys [i - 1], b = keys [i];
+				if (t > b.time)
+					continue;
+				float d = b.time - a.time, s = (t - a.time) / d, s2 = s * s, s3 = s2 * s;
+				return (2 * s3 - 3 * s2 + 1) * a.value + (s3 - 2 * s2 + s) * d * a.outTangent + (-2 * s3 + 3 * s2) * b.value + (s3 - s2) * d * b.inTangent;
+			}
+			return keys [keys.Length - 1].value;
+		}
+	}
 }

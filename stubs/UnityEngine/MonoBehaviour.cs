@@ -259,12 +259,13 @@ namespace UnityEngine
 		{
 			foreach (Component c in go.components.ToArray ()) {
 				MonoBehaviour b = c as MonoBehaviour;
-				if (b == null || !b.enabled)
+				if (b == null)
 					continue;
+				// Awake comes the first time the object is active, even to a disabled behaviour.
 				if (!b.awoken) {
 					if (nowActive)
 						awake (b);
-				} else
+				} else if (b.enabled)
 					call (b, nowActive ? "OnEnable" : "OnDisable", null);
 				if (!nowActive)
 					b.coroutines.Clear ();
