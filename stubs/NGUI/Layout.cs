@@ -114,6 +114,7 @@ public class TweenPosition : MonoBehaviour
 {
 	public Vector3 from, to;
 	public float duration = 1f, tweenFactor;
+	public AnimationCurve animationCurve;
 	public List<EventDelegate> onFinished = new List<EventDelegate> ();
 
 	public void PlayForward () { enabled = true; }
@@ -121,7 +122,7 @@ public class TweenPosition : MonoBehaviour
 	void Update ()
 	{
 		tweenFactor = Mathf.Clamp01 (tweenFactor + (duration > 0 ? Time.deltaTime / duration : 1f));
-		transform.localPosition = from + (to - from) * tweenFactor;
+		transform.localPosition = from + (to - from) * (animationCurve != null ? animationCurve.Evaluate (tweenFactor) : tweenFactor);
 		if (tweenFactor >= 1f) {
 			enabled = false;
 			EventDelegate.Execute (onFinished);
