@@ -1,0 +1,120 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace Proto
+{
+	[ProtoContract]
+	public class PTLeagueItem
+	{
+		[ProtoMember(1)] public int rank;
+		[ProtoMember(2)] public string prev;
+		[ProtoMember(3)] public string name;
+		[ProtoMember(4)] public int force;
+		[ProtoMember(5)] public int resource;
+		[ProtoMember(6)] public long id;
+		[ProtoMember(7)] public int turn;
+		[ProtoMember(8)] public List<string> opponet = new List<string>();
+		[ProtoMember(9)] public int flag;
+		[ProtoMember(10)] public int left;
+		[ProtoMember(11)] public int occupy;
+	}
+	[ProtoContract] public class Proto50101505 { }
+	[ProtoContract]
+	public class Proto50101510
+	{
+		[ProtoMember(1)] public int team_icon;
+		[ProtoMember(2)] public string team_name;
+		[ProtoMember(3)] public int team_force;
+		[ProtoMember(4)] public string server_name;
+	}
+	[ProtoContract]
+	public class Proto50101520
+	{
+		[ProtoMember(1)] public List<ProtoMilitaryExploit> military_exploits_list = new List<ProtoMilitaryExploit>();
+		[ProtoMember(2)] public int is_knockout;
+	}
+	[ProtoContract]
+	public class Proto50401704
+	{
+		[ProtoMember(1)] public int turn;
+		[ProtoMember(2)] public long id;
+	}
+	[ProtoContract]
+	public class Proto50401707
+	{
+		[ProtoMember(1)] public int self_rank;
+		[ProtoMember(2)] public List<ProtoTopWarRank> rank_list = new List<ProtoTopWarRank>();
+	}
+	[ProtoContract]
+	public class Proto50401708
+	{
+		[ProtoMember(1)] public List<PTLeagueItem> rank_list = new List<PTLeagueItem>();
+	}
+	[ProtoContract] public class Proto50401709 { }
+	[ProtoContract]
+	public class Proto80101506
+	{
+		[ProtoMember(1)] public int knock_max_loss;
+		[ProtoMember(2)] public int knock_loss_times;
+		[ProtoMember(3)] public int left_knock_team;
+		[ProtoMember(4)] public int left_tick;
+	}
+	[ProtoContract]
+	public class Proto80101507
+	{
+		[ProtoMember(1)] public int promot_turns;
+		[ProtoMember(2)] public int stop_turns;
+		[ProtoMember(3)] public int left_tick;
+		[ProtoMember(4)] public int is_start;
+	}
+	[ProtoContract]
+	public class Proto80400322
+	{
+		[ProtoMember(1)] public int state;
+		[ProtoMember(2)] public long role;
+		[ProtoMember(3)] public long id;
+	}
+	[ProtoContract]
+	public class Proto80400323
+	{
+		[ProtoMember(1)] public long league;
+		[ProtoMember(2)] public long id;
+	}
+	[ProtoContract]
+	public class Proto80400324
+	{
+		[ProtoMember(1)] public List<PTLeagueItem> league_list = new List<PTLeagueItem>();
+		[ProtoMember(2)] public long win;
+		[ProtoMember(3)] public long self;
+		[ProtoMember(4)] public int turn;
+	}
+	[ProtoContract]
+	public class Proto80400325
+	{
+		[ProtoMember(1)] public int left_time;
+		[ProtoMember(2)] public List<PTLeagueItem> league_list = new List<PTLeagueItem>();
+	}
+	[ProtoContract] public class ProtoMilitaryExploit { }
+	[ProtoContract]
+	public class ProtoTeamer
+	{
+		[ProtoMember(1)] public int role_career;
+		[ProtoMember(2)] public string role_name;
+		[ProtoMember(3)] public int role_level;
+		[ProtoMember(4)] public int role_force;
+	}
+	[ProtoContract] public class ProtoTopWarRank { }
+	[ProtoContract] public class ProtoTravPeakWorth { }
+	[ProtoContract] public class ProtoTravelPeakBet { }
+	[ProtoContract]
+	public class ProtoTravelTeam
+	{
+		[ProtoMember(1)] public long team_id;
+		[ProtoMember(2)] public string team_name;
+		[ProtoMember(3)] public string leader_name;
+		[ProtoMember(4)] public int team_force;
+		[ProtoMember(5)] public string server_name;
+		[ProtoMember(6)] public int teamer_amount;
+		[ProtoMember(7)] public int team_icon;
+	}
+}

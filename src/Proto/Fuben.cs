@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace Proto
+{
+	[ProtoContract]
+	public class Proto50400903
+	{
+		[ProtoMember(1)] public int current_wave;
+		[ProtoMember(2)] public List<string> boss_name = new List<string>();
+		[ProtoMember(3)] public int left_sec;
+		[ProtoMember(4)] public int total_sec;
+		[ProtoMember(5)] public int hatch_cond;
+		[ProtoMember(6)] public int total_wave;
+		[ProtoMember(7)] public int killed_monster;
+		[ProtoMember(8)] public int hatch_sort;
+	}
+	[ProtoContract]
+	public class Proto80400902
+	{
+		[ProtoMember(1)] public int left_monster;
+		[ProtoMember(2)] public int hatch_sort;
+		[ProtoMember(3)] public int killed_monster;
+		[ProtoMember(4)] public int hatch_cond;
+	}
+	[ProtoContract]
+	public class Proto80400904
+	{
+		[ProtoMember(1)] public int current_wave;
+		[ProtoMember(2)] public int finish_wave;
+		[ProtoMember(3)] public int total_wave;
+	}
+	[ProtoContract] public class Proto80400929 { }
+	[ProtoContract]
+	public class Proto80401411
+	{
+		[ProtoMember(1)] public List<ProtoPairObj> hand = new List<ProtoPairObj>();
+		[ProtoMember(2)] public List<ProtoPairObj> max = new List<ProtoPairObj>();
+		[ProtoMember(3)] public int left_time;
+	}
+	[ProtoContract]
+	public class Proto80401601
+	{
+		[ProtoMember(1)] public List<long> boss_id = new List<long>();
+		[ProtoMember(2)] public List<int> summon = new List<int>();
+		[ProtoMember(3)] public List<ProtoPairObj> gather_info = new List<ProtoPairObj>();
+		[ProtoMember(4)] public int left_tick;
+	}
+	[ProtoContract]
+	public class ProtoScriptInfo
+	{
+		[ProtoMember(1)] public int left_times;
+		[ProtoMember(2)] public int is_pass;
+	}
+}
