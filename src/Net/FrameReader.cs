@@ -18,6 +18,7 @@ namespace Net
 		public static byte[] write(int id, int code, object msg)
 		{
 			MemoryStream ms = new MemoryStream();
+			ms.SetLength(12);
 			ms.Position = 12;
 			if (msg != null && !(msg is BaseCmd)) Serializer.NonGeneric.Serialize(ms, msg);
 			byte[] b = ms.ToArray();
