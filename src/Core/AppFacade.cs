@@ -20,5 +20,27 @@ public class AppFacade : Facade
 	/// <summary>Each command under every notification name its switch handles, and each proxy.</summary>
 	void registerAll()
 	{
+		RegisterCommand("sFightSoulInfo", typeof(FightSoulCommand));
+		RegisterCommand("sFightSoulRefine", typeof(FightSoulCommand));
+		RegisterCommand("sFightSoulUpgrade", typeof(FightSoulCommand));
+		RegisterCommand("sLoveGiftInfo", typeof(LoveGiftCommand));
+		RegisterCommand("sDrawLoveGift", typeof(LoveGiftCommand));
+		RegisterCommand("sMoneyCatInfo", typeof(MoneyCatCommand));
+		RegisterCommand("sMoneyCatConvert", typeof(MoneyCatCommand));
+		RegisterCommand("sMoneyCatSlot", typeof(MoneyCatCommand));
+		RegisterCommand("sBuyThings", typeof(PropSaleCommand));
+		RegisterCommand("sSelectPage", typeof(PropSaleCommand));
+		RegisterCommand("s_Open_PropSale", typeof(PropSaleCommand));
+		RegisterCommand("sEnterRebateInfo", typeof(RebateCommand));
+		RegisterCommand("sSpanRankInfo", typeof(SpanRankCommand));
+		RegisterCommand("sSpanActivityInfo", typeof(SpanRankCommand));
+
+		RegisterProxy(new FightSoulProxy());
+		RegisterProxy(new HeartProxy());
+		RegisterProxy(new LoveGiftProxy());
+		RegisterProxy(new MoneyCatProxy());
+		RegisterProxy(new PropSaleProxy());
+		RegisterProxy(new RebateProxy());
+		RegisterProxy(new SpanRankProxy());
 	}
 }

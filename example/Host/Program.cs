@@ -1,0 +1,103 @@
+// The engine's part, played by a console: puts GameWorld on a root GameObject, runs the frame loop and
+// reads typed lines (open MODULE, click NAME, tree, frames N, quit).
+using System;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+
+static class Program
+{
+	static void Main ()
+	{
+		new GameObject ("GameWorld").AddComponent<GameWorld> ();
+		Frames (30);
+		string line;
+		while ((line = Console.ReadLine ()) != null) {
+			string[] words = line.Trim ().Split (new[] { ' ' }, 2);
+			string arg = words.Length > 1 ? words [1].Trim () : "";
+			switch (words [0]) {
+			case "open":
+				AppFacade.getInstance ().SendNotification ("menuOpen", new ModuleParam (arg));
+				Frames (30);
+				break;
+			case "click":
+				GameObject go = Find (arg);
+				if (go == null)
+					Console.WriteLine ("no active object named " + arg);
+				else
+					UICamera.Click (go);
+				Frames (30);
+				break;
+			case "tree":
+				foreach (GameObject root in EngineLoop.Roots)
+					Print (root.transform, "");
+				break;
+			case "frames":
+				int n;
+				Frames (int.TryParse (arg, out n) ? n : 1);
+				break;
+			case "quit":
+				return;
+			case "":
+				break;
+			default:
+				Console.WriteLine ("commands: open MODULE, click NAME, tree, frames N, quit");
+				break;
+			}
+		}
+	}
+
+	// Frames are paced a little in real time, so that the server's replies arrive between them.
+	static void Frames (int n)
+	{
+		for (int i = 0; i < n; i++) {
+			EngineLoop.Frame ();
+			Thread.Sleep (5);
+		}
+	}
+
+	static string PathOf (Transform t)
+	{
+		return t.parent == null ? t.name : PathOf (t.parent) + "/" + t.name;
+	}
+
+	// The active object with that name, or whose path ends with it.
+	static GameObject Find (string name)
+	{
+		foreach (GameObject root in EngineLoop.Roots) {
+			GameObject found = Find (root.transform, name);
+			if (found != null)
+				return found;
+		}
+		return null;
+	}
+
+	static GameObject Find (Transform t, string name)
+	{
+		if (!t.gameObject.activeSelf)
+			return null;
+		if (t.name == name || PathOf (t).EndsWith ("/" + name))
+			return t.gameObject;
+		foreach (Transform child in t) {
+			GameObject found = Find (child, name);
+			if (found != null)
+				return found;
+		}
+		return null;
+	}
+
+	static void Print (Transform t, string path)
+	{
+		if (!t.gameObject.activeSelf)
+			return;
+		path = path.Length == 0 ? t.name : path + "/" + t.name;
+		UIWidget w = t.GetComponent<UIWidget> ();
+		if (w != null) {
+			UILabel label = w as UILabel;
+			UISprite sprite = w as UISprite;
+			Console.WriteLine (path + (label != null ? "  \"" + label.text + "\"" : "") + (sprite != null ? "  [" + sprite.spriteName + "]" : ""));
+		}
+		foreach (Transform child in t)
+			Print (child, path);
+	}
+}
