@@ -1,0 +1,99 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>One timer: func runs every delay (frames or seconds), count times, or forever when count is 0.</summary>
+public class TimeVo
+{
+	public delegate void TimeFunc ();
+
+	public TimeFunc func, complete;
+	public float delay, next;
+	public int count;
+}
+
+/// <summary>
+/// Named timer lists driven by the engine's frame loop: getInstance(name) counts its delays in
+/// frames, getTimer(name) in seconds.
+/// </summary>
+public class FrameTimerManager
+{
+	private static readonly Dictionary<string, FrameTimerManager> managers = new Dictionary<string, FrameTimerManager> ();
+	private static Ticker ticker;
+	private readonly List<TimeVo> timers = new List<TimeVo> ();
+	private bool seconds;
+
+	public static FrameTimerManager getInstance (string name = "default")
+	{
+		return get (name, false);
+	}
+
+	public static FrameTimerManager getTimer (string name = "default")
+	{
+		return get (name + " (seconds)", true);
+	}
+
+	private static FrameTimerManager get (string name, bool seconds)
+	{
+		if (ticker == null)
+			ticker = new GameObject ("FrameTimerManager").AddComponent<Ticker> ();
+		FrameTimerManager m;
+		if (!managers.TryGetValue (name, out m))
+			managers [name] = m = new FrameTimerManager { seconds = seconds };
+		return m;
+	}
+
+	private float now { get { return seconds ? Time.time : Time.frameCount; } }
+
+	/// <summary>Runs func every delay, count times (0: until removed), then complete.</summary>
+	public void add (float delay, int count, TimeVo.TimeFunc func, TimeVo.TimeFunc complete = null)
+	{
+		timers.Add (new TimeVo { func = func, complete = complete, delay = delay, count = count, next = now + delay });
+	}
+
+	/// <summary>Stops every timer of func.</summary>
+	public void remove (TimeVo.TimeFunc func)
+	{
+		timers.RemoveAll (t => t.func == func);
+	}
+
+	private void tick ()
+	{
+		foreach (TimeVo t in timers.ToArray ()) {
+			if (!timers.Contains (t) || now < t.next)
+				continue;
+			t.next += t.delay;
+			bool last = t.count > 0 && --t.count == 0;
+			if (last)
+				timers.Remove (t);
+			t.func ();
+			if (last && t.complete != null)
+				t.complete ();
+		}
+	}
+
+	private class Ticker : MonoBehaviour
+	{
+		void Update ()
+		{
+			foreach (FrameTimerManager m in new List<FrameTimerManager> (managers.Values))
+				m.tick ();
+		}
+	}
+}
+
+namespace AssemblyCSharp
+{
+	/// <summary>Functions run once a second until removed.</summary>
+	public static class TimeManager
+	{
+		public static void add (TimeVo.TimeFunc func)
+		{
+			FrameTimerManager.getTimer ("TimeManager").add (1, 0, func);
+		}
+
+		public static void remove (TimeVo.TimeFunc func)
+		{
+			FrameTimerManager.getTimer ("TimeManager").remove (func);
+		}
+	}
+}
