@@ -1,8 +1,7 @@
-using System;
-using System.Collections.Generic;
-
 // The code calls it both as AssemblyCSharp.JsonUtil and, from global files without that using, as JsonUtil.
 global using JsonUtil = AssemblyCSharp.JsonUtil;
+using System;
+using System.Collections.Generic;
 
 namespace AssemblyCSharp
 {

@@ -1,12 +1,12 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>One timer: func runs every delay (frames or seconds), count times, or forever when count is 0.</summary>
+/// <summary>One timer: func runs every delay (frames or seconds; 0 is every frame), count times, or until removed when count is 0.</summary>
 public class TimeVo
 {
 	public delegate void TimeFunc ();
 
-	public TimeFunc func, complete;
+	public TimeFunc func;
 	public float delay, next;
 	public int count;
 }
@@ -34,8 +34,11 @@ public class FrameTimerManager
 
 	private static FrameTimerManager get (string name, bool seconds)
 	{
-		if (ticker == null)
+		if (ticker == null) {
+			// First use, or a fresh scene (EngineLoop.Reset): the timers start from none.
+			managers.Clear ();
 			ticker = new GameObject ("FrameTimerManager").AddComponent<Ticker> ();
+		}
 		FrameTimerManager m;
 		if (!managers.TryGetValue (name, out m))
 			managers [name] = m = new FrameTimerManager { seconds = seconds };
@@ -44,10 +47,10 @@ public class FrameTimerManager
 
 	private float now { get { return seconds ? Time.time : Time.frameCount; } }
 
-	/// <summary>Runs func every delay, count times (0: until removed), then complete.</summary>
-	public void add (float delay, int count, TimeVo.TimeFunc func, TimeVo.TimeFunc complete = null)
+	/// <summary>Runs func every delay, count times (0: until removed). args and order are not used.</summary>
+	public void add (float delay, int count, TimeVo.TimeFunc func, object args = null, int order = 0)
 	{
-		timers.Add (new TimeVo { func = func, complete = complete, delay = delay, count = count, next = now + delay });
+		timers.Add (new TimeVo { func = func, delay = delay, count = count, next = now + delay });
 	}
 
 	/// <summary>Stops every timer of func.</summary>
@@ -62,12 +65,9 @@ public class FrameTimerManager
 			if (!timers.Contains (t) || now < t.next)
 				continue;
 			t.next += t.delay;
-			bool last = t.count > 0 && --t.count == 0;
-			if (last)
+			if (t.count > 0 && --t.count == 0)
 				timers.Remove (t);
 			t.func ();
-			if (last && t.complete != null)
-				t.complete ();
 		}
 	}
 
