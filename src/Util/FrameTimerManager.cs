@@ -17,7 +17,7 @@ public class TimeVo
 /// </summary>
 public class FrameTimerManager
 {
-	private static readonly Dictionary<string, FrameTimerManager> managers = new Dictionary<string, FrameTimerManager> ();
+	private static readonly Dictionary<(string, bool), FrameTimerManager> managers = new Dictionary<(string, bool), FrameTimerManager> ();
 	private static Ticker ticker;
 	private readonly List<TimeVo> timers = new List<TimeVo> ();
 	private bool seconds;
@@ -29,7 +29,7 @@ public class FrameTimerManager
 
 	public static FrameTimerManager getTimer (string name = "default")
 	{
-		return get (name + " (seconds)", true);
+		return get (name, true);
 	}
 
 	private static FrameTimerManager get (string name, bool seconds)
@@ -40,8 +40,8 @@ public class FrameTimerManager
 			ticker = new GameObject ("FrameTimerManager").AddComponent<Ticker> ();
 		}
 		FrameTimerManager m;
-		if (!managers.TryGetValue (name, out m))
-			managers [name] = m = new FrameTimerManager { seconds = seconds };
+		if (!managers.TryGetValue ((name, seconds), out m))
+			managers [(name, seconds)] = m = new FrameTimerManager { seconds = seconds };
 		return m;
 	}
 
