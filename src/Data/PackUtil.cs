@@ -127,6 +127,17 @@ public class PackUtil
 		return instance ?? (instance = new PackUtil ());
 	}
 
+	/// <summary>An item the server sends, as equipment in pack packType.</summary>
+	public static EquipVO transToEquipVO (Proto.ProtoItem item, int packType)
+	{
+		EquipVO vo = new EquipVO ();
+		vo.fill (item.id.ToString ());
+		vo.counts = item.amount;
+		vo.bind = item.bind;
+		vo.packType = packType;
+		return vo;
+	}
+
 	public bool isQuartetMap (ToolVO vo)
 	{
 		return vo.type == QUARTET_MAP;
