@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 using UnityEngine;
@@ -33,14 +32,13 @@ public static class LoadSceneType
 
 /// <summary>
 /// Loads bundles, atlases and JSON. The art is not shipped, so every bundle and atlas is a blank
-/// placeholder (an empty AssetBundle, an empty UIAtlas), kept by url until removed; its callback runs
-/// on the next frame, as a load would. JSON comes over HTTP from the address given.
+/// placeholder (an empty AssetBundle, an empty UIAtlas out of one) whose callback runs on the next
+/// frame, as a load would. JSON comes over HTTP from the address given.
 /// </summary>
 public class LoadManager
 {
 	private static LoadManager instance;
 	private static readonly HttpClient http = new HttpClient ();
-	private readonly Dictionary<string, Object> assets = new Dictionary<string, Object> ();
 
 	public static LoadManager getInstance ()
 	{
@@ -54,13 +52,13 @@ public class LoadManager
 
 	public void LoadSceneUnity3d (string url, LoadRequest.DownCompleteDelegate complete, object customParam = null, LoadRequest.ErrorDelegate error = null, object progress = null, int priority = 0)
 	{
-		LoadParam p = new LoadParam { url = url, customParam = customParam, assetbundle = asset (url) as AssetBundle ?? keep (url, new AssetBundle ()) };
+		LoadParam p = new LoadParam { url = url, customParam = customParam, assetbundle = new AssetBundle () };
 		FrameTimerManager.getInstance ("load").add (1, 1, () => complete (p));
 	}
 
 	public void LoadModuleResource (string url, LoadRequest.DownCompleteDelegate complete, object customParam = null, LoadRequest.ErrorDelegate error = null)
 	{
-		LoadParam p = new LoadParam { url = url, customParam = customParam, uiatlas = asset (url) as UIAtlas ?? keep (url, new GameObject (url).AddComponent<UIAtlas> ()) };
+		LoadParam p = new LoadParam { url = url, customParam = customParam, uiatlas = (UIAtlas)new AssetBundle ().Load (url, typeof (UIAtlas)) };
 		FrameTimerManager.getInstance ("load").add (1, 1, () => complete (p));
 	}
 
@@ -81,31 +79,12 @@ public class LoadManager
 		FrameTimerManager.getInstance ("load").add (1, 0, poll);
 	}
 
+	/// <summary>Releases a loaded url; the placeholders hold nothing, so there is nothing to release.</summary>
 	public void removeResource (string url)
 	{
-		Object a = asset (url);
-		assets.Remove (url);
-		if (a is UIAtlas)
-			Object.Destroy (((UIAtlas)a).gameObject);
 	}
 
 	public void RemoveResourceNow (string url)
 	{
-		Object a = asset (url);
-		assets.Remove (url);
-		if (a is UIAtlas)
-			Object.DestroyImmediate (((UIAtlas)a).gameObject);
-	}
-
-	private Object asset (string url)
-	{
-		Object a;
-		return assets.TryGetValue (url, out a) && a != null ? a : null;
-	}
-
-	private T keep<T> (string url, T a) where T : Object
-	{
-		assets [url] = a;
-		return a;
 	}
 }
