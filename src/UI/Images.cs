@@ -3,16 +3,19 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A sprite from a module atlas given by its path; the sprite, and the object, take the path's last
-/// part as their name. No art is shipped, so the atlas stays blank.
+/// A sprite from a module atlas given by its path; the sprite, and the object, are named after the
+/// path's sprite. No art is shipped, so the atlas stays blank.
 /// </summary>
 public class UIAtlasSimpleBg : UISprite
 {
 	private string url;
 
+	/// <summary>The sprite after "?" in an atlas path (UrlManager.ModuleAtlasPath), else the file's name.</summary>
 	public static string spriteOf (string url)
 	{
-		string s = url.Substring (url.LastIndexOfAny (new [] { '/', '\\' }) + 1);
+		if (url.Contains ("?"))
+			return url.Substring (url.IndexOf ('?') + 1);
+		string s = url.Substring (url.LastIndexOf ('/') + 1);
 		return s.IndexOf ('.') > 0 ? s.Substring (0, s.IndexOf ('.')) : s;
 	}
 

@@ -10,7 +10,7 @@ public class ToolImage : MonoBehaviour
 	public UIAtlasSimpleBg icon;
 	public UILabel countLabel;
 	private BoxCollider box;
-	private object mValue;
+	private ToolVO mValue;
 
 	void Awake ()
 	{
@@ -19,9 +19,14 @@ public class ToolImage : MonoBehaviour
 		box = gameObject.AddComponent<BoxCollider> ();
 	}
 
-	public object Value {
+	/// <summary>The item: its icon, and its count when above one.</summary>
+	public ToolVO Value {
 		get { return mValue; }
-		set { mValue = value; }
+		set {
+			mValue = value;
+			icon.Url = value == null ? "" : value.url;
+			countLabel.text = value != null && showItemCount && isCountLabelShow && value.counts > 1 ? value.counts.ToString () : "";
+		}
 	}
 
 	public Color color { get { return icon.color; } set { icon.color = value; } }
