@@ -113,10 +113,10 @@ public class Button : MonoBehaviour, INewBieButton
 
 namespace AssemblyCSharp
 {
-	/// <summary>A button drawn from a module atlas, with sprites for normal, pressed and disabled.</summary>
+	/// <summary>A button drawn from a module atlas, with a sprite for normal and one for disabled.</summary>
 	public class CustomInlayButton : Button
 	{
-		public string normalSprite, pressSprite, disabledSprite, atlasName;
+		public string normalSprite, disabledSprite;
 		public bool needBold = true;
 
 		public int depth { get { return bg.depth; } set { setDepth (value); } }

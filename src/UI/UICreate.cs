@@ -161,9 +161,7 @@ public static class UICreate
 	{
 		CustomInlayButton b = button<CustomInlayButton> (parent, name, "", x, y, 100, 40, 20);
 		b.normalSprite = b.styleName = normal;
-		b.pressSprite = press;
 		b.disabledSprite = disabled;
-		b.atlasName = atlasName;
 		b.onClick = onClick;
 		return b;
 	}
