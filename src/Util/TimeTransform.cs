@@ -23,15 +23,21 @@ public class TimeTransform
 	/// <summary>"D天H时M分S秒", leaving out the days when there are none or days is false.</summary>
 	public string transSeconds1 (long seconds, bool days = false)
 	{
-		long d = days ? seconds / 86400 : 0, h = (seconds - d * 86400) / 3600;
-		return (d > 0 ? d + "天" : "") + h + LanUtil.getValue (24) + seconds % 3600 / 60 + LanUtil.getValue (25) + seconds % 60 + "秒";
+		return dayPart (ref seconds, days) + seconds / 3600 + LanUtil.getValue (24) + seconds % 3600 / 60 + LanUtil.getValue (25) + seconds % 60 + "秒";
 	}
 
 	/// <summary>"HH:mm:ss", after "D天" when days is true and there are any.</summary>
 	public string transSeconds3 (long seconds, bool days = false)
 	{
+		return dayPart (ref seconds, days) + transSeconds6 (seconds);
+	}
+
+	/// <summary>"D天" when days is set and there are any, taking them off seconds.</summary>
+	private static string dayPart (ref long seconds, bool days)
+	{
 		long d = days ? seconds / 86400 : 0;
-		return (d > 0 ? d + "天" : "") + transSeconds6 (seconds - d * 86400);
+		seconds -= d * 86400;
+		return d > 0 ? d + "天" : "";
 	}
 
 	/// <summary>"mm:ss", the minutes running past 59.</summary>
