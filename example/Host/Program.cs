@@ -21,7 +21,7 @@ static class Program
 				Frames (30);
 				break;
 			case "click":
-				GameObject go = Find (arg);
+				GameObject go = GameObject.Find (arg);
 				if (go == null)
 					Console.WriteLine ("no active object named " + arg);
 				else
@@ -54,36 +54,6 @@ static class Program
 			EngineLoop.Frame ();
 			Thread.Sleep (5);
 		}
-	}
-
-	static string PathOf (Transform t)
-	{
-		return t.parent == null ? t.name : PathOf (t.parent) + "/" + t.name;
-	}
-
-	// The active object with that name, or whose path ends with it.
-	static GameObject Find (string name)
-	{
-		foreach (GameObject root in EngineLoop.Roots) {
-			GameObject found = Find (root.transform, name);
-			if (found != null)
-				return found;
-		}
-		return null;
-	}
-
-	static GameObject Find (Transform t, string name)
-	{
-		if (!t.gameObject.activeSelf)
-			return null;
-		if (t.name == name || PathOf (t).EndsWith ("/" + name))
-			return t.gameObject;
-		foreach (Transform child in t) {
-			GameObject found = Find (child, name);
-			if (found != null)
-				return found;
-		}
-		return null;
 	}
 
 	static void Print (Transform t, string path)

@@ -159,14 +159,28 @@ namespace UnityEngine
 
 		public void SendMessage (string methodName, SendMessageOptions options) { SendMessage (methodName, null, options); }
 
+		/// <summary>The first active object with that name, or whose path of names ends with that path.</summary>
 		public static GameObject Find (string name)
 		{
 			foreach (GameObject root in EngineLoop.roots.ToArray ()) {
-				if (root.name == name && root.activeInHierarchy)
-					return root;
-				Transform t = root.transform.Find (name);
-				if (t != null)
-					return t.gameObject;
+				GameObject found = find (root.transform, "", name);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		private static GameObject find (Transform t, string path, string name)
+		{
+			if (!t.gameObject.activeSelf)
+				return null;
+			path = path + "/" + t.name;
+			if (path.EndsWith ("/" + name))
+				return t.gameObject;
+			foreach (Transform child in t.children.ToArray ()) {
+				GameObject found = find (child, path, name);
+				if (found != null)
+					return found;
 			}
 			return null;
 		}

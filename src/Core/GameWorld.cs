@@ -1,0 +1,60 @@
+using System.Net.Sockets;
+using Proto;
+using UnityEngine;
+
+/// <summary>
+/// The game's start, on the scene's root object: makes the main camera, the facade with every command and
+/// proxy, and the UI roots, connects to the game server and logs in; then, each frame, hands the messages
+/// received to their listeners.
+/// </summary>
+public class GameWorld : MonoBehaviour
+{
+	public static Camera main_camera;
+	/// <summary>The game server's port; 0 takes the one of config/server.json.</summary>
+	public int serverPort;
+	private static bool listening;
+
+	void Start ()
+	{
+		main_camera = new GameObject ("Main Camera").AddComponent<Camera> ();
+		AppFacade.getInstance ();
+		GameObject windows = DataUtils.getWindowUIGo;
+		if (!listening) {
+			listening = true;
+			MsgUtil.addEventListener ("50100001", new MsgUtil.funcDelegate (rLogin));
+		}
+		try {
+			ConnectionManager.connect (serverPort);
+			ConnectionManager.getConnection ("default").sendMsg (new BaseCmd (10100001));
+		} catch (SocketException e) {
+			Debug.LogError ("no game server: " + e.Message);
+		}
+	}
+
+	void Update ()
+	{
+		ConnectionManager.update ();
+	}
+
+	/// <summary>The login reply: the player's role.</summary>
+	private static void rLogin (object body)
+	{
+		ByteCode bc = body as ByteCode;
+		if (bc.getErrorCode () != 0)
+			return;
+		Proto50100001 msg = MsgUtil.unSerialize (bc.getBody (), typeof (Proto50100001)) as Proto50100001;
+		RoleData role = PlayerData.getInstance ().data;
+		role.roleId = msg.roleId;
+		role.nickname = msg.nickname;
+		role.career = msg.career;
+		role.gender = msg.gender;
+		role.lvl = msg.lvl;
+		role.vipType = msg.vipType;
+		role.sceneId = msg.sceneId;
+		role.moneyData.copper = msg.copper;
+		role.moneyData.bind_coppper = msg.bind_coppper;
+		role.moneyData.gold = msg.gold;
+		role.moneyData.bind_gold = msg.bind_gold;
+		role.moneyData.medal = msg.medal;
+	}
+}
