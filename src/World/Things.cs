@@ -51,7 +51,11 @@ namespace AssemblyCSharp
 	{
 		// Whether other players are shown.
 		public static bool isShow = true;
+		// Set once the god ring's rebirth has been shown on this role (nothing is drawn here).
+		public bool rebirthShown;
 		public UserPlayer (ScData data) : base (data) { }
+
+		public void showRebirth () { rebirthShown = true; }
 	}
 
 	public class AnimationControl
