@@ -7,7 +7,7 @@ namespace AssemblyCSharp
 	{
 		private static MiniMapPanel inst;
 		public static MiniMapPanel instance {
-			get { return inst != null ? inst : inst = new GameObject ("MiniMapPanel").AddComponent<MiniMapPanel> (); }
+			get { return inst != null ? inst : inst = UICreate.create<MiniMapPanel> (DataUtils.getMainPanelGo, 0, 0, 0); }
 		}
 	}
 
@@ -39,7 +39,7 @@ namespace AssemblyCSharp
 
 		public static ExpPanel getInstance ()
 		{
-			return instance != null ? instance : instance = new GameObject ("ExpPanel").AddComponent<ExpPanel> ();
+			return instance != null ? instance : instance = UICreate.create<ExpPanel> (DataUtils.getMainPanelGo, 0, 0, 0);
 		}
 
 		public void hide ()

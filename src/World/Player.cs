@@ -62,7 +62,7 @@ namespace AssemblyCSharp
 	{
 		public static RolePlayer player { get { return RolePlayer.getInstance (); } }
 		public static ThingContainer thingContainer = new ThingContainer ();
-		public static MainPanel mainPanel;
+		public static MainPanel mainPanel { get { return MainPanel.Instance; } }
 		private static Collider mapClick;
 		// The map's click catcher; shut while a window must not let clicks reach the map.
 		public static Collider mapClickCollider {

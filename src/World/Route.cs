@@ -82,9 +82,8 @@ namespace AssemblyCSharp
 		public static SkillPrepare getInstance ()
 		{
 			if (instance == null) {
-				GameObject go = new GameObject ("collect_bg2");
-				go.transform.parent = DataUtils.getThingGo.transform;
-				instance = go.AddComponent<SkillPrepare> ();
+				instance = UICreate.create<SkillPrepare> (DataUtils.getThingGo, 0, 0, 0);
+				instance.name = "collect_bg2";
 			}
 			return instance;
 		}

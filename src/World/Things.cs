@@ -37,6 +37,7 @@ namespace AssemblyCSharp
 		{
 			this.data = data;
 			self = new GameObject (data.roleId + "");
+			self.transform.parent = DataUtils.getThingGo.transform;
 			self.transform.localPosition = new Vector3 (data.px, 0, data.py);
 		}
 
