@@ -48,6 +48,7 @@ namespace AssemblyCSharp
 			gameObject.SetActive (false);
 		}
 
+		// Its icons are modules of the main UI that this build does not draw.
 		public void updateOpenIconData () { }
 	}
 }

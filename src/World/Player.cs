@@ -68,6 +68,7 @@ namespace AssemblyCSharp
 		public static Collider mapClickCollider {
 			get { return mapClick != null ? mapClick : mapClick = new GameObject ("mapClick").AddComponent<BoxCollider> (); }
 		}
+		// The screen's width in UI units; with no screen, the 1136 the UI is laid out for.
 		public static int fullScreenWidth = 1136;
 		// A story scene is playing.
 		public static bool isDramaing;
