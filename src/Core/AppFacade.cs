@@ -20,5 +20,6 @@ public class AppFacade : Facade
 	/// <summary>Each command under every notification name its switch handles, and each proxy.</summary>
 	void registerAll()
 	{
+		RegisterCommand(CommandName.MENU_OPEN, typeof(MenuCommand));
 	}
 }

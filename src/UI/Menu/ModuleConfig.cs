@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The module table (module name -> window class name) and the modules open now. A window class is
+/// looked up by name at run time, so a window enters the menu as soon as its file enters the build.
+/// </summary>
+public class ModuleConfig
+{
+	static ModuleConfig instance;
+
+	/// <summary>Modules the code opens by a name other than their window's class name; null: no window in this build.</summary>
+	static readonly Dictionary<string, string> modules = new Dictionary<string, string> {
+		{ "Treasure", "TreasureWindow" }, { "TreasureHunt", "TreasureHuntWindow" },
+		{ "PropSale", "PropSaleWindow" }, { "SpanRank", "SpanRankWindow" },
+		{ "RedEnvelope", "RedEnvelopWindow" }, { "RedEnvelopeRecord", "RedEnvelopeRecordWindow" },
+		{ "MoneyCat", "MoneyCatWindow" }, { "RechargeLucky", "RechargeLuckyWindow" },
+		{ "LuckyShop", "LuckyShopWindow" }, { "Hunter", "HunterWindow" }, { "HunterShop", "MedalShopWindow" },
+		{ "MasterpieceTalent", "MasterpieceTalent" }, { "MasterpieceSoul", "MasterpieceSoulWindow" },
+		{ "wingIllusion", "wingIllusionWindow" }, { "peakVsRecord", "PeakVsRecordWindow" },
+		{ "PiFeng", "PiFengWindow" }, { "PiFengCarving", "CarvingWindow" }, { "GodRing", "GodRingWindow" },
+		{ "instrument", "InstrumentWindow" }, { "InstrumentSeal", "InstrumentSealWindow" },
+		{ "InstrumentSmelt", "InstrumentSmeltWindow" }, { "fuBenTeam", "FuBenTeamWindow" },
+		{ "fubenBuyWindow", "FubenBuyWindow" }, { "RecomFriendWindow", "RecomFriendWindow" },
+		{ "CompoundWindow", "CompoundWindow" },
+		// Other parts of the program: no window of theirs in src/ and none that src/ names.
+		{ "PayWindow", null }, { "friend", null }, { "BindGift", null }, { "BraveShop", null },
+		{ "QuartetTaskWindow", null }, { "test", null }, { "panicBuying", null }, { "mount", null },
+		{ "EquipResolve", null }, { "SpanLadder", null }, { "wingWindow", null }, { "cutePet", null },
+		{ "choosePetWindow", null }, { "chooseFlowerWindow", null }, { "peakVS", null },
+		{ "peakVsTeamInfo", null }, { "TreasurePreview", null }, { "TreasureStock", null },
+		{ "TreasureHuntPreview", null }, { "TreasureHuntStock", null }, { "RedEnvelopeRule", null },
+		{ "HunterRank", null }, { "HunterAward", null }, { "fubenOver", null },
+	};
+
+	/// <summary>The other windows of src/, each opened by its own class name.</summary>
+	static readonly string[] windows = {
+		"BuyHornWidnow", "ExchangeBehaviourWindow", "FactionBidWindow", "FactionRaceResultWindow",
+		"FactionVsMyBidWindow", "FactionVsRankWindow", "FactionVsRankWindow2", "FightSoulMasterWindow",
+		"FightSoulWindow", "FriendAlert", "FubenFailPopup", "FubenTeamConfirm", "GreenFieldFubenWindow",
+		"HeartSkillWindow", "MasterpiecePreview", "MasterpieceWindow", "MoneyCatAwardWindow",
+		"MoneyCatExchangeWindow", "MyAlert", "PeakVsCombatWindow", "PeakVsMyBidWindow", "PeakVsRankWindow",
+		"petsEvolutionWindow", "RankingWindow", "RebateWindow", "SLHistoryWindow", "SLResultWindow",
+		"SoulWeaponSkillWindow", "SoulWeaponWindow", "SpanLadderReadyGo", "SpinPurchase", "SpinRecharge",
+		"SpoorIllusionNewGet", "SpoorPreview", "TreasurePavilionWindow", "wingLevelWindow",
+	};
+
+	readonly Dictionary<string, Popup> open = new Dictionary<string, Popup> ();
+
+	public static ModuleConfig getInstance ()
+	{
+		if (instance == null) {
+			instance = new ModuleConfig ();
+			foreach (string w in windows)
+				modules [w] = w;
+		}
+		return instance;
+	}
+
+	/// <summary>The module's open window; with open true, a module not open yet is opened (null if it cannot be).</summary>
+	public Popup getModule (string name, bool open)
+	{
+		Popup win;
+		if (this.open.TryGetValue (name, out win) && win != null)
+			return win;
+		if (!open)
+			return null;
+		string cls;
+		if (!modules.TryGetValue (name, out cls)) {
+			Debug.LogWarning ("menuOpen: unknown module " + name);
+			return null;
+		}
+		Type type = cls == null ? null : typeof (Popup).Assembly.GetType (cls);
+		if (type == null || !typeof (Popup).IsAssignableFrom (type)) {
+			Debug.Log ("menuOpen: module " + name + " is not in this build");
+			return null;
+		}
+		win = (Popup)new GameObject (name).AddComponent (type);
+		win.moduleName = name;
+		this.open [name] = win;
+		win.show ();
+		return win;
+	}
+
+	public void close (string name)
+	{
+		Popup win = getModule (name, false);
+		this.open.Remove (name);
+		if (win != null)
+			win.destroy ();
+	}
+}
