@@ -42,5 +42,6 @@ public class AppFacade : Facade
 		RegisterProxy(new PropSaleProxy());
 		RegisterProxy(new RebateProxy());
 		RegisterProxy(new SpanRankProxy());
+		RegisterCommand(CommandName.MENU_OPEN, typeof(MenuCommand));
 	}
 }
