@@ -43,5 +43,14 @@ public class AppFacade : Facade
 		RegisterProxy(new RebateProxy());
 		RegisterProxy(new SpanRankProxy());
 		RegisterCommand(CommandName.MENU_OPEN, typeof(MenuCommand));
+
+		// Dungeons: magic tower, pickers, teams, HUD pushes.
+		RegisterCommand("sGetWindowInfo", typeof(MagicTowerCommand));
+		RegisterCommand("sFuBenTeam", typeof(MagicTowerCommand));
+		RegisterCommand("sSavePeople", typeof(MagicTowerCommand));
+		RegisterCommand("sExchallengeFuben", typeof(FuBenCommand));
+		RegisterCommand("sFubenTeamStart", typeof(FuBenCommand));
+		RegisterProxy(new MagicTowerProxy());
+		RegisterProxy(new FuBenProxy());
 	}
 }

@@ -52,4 +52,15 @@ namespace Proto
 		[ProtoMember(1)] public int left_times;
 		[ProtoMember(2)] public int is_pass;
 	}
+	// The dungeon messages that no line of the tree numbers (see FuBenProxy).
+	[ProtoContract] public class Proto10400909 { [ProtoMember(1)] public List<int> param = new List<int>(); }
+	[ProtoContract] public class Proto10400910 { [ProtoMember(1)] public int id; [ProtoMember(2)] public int grade; }
+	[ProtoContract] public class Proto80400901 { [ProtoMember(1)] public int scene_id; }
+	[ProtoContract]
+	public class Proto80400909
+	{
+		[ProtoMember(1)] public int time;
+		[ProtoMember(2)] public int score;
+		[ProtoMember(3)] public int count;
+	}
 }

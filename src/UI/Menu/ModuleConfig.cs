@@ -39,7 +39,7 @@ public class ModuleConfig
 		"BuyHornWidnow", "ExchangeBehaviourWindow", "FactionBidWindow", "FactionRaceResultWindow",
 		"FactionVsMyBidWindow", "FactionVsRankWindow", "FactionVsRankWindow2", "FightSoulMasterWindow",
 		"FightSoulWindow", "FriendAlert", "FubenFailPopup", "FubenTeamConfirm", "GreenFieldFubenWindow",
-		"HeartSkillWindow", "MasterpiecePreview", "MasterpieceWindow", "MoneyCatAwardWindow",
+		"HeartSkillWindow", "MagicTowerWindow", "MasterpiecePreview", "MasterpieceWindow", "MoneyCatAwardWindow",
 		"MoneyCatExchangeWindow", "MyAlert", "PeakVsCombatWindow", "PeakVsMyBidWindow", "PeakVsRankWindow",
 		"petsEvolutionWindow", "RankingWindow", "RebateWindow", "SLHistoryWindow", "SLResultWindow",
 		"SoulWeaponSkillWindow", "SoulWeaponWindow", "SpanLadderReadyGo", "SpinPurchase", "SpinRecharge",

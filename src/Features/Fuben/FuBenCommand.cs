@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using PureMVC.Interfaces;
+using PureMVC.Patterns;
+
+/// <summary>Routes the dungeons' notifications to FuBenProxy.</summary>
+public class FuBenCommand : SimpleCommand
+{
+	public override void Execute (INotification notification)
+	{
+		FuBenProxy proxy = (FuBenProxy)Facade.RetrieveProxy (FuBenProxy.NAME);
+		switch (notification.Name) {
+		case "sExchallengeFuben":
+			proxy.sExchallengeFuben ((List<int>)notification.Body);
+			break;
+		case "sFubenTeamStart":
+			proxy.sFubenTeamStart ();
+			break;
+		}
+	}
+}
