@@ -102,7 +102,7 @@ public class FubenTeamConfirm : Window
         {
             GameObject ag = new GameObject();
             instance = ag.AddComponent<FubenTeamConfirm>();
-            ag.name = "fubenFail";
+            ag.name = "FubenTeamConfirm";
         }
         return instance;
     }

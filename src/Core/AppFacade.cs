@@ -50,6 +50,13 @@ public class AppFacade : Facade
 		RegisterCommand("sSavePeople", typeof(MagicTowerCommand));
 		RegisterCommand("sExchallengeFuben", typeof(FuBenCommand));
 		RegisterCommand("sFubenTeamStart", typeof(FuBenCommand));
+		RegisterCommand("sFubenInfo", typeof(FuBenCommand));
+		RegisterCommand("sFubenMopup", typeof(FuBenCommand));
+		RegisterCommand("sFubenResponseTeam", typeof(FuBenCommand));
+		RegisterCommand("sEnterFieldFuben", typeof(FuBenCommand));
+		RegisterCommand("sFubenExit", typeof(FuBenCommand));
+		RegisterCommand("sFubenBuyStrength", typeof(FuBenCommand));
+		RegisterCommand("sFiveSelectProperty", typeof(FuBenCommand));
 		RegisterProxy(new MagicTowerProxy());
 		RegisterProxy(new FuBenProxy());
 	}

@@ -30,7 +30,7 @@ namespace Proto
 		[ProtoMember(2)] public int finish_wave;
 		[ProtoMember(3)] public int total_wave;
 	}
-	[ProtoContract] public class Proto80400929 { }
+	[ProtoContract] public class Proto80400929 { [ProtoMember(1)] public List<int> property = new List<int>(); }
 	[ProtoContract]
 	public class Proto80401411
 	{
@@ -51,10 +51,22 @@ namespace Proto
 	{
 		[ProtoMember(1)] public int left_times;
 		[ProtoMember(2)] public int is_pass;
+		[ProtoMember(3)] public int id;
 	}
 	// The dungeon messages that no line of the tree numbers (see FuBenProxy).
+	[ProtoContract]
+	public class Proto50400901
+	{
+		[ProtoMember(1)] public int strength;
+		[ProtoMember(2)] public int left_strength_buy;
+		[ProtoMember(3)] public List<ProtoScriptInfo> script_list = new List<ProtoScriptInfo>();
+	}
+	[ProtoContract] public class Proto10400906 { [ProtoMember(1)] public int id; }
+	[ProtoContract] public class Proto10400907 { [ProtoMember(1)] public int choose; }
 	[ProtoContract] public class Proto10400909 { [ProtoMember(1)] public List<int> param = new List<int>(); }
 	[ProtoContract] public class Proto10400910 { [ProtoMember(1)] public int id; [ProtoMember(2)] public int grade; }
+	[ProtoContract] public class Proto10400911 { [ProtoMember(1)] public int id; }
+	[ProtoContract] public class Proto10400929 { [ProtoMember(1)] public int property; }
 	[ProtoContract] public class Proto80400901 { [ProtoMember(1)] public int scene_id; }
 	[ProtoContract]
 	public class Proto80400909

@@ -15,6 +15,27 @@ public class FuBenCommand : SimpleCommand
 		case "sFubenTeamStart":
 			proxy.sFubenTeamStart ();
 			break;
+		case "sFubenInfo":
+			proxy.sFubenInfo ();
+			break;
+		case "sFubenMopup":
+			proxy.sFubenMopup ((int)notification.Body);
+			break;
+		case "sFubenResponseTeam":
+			proxy.sFubenResponseTeam ((int)notification.Body);
+			break;
+		case "sEnterFieldFuben":
+			proxy.sEnterFieldFuben ();
+			break;
+		case "sFubenExit":
+			proxy.sFubenExit ();
+			break;
+		case "sFubenBuyStrength":
+			proxy.sFubenBuyStrength ((int)notification.Body);
+			break;
+		case "sFiveSelectProperty":
+			proxy.sFiveSelectProperty ((int)notification.Body);
+			break;
 		}
 	}
 }

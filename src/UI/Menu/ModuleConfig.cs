@@ -22,7 +22,7 @@ public class ModuleConfig
 		{ "PiFeng", "PiFengWindow" }, { "PiFengCarving", "CarvingWindow" }, { "GodRing", "GodRingWindow" },
 		{ "instrument", "InstrumentWindow" }, { "InstrumentSeal", "InstrumentSealWindow" },
 		{ "InstrumentSmelt", "InstrumentSmeltWindow" }, { "fuBenTeam", "FuBenTeamWindow" },
-		{ "fubenBuyWindow", "FubenBuyWindow" }, { "RecomFriendWindow", "RecomFriendWindow" },
+		{ "fubenBuyWindow", "FubenBuyWindow" }, { "fubenList", "FuBenListWindow" }, { "RecomFriendWindow", "RecomFriendWindow" },
 		{ "CompoundWindow", "CompoundWindow" },
 		// Other parts of the program: no window of theirs in src/ and none that src/ names.
 		{ "PayWindow", null }, { "friend", null }, { "BindGift", null }, { "BraveShop", null },
@@ -38,7 +38,7 @@ public class ModuleConfig
 	static readonly string[] windows = {
 		"BuyHornWidnow", "ExchangeBehaviourWindow", "FactionBidWindow", "FactionRaceResultWindow",
 		"FactionVsMyBidWindow", "FactionVsRankWindow", "FactionVsRankWindow2", "FightSoulMasterWindow",
-		"FightSoulWindow", "FriendAlert", "FubenFailPopup", "FubenTeamConfirm", "GreenFieldFubenWindow",
+		"FightSoulWindow", "FiveElementsWindow", "FriendAlert", "FubenFailPopup", "FubenTeamConfirm", "GreenFieldFubenWindow",
 		"HeartSkillWindow", "MagicTowerWindow", "MasterpiecePreview", "MasterpieceWindow", "MoneyCatAwardWindow",
 		"MoneyCatExchangeWindow", "MyAlert", "PeakVsCombatWindow", "PeakVsMyBidWindow", "PeakVsRankWindow",
 		"petsEvolutionWindow", "RankingWindow", "RebateWindow", "SLHistoryWindow", "SLResultWindow",
