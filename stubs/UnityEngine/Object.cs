@@ -42,6 +42,16 @@ namespace UnityEngine
 			return o;
 		}
 
+		/// <summary>The active objects of the scene (game objects or components) of that type.</summary>
+		public static Object[] FindObjectsOfType (Type type)
+		{
+			List<Object> found = new List<Object> ();
+			foreach (GameObject root in EngineLoop.Roots)
+				foreach (Transform t in root.GetComponentsInChildren<Transform> ())
+					found.AddRange (t.gameObject.components.Cast<Object> ().Append (t.gameObject).Where (type.IsInstanceOfType));
+			return found.ToArray ();
+		}
+
 		public static bool operator == (Object a, Object b)
 		{
 			bool an = (object)a == null || a.destroyed, bn = (object)b == null || b.destroyed;
@@ -149,14 +159,28 @@ namespace UnityEngine
 
 		public void SendMessage (string methodName, SendMessageOptions options) { SendMessage (methodName, null, options); }
 
+		/// <summary>The first active object with that name, or whose path of names ends with that path.</summary>
 		public static GameObject Find (string name)
 		{
 			foreach (GameObject root in EngineLoop.roots.ToArray ()) {
-				if (root.name == name && root.activeInHierarchy)
-					return root;
-				Transform t = root.transform.Find (name);
-				if (t != null)
-					return t.gameObject;
+				GameObject found = find (root.transform, "", name);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		private static GameObject find (Transform t, string path, string name)
+		{
+			if (!t.gameObject.activeSelf)
+				return null;
+			path = path + "/" + t.name;
+			if (path.EndsWith ("/" + name))
+				return t.gameObject;
+			foreach (Transform child in t.children.ToArray ()) {
+				GameObject found = find (child, path, name);
+				if (found != null)
+					return found;
 			}
 			return null;
 		}
@@ -271,6 +295,7 @@ namespace UnityEngine
 		public void Rotate (Vector3 euler) { localEulerAngles = localEulerAngles + euler; }
 		public void Rotate (float x, float y, float z) { Rotate (new Vector3 (x, y, z)); }
 		public void Rotate (Vector3 euler, Space relativeTo) { Rotate (euler); }
+		public void Rotate (Vector3 axis, float angle, Space relativeTo) { Rotate (axis * angle); }
 
 		/// <summary>Finds a child by name, or by a path of names separated by '/'.</summary>
 		public Transform Find (string path)
