@@ -31,7 +31,7 @@ public class ModuleConfig
 		{ "choosePetWindow", null }, { "chooseFlowerWindow", null }, { "peakVS", null },
 		{ "peakVsTeamInfo", null }, { "TreasurePreview", null }, { "TreasureStock", null },
 		{ "TreasureHuntPreview", null }, { "TreasureHuntStock", null }, { "RedEnvelopeRule", null },
-		{ "HunterRank", null }, { "HunterAward", null }, { "fubenOver", null },
+		{ "HunterRank", null }, { "HunterAward", null }, { "ItemDetail", null }, { "fubenOver", null },
 	};
 
 	/// <summary>The other windows of src/, each opened by its own class name.</summary>
@@ -66,14 +66,15 @@ public class ModuleConfig
 			return win;
 		if (!open)
 			return null;
+		// A name not in the table may still be a window class of the build (a window written later).
 		string cls;
-		if (!modules.TryGetValue (name, out cls)) {
-			Debug.LogWarning ("menuOpen: unknown module " + name);
-			return null;
-		}
-		Type type = cls == null ? null : typeof (Popup).Assembly.GetType (cls);
+		bool known = modules.TryGetValue (name, out cls);
+		Type type = known && cls == null ? null : typeof (Popup).Assembly.GetType (known ? cls : name);
 		if (type == null || !typeof (Popup).IsAssignableFrom (type)) {
-			Debug.Log ("menuOpen: module " + name + " is not in this build");
+			if (known)
+				Debug.Log ("menuOpen: module " + name + " is not in this build");
+			else
+				Debug.LogWarning ("menuOpen: unknown module " + name);
 			return null;
 		}
 		win = (Popup)new GameObject (name).AddComponent (type);
