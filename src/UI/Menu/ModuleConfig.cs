@@ -62,7 +62,7 @@ public class ModuleConfig
 	public Popup getModule (string name, bool open)
 	{
 		Popup win;
-		if (this.open.TryGetValue (name, out win) && win != null)
+		if (this.open.TryGetValue (name, out win) && win != null && win.isShow)
 			return win;
 		if (!open)
 			return null;
