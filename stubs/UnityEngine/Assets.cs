@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (host): the application, assets and asset bundles. There is no art:
-// Resources.Load finds nothing, and a bundle answers each name with an empty asset of the asked type
+// Resources.Load finds only the text assets shipped under Resources/ (PATH.txt), and a bundle answers each name with an empty asset of the asked type
 // (a blank GameObject outside the scene, ready to Instantiate).
 using System;
 using System.IO;
@@ -24,7 +24,11 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		public static T Load<T> (string path) where T : Object { return null; }
+		public static T Load<T> (string path) where T : Object
+		{
+			string file = Path.Combine (AppContext.BaseDirectory, "Resources", path + ".txt");
+			return typeof (T) == typeof (TextAsset) && File.Exists (file) ? new TextAsset { text = File.ReadAllText (file) } as T : null;
+		}
 		public static void UnloadAsset (Object assetToUnload) { }
 		public static void UnloadUnusedAssets () { }
 	}

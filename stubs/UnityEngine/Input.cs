@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine (host): input and the immediate-mode GUI. Nothing is pressed or touched;
-// the host may set the mouse position. GUI draws nothing.
+// Stand-in for the Unity engine (host): input and the immediate-mode GUI. Nothing is touched; the host may
+// set the mouse position and press keys (keysDown, down for the next frame only). GUI draws nothing.
 namespace UnityEngine
 {
 	public enum KeyCode { None, B, F, T, U, Escape, Home, LeftShift, LeftControl, F1, F2, F3, F4, F5, F9, F10, F11, F12 }
@@ -18,7 +18,8 @@ namespace UnityEngine
 		public static int touchCount { get { return 0; } }
 		public static Touch GetTouch (int index) { return new Touch (); }
 		public static bool GetKey (KeyCode key) { return false; }
-		public static bool GetKeyDown (KeyCode key) { return false; }
+		public static readonly System.Collections.Generic.List<KeyCode> keysDown = new System.Collections.Generic.List<KeyCode> ();
+		public static bool GetKeyDown (KeyCode key) { return keysDown.Contains (key); }
 		public static bool GetKeyUp (KeyCode key) { return false; }
 		public static bool GetMouseButton (int button) { return false; }
 		public static bool GetMouseButtonDown (int button) { return false; }

@@ -173,8 +173,8 @@ namespace UnityEngine
 
 	/// <summary>
 	/// The engine's frame loop, played by the host: Awake when a behaviour is added, Start once before
-	/// its first Update, Update and LateUpdate each frame for active behaviours, Invoke timers and
-	/// coroutines, then the objects destroyed during the frame, with OnDestroy.
+	/// its first Update, FixedUpdate (one fixed step per frame), Update and LateUpdate each frame for active
+	/// behaviours, Invoke timers and coroutines, then the objects destroyed during the frame, with OnDestroy.
 	/// </summary>
 	public static class EngineLoop
 	{
@@ -200,6 +200,9 @@ namespace UnityEngine
 				}
 			foreach (MonoBehaviour b in all)
 				if (!b.destroyed && b.started && b.isActiveAndEnabled)
+					call (b, "FixedUpdate", null);
+			foreach (MonoBehaviour b in all)
+				if (!b.destroyed && b.started && b.isActiveAndEnabled)
 					call (b, "Update", null);
 			foreach (MonoBehaviour b in behaviours.ToArray ())
 				if (!b.destroyed)
@@ -213,6 +216,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in behaviours.ToArray ())
 				if (!b.destroyed && b.go.activeInHierarchy)
 					b.stepCoroutines (true);
+			Input.keysDown.Clear ();
 			// Objects destroyed by an OnDestroy go too.
 			while (pending.Count > 0) {
 				Object o = pending [0];
