@@ -523,7 +523,7 @@ public class SDKInterface : MonoBehaviour {
 		string playerInfo = null;
 		string roleID,roleName,roleLevel,serverID,serverName,coin1,vipLevel,roleCareer;
 
-		roleID = roleData.roleId;
+		roleID = roleData.roleId + "";
 		string name = roleData.nickname;
 		roleName = name;
 		// A nickname equal to text "19" is replaced with text "105310" before it is sent to the
@@ -612,7 +612,7 @@ public class SDKInterface : MonoBehaviour {
 		string playerInfo = null;
 		string roleID,roleName,roleLevel,serverID,serverName,coin1,vipLevel,roleCareer;
 
-		roleID = roleData.roleId;
+		roleID = roleData.roleId + "";
 		string name = roleData.nickname;
 		roleName = name;
 		if (roleName.Equals(LanUtil.getValue("19"))) roleName = LanUtil.getValue("105310");
