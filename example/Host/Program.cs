@@ -1,4 +1,4 @@
-// The engine's part, played by a console: puts GameWorld on a root GameObject, runs the frame loop and
+// The engine's and the phone platform's part, played by a console: puts GameWorld on a root GameObject, runs the frame loop and
 // reads typed lines (open MODULE, click NAME, tree, frames N, quit).
 using System;
 using System.Linq;
@@ -9,6 +9,7 @@ static class Program
 {
 	static void Main ()
 	{
+		Platform.Install ();
 		new GameObject ("GameWorld").AddComponent<GameWorld> ();
 		Frames (30);
 		string line;

@@ -4,8 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The game's start, on the scene's root object: makes the main camera, the facade with every command and
-/// proxy, and the UI roots, connects to the game server and logs in; then, each frame, hands the messages
-/// received to their listeners.
+/// proxy, the platform's SDK bridge and the UI roots, connects to the game server and logs in; then, each
+/// frame, hands the messages received to their listeners.
 /// </summary>
 public class GameWorld : MonoBehaviour
 {
@@ -18,6 +18,7 @@ public class GameWorld : MonoBehaviour
 	{
 		main_camera = new GameObject ("Main Camera").AddComponent<Camera> ();
 		AppFacade.getInstance ();
+		SDKInterface.Create ();
 		GameObject windows = DataUtils.getWindowUIGo;
 		if (!listening) {
 			listening = true;

@@ -18,6 +18,7 @@ public sealed class GameHarness : IDisposable
 	public GameHarness (string script = "")
 	{
 		EngineLoop.Reset ();
+		Platform.Install ();
 		PlayerData.getInstance ().data = new RoleData ();
 		server = new GameServer ("{" + Login + (script.Length > 0 ? ", " + script : "") + "}");
 		server.Start ();
