@@ -100,6 +100,8 @@ using AssemblyCSharp;
 					d.current_wave = i;
 					updateBo(d);
 				}
+				// The bosses before the current wave are done, so the next one is current_wave-1.
+				data904.finish_wave = data.current_wave - 1;
 			}
 
 			if(bossList == null)
@@ -123,7 +125,7 @@ using AssemblyCSharp;
 			{
 				lblLeftTime.text = String.Format(LanUtil.getValue("105302"),leftCount/60,leftCount%60);
 			}
-			// Each setData registers onFresh again.
+			TimeManager.remove(onFresh);
 			TimeManager.add(onFresh);
 		}
 
@@ -208,7 +210,6 @@ using AssemblyCSharp;
 			
 			// Resetting lastBo lets the next setData replay all waves.
 			lastBo = -1;
-			InvokeRepeating("checkAtlas",1,0.5f);
 		}
 
 		public void startTimer ()
@@ -231,7 +232,7 @@ using AssemblyCSharp;
 					{
 						// When bg1 has lost its atlas texture, all four backgrounds borrow the
 						// star panel's atlas; bg2 and bg3 must be set by then.
-						bg.atlas = bg1.atlas = bg2.atlas = bg3.atlas = FubenStarPanel.instance.atlas;
+						bg.atlas = bg1.atlas = FubenStarPanel.instance.atlas;
 						
 						transform.localScale = Vector3.one;
 					}

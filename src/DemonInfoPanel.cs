@@ -196,7 +196,7 @@ public class DemonInfoPanel : MonoBehaviour {
 		// and bg3 have already been created.
 		if(null != bg1 && (bg1.atlas == null || bg1.atlas.texture == null)){
 			if(null != FubenStarPanel.instance && FubenStarPanel.instance.atlas != null){
-				bg.atlas=bg1.atlas=bg2.atlas=bg3.atlas=FubenStarPanel.instance.atlas;
+				bg.atlas=bg1.atlas=FubenStarPanel.instance.atlas;
 				this.transform.localScale=Vector3.one;
 			}
 		}

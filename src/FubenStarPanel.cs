@@ -98,7 +98,7 @@ public class FubenStarPanel : MonoBehaviour
         {
             // If the first star was not lost yet, p = 0 forces an onTimer tick that drops it
             // before p is recomputed.
-            if (star1.spriteName == "star")
+            if (star1.spriteName == "star_1")
             {
                 p = 0;
                 onTimer();

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Net;
 using Proto;
-using Data;
 using System;
-using Torbedex.Util;
 using AssemblyCSharp;
 
 /*******新手引导 赏金猎人界面**************/
@@ -160,12 +158,9 @@ public class GetMonyKillSoldie : MonoBehaviour
     {
 
     }
-    /// <summary>
-    /// Named Destroy, not OnDestroy, so Unity does not call it on destruction and the static fields
-    /// stay set.
-    /// </summary>
-    private void Destroy()
+    private void OnDestroy()
     {
+        FrameTimerManager.getTimer().remove(SetTime);
         instance = null;
         data = null;
     }

@@ -432,6 +432,7 @@ public class MountainKingInfoPanel : MonoBehaviour
 			MountainKingUtil.infoMsg.Dispose ();
 			MountainKingUtil.infoMsg = null;
 				}
+		CancelInvoke ("countDown");
 		InvokeRepeating ("countDown", 0, 1.0f);
 		StopCoroutine ("trySetData");
 

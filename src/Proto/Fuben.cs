@@ -45,6 +45,7 @@ namespace Proto
 		[ProtoMember(2)] public List<int> summon = new List<int>();
 		[ProtoMember(3)] public List<ProtoPairObj> gather_info = new List<ProtoPairObj>();
 		[ProtoMember(4)] public int left_tick;
+		public void Dispose() { }
 	}
 	[ProtoContract]
 	public class ProtoScriptInfo
@@ -68,6 +69,8 @@ namespace Proto
 	[ProtoContract] public class Proto10400911 { [ProtoMember(1)] public int id; }
 	[ProtoContract] public class Proto10400929 { [ProtoMember(1)] public int property; }
 	[ProtoContract] public class Proto80400901 { [ProtoMember(1)] public int scene_id; }
+	[ProtoContract] public class Proto80401602 { [ProtoMember(1)] public List<ProtoMountainKingRank> rank_list = new List<ProtoMountainKingRank>(); }
+	[ProtoContract] public class ProtoMountainKingRank { [ProtoMember(1)] public string name; [ProtoMember(2)] public int score; }
 	[ProtoContract]
 	public class Proto80400909
 	{

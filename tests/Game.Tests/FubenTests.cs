@@ -176,12 +176,12 @@ public class FubenTests
 			FuBenTeamWindow.myData = (Dictionary<string, object>)JsonUtil.getMiniObject (ConfigManager.getInstance ().getMiniJson ("fuben"), "24110");
 			game.Open ("fuBenTeam");
 			game.Click ("btnStart");
+			game.Frames (31);
+			Assert.Equal ("14", game.Find ("btnStart").GetComponent<Button> ().getText ());
 			Proto10400910 start = (Proto10400910)game.Request (10400910);
 			Assert.Equal (new[] { 24110, 2 }, new[] { start.id, start.grade });
 			Assert.True (game.Until (() => game.Find ("desLabel") != null));
 			Assert.Equal ("队长邀请你进入副本", Text (game, "desLabel"));
-			game.Frames (30);
-			Assert.Equal ("14", game.Find ("btnStart").GetComponent<Button> ().getText ());
 			ClickText (game, "FubenTeamConfirm", "接受");
 			Assert.Equal (1, ((Proto10400907)game.Request (10400907)).choose);
 			game.Frames (25 * 30);

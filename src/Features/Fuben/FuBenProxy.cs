@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 using PureMVC.Patterns;
 using Proto;
 using AssemblyCSharp;
@@ -11,6 +12,9 @@ public class FuBenProxy : Proxy
 {
 	public new const string NAME = "FuBenProxy";
 	private IConnection con = ConnectionManager.getConnection ("default");
+	// The wave HUDs this proxy made: their static instances are set only once they have started.
+	private BuryGodInfoPanel buryGod;
+	private DemonInfoPanel demon;
 
 	public FuBenProxy () : base (NAME)
 	{
@@ -19,6 +23,13 @@ public class FuBenProxy : Proxy
 		MsgUtil.addEventListener ("50400901", rFubenInfo);
 		MsgUtil.addEventListener ("80400907", rTeamInvite);
 		MsgUtil.addEventListener ("80400929", rFiveSelectProperty);
+		MsgUtil.addEventListener ("50400903", rFubenState);
+		MsgUtil.addEventListener ("80400902", rMonster);
+		MsgUtil.addEventListener ("80400904", rWave);
+		MsgUtil.addEventListener ("80400908", rFail);
+		MsgUtil.addEventListener ("80401411", rBounty);
+		MsgUtil.addEventListener ("80401601", rMountainKing);
+		MsgUtil.addEventListener ("80401602", rMountainKingRanking);
 	}
 
 	public void sFubenInfo ()
@@ -66,12 +77,100 @@ public class FuBenProxy : Proxy
 		con.sendMsg (new Proto10400910 { id = FuBenTeamWindow.selectedId, grade = FuBenTeamWindow.grade });
 	}
 
-	/// <summary>The role has entered a scene (a dungeon, or back to the world).</summary>
+	/// <summary>
+	/// The role has entered a scene (a dungeon, or back to the world): the HUD panels of the scene left
+	/// go, those of the scene entered come (the wave and star HUDs then ask for the dungeon's state, 10400903).
+	/// </summary>
 	private void rEnterScene (object data)
 	{
 		Proto80400901 msg = read<Proto80400901> (data);
-		if (msg != null)
-			PlayerData.getInstance ().data.sceneId = msg.scene_id;
+		if (msg == null)
+			return;
+		PlayerData.getInstance ().data.sceneId = msg.scene_id;
+		if (GetMonyKillSoldie.instance != null)
+			Object.Destroy (GetMonyKillSoldie.instance.gameObject);
+		if (msg.scene_id == 40010)
+			MountainKingInfoPanel.getInstance ();
+		else if (MountainKingInfoPanel.thisInstance != null)
+			MountainKingInfoPanel.thisInstance.show (false);
+		bool star = JsonUtil.getInt (ConfigManager.getInstance ().getMiniJson ("fuben"), msg.scene_id / 100 * 100 + ".star_lvl.0") > 0;
+		if (star && FubenStarPanel.instance == null)
+			UICreate.create<FubenStarPanel> (DataUtils.getMainPanelGo);
+		if (hud (ref buryGod, "buryGod") | hud (ref demon, "demon") | star)
+			con.sendMsg (new BaseCmd (10400903));
+	}
+
+	/// <summary>The wave HUD of a scene type: made on entering such a scene, gone on leaving it. True in such a scene.</summary>
+	private static bool hud<T> (ref T panel, string type) where T : MonoBehaviour
+	{
+		bool here = MapUtil.sceneType (0) == type;
+		if (panel != null && !here)
+			Object.Destroy (panel.gameObject);
+		else if (panel == null && here)
+			panel = UICreate.create<T> (DataUtils.getMainPanelGo);
+		return here;
+	}
+
+	private void rFubenState (object data)
+	{
+		Proto50400903 msg = read<Proto50400903> (data);
+		if (msg == null)
+			return;
+		if (buryGod != null)
+			buryGod.setData (msg);
+		if (demon != null)
+			demon.setData (msg);
+		if (FubenStarPanel.instance != null)
+			FubenStarPanel.instance.usedTime (msg.total_sec - msg.left_sec);
+	}
+
+	private void rMonster (object data)
+	{
+		Proto80400902 msg = read<Proto80400902> (data);
+		if (msg != null && buryGod != null)
+			buryGod.updateMonster (msg);
+		if (msg != null && demon != null)
+			demon.updateMonster (msg);
+	}
+
+	private void rWave (object data)
+	{
+		Proto80400904 msg = read<Proto80400904> (data);
+		if (msg != null && buryGod != null)
+			buryGod.updateBo (msg);
+		if (msg != null && demon != null)
+			demon.updateBo (msg);
+	}
+
+	private void rFail (object data)
+	{
+		FubenFailPopup.getInstance ().show ();
+	}
+
+	/// <summary>The bounty hunter's orbs and time: the panel shows them, or is made and shows them once built.</summary>
+	private void rBounty (object data)
+	{
+		GetMonyKillSoldie.data = read<Proto80401411> (data);
+		if (GetMonyKillSoldie.instance != null)
+			GetMonyKillSoldie.instance.SetData (GetMonyKillSoldie.data);
+		else if (GetMonyKillSoldie.data != null)
+			UICreate.create<GetMonyKillSoldie> (DataUtils.getMainPanelGo);
+	}
+
+	private void rMountainKing (object data)
+	{
+		MountainKingUtil.infoMsg = read<Proto80401601> (data);
+		if (MountainKingUtil.infoMsg != null)
+			MountainKingInfoPanel.getInstance ().show (true);
+	}
+
+	private void rMountainKingRanking (object data)
+	{
+		Proto80401602 msg = read<Proto80401602> (data);
+		if (msg == null)
+			return;
+		AppFacade.getInstance ().SendNotification ("menuOpen", new ModuleParam ("MountainKingWindow"));
+		AppFacade.getInstance ().SendNotification ("setMountainKingRankingData", msg);
 	}
 
 	/// <summary>A magic tower floor is cleared: its time and score, and the seconds before the next floor.</summary>
