@@ -59,5 +59,9 @@ public class AppFacade : Facade
 		RegisterCommand("sFiveSelectProperty", typeof(FuBenCommand));
 		RegisterProxy(new MagicTowerProxy());
 		RegisterProxy(new FuBenProxy());
+
+		// Quest tracker.
+		RegisterCommand("sTaskList", typeof(TaskCommand));
+		RegisterProxy(new TaskProxy());
 	}
 }

@@ -57,5 +57,6 @@ public class GameWorld : MonoBehaviour
 		role.moneyData.gold = msg.gold;
 		role.moneyData.bind_gold = msg.bind_gold;
 		role.moneyData.medal = msg.medal;
+		UICreate.create<TaskPanel> (DataUtils.getTaskTrackGo);
 	}
 }

@@ -97,7 +97,7 @@ public class FubenTests
 			Assert.Equal ("等级不足，无法挑战", Text (game, "alertLabel"));
 			PlayerData.getInstance ().data.vipType = 104;
 			game.Click ("btnMopup");
-			ClickText (game, "myAlert", "确定");
+			ClickText (game, "myAlert", MyAlert.OK_STR);
 			Assert.Equal (22030, ((Proto10400906)game.Request (10400906)).id);
 			game.Click ("btnPlus");
 			ClickText (game, "DragonDenPanel", "1 [u]体力购买[-]");

@@ -38,9 +38,8 @@ public class FiveElementsWindow : Window
 		}
 	}
 
-	public override void destroy ()
+	void OnDestroy ()
 	{
 		AppFacade.getInstance ().RemoveMediator (FiveElementsMediator.NAME);
-		base.destroy ();
 	}
 }

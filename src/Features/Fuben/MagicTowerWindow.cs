@@ -43,9 +43,8 @@ public class MagicTowerWindow : Window
 		awards.setListData (items);
 	}
 
-	public override void destroy ()
+	void OnDestroy ()
 	{
 		AppFacade.getInstance ().RemoveMediator (MagicTowerMediator.NAME);
-		base.destroy ();
 	}
 }

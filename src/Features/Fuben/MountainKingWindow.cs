@@ -28,9 +28,8 @@ public class MountainKingWindow : Window
 			UICreate.createLabel (content, (i + 1) + "  " + data.rank_list [i].name + "  " + data.rank_list [i].score, 40, -30 - i * 32, 420, 30, 20).name = "rank" + i;
 	}
 
-	public override void destroy ()
+	void OnDestroy ()
 	{
 		AppFacade.getInstance ().RemoveMediator (MountainKingMediator.NAME);
-		base.destroy ();
 	}
 }
