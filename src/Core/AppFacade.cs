@@ -63,5 +63,9 @@ public class AppFacade : Facade
 		// Quest tracker.
 		RegisterCommand("sTaskList", typeof(TaskCommand));
 		RegisterProxy(new TaskProxy());
+
+		// Talismans.
+		RegisterCommand("sTalismanInfo", typeof(TalismanCommand));
+		RegisterProxy(new TalismanProxy());
 	}
 }

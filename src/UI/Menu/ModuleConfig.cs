@@ -22,7 +22,7 @@ public class ModuleConfig
 		{ "PiFeng", "PiFengWindow" }, { "PiFengCarving", "CarvingWindow" }, { "GodRing", "GodRingWindow" },
 		{ "instrument", "InstrumentWindow" }, { "InstrumentSeal", "InstrumentSealWindow" },
 		{ "InstrumentSmelt", "InstrumentSmeltWindow" }, { "fuBenTeam", "FuBenTeamWindow" },
-		{ "fubenBuyWindow", "FubenBuyWindow" }, { "fubenList", "FuBenListWindow" }, { "RecomFriendWindow", "RecomFriendWindow" },
+		{ "fubenBuyWindow", "FubenBuyWindow" }, { "fubenList", "FuBenListWindow" }, { "talisman", "TalismanWindow" }, { "RecomFriendWindow", "RecomFriendWindow" },
 		{ "CompoundWindow", "CompoundWindow" },
 		// Other parts of the program: no window of theirs in src/ and none that src/ names.
 		{ "PayWindow", null }, { "friend", null }, { "BindGift", null }, { "BraveShop", null },
