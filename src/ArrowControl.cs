@@ -13,12 +13,10 @@ public class ArrowControl {
     private GameObject gameTask;
     private GameObject gameSkill;
 
-    /// <summary>
-    /// Always loads again; an existing task arrow is not checked first.
-    /// </summary>
     public void task() {
         type = "task";
-        LoadManager.getInstance().LoadSceneUnity3d(UrlManager.ModelPath("GUI_xinshou_jiantou", "effects"), loadBodyComplete, null, null, null, LoadPriority.TOP);
+        if (gameTask == null)
+            LoadManager.getInstance().LoadSceneUnity3d(UrlManager.ModelPath("GUI_xinshou_jiantou", "effects"), loadBodyComplete, null, null, null, LoadPriority.TOP);
 
     }
 

@@ -1,5 +1,5 @@
 // The engine's and the phone platform's part, played by a console: puts GameWorld on a root GameObject, runs the frame loop and
-// reads typed lines (open MODULE, click NAME, tree, frames N, quit).
+// reads typed lines (open MODULE, click NAME, key KEY, tree, frames N, quit).
 using System;
 using System.Linq;
 using System.Threading;
@@ -33,6 +33,15 @@ static class Program
 				foreach (GameObject root in EngineLoop.Roots)
 					Print (root.transform, "");
 				break;
+			case "key":
+				// key F4, key LeftShift+T: the keys before the last are held while the last is pressed and released.
+				string[] keys = arg.Split ('+');
+				foreach (string k in keys)
+					(k == keys [keys.Length - 1] ? Input.keysUp : Input.keysHeld).Add ((KeyCode)Enum.Parse (typeof (KeyCode), k));
+				Frames (1);
+				Input.keysHeld.Clear ();
+				Frames (29);
+				break;
 			case "frames":
 				int n;
 				Frames (int.TryParse (arg, out n) ? n : 1);
@@ -42,7 +51,7 @@ static class Program
 			case "":
 				break;
 			default:
-				Console.WriteLine ("commands: open MODULE, click NAME, tree, frames N, quit");
+				Console.WriteLine ("commands: open MODULE, click NAME, key [HELD+]KEY, tree, frames N, quit");
 				break;
 			}
 		}

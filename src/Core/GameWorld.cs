@@ -19,6 +19,7 @@ public class GameWorld : MonoBehaviour
 		main_camera = new GameObject ("Main Camera").AddComponent<Camera> ();
 		AppFacade.getInstance ();
 		SDKInterface.Create ();
+		gameObject.AddComponent<KeyBorad> ();
 		GameObject windows = DataUtils.getWindowUIGo;
 		if (!listening) {
 			listening = true;

@@ -65,6 +65,8 @@ public class LoadManager
 	/// <summary>GETs url; complete gets the reply's text, error the request when it fails.</summary>
 	public void LoadJson (string url, LoadRequest.DownCompleteDelegate complete, object customParam = null, LoadRequest.ErrorDelegate error = null, object progress = null, int priority = 0)
 	{
+		if (HttpHelper.isPrint)
+			Debug.Log ("download " + url);
 		Task<string> reply = http.GetStringAsync (url);
 		TimeVo.TimeFunc poll = null;
 		poll = () => {

@@ -40,6 +40,7 @@ public class MainPanel
 	public static bool isShowIconState;
 	/// <summary>The tip types whose dot marks the masterpiece soul button; none in this build.</summary>
 	public int[] masterpieceSoulTipsType = new int[0];
+	public readonly AssemblyCSharp.TopRightPanel topRightP = new AssemblyCSharp.TopRightPanel ();
 
 	public static GameObject topLeft { get { return anchor ("topLeft"); } }
 	public static GameObject topMiddle { get { return anchor ("topMiddle"); } }

@@ -31,6 +31,13 @@ namespace AssemblyCSharp
 		public static Vector2 position;
 	}
 
+	/// <summary>The main UI's top-right module icons.</summary>
+	public class TopRightPanel
+	{
+		// Its icons are modules of the main UI that this build does not draw.
+		public void updateOpenIconData () { }
+	}
+
 	/// <summary>The panel of the main UI's extra module icons.</summary>
 	public class ExpPanel : MonoBehaviour
 	{

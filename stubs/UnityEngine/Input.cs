@@ -17,10 +17,12 @@ namespace UnityEngine
 		public static Vector3 mousePosition;
 		public static int touchCount { get { return 0; } }
 		public static Touch GetTouch (int index) { return new Touch (); }
-		public static bool GetKey (KeyCode key) { return false; }
+		// Keys held (the host sets and clears them) and keys released, for the next frame only.
+		public static readonly System.Collections.Generic.List<KeyCode> keysHeld = new System.Collections.Generic.List<KeyCode> (), keysUp = new System.Collections.Generic.List<KeyCode> ();
+		public static bool GetKey (KeyCode key) { return keysHeld.Contains (key); }
 		public static readonly System.Collections.Generic.List<KeyCode> keysDown = new System.Collections.Generic.List<KeyCode> ();
 		public static bool GetKeyDown (KeyCode key) { return keysDown.Contains (key); }
-		public static bool GetKeyUp (KeyCode key) { return false; }
+		public static bool GetKeyUp (KeyCode key) { return keysUp.Contains (key); }
 		public static bool GetMouseButton (int button) { return false; }
 		public static bool GetMouseButtonDown (int button) { return false; }
 		public static float GetAxis (string axisName) { return 0f; }

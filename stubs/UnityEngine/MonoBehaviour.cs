@@ -217,6 +217,7 @@ namespace UnityEngine
 				if (!b.destroyed && b.go.activeInHierarchy)
 					b.stepCoroutines (true);
 			Input.keysDown.Clear ();
+			Input.keysUp.Clear ();
 			// Objects destroyed by an OnDestroy go too.
 			while (pending.Count > 0) {
 				Object o = pending [0];
