@@ -32,8 +32,8 @@ namespace Proto
 		[ProtoMember(1)] public int drawed_num;
 		[ProtoMember(2)] public List<ProtoRedPacketInfo> red_packet_list = new List<ProtoRedPacketInfo>();
 	}
-	[ProtoContract] public class Proto50100082 { }
-	[ProtoContract] public class Proto50100083 { }
+	[ProtoContract] public class Proto50100082 { [ProtoMember(1)] public long red_packet_id; [ProtoMember(2)] public List<ProtoRedPacketInfo> red_packet_list = new List<ProtoRedPacketInfo>(); }
+	[ProtoContract] public class Proto50100083 { [ProtoMember(1)] public List<ProtoRedPacketInfo> red_packet_list = new List<ProtoRedPacketInfo>(); }
 	[ProtoContract]
 	public class Proto50100084
 	{
