@@ -292,6 +292,7 @@ public class RedEnvelopWindow : Window
             // SortAll rebuilds the shared list from the server list, so it must run before the
             // first page is copied out of it.
             RedEnvelopeDataCenter.SortAll(data.red_packet_list);
+            list.Clear();
             // Only the first page is loaded here; later pages come through newDataCallBack.
             for (int i = 0; i < RedEnvelopeDataCenter.allRedEnvelope.Count && i < DList_RedEnvelope._perPageCount; i++)
             {

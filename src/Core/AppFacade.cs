@@ -44,5 +44,10 @@ public class AppFacade : Facade
 		RegisterProxy(new SpanRankProxy());
 
 		RegisterCommand(CommandName.MENU_OPEN, typeof(MenuCommand));
+
+		// Red envelopes
+		foreach (string n in new[] { "sOpenRedEnvelope", "sNatchRedEnvelope", "sOpenRedEnvelopeRecord", "sRedEnvelopeDetail", "sCloseRedEnvelope" })
+			RegisterCommand(n, typeof(RedEnvelopeCommand));
+		RegisterProxy(new RedEnvelopeProxy());
 	}
 }

@@ -11,7 +11,7 @@ public class RedEnvelopeRecordWindow : Window
 		instance = this;
 		setSize(400, 400);
 		label = UICreate.createLabel(content, "", 30, -20, 340, 320, 20);
-		label.name = "lbl_record";
+		label.name = "lbl_records";
 		AppFacade.getInstance().SendNotification("sOpenRedEnvelopeRecord");
 	}
 

@@ -41,7 +41,7 @@ public class ModuleConfig
 		"FightSoulWindow", "FriendAlert", "FubenFailPopup", "FubenTeamConfirm", "GreenFieldFubenWindow",
 		"HeartSkillWindow", "MasterpiecePreview", "MasterpieceWindow", "MoneyCatAwardWindow",
 		"MoneyCatExchangeWindow", "MyAlert", "PeakVsCombatWindow", "PeakVsMyBidWindow", "PeakVsRankWindow",
-		"petsEvolutionWindow", "RankingWindow", "RebateWindow", "SLHistoryWindow", "SLResultWindow",
+		"petsEvolutionWindow", "RankingWindow", "RebateWindow", "RedEnvelopeResultWindow", "SLHistoryWindow", "SLResultWindow",
 		"SoulWeaponSkillWindow", "SoulWeaponWindow", "SpanLadderReadyGo", "SpinPurchase", "SpinRecharge",
 		"SpoorIllusionNewGet", "SpoorPreview", "TreasurePavilionWindow", "wingLevelWindow",
 	};

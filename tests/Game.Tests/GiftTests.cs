@@ -1,0 +1,95 @@
+using System.Linq;
+using Proto;
+using UnityEngine;
+using Xunit;
+
+public class GiftTests
+{
+	static string Text (GameHarness g, string name) { return g.Find (name).GetComponent<UILabel> ().text; }
+	static string BtnText (GameHarness g, string name) { return g.Find (name).GetComponent<Button> ().getText (); }
+	static string[] Names (GameHarness g, int n) { return Enumerable.Range (0, n).Select (i => Text (g, "RedPackInfoItem" + i + "/lbl_name")).ToArray (); }
+
+	// Three envelopes (5 claimed, 7 and 9 claimable), sent twice: the second reply must not duplicate rows.
+	const string List = "{\"id\": 50100081, \"fields\": {\"drawed_num\": 2, \"red_packet_list\": [{\"ID\": 5, \"status\": 1, \"count\": 0, \"money\": 50, \"role_name\": \"A\"}, {\"ID\": 7, \"status\": 0, \"count\": 3, \"money\": 70, \"role_name\": \"B\"}, {\"ID\": 9, \"status\": 0, \"count\": 1, \"money\": 90, \"role_name\": \"C\"}]}}";
+
+	// The facade outlives each test's scene: the window is closed at the end so that its mediator goes too.
+	static void Envelopes (string script, string more, System.Action<GameHarness> body)
+	{
+		using (GameHarness g = new GameHarness ("\"10100081\": [" + List + ", " + List + more + "]" + script))
+			try {
+				g.Open ("RedEnvelope");
+				Assert.True (g.Until (() => g.Find ("RedPackInfoItem2") != null));
+				body (g);
+			} finally {
+				g.Open ("RedEnvelope", -1);
+			}
+	}
+
+	[Fact]
+	public void RedEnvelopesListClaimableFirstThenByIdDescending ()
+	{
+		Envelopes ("", "", g => {
+			Assert.Equal ("次数: 2", Text (g, "lbl_leftcount"));
+			Assert.Equal (new[] { "C", "B", "A" }, Names (g, 3));
+			Assert.False (g.Until (() => g.Find ("RedPackInfoItem3") != null, 100));
+			Assert.Equal ("抢", BtnText (g, "RedPackInfoItem1/btn"));
+			Assert.Equal ("查看", BtnText (g, "RedPackInfoItem2/btn"));
+		});
+	}
+
+	[Fact]
+	public void RedEnvelopeClaimUpdatesCountAndStatusAndShowsTheResult ()
+	{
+		Envelopes (", \"10100084\": [{\"id\": 50100084, \"fields\": {\"left_times\": 1, \"red_packet_id\": 9, \"change_status\": 1}}]", "", g => {
+			g.Click ("RedPackInfoItem0/btn");
+			Assert.Equal (9, ((Proto10100084)g.Request (10100084)).red_packet_id);
+			Assert.True (g.Until (() => Text (g, "lbl_leftcount") == "次数: 1"));
+			Assert.Equal (new[] { "B", "C", "A" }, Names (g, 3));
+			Assert.True (g.Until (() => g.Find ("lbl_result") != null));
+			Assert.Equal ("抢到C的红包: 90", Text (g, "lbl_result"));
+		});
+	}
+
+	[Fact]
+	public void RedEnvelopeDetailListsWhoTookIt ()
+	{
+		Envelopes (", \"10100082\": [{\"id\": 50100082, \"fields\": {\"red_packet_id\": 5, \"red_packet_list\": [{\"role_name\": \"X\", \"money\": 30}, {\"role_name\": \"Y\", \"money\": 20}]}}]", "", g => {
+			g.Click ("RedPackInfoItem2/btn");
+			Assert.Equal (5, ((Proto10100082)g.Request (10100082)).red_packet_id);
+			Assert.True (g.Until (() => g.Find ("lbl_result") != null));
+			Assert.Equal ("X: 30\nY: 20", Text (g, "lbl_result"));
+		});
+	}
+
+	[Fact]
+	public void RedEnvelopeRecordOpensAndShowsTheRecord ()
+	{
+		Envelopes (", \"10100083\": [{\"id\": 50100083, \"fields\": {\"red_packet_list\": [{\"role_name\": \"B\", \"money\": 7}]}}]", "", g => {
+			g.Click ("recordBtn");
+			Assert.True (g.Until (() => g.Find ("lbl_records") != null && Text (g, "lbl_records") == "B: 7"));
+		});
+	}
+
+	[Fact]
+	public void RedEnvelopePushesInsertAndUpdateEnvelopes ()
+	{
+		string push = ", {\"id\": 80100081, \"fields\": {\"uses\": 0, \"ID\": 11, \"status\": 0, \"count\": 2, \"money\": 110, \"role_name\": \"D\"}}"
+			+ ", {\"id\": 80100081, \"fields\": {\"uses\": 1, \"ID\": 7, \"status\": 1, \"money\": 70, \"role_name\": \"B\"}}";
+		Envelopes ("", push, g => {
+			Assert.True (g.Until (() => g.Find ("RedPackInfoItem3") != null && BtnText (g, "RedPackInfoItem2/btn") == "查看"));
+			Assert.Equal (new[] { "D", "C", "B", "A" }, Names (g, 4));
+		});
+	}
+
+	[Fact]
+	public void RedEnvelopeCloseSendsTheShieldTipAndClosesTheWindow ()
+	{
+		Envelopes ("", "", g => {
+			g.Click ("isShieldTip");
+			g.Click ("closeBtn");
+			Assert.True (((Proto10100085)g.Request (10100085)).shield_tip);
+			Assert.True (g.Until (() => g.Find ("RedEnvelope") == null));
+			RedEnvelopWindow.IsShieldTip = false;
+		});
+	}
+}
