@@ -32,6 +32,7 @@ public class LoginGiftListCell : DragListCell
     private UILabel lblVipType;
     private Button btnGet;
     private ToolImage[] tool;
+    private UIEventListener.VoidDelegate onGet;
     private UIEffect[] effects;
 
     protected override void createChildren()
@@ -51,7 +52,7 @@ public class LoginGiftListCell : DragListCell
         btnGet.gameObject.AddComponent<UIDragPanelContents>();
         // vo is read when the click happens, so the button sends whichever day the cell was last
         // given.
-        btnGet.onClick = delegate(GameObject go)
+        btnGet.onClick = onGet = delegate(GameObject go)
         {
             AudioUtil.playClickBtnSound();
             AppFacade.getInstance().SendNotification("sGetLoginGift", vo.day);
@@ -89,6 +90,8 @@ public class LoginGiftListCell : DragListCell
         // Reset on each call because cells are reused; without it a previous row's VIP requirement
         // would carry over.
         vipType = 100;
+        btnGet.enable = true;
+        btnGet.onClick = onGet;
         for (int i = 0; i < THING_NUM; i++)
         {
             Proto.TipsItem itemData = vo.giftsData[i];

@@ -49,5 +49,13 @@ public class AppFacade : Facade
 		foreach (string n in new[] { "sOpenRedEnvelope", "sNatchRedEnvelope", "sOpenRedEnvelopeRecord", "sRedEnvelopeDetail", "sCloseRedEnvelope" })
 			RegisterCommand(n, typeof(RedEnvelopeCommand));
 		RegisterProxy(new RedEnvelopeProxy());
+
+		// First recharge, love gift and login gifts
+		RegisterCommand("sGetChargeInfo", typeof(FirstChargeCommand));
+		RegisterCommand("sGetChargeAward", typeof(FirstChargeCommand));
+		RegisterCommand("sLoginGiftInfo", typeof(LoginGiftCommand));
+		RegisterCommand("sGetLoginGift", typeof(LoginGiftCommand));
+		RegisterProxy(new FirstChargeProxy());
+		RegisterProxy(new LoginGiftProxy());
 	}
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Proto
@@ -5,4 +6,16 @@ namespace Proto
 	[ProtoContract] public class Proto10100082 { [ProtoMember(1)] public long red_packet_id; }
 	[ProtoContract] public class Proto10100084 { [ProtoMember(1)] public long red_packet_id; }
 	[ProtoContract] public class Proto10100085 { [ProtoMember(1)] public bool shield_tip; }
+	/// <summary>The first recharge reward: 0 no recharge yet, 1 to claim, 2 claimed.</summary>
+	[ProtoContract] public class Proto51401801 { [ProtoMember(1)] public int status; }
+	[ProtoContract]
+	public class Proto51401803
+	{
+		[ProtoMember(1)] public int login_days;
+		[ProtoMember(2)] public List<int> draw_days = new List<int>();
+		[ProtoMember(3)] public List<int> draw_vips = new List<int>();
+		[ProtoMember(4)] public List<ProtoLoginGift> gift_list = new List<ProtoLoginGift>();
+	}
+	[ProtoContract] public class Proto11401804 { [ProtoMember(1)] public int day; }
+	[ProtoContract] public class ProtoLoginGift { [ProtoMember(1)] public int day; [ProtoMember(2)] public List<TipsItem> items = new List<TipsItem>(); }
 }

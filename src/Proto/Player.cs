@@ -97,7 +97,7 @@ namespace Proto
 		[ProtoMember(15)] public int pet_sort;
 		[ProtoMember(16)] public int mounter;
 	}
-	[ProtoContract] public class Proto51401806 { }
+	[ProtoContract] public class Proto51401806 { [ProtoMember(1)] public int state; [ProtoMember(2)] public List<TipsItem> awards = new List<TipsItem>(); }
 	[ProtoContract]
 	public class Proto80100109
 	{

@@ -219,5 +219,6 @@ namespace Proto
 		[ProtoMember(2)] public int amount;
 		[ProtoMember(3)] public int extra_1;
 		[ProtoMember(4)] public int is_special;
+		[ProtoMember(5)] public int vip_type;
 	}
 }

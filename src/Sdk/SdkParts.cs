@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>The user centre button's text, as the platform names it.</summary>
@@ -11,6 +12,8 @@ public static class SettingVO
 public static class LoginGiftDataCenter
 {
 	public static int loginDays, giftDays;
+	/// <summary>The days whose gift is claimed, and those whose VIP gift is claimed too.</summary>
+	public static List<int> drawDays = new List<int>(), drawVips = new List<int>();
 
 	public static bool HasNextDayGifts()
 	{

@@ -92,4 +92,93 @@ public class GiftTests
 			RedEnvelopWindow.IsShieldTip = false;
 		});
 	}
+
+	[Fact]
+	public void FirstRechargeShowsTheStatusClaimsAndAsksAgainOnGold ()
+	{
+		using (GameHarness g = new GameHarness ("\"11401801\": [{\"id\": 51401801, \"fields\": {\"status\": 1}}], \"11401802\": [{\"id\": 51401802}]")) {
+			g.Open ("FirstChargeWindow");
+			Assert.True (g.Until (() => BtnText (g, "btnAward") == "领取"));
+			g.Click ("btnAward");
+			g.Request (11401802);
+			Assert.True (g.Until (() => BtnText (g, "btnAward") == "已领取"));
+			Assert.False (g.Find ("btnAward").GetComponent<Button> ().enable);
+			AppFacade.getInstance ().SendNotification (GameCommand.UPDATE_MONEY);
+			Assert.True (g.Until (() => g.Received (11401801) == 2));
+			g.Open ("FirstChargeWindow", -1);
+		}
+	}
+
+	class IconCommand : PureMVC.Patterns.SimpleCommand
+	{
+		public static object shown;
+		public override void Execute (PureMVC.Interfaces.INotification n) { shown = n.Body; }
+	}
+
+	[Fact]
+	public void LoveGiftShowsItsAwardsDrawsAndPushesTheIcon ()
+	{
+		string info = "{\"id\": 51401806, \"fields\": {\"state\": 1, \"awards\": [{\"id\": 3001, \"amount\": 2}]}}";
+		using (GameHarness g = new GameHarness ("\"11401806\": [" + info + "], \"11401807\": [" + info.Replace ("\"state\": 1", "\"state\": 2") + ", {\"id\": 81401805, \"fields\": {\"show\": 1}}]")) {
+			AppFacade.getInstance ().RegisterCommand ("aShowLoveGiftIcon", typeof (IconCommand));
+			g.Open ("LoveGiftWindow");
+			Assert.True (g.Until (() => g.Find ("award0") != null));
+			Assert.Equal ("2", g.Find ("award0").GetComponent<ToolImage> ().countLabel.text);
+			g.Click ("btnDraw");
+			g.Request (11401807);
+			Assert.True (g.Until (() => BtnText (g, "btnDraw") == "已领取" && Equals (IconCommand.shown, true)));
+			g.Open ("LoveGiftWindow", -1);
+		}
+	}
+
+	// Days 1 to 3, each with five gifts, the fifth for VIP 2 (vip_type 101); the player (VIP type 3) lacks it.
+	static string LoginGifts (int loginDays, string drawDays, string drawVips)
+	{
+		string items = string.Join (", ", Enumerable.Range (1, 5).Select (i => "{\"id\": " + (3000 + i) + ", \"amount\": 1, \"vip_type\": " + (i == 5 ? 101 : 0) + "}"));
+		string days = string.Join (", ", Enumerable.Range (1, 3).Select (d => "{\"day\": " + d + ", \"items\": [" + items + "]}"));
+		return "{\"id\": 51401803, \"fields\": {\"login_days\": " + loginDays + ", \"draw_days\": [" + drawDays + "], \"draw_vips\": [" + drawVips + "], \"gift_list\": [" + days + "]}}";
+	}
+
+	static Button DayButton (GameHarness g, int row) { return g.Find ("LoginGiftListCell" + row + "/领取").GetComponent<Button> (); }
+
+	static void LoginGiftWindow (string claimReply, System.Action<GameHarness> body)
+	{
+		using (GameHarness g = new GameHarness ("\"11401803\": [" + LoginGifts (2, "1", "1") + "], \"11401804\": [" + claimReply + "]"))
+			try {
+				g.Open ("LoginGiftWindow");
+				Assert.True (g.Until (() => g.Find ("LoginGiftListCell2") != null));
+				body (g);
+			} finally {
+				g.Open ("LoginGiftWindow", -1);
+			}
+	}
+
+	[Fact]
+	public void LoginGiftRowsShowTheirDayGiftsAndStateAndClaim ()
+	{
+		LoginGiftWindow (LoginGifts (2, "1, 2", "1"), g => {
+			string[] labels = g.Find ("LoginGiftListCell1").GetComponentsInChildren<UILabel> ().Select (l => l.text).ToArray ();
+			Assert.Contains ("第2天", labels);
+			Assert.Contains (HtmlUtil.Color ("VIP2可领", "ff0000"), labels);
+			Assert.Equal (new[] { false, true, false }, Enumerable.Range (0, 3).Select (i => DayButton (g, i).enable));
+			Assert.Equal ("VIP领取", DayButton (g, 0).getText ());
+			g.Click ("LoginGiftListCell1/领取");
+			Assert.Equal (2, ((Proto11401804)g.Request (11401804)).day);
+			Assert.True (g.Until (() => DayButton (g, 1).getText () == "VIP领取" && !DayButton (g, 1).enable));
+			Assert.Equal (2, LoginGiftDataCenter.drawDays.Count);
+		});
+	}
+
+	[Fact]
+	public void LoginGiftRowTakenBeforeIsLiveAgainWhenItsDayIsClaimable ()
+	{
+		LoginGiftWindow (LoginGifts (2, "2", "2"), g => {
+			g.Click ("LoginGiftListCell1/领取");
+			g.Request (11401804);
+			Assert.True (g.Until (() => DayButton (g, 0).enable));
+			g.Click ("LoginGiftListCell0/领取");
+			Assert.True (g.Until (() => g.Received (11401804) == 2));
+			Assert.Equal (1, ((Proto11401804)g.Request (11401804)).day);
+		});
+	}
 }

@@ -38,8 +38,8 @@ public class ModuleConfig
 	static readonly string[] windows = {
 		"BuyHornWidnow", "ExchangeBehaviourWindow", "FactionBidWindow", "FactionRaceResultWindow",
 		"FactionVsMyBidWindow", "FactionVsRankWindow", "FactionVsRankWindow2", "FightSoulMasterWindow",
-		"FightSoulWindow", "FriendAlert", "FubenFailPopup", "FubenTeamConfirm", "GreenFieldFubenWindow",
-		"HeartSkillWindow", "MasterpiecePreview", "MasterpieceWindow", "MoneyCatAwardWindow",
+		"FightSoulWindow", "FirstChargeWindow", "FriendAlert", "FubenFailPopup", "FubenTeamConfirm", "GreenFieldFubenWindow",
+		"HeartSkillWindow", "LoginGiftWindow", "LoveGiftWindow", "MasterpiecePreview", "MasterpieceWindow", "MoneyCatAwardWindow",
 		"MoneyCatExchangeWindow", "MyAlert", "PeakVsCombatWindow", "PeakVsMyBidWindow", "PeakVsRankWindow",
 		"petsEvolutionWindow", "RankingWindow", "RebateWindow", "RedEnvelopeResultWindow", "SLHistoryWindow", "SLResultWindow",
 		"SoulWeaponSkillWindow", "SoulWeaponWindow", "SpanLadderReadyGo", "SpinPurchase", "SpinRecharge",
