@@ -57,5 +57,10 @@ public class AppFacade : Facade
 		RegisterCommand("sGetLoginGift", typeof(LoginGiftCommand));
 		RegisterProxy(new FirstChargeProxy());
 		RegisterProxy(new LoginGiftProxy());
+
+		// Exchange experience for cultivation
+		foreach (string n in new[] { "sEnterExchange", "sDoExchange", "sQuickBuy", "sEnterChangeLife" })
+			RegisterCommand(n, typeof(ExchangeCommand));
+		RegisterProxy(new ExchangeProxy());
 	}
 }

@@ -18,4 +18,5 @@ namespace Proto
 	}
 	[ProtoContract] public class Proto11401804 { [ProtoMember(1)] public int day; }
 	[ProtoContract] public class ProtoLoginGift { [ProtoMember(1)] public int day; [ProtoMember(2)] public List<TipsItem> items = new List<TipsItem>(); }
+	[ProtoContract] public class Proto11402705 { [ProtoMember(1)] public int item_id; }
 }

@@ -181,4 +181,72 @@ public class GiftTests
 			Assert.Equal (1, ((Proto11401804)g.Request (11401804)).day);
 		});
 	}
+
+	// Need 500 experience, have 480; gold 100 buys the first row (50) but not the second (200).
+	const string Exchange = "\"11402704\": [{\"id\": 51402704, \"fields\": {\"need_exp\": 500, \"extra_exp\": 480, \"cultivation\": 100, \"get_cultivation\": 10, \"copper\": 2000, \"left_times\": 3, \"gold\": 100, \"Item_list\": [{\"item_id\": 201402701, \"cur_price\": 50}, {\"item_id\": 201402702, \"cur_price\": 200}]}}]"
+		+ ", \"11402703\": [{\"id\": 51402703, \"fields\": {\"cultivation\": 110, \"extra_exp\": 500, \"left_times\": 2}}]"
+		+ ", \"11402705\": [{\"id\": 51402705, \"fields\": {\"flag\": 1, \"get_cultivation\": 20, \"gold\": 50, \"cultivation\": 130}}]";
+
+	static void ExchangeWindow (System.Action<GameHarness> body)
+	{
+		using (GameHarness g = new GameHarness (Exchange))
+			try {
+				g.Open ("ExchangeBehaviourWindow");
+				Assert.True (g.Until (() => g.Find ("201402702") != null));
+				body (g);
+			} finally {
+				g.Open ("ExchangeBehaviourWindow", -1);
+			}
+	}
+
+	[Fact]
+	public void ExchangeShowsTheServersFigures ()
+	{
+		ExchangeWindow (g => {
+			Assert.Equal ("当前经验: 480 (不足)", Text (g, "current_exp"));
+			Assert.Equal ("当前修为: 100", Text (g, "current_behaviour"));
+			Assert.Equal ("500经验兑换10修为", Text (g, "exp_to_behaviour"));
+			Assert.Equal ("剩余次数: 3", Text (g, "last_num"));
+			Assert.Contains (HtmlUtil.Color ("修为丹", "00b4ff"), g.Find ("201402701").GetComponentsInChildren<UILabel> ().Select (l => l.text));
+		});
+	}
+
+	[Fact]
+	public void ExchangeUpdatesCultivationExperienceAndTimes ()
+	{
+		ExchangeWindow (g => {
+			g.Click ("btn_exchange");
+			g.Request (11402703);
+			Assert.True (g.Until (() => Text (g, "last_num") == "剩余次数: 2"));
+			Assert.Equal ("当前修为: 110", Text (g, "current_behaviour"));
+			Assert.Equal ("当前经验: 500", Text (g, "current_exp"));
+			Assert.Equal ("兑换成功", Text (g, "alertLabel"));
+		});
+	}
+
+	[Fact]
+	public void QuickBuyWithinGoldBuysElseAsksToRecharge ()
+	{
+		ExchangeWindow (g => {
+			g.Click ("201402701/购买");
+			Assert.Equal (201402701, ((Proto11402705)g.Request (11402705)).item_id);
+			Assert.True (g.Until (() => Text (g, "current_behaviour") == "当前修为: 130"));
+			Assert.Equal ("购买成功, 获得20修为", Text (g, "alertLabel"));
+			g.Click ("201402702/购买");
+			Assert.True (g.Until (() => g.Find ("desLabel") != null));
+			Assert.Equal ("元宝不足, 是否充值?", Text (g, "desLabel"));
+			Assert.Equal (1, g.Received (11402705));
+			g.Find ("myAlert").GetComponent<MyAlert> ().destroy ();
+		});
+	}
+
+	[Fact]
+	public void ExchangeCloseEntersChangeLifeAgain ()
+	{
+		ExchangeWindow (g => {
+			g.Click ("ExchangeBehaviourWindowParent/frameGo/closeButton");
+			g.Request (11402701);
+			Assert.Null (g.Find ("ExchangeBehaviourWindow"));
+		});
+	}
 }
