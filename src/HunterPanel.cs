@@ -219,7 +219,7 @@ public class HunterPanel : MonoBehaviour
     /// <param name="tempTime"></param>
     public void SetSelfData(long tempTime, bool isUpateTime = true)
     {
-        // Each call with isUpateTime adds a CountDown timer without removing the old one.
+        // Each call with isUpateTime restarts the CountDown timer.
         if (isUpateTime) time = tempTime;
         switch (type)
         {
@@ -236,7 +236,7 @@ public class HunterPanel : MonoBehaviour
                 break;
         }
         // Ticks once per interval until time reaches zero.
-        if (isUpateTime) FrameTimerManager.getTimer().add(1, 0, CountDown,null);
+        if (isUpateTime) { FrameTimerManager.getTimer().remove(CountDown); FrameTimerManager.getTimer().add(1, 0, CountDown,null); }
     }
 
     private void CountDown()
@@ -254,5 +254,6 @@ public class HunterPanel : MonoBehaviour
     private void OnDestroy()
     {
         instance = null;
+        FrameTimerManager.getTimer().remove(CountDown);
     }
 }

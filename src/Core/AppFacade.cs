@@ -62,5 +62,9 @@ public class AppFacade : Facade
 		foreach (string n in new[] { "sEnterExchange", "sDoExchange", "sQuickBuy", "sEnterChangeLife" })
 			RegisterCommand(n, typeof(ExchangeCommand));
 		RegisterProxy(new ExchangeProxy());
+
+		// Hunter activity and the medal shop
+		RegisterCommand(GameCommand.S_ENTER_HUNTER, typeof(HunterCommand));
+		RegisterProxy(new HunterProxy());
 	}
 }

@@ -80,3 +80,5 @@ namespace Net
 // Imported by files of src/ that use nothing from them.
 namespace cmd { }
 namespace LZ4 { }
+namespace Torbedex.Util { }
+namespace Data { }

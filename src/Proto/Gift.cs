@@ -19,4 +19,15 @@ namespace Proto
 	[ProtoContract] public class Proto11401804 { [ProtoMember(1)] public int day; }
 	[ProtoContract] public class ProtoLoginGift { [ProtoMember(1)] public int day; [ProtoMember(2)] public List<TipsItem> items = new List<TipsItem>(); }
 	[ProtoContract] public class Proto11402705 { [ProtoMember(1)] public int item_id; }
+	[ProtoContract]
+	public class Proto81403901
+	{
+		[ProtoMember(1)] public int score;
+		[ProtoMember(2)] public int count;
+		[ProtoMember(3)] public long time;
+		[ProtoMember(4)] public List<ProtoHunterItem> score_list = new List<ProtoHunterItem>();
+		[ProtoMember(5)] public List<ProtoHunterItem> tool_list = new List<ProtoHunterItem>();
+		[ProtoMember(6)] public List<ProtoHunterItem> back_list = new List<ProtoHunterItem>();
+	}
+	[ProtoContract] public class ProtoHunterItem { [ProtoMember(1)] public string name; [ProtoMember(2)] public int value; }
 }

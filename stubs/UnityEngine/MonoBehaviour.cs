@@ -182,6 +182,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> roots = new List<GameObject> ();
 		private static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour> ();
 		private static readonly List<Object> pending = new List<Object> ();
+		private static readonly List<(Object o, float at)> timed = new List<(Object, float)> ();
 		private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo> ();
 
 		/// <summary>The objects at the top of the scene.</summary>
@@ -217,6 +218,11 @@ namespace UnityEngine
 				if (!b.destroyed && b.go.activeInHierarchy)
 					b.stepCoroutines (true);
 			Input.keysDown.Clear ();
+			foreach (var d in timed.ToArray ())
+				if (Time.time >= d.at) {
+					timed.Remove (d);
+					destroyLater (d.o);
+				}
 			// Objects destroyed by an OnDestroy go too.
 			while (pending.Count > 0) {
 				Object o = pending [0];
@@ -239,6 +245,7 @@ namespace UnityEngine
 			roots.Clear ();
 			behaviours.Clear ();
 			pending.Clear ();
+			timed.Clear ();
 			Time.time = 0;
 			Time.frameCount = 0;
 			Random.rnd = new System.Random (0);
@@ -277,6 +284,11 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.children.ToArray ())
 				if (child.gameObject.activeSelf)
 					activationChanged (child.gameObject, nowActive);
+		}
+
+		internal static void destroyAt (Object o, float at)
+		{
+			timed.Add ((o, at));
 		}
 
 		internal static void destroyLater (Object o)

@@ -14,7 +14,7 @@ namespace UnityEngine
 		public virtual string name { get; set; }
 
 		public static void Destroy (Object obj) { if ((object)obj != null) EngineLoop.destroyLater (obj); }
-		public static void Destroy (Object obj, float t) { Destroy (obj); }
+		public static void Destroy (Object obj, float t) { if ((object)obj != null) EngineLoop.destroyAt (obj, Time.time + t); }
 		public static void DestroyImmediate (Object obj) { if ((object)obj != null) EngineLoop.destroyNow (obj); }
 		public static void DontDestroyOnLoad (Object target) { }
 

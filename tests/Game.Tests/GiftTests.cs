@@ -249,4 +249,82 @@ public class GiftTests
 			Assert.Null (g.Find ("ExchangeBehaviourWindow"));
 		});
 	}
+
+	static string HunterInfo (int score, int time)
+	{
+		return ", {\"id\": 81403901, \"fields\": {\"score\": " + score + ", \"count\": 3, \"time\": " + time + ", \"score_list\": [{\"name\": \"Tester\", \"value\": " + score + "}, {\"name\": \"B\", \"value\": 90}]"
+			+ ", \"tool_list\": [{\"name\": \"网\", \"value\": 3}], \"back_list\": [{\"name\": \"C\", \"value\": 1}]}}";
+	}
+
+	static void Hunter (string pushes, System.Action<GameHarness> body)
+	{
+		using (GameHarness g = new GameHarness ("\"11403901\": [{\"id\": 51403901}" + pushes + "]"))
+			try {
+				g.Open ("Hunter");
+				Assert.True (g.Until (() => g.Find ("enter") != null));
+				body (g);
+			} finally {
+				Object.Destroy (HunterPanel.instance);
+				g.Frames (1);
+			}
+	}
+
+	[Fact]
+	public void HunterLobbyShowsTheRulesAndEntersTheActivity ()
+	{
+		Hunter (HunterInfo (120, 100), g => {
+			g.Click ("rule");
+			Assert.Equal ("[044d83]活动期间击败怪物获得积分, 积分可在商店兑换奖励[-]", Text (g, "tipsContent"));
+			g.Click ("enter");
+			g.Request (11403901);
+			Assert.True (g.Until (() => g.Find ("HunterPanel") != null && g.Find ("Hunter") == null));
+		});
+	}
+
+	[Fact]
+	public void HunterHudShowsEachTabOwnFiguresAndTheTimeLeft ()
+	{
+		Hunter (HunterInfo (120, 100), g => {
+			g.Click ("enter");
+			Assert.True (g.Until (() => g.Find ("lblSelfText") != null && Text (g, "lblSelfText") == "120"));
+			Assert.Equal ("Tester  120", Text (g, "HunterPanelItem0/lblItem"));
+			g.Click ("btnTool");
+			Assert.Equal ("3", Text (g, "lblSelfText"));
+			Assert.Equal ("网  3", Text (g, "HunterPanelItem0/lblItem"));
+			g.Click ("btnBackTool");
+			Assert.Null (g.Find ("lblSelfText"));
+			Assert.Equal ("C  1", Text (g, "HunterPanelItem0/lblItem"));
+			Assert.True (g.Until (() => Text (g, "lblLeftTime") == "活动剩余时间:00:01:37"));
+		});
+	}
+
+	[Fact]
+	public void HunterCountdownRunsOnceASecondAfterASecondUpdate ()
+	{
+		Hunter (HunterInfo (120, 100) + "], \"11401806\": [" + HunterInfo (130, 100).Substring (2), g => {
+			g.Click ("enter");
+			Assert.True (g.Until (() => HunterPanel.instance != null));
+			AppFacade.getInstance ().SendNotification ("sLoveGiftInfo");
+			Assert.True (g.Until (() => g.Find ("lblSelfText") != null && Text (g, "lblSelfText") == "130"));
+			g.Frames (91);
+			Assert.Equal ("活动剩余时间:00:01:37", Text (g, "lblLeftTime"));
+		});
+	}
+
+	[Fact]
+	public void HunterDamageBannerShowsForTenSeconds ()
+	{
+		// The server pushes the banner when asked for anything once the HUD is up: here, the love gift.
+		Hunter ("], \"11401806\": [{\"id\": 81403902}", g => {
+			g.Click ("enter");
+			Assert.True (g.Until (() => HunterPanel.instance != null));
+			AppFacade.getInstance ().SendNotification ("sLoveGiftInfo");
+			Assert.True (g.Until (() => MainPanel.topMiddle.GetComponentInChildren<UILabel> () != null));
+			Assert.Equal ("你对宝物的饥渴，使你造成的伤害增加30%！", MainPanel.topMiddle.GetComponentInChildren<UILabel> ().text);
+			g.Frames (270);
+			Assert.NotNull (MainPanel.topMiddle.GetComponentInChildren<UILabel> ());
+			g.Frames (40);
+			Assert.Null (MainPanel.topMiddle.GetComponentInChildren<UILabel> ());
+		});
+	}
 }
