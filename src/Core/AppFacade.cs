@@ -20,6 +20,7 @@ public class AppFacade : Facade
 	/// <summary>Each command under every notification name its switch handles, and each proxy.</summary>
 	void registerAll()
 	{
+		RegisterCommand(CommandName.MENU_OPEN, typeof(MenuCommand));
 		RegisterCommand("sFightSoulInfo", typeof(FightSoulCommand));
 		RegisterCommand("sFightSoulRefine", typeof(FightSoulCommand));
 		RegisterCommand("sFightSoulUpgrade", typeof(FightSoulCommand));
