@@ -55,7 +55,7 @@ class RebateProxy : Proxy
         if ((body as ByteCode).getErrorCode() == 0)
         {
             msg = MsgUtil.unSerialize((body as ByteCode).getBody(), typeof(Proto80400119)) as Proto80400119;
-           
+            AppFacade.getInstance().SendNotification("rRebateStatusInfo", msg);
         }
     }
 
