@@ -6,7 +6,6 @@ using Net;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
 using UnityEngine;
-using OpenWindowTime;
 
 public class SpanRankMediator : Mediator
 {

@@ -249,6 +249,7 @@ public class SpanRankWindow : Window
         leftTime--;
         // Re-arms the 30-frame timer on every tick, so the countdown advances once per 30 frames,
         // not per second.
+        FrameTimerManager.getInstance("default").remove(setleftTick);
         FrameTimerManager.getInstance("default").add(30, int.MaxValue, setleftTick);
         // Stops ticking once the activity time is used up.
         if (leftTime < 0)

@@ -24,6 +24,8 @@ public class Popup : MonoBehaviour
 	protected UISprite dimmerBg { get { return part<UISprite> ("Background"); } }
 	protected UISprite gb { get { return dimmerBg; } }
 	protected UISprite mainBaseboard { get { return dimmerBg; } }
+	protected UISprite mask { get { return dimmerBg; } }
+	protected UISprite scroll { get { return hidden ("scroll"); } }
 	protected UISprite helpIcon { get { return hidden ("helpIcon"); } }
 	protected UISprite cutoffRule { get { return hidden ("cutoffRule"); } }
 
