@@ -43,5 +43,11 @@ public class AppFacade : Facade
 		RegisterProxy(new PropSaleProxy());
 		RegisterProxy(new RebateProxy());
 		RegisterProxy(new SpanRankProxy());
+
+		// Shop and activity features (lucky spin, recharge lottery, lucky shop)
+		RegisterCommand("sGetSpinInfo", typeof(LuckySpinCommand));
+		RegisterCommand("sLottery", typeof(LuckySpinCommand));
+		RegisterCommand("sCloseSpinWindow", typeof(LuckySpinCommand));
+		RegisterProxy(new LuckySpinProxy());
 	}
 }

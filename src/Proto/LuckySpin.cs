@@ -30,6 +30,12 @@ namespace Proto
 		[ProtoMember(3)] public List<int> item_index_list = new List<int>();
 	}
 	[ProtoContract]
+	public class Proto11400015
+	{
+		[ProtoMember(1)] public int id;
+		[ProtoMember(2)] public int count;
+	}
+	[ProtoContract]
 	public class Proto51400014
 	{
 		[ProtoMember(1)] public List<ProtoExchangeInfo> exchange_set = new List<ProtoExchangeInfo>();
@@ -53,7 +59,14 @@ namespace Proto
 	{
 		[ProtoMember(1)] public List<int> state = new List<int>();
 	}
-	[ProtoContract] public class ProtoDivineRecord { }
+	[ProtoContract]
+	public class ProtoDivineRecord
+	{
+		[ProtoMember(1)] public long role_id;
+		[ProtoMember(2)] public string name;
+		[ProtoMember(3)] public int id;
+		[ProtoMember(4)] public int amount;
+	}
 	[ProtoContract]
 	public class ProtoExchangeInfo
 	{

@@ -192,12 +192,15 @@ namespace UnityEngine
 			Time.frameCount++;
 			Time.deltaTime = step;
 			Time.time += step;
-			MonoBehaviour[] all = behaviours.ToArray ();
-			foreach (MonoBehaviour b in all)
+			// Behaviours added by a Start start too, before any Update (a reply can't reach them unbuilt).
+			for (int i = 0; i < behaviours.Count; i++) {
+				MonoBehaviour b = behaviours [i];
 				if (!b.destroyed && b.isActiveAndEnabled && !b.started) {
 					b.started = true;
 					call (b, "Start", null);
 				}
+			}
+			MonoBehaviour[] all = behaviours.ToArray ();
 			foreach (MonoBehaviour b in all)
 				if (!b.destroyed && b.started && b.isActiveAndEnabled)
 					call (b, "FixedUpdate", null);
