@@ -20,6 +20,7 @@ public class AppFacade : Facade
 	/// <summary>Each command under every notification name its switch handles, and each proxy.</summary>
 	void registerAll()
 	{
+		RegisterCommand(CommandName.MENU_OPEN, typeof(MenuCommand));
 		RegisterCommand("sFightSoulInfo", typeof(FightSoulCommand));
 		RegisterCommand("sFightSoulRefine", typeof(FightSoulCommand));
 		RegisterCommand("sFightSoulUpgrade", typeof(FightSoulCommand));
@@ -43,7 +44,11 @@ public class AppFacade : Facade
 		RegisterProxy(new RebateProxy());
 		RegisterProxy(new SpanRankProxy());
 
-		RegisterCommand(CommandName.MENU_OPEN, typeof(MenuCommand));
+		// Shop and activity features (lucky spin, recharge lottery, lucky shop)
+		RegisterCommand("sGetSpinInfo", typeof(LuckySpinCommand));
+		RegisterCommand("sLottery", typeof(LuckySpinCommand));
+		RegisterCommand("sCloseSpinWindow", typeof(LuckySpinCommand));
+		RegisterProxy(new LuckySpinProxy());
 
 		// Red envelopes
 		foreach (string n in new[] { "sOpenRedEnvelope", "sNatchRedEnvelope", "sOpenRedEnvelopeRecord", "sRedEnvelopeDetail", "sCloseRedEnvelope" })
