@@ -70,6 +70,8 @@ public class AppFacade : Facade
 
 		// Hunter activity and the medal shop
 		RegisterCommand(GameCommand.S_ENTER_HUNTER, typeof(HunterCommand));
+		RegisterCommand(GameCommand.S_GETNPCSHOPINFO, typeof(NpcShopCommand));
 		RegisterProxy(new HunterProxy());
+		RegisterProxy(new NpcShopProxy());
 	}
 }

@@ -30,4 +30,6 @@ namespace Proto
 		[ProtoMember(6)] public List<ProtoHunterItem> back_list = new List<ProtoHunterItem>();
 	}
 	[ProtoContract] public class ProtoHunterItem { [ProtoMember(1)] public string name; [ProtoMember(2)] public int value; }
+	[ProtoContract] public class Proto11400301 { [ProtoMember(1)] public int shop_id; }
+	[ProtoContract] public class Proto51400301 { [ProtoMember(1)] public int shop_id; [ProtoMember(2)] public List<ProtoMallItem> item_list = new List<ProtoMallItem>(); }
 }

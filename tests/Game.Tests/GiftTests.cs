@@ -327,4 +327,24 @@ public class GiftTests
 			Assert.Null (MainPanel.topMiddle.GetComponentInChildren<UILabel> ());
 		});
 	}
+
+	[Fact]
+	public void MedalShopFromTheLobbyListsItemsAndTheMedalsAndRefreshesOnMoney ()
+	{
+		string shop = "\"11400301\": [{\"id\": 51400301, \"fields\": {\"shop_id\": 5, \"item_list\": [{\"item_id\": 201403901, \"cur_price\": 300}, {\"item_id\": 201402701, \"cur_price\": 80}]}}]";
+		Hunter ("], " + shop.Substring (0, shop.Length - 1), g => {
+			g.Click ("shop");
+			Assert.Equal (5, ((Proto11400301)g.Request (11400301)).shop_id);
+			Assert.True (g.Until (() => g.Find ("HunterShopItem1") != null));
+			Assert.Equal (HtmlUtil.Color ("猎魔令", "c800ff"), Text (g, "HunterShopItem0/lblName"));
+			Assert.Equal ("300", Text (g, "HunterShopItem0/lblPrice"));
+			Assert.Equal ("战勋点数：0", Text (g, "lblScore"));
+			int asked = g.Received (11400301);
+			PlayerData.getInstance ().data.moneyData.medal = 50;
+			AppFacade.getInstance ().SendNotification (GameCommand.UPDATE_MONEY);
+			Assert.Equal ("战勋点数：50", Text (g, "lblScore"));
+			Assert.True (g.Until (() => g.Received (11400301) == asked + 1));
+			g.Open ("HunterShop", -1);
+		});
+	}
 }

@@ -1,0 +1,73 @@
+using System.Collections.Generic;
+using PureMVC.Interfaces;
+using PureMVC.Patterns;
+using Proto;
+
+/// <summary>An item of a shop list: its icon, coloured name and price (lucky points in the lucky shop, else the shop's own money).</summary>
+public class HunterShopItem : DragListCell
+{
+	private ToolImage icon;
+	private UILabel lblName, lblPrice;
+
+	protected override void createChildren()
+	{
+		icon = UICreate.create<ToolImage>(gameObject, -100, 0, 0);
+		icon.setSize(PackUtil.packImageWidth, PackUtil.packImageHeight);
+		lblName = UICreate.createLabel(gameObject, "", -40, 30, 180, 30, 20);
+		lblName.name = "lblName";
+		lblPrice = UICreate.createLabel(gameObject, "", -40, -10, 180, 30, 20);
+		lblPrice.name = "lblPrice";
+		base.createChildren();
+	}
+
+	protected override void setData(object data)
+	{
+		ShopItemVO vo = (ShopItemVO)data;
+		icon.Value = vo;
+		lblName.text = ToolUtil.getItemNameWithColor(vo);
+		lblPrice.text = (vo.shopType.ToString() == ShopConfig.LUCKY_PRICE ? vo.lucky_price : vo.goldPrice).ToString();
+	}
+}
+
+/// <summary>The NPC shops' lists: S_GETNPCSHOPINFO(shop id) asks (11400301), the reply (51400301) goes out as R_BUYBACK_OTHERLIST, ShopItemVOs priced in goldPrice.</summary>
+public class NpcShopProxy : Proxy
+{
+	public new const string NAME = "NpcShopProxy";
+	private IConnection con;
+
+	public NpcShopProxy() : base(NAME)
+	{
+		con = ConnectionManager.getConnection("default");
+		MsgUtil.addEventListener("51400301", rShopInfo);
+	}
+
+	public void sGetNpcShopInfo(int shopId)
+	{
+		con.sendMsg(new Proto11400301 { shop_id = shopId });
+	}
+
+	private void rShopInfo(object evt)
+	{
+		ByteCode bc = (ByteCode)evt;
+		if (bc.getErrorCode() != 0)
+			return;
+		Proto51400301 msg = MsgUtil.unSerialize(bc.getBody(), typeof(Proto51400301)) as Proto51400301;
+		List<object> list = new List<object>();
+		foreach (ProtoMallItem item in msg.item_list)
+		{
+			ShopItemVO vo = new ShopItemVO { shopType = msg.shop_id };
+			vo.fill(item.item_id.ToString());
+			vo.goldPrice = item.cur_price;
+			list.Add(vo);
+		}
+		SendNotification(GameCommand.R_BUYBACK_OTHERLIST, list);
+	}
+}
+
+public class NpcShopCommand : SimpleCommand
+{
+	public override void Execute(INotification notification)
+	{
+		(Facade.RetrieveProxy(NpcShopProxy.NAME) as NpcShopProxy).sGetNpcShopInfo((int)notification.Body);
+	}
+}
