@@ -121,14 +121,14 @@ public class BoxToolPanelItem : DragListCell
 		MyAlert.getInstance().showWindow("确认选择这件时装吗？",() =>{
 			// The box window is destroyed right after sending, so only one choice is sent from
 			// this window.
-			AssemblyCSharp.AppFacade.getInstance().SendNotification("sChooseFashion",Convert.ToInt32(toolVO.id));
+			AppFacade.getInstance().SendNotification("sChooseFashion",Convert.ToInt32(toolVO.id));
 			FashionBoxWindow.Instance.destroy();
 		},"",null,0,false,24,400,250,null);
 	}
 
 	private void BtnClick(GameObject go)
 	{
-		AssemblyCSharp.AppFacade.getInstance().SendNotification("sShowFashion",toolVO);
+		AppFacade.getInstance().SendNotification("sShowFashion",toolVO);
 		// Highlights this cell as the one being previewed.
 		FashionBoxUtil.Instance.ShowLightBg (this.gameObject,true,0);
 	}

@@ -73,5 +73,10 @@ public class AppFacade : Facade
 		RegisterCommand(GameCommand.S_GETNPCSHOPINFO, typeof(NpcShopCommand));
 		RegisterProxy(new HunterProxy());
 		RegisterProxy(new NpcShopProxy());
+
+		// Fashion box
+		RegisterCommand("sShowFashion", typeof(FashionBoxCommand));
+		RegisterCommand("sChooseFashion", typeof(FashionBoxCommand));
+		RegisterProxy(new FashionBoxProxy());
 	}
 }

@@ -105,6 +105,19 @@ public class PackListUtil
 		return getVoInBag (id);
 	}
 
+	/// <summary>The equipment an update describes.</summary>
+	public EquipVO getVoByPackUpdateVO (PackUpdateVO u)
+	{
+		EquipVO vo = new EquipVO ();
+		vo.fill (u.id);
+		vo.packType = u.packType;
+		vo.index = u.index;
+		vo.counts = u.counts;
+		vo.bind = u.bind;
+		vo.intensifyLevel = u.equipData.intensity_level;
+		return vo;
+	}
+
 	/// <summary>Gold for the copper (bound and not) the player lacks to pay cost: 1 per 1000, rounded up.</summary>
 	public static int GetLackCopperGold (long cost)
 	{

@@ -339,12 +339,66 @@ public class GiftTests
 			Assert.Equal (HtmlUtil.Color ("猎魔令", "c800ff"), Text (g, "HunterShopItem0/lblName"));
 			Assert.Equal ("300", Text (g, "HunterShopItem0/lblPrice"));
 			Assert.Equal ("战勋点数：0", Text (g, "lblScore"));
-			int asked = g.Received (11400301);
+			Assert.True (g.Until (() => g.Received (11400301) == 2));
 			PlayerData.getInstance ().data.moneyData.medal = 50;
 			AppFacade.getInstance ().SendNotification (GameCommand.UPDATE_MONEY);
 			Assert.Equal ("战勋点数：50", Text (g, "lblScore"));
-			Assert.True (g.Until (() => g.Received (11400301) == asked + 1));
+			Assert.True (g.Until (() => g.Received (11400301) == 3));
 			g.Open ("HunterShop", -1);
+		});
+	}
+
+	// The box opens when the server pushes it: here as the connection starts.
+	static void FashionBox (System.Action<GameHarness> body)
+	{
+		string push = "\"connect\": [{\"id\": 81404001, \"fields\": {\"fashion_index\": 2, \"fashion_list\": [{\"fashion_id\": 130000101, \"is_owner\": 0}, {\"fashion_id\": 130000102, \"is_owner\": 1}]}}]";
+		using (GameHarness g = new GameHarness (push))
+			try {
+				Assert.True (g.Until (() => g.Find ("BoxToolPanelItem1") != null));
+				body (g);
+			} finally {
+				g.Open ("FashionBoxWindow", -1);
+			}
+	}
+
+	[Fact]
+	public void FashionBoxCellsShowTheOutfitsAndAClickPreviewsOne ()
+	{
+		FashionBox (g => {
+			Assert.Equal (HtmlUtil.Color ("青云时装", "ff9600"), Text (g, "BoxToolPanelItem0/equipNameLabel"));
+			Assert.Null (g.Find ("BoxToolPanelItem0/alreadyHave"));
+			Assert.NotNull (g.Find ("BoxToolPanelItem1/alreadyHave"));
+			g.Click ("BoxToolPanelItem0");
+			Assert.NotNull (g.Find ("BoxToolPanelItem0/lightBg"));
+			object avatar = typeof (BoxViewPanel).GetField ("avatar", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue (g.Find ("BoxViewPanel").GetComponent<BoxViewPanel> ());
+			Assert.Equal ("130000101", ((System.Collections.Generic.Dictionary<int, EquipVO>)((RotationPlayer)avatar).model) [2].id);
+		});
+	}
+
+	[Fact]
+	public void FashionBoxChoosingAnOwnedOutfitWarnsConfirmsSendsAndCloses ()
+	{
+		FashionBox (g => {
+			g.Click ("BoxToolPanelItem1/batchAdd");
+			Assert.True (g.Until (() => g.Find ("desLabel") != null && Text (g, "desLabel") == "已经激活了相同的时装，确定获取该时装吗？"));
+			g.Click ("myAlert/content/button");
+			Assert.True (g.Until (() => g.Find ("desLabel") != null && Text (g, "desLabel") == "确认选择这件时装吗？"));
+			Assert.Equal (0, g.Received (11404002));
+			g.Click ("myAlert/content/button");
+			Assert.Equal (130000102, ((Proto11404002)g.Request (11404002)).fashion_id);
+			Assert.True (g.Until (() => g.Find ("FashionBoxWindow") == null));
+		});
+	}
+
+	[Fact]
+	public void FashionBoxChoosingANewOutfitOnlyConfirms ()
+	{
+		FashionBox (g => {
+			g.Click ("BoxToolPanelItem0/batchAdd");
+			Assert.True (g.Until (() => g.Find ("desLabel") != null));
+			Assert.Equal ("确认选择这件时装吗？", Text (g, "desLabel"));
+			g.Click ("myAlert/content/button");
+			Assert.Equal (130000101, ((Proto11404002)g.Request (11404002)).fashion_id);
 		});
 	}
 }

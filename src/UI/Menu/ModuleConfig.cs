@@ -37,7 +37,7 @@ public class ModuleConfig
 	/// <summary>The other windows of src/, each opened by its own class name.</summary>
 	static readonly string[] windows = {
 		"BuyHornWidnow", "ExchangeBehaviourWindow", "FactionBidWindow", "FactionRaceResultWindow",
-		"FactionVsMyBidWindow", "FactionVsRankWindow", "FactionVsRankWindow2", "FightSoulMasterWindow",
+		"FactionVsMyBidWindow", "FashionBoxWindow", "FactionVsRankWindow", "FactionVsRankWindow2", "FightSoulMasterWindow",
 		"FightSoulWindow", "FirstChargeWindow", "FriendAlert", "FubenFailPopup", "FubenTeamConfirm", "GreenFieldFubenWindow",
 		"HeartSkillWindow", "LoginGiftWindow", "LoveGiftWindow", "MasterpiecePreview", "MasterpieceWindow", "MoneyCatAwardWindow",
 		"MoneyCatExchangeWindow", "MyAlert", "PeakVsCombatWindow", "PeakVsMyBidWindow", "PeakVsRankWindow",
