@@ -29,11 +29,15 @@ public class ConnectionManager
 		con.connect(cfg.GetProperty("host").GetString(), port != 0 ? port : cfg.GetProperty("port").GetInt32());
 	}
 
-	/// <summary>Called by the frame loop each frame: hands the frames received since to MsgUtil's listeners.</summary>
+	static int ready;
+
+	/// <summary>Called by the frame loop each frame: hands the frames received before the last call to MsgUtil's
+	/// listeners, so a reply comes a frame after its request at the soonest, as over a real network.</summary>
 	public static void update()
 	{
 		ByteCode bc;
-		while (con.received.TryDequeue(out bc)) MsgUtil.dispatch(bc);
+		for (int n = ready; n > 0 && con.received.TryDequeue(out bc); n--) MsgUtil.dispatch(bc);
+		ready = con.received.Count;
 	}
 }
 
