@@ -142,7 +142,7 @@ public class PiFengPanel : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// When gold would be needed and auto-buy is off, a prompt is shown unless "masterpiece" was
+	/// When gold would be needed and auto-buy is off, a prompt is shown unless "pifeng" was
 	/// muted. The request is still sent right away either way, and confirming the prompt turns
 	/// auto-buy on and sends it a second time.
 	/// </summary>
@@ -150,9 +150,9 @@ public class PiFengPanel : MonoBehaviour {
 		if(act.lvl >= MAX_LVL) return;
 		if(getLackByGold() > 0 && !autoUseBox.Selected){
 			bool toggle = false;
-			if(!NoMoreTipsWindow.tipsDic2.TryGetValue("masterpiece",out toggle) || !toggle){
+			if(!NoMoreTipsWindow.tipsDic2.TryGetValue("pifeng",out toggle) || !toggle){
 				NoMoreTipsWindow.boxShow = true;
-				NoMoreTipsWindow.showPopup("masterpiece",string.Format(LanUtil.getValue(110958),getLackByGold()),autoAndUpgrade,null,LanUtil.getValue(107426),LanUtil.getValue(107427));
+				NoMoreTipsWindow.showPopup("pifeng",string.Format(LanUtil.getValue(110958),getLackByGold()),autoAndUpgrade,null,LanUtil.getValue(107426),LanUtil.getValue(107427));
 			}
 		}
 		Upgrade();

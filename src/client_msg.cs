@@ -59,7 +59,7 @@ public class CarvingHole : MonoBehaviour{
 	
 	//取下
 	public void carvingOut(){
-		holeIcon.Url=UrlManager.ModuleAtlasPath("pifeng","wjhicon","uiatlas");
+		wjhUI.Url="";
 		effLbl.text="";
 		nameLbl.text=JsonUtil.getString(PiFengUtil.getConfig(),"hole."+holeId+".name");
 		nameLbl.transform.localPosition=Vector3.zero;

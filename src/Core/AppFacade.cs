@@ -43,5 +43,12 @@ public class AppFacade : Facade
 		RegisterProxy(new RebateProxy());
 		RegisterProxy(new SpanRankProxy());
 		RegisterCommand(CommandName.MENU_OPEN, typeof(MenuCommand));
+
+		// Cloak (PiFeng) and its carving
+		RegisterCommand("sPiFengInfo", typeof(PiFengCommand));
+		RegisterCommand("sUpgradePiFeng", typeof(PiFengCommand));
+		RegisterCommand("sWearPiFeng", typeof(PiFengCommand));
+		RegisterCommand("sPifengCarving", typeof(PiFengCommand));
+		RegisterProxy(new PifengProxy());
 	}
 }

@@ -90,13 +90,15 @@ public class PackListUtil
 		return getDataProvides (PackType.bag) [index] as ToolVO;
 	}
 
-	/// <summary>Item id, its counts the number of it in the bag (0 when none).</summary>
+	/// <summary>Item id, its counts the number of it in the bag (0 when none), its index a slot holding it.</summary>
 	public ToolVO getVoInBag (string id)
 	{
 		ToolVO vo = MoreUtil.PackVo (id);
 		foreach (ToolVO t in getDataProvides (PackType.bag).Values)
-			if (t.id == id)
+			if (t.id == id) {
 				vo.counts += t.counts;
+				vo.index = t.index;
+			}
 		return vo;
 	}
 

@@ -63,7 +63,12 @@ namespace Proto
 		[ProtoMember(2)] public int lvl;
 		[ProtoMember(3)] public int degree;
 	}
-	[ProtoContract] public class Proto51401721 { }
+	[ProtoContract]
+	public class Proto51401721
+	{
+		[ProtoMember(1)] public int lvl;
+		[ProtoMember(2)] public int degree;
+	}
 	[ProtoContract]
 	public class Proto51401722
 	{
