@@ -20,6 +20,7 @@ public class AppFacade : Facade
 	/// <summary>Each command under every notification name its switch handles, and each proxy.</summary>
 	void registerAll()
 	{
+		RegisterCommand(CommandName.MENU_OPEN, typeof(MenuCommand));
 		RegisterCommand("sFightSoulInfo", typeof(FightSoulCommand));
 		RegisterCommand("sFightSoulRefine", typeof(FightSoulCommand));
 		RegisterCommand("sFightSoulUpgrade", typeof(FightSoulCommand));
@@ -42,7 +43,6 @@ public class AppFacade : Facade
 		RegisterProxy(new PropSaleProxy());
 		RegisterProxy(new RebateProxy());
 		RegisterProxy(new SpanRankProxy());
-		RegisterCommand(CommandName.MENU_OPEN, typeof(MenuCommand));
 
 		// Cloak (PiFeng) and its carving
 		RegisterCommand("sPiFengInfo", typeof(PiFengCommand));
