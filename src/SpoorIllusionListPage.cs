@@ -42,12 +42,10 @@ public class SpoorIllusionListPage : DragListCell
             init();
         for (int i = 0; i < 6; i++)
 		{
-            // Slots beyond the list are hidden, but slots are never re-shown here if a later list
-            // is longer.
+            // Slots beyond the list are hidden; a reused page shows them again for a longer list.
+            itemList[i].gameObject.SetActive(i < list.Count);
             if (i < list.Count)
                 itemList[i].setData(list[i]);
-            else
-                itemList[i].gameObject.SetActive(false);
 		}
     }
 }

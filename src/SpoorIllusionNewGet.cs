@@ -86,7 +86,7 @@ public class SpoorIllusionNewGet : Popup
         string effectName = "GUI_" + JsonUtil.getString(SpoorUtil.getConfig(), "spoorIllusion." + id + ".effectName");
         LoadManager.getInstance().LoadSceneUnity3d(UrlManager.ModelPath(effectName, "effects/spoor"),
                                                    LoadSpoorComplete, effectName, null, null, LoadSceneType.NONE);
-        // Recorded for cleanup; destroy unloads a different path and never reads this list.
+        // Recorded for cleanup; destroy releases it.
         spoorCleanList.Add(UrlManager.ModelPath(effectName, "effects/spoor"));
     }
 
@@ -135,7 +135,9 @@ public class SpoorIllusionNewGet : Popup
             bg = null;
         }
 
-        LoadManager.getInstance().removeResource(UrlManager.ModelPath("spoorIllusion", "uiatlas"));
+        LoadManager.getInstance().removeResource(UrlManager.ModelPath("mountIllusion", "uiatlas"));
+        foreach (string url in spoorCleanList)
+            LoadManager.getInstance().removeResource(url);
         LoadManager.UnloadUnusedAssets();
 
         base.destroy();

@@ -50,5 +50,13 @@ public class AppFacade : Facade
 		RegisterCommand("sWearPiFeng", typeof(PiFengCommand));
 		RegisterCommand("sPifengCarving", typeof(PiFengCommand));
 		RegisterProxy(new PifengProxy());
+
+		// Trail (Spoor) and its skins
+		RegisterCommand("sSpoorInfo", typeof(SpoorCommand));
+		RegisterCommand("sUpgradeSpoor", typeof(SpoorCommand));
+		RegisterCommand("sWearSpoor", typeof(SpoorCommand));
+		RegisterCommand("sSpoorIllusionInfo", typeof(SpoorCommand));
+		RegisterCommand("sSetSpoorIllusion", typeof(SpoorCommand));
+		RegisterProxy(new SpoorProxy());
 	}
 }

@@ -34,6 +34,11 @@ public enum ItemSource
 	Masterpiece = 12
 }
 
+public static class DetailAction
+{
+	public enum Context { PackItem = 12 }
+}
+
 public static class PackConfig
 {
 	/// <summary>The item table config/item.json: item id -> the item's fields (name, color, type, goldPrice, ...).</summary>

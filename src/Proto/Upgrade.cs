@@ -19,6 +19,9 @@ namespace Proto
 	[ProtoContract] public class Proto11403102 { [ProtoMember(1)] public int auto_buy; }
 	[ProtoContract] public class Proto11403103 { [ProtoMember(1)] public int skil_id; }
 	[ProtoContract] public class Proto11403104 { [ProtoMember(1)] public int skill_id; }
+	[ProtoContract] public class Proto11403201 { [ProtoMember(1)] public int auto_buy; }
+	[ProtoContract] public class Proto11403202 { [ProtoMember(1)] public int id; }
+	[ProtoContract] public class Proto11403203 { [ProtoMember(1)] public int id; }
 	[ProtoContract]
 	public class Proto11403302
 	{
@@ -70,6 +73,8 @@ namespace Proto
 		[ProtoMember(2)] public int skill_level;
 		[ProtoMember(3)] public int cost_item;
 	}
+	[ProtoContract] public class Proto51403202 { [ProtoMember(1)] public int id; }
+	[ProtoContract] public class Proto51403203 { [ProtoMember(1)] public int id; }
 	[ProtoContract]
 	public class Proto51403204
 	{
@@ -77,7 +82,13 @@ namespace Proto
 		[ProtoMember(2)] public int progress_upper;
 		[ProtoMember(3)] public float spoor_progress;
 	}
-	[ProtoContract] public class Proto51403205 { }
+	[ProtoContract]
+	public class Proto51403205
+	{
+		[ProtoMember(1)] public List<SpoorIllusionInfo> illusion_list = new List<SpoorIllusionInfo>();
+		[ProtoMember(2)] public int id;
+		[ProtoMember(3)] public int first_id;
+	}
 	[ProtoContract]
 	public class Proto51403301
 	{
@@ -123,6 +134,13 @@ namespace Proto
 	{
 		[ProtoMember(1)] public int ring_id;
 		[ProtoMember(2)] public int item_bind;
+	}
+	[ProtoContract]
+	public class SpoorIllusionInfo
+	{
+		[ProtoMember(1)] public int illusion_id;
+		[ProtoMember(2)] public int left_sec;
+		[ProtoMember(3)] public bool forever;
 	}
 	[ProtoContract]
 	public class ProtoAIllusion

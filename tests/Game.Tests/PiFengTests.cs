@@ -53,7 +53,7 @@ public class PiFengTests
 	[Fact]
 	public void UpgradeAsksToBuyWhatIsShortEvenWhenTheMasterpiecePromptIsSilenced ()
 	{
-		GameHarness game = open (", \"11401721\": [{\"id\": 51401721, \"fields\": {\"lvl\": 3, \"degree\": 0}}]");
+		GameHarness game = open (", \"11401721\": [{\"id\": 51401721, \"fields\": {\"lvl\": 10, \"degree\": 0}}]");
 		NoMoreTipsWindow.tipsDic2 ["masterpiece"] = true;
 		game.Click ("btnUpgrade");
 		Assert.Equal (0, ((Proto11401721)game.Request (11401721)).auto_buy);
@@ -98,7 +98,7 @@ public class PiFengTests
 		GameHarness game = open (", \"11401722\": [{\"id\": 51401722, \"fields\": {\"insert\": [{\"id\": 201600101, \"index\": 1}]}}]");
 		game.Click ("btnCarving");
 		Assert.True (game.Until (() => game.Find ("hole4") != null));
-		Assert.True (shows (game.Find ("hole3"), "3级解锁"));
+		Assert.True (shows (game.Find ("hole3"), "6级解锁"));
 		CarvingItemCell cell = game.Find ("PiFengCarving").GetComponentsInChildren<CarvingItemCell> ().Single ();
 		Assert.True (shows (cell.gameObject, "[00b4ff]雕纹 * 进攻[-]"));
 		UICamera.Click (cell.gameObject);
