@@ -49,5 +49,19 @@ public class AppFacade : Facade
 		RegisterCommand("sLottery", typeof(LuckySpinCommand));
 		RegisterCommand("sCloseSpinWindow", typeof(LuckySpinCommand));
 		RegisterProxy(new LuckySpinProxy());
+		// Cloak (PiFeng) and its carving
+		RegisterCommand("sPiFengInfo", typeof(PiFengCommand));
+		RegisterCommand("sUpgradePiFeng", typeof(PiFengCommand));
+		RegisterCommand("sWearPiFeng", typeof(PiFengCommand));
+		RegisterCommand("sPifengCarving", typeof(PiFengCommand));
+		RegisterProxy(new PifengProxy());
+
+		// Trail (Spoor) and its skins
+		RegisterCommand("sSpoorInfo", typeof(SpoorCommand));
+		RegisterCommand("sUpgradeSpoor", typeof(SpoorCommand));
+		RegisterCommand("sWearSpoor", typeof(SpoorCommand));
+		RegisterCommand("sSpoorIllusionInfo", typeof(SpoorCommand));
+		RegisterCommand("sSetSpoorIllusion", typeof(SpoorCommand));
+		RegisterProxy(new SpoorProxy());
 	}
 }
