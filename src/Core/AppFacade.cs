@@ -63,5 +63,23 @@ public class AppFacade : Facade
 		RegisterCommand("sSpoorIllusionInfo", typeof(SpoorCommand));
 		RegisterCommand("sSetSpoorIllusion", typeof(SpoorCommand));
 		RegisterProxy(new SpoorProxy());
+		// Red envelopes
+		foreach (string n in new[] { "sOpenRedEnvelope", "sNatchRedEnvelope", "sOpenRedEnvelopeRecord", "sRedEnvelopeDetail", "sCloseRedEnvelope" })
+			RegisterCommand(n, typeof(RedEnvelopeCommand));
+		RegisterProxy(new RedEnvelopeProxy());
+		// First recharge, love gift and login gifts
+		RegisterCommand("sGetChargeInfo", typeof(FirstChargeCommand));
+		RegisterCommand("sGetChargeAward", typeof(FirstChargeCommand));
+		RegisterCommand("sLoginGiftInfo", typeof(LoginGiftCommand));
+		RegisterCommand("sGetLoginGift", typeof(LoginGiftCommand));
+		RegisterProxy(new FirstChargeProxy());
+		RegisterProxy(new LoginGiftProxy());
+		// Exchange experience for cultivation
+		foreach (string n in new[] { "sEnterExchange", "sDoExchange", "sQuickBuy", "sEnterChangeLife" })
+			RegisterCommand(n, typeof(ExchangeCommand));
+		RegisterProxy(new ExchangeProxy());
+		// Hunter activity and the medal shop
+		RegisterCommand(GameCommand.S_ENTER_HUNTER, typeof(HunterCommand));
+		RegisterProxy(new HunterProxy());
 	}
 }
