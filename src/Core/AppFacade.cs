@@ -81,5 +81,20 @@ public class AppFacade : Facade
 		// Hunter activity and the medal shop
 		RegisterCommand(GameCommand.S_ENTER_HUNTER, typeof(HunterCommand));
 		RegisterProxy(new HunterProxy());
+		// Dungeons: magic tower, pickers, teams, HUD pushes.
+		RegisterCommand("sGetWindowInfo", typeof(MagicTowerCommand));
+		RegisterCommand("sFuBenTeam", typeof(MagicTowerCommand));
+		RegisterCommand("sSavePeople", typeof(MagicTowerCommand));
+		RegisterCommand("sExchallengeFuben", typeof(FuBenCommand));
+		RegisterCommand("sFubenTeamStart", typeof(FuBenCommand));
+		RegisterCommand("sFubenInfo", typeof(FuBenCommand));
+		RegisterCommand("sFubenMopup", typeof(FuBenCommand));
+		RegisterCommand("sFubenResponseTeam", typeof(FuBenCommand));
+		RegisterCommand("sEnterFieldFuben", typeof(FuBenCommand));
+		RegisterCommand("sFubenExit", typeof(FuBenCommand));
+		RegisterCommand("sFubenBuyStrength", typeof(FuBenCommand));
+		RegisterCommand("sFiveSelectProperty", typeof(FuBenCommand));
+		RegisterProxy(new MagicTowerProxy());
+		RegisterProxy(new FuBenProxy());
 	}
 }
