@@ -339,7 +339,7 @@ public class MasterpiecePanel:MonoBehaviour
 		
 		setArrowsVisible(act.lvl < MAX_LVL);
 		
-		lblForce.text = getForce(getPropDic(act.lvl)) + "";
+		lblForce.text = getForce(getCurrPropDic()) + "";
 	}
 	
 	private Dictionary<string,int> getCurrPropDic()
@@ -362,7 +362,7 @@ public class MasterpiecePanel:MonoBehaviour
 	internal void refreshProp()
 	{
 		lblProp.text = getPropText(getCurrPropDic());
-		// Power here includes drug bonuses, unlike setData, which scores level stats only.
+		// Power includes the drug bonuses, as in setData.
 		lblForce.text = getForce(getCurrPropDic()) + "";
 	}
 	

@@ -124,7 +124,6 @@ public class MasterpiecePreview:Window
 			MasterpieceWindow.instance.showModel();
 		// Clears the click-outside handler that OnStart attached to the parent.
 		UIEventListener.Get(gameObject.transform.parent.gameObject).onClick = null;
-		base.destroy();
 	}
 
 }

@@ -348,7 +348,7 @@ public class MasterpieceSoulPropPanel : MonoBehaviour
         lblLvl.text = "LV:" + act.lvl;
 
 
-        lblSkillTips.text = "当前等阶效果：" + MasterpieceUtil.getSkillDesc(act);
+        lblSkillTips.text = "当前等阶效果：" + MasterpieceUtil.getSkillDesc(act, true);
         if (act.lvl < MAX_LVL)
         {
             lblSkillTips.text += "\n下一等阶效果：" + MasterpieceUtil.getSkillDesc(act, false);

@@ -166,7 +166,7 @@ public class MasterpieceWindow : Window
         foreach (UIAtlasSimpleBg b in cleanList)
             b.Clean();
         cleanList.Clear();
-        AppFacade.getInstance().RemoveMediator("MECompoundMediator");
+        AppFacade.getInstance().RemoveMediator("MasterpieceMediator");
         LoadManager.getInstance().removeResource(UrlManager.ModelPath("masterpiece", "uiatlas"));
         LoadManager.getInstance().removeResource(UrlManager.ModelPath("artifact", "uiatlas"));
         base.destroy();

@@ -58,5 +58,13 @@ public class AppFacade : Facade
 		RegisterCommand("sSpoorIllusionInfo", typeof(SpoorCommand));
 		RegisterCommand("sSetSpoorIllusion", typeof(SpoorCommand));
 		RegisterProxy(new SpoorProxy());
+
+		// Masterpiece: upgrade, shapes, aptitude pills, soul skills
+		RegisterCommand("sMasterPieceInfo", typeof(MasterpieceCommand));
+		RegisterCommand("sUpgradeMasterpiece", typeof(MasterpieceCommand));
+		RegisterCommand("sWearMasterpiece", typeof(MasterpieceCommand));
+		RegisterCommand("sUseTalentDrug", typeof(MasterpieceCommand));
+		RegisterCommand("sMasterpieceSoul", typeof(MasterpieceCommand));
+		RegisterProxy(new MasterpieceProxy());
 	}
 }

@@ -165,8 +165,13 @@ public static class ItemDetailUtil
 	}
 }
 
-/// <summary>Red-dot states by tip id, as the server sends them (0: none).</summary>
+/// <summary>Red-dot states by tip id, as the server sends them (0: none, also for an id not sent).</summary>
 public static class TipsIconVo
 {
-	public static Dictionary<int, int> tipsStatue = new Dictionary<int, int> ();
+	public class Statue : Dictionary<int, int>
+	{
+		public new int this [int id] { get { int v; TryGetValue (id, out v); return v; } set { base [id] = value; } }
+	}
+
+	public static Statue tipsStatue = new Statue ();
 }

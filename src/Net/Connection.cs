@@ -17,7 +17,7 @@ public class ConnectionManager
 {
 	static readonly Connection con = new Connection();
 
-	public static IConnection getConnection(string name)
+	public static IConnection getConnection(string name = "default")
 	{
 		return con;
 	}
