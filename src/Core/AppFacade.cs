@@ -44,6 +44,11 @@ public class AppFacade : Facade
 		RegisterProxy(new RebateProxy());
 		RegisterProxy(new SpanRankProxy());
 
+		// Shop and activity features (lucky spin, recharge lottery, lucky shop)
+		RegisterCommand("sGetSpinInfo", typeof(LuckySpinCommand));
+		RegisterCommand("sLottery", typeof(LuckySpinCommand));
+		RegisterCommand("sCloseSpinWindow", typeof(LuckySpinCommand));
+		RegisterProxy(new LuckySpinProxy());
 		// Cloak (PiFeng) and its carving
 		RegisterCommand("sPiFengInfo", typeof(PiFengCommand));
 		RegisterCommand("sUpgradePiFeng", typeof(PiFengCommand));
