@@ -96,5 +96,13 @@ public class AppFacade : Facade
 		RegisterCommand("sFiveSelectProperty", typeof(FuBenCommand));
 		RegisterProxy(new MagicTowerProxy());
 		RegisterProxy(new FuBenProxy());
+
+		// Masterpiece: upgrade, shapes, aptitude pills, soul skills
+		RegisterCommand("sMasterPieceInfo", typeof(MasterpieceCommand));
+		RegisterCommand("sUpgradeMasterpiece", typeof(MasterpieceCommand));
+		RegisterCommand("sWearMasterpiece", typeof(MasterpieceCommand));
+		RegisterCommand("sUseTalentDrug", typeof(MasterpieceCommand));
+		RegisterCommand("sMasterpieceSoul", typeof(MasterpieceCommand));
+		RegisterProxy(new MasterpieceProxy());
 	}
 }
