@@ -49,12 +49,24 @@ public class AppFacade : Facade
 		RegisterCommand("sLottery", typeof(LuckySpinCommand));
 		RegisterCommand("sCloseSpinWindow", typeof(LuckySpinCommand));
 		RegisterProxy(new LuckySpinProxy());
+		// Cloak (PiFeng) and its carving
+		RegisterCommand("sPiFengInfo", typeof(PiFengCommand));
+		RegisterCommand("sUpgradePiFeng", typeof(PiFengCommand));
+		RegisterCommand("sWearPiFeng", typeof(PiFengCommand));
+		RegisterCommand("sPifengCarving", typeof(PiFengCommand));
+		RegisterProxy(new PifengProxy());
 
+		// Trail (Spoor) and its skins
+		RegisterCommand("sSpoorInfo", typeof(SpoorCommand));
+		RegisterCommand("sUpgradeSpoor", typeof(SpoorCommand));
+		RegisterCommand("sWearSpoor", typeof(SpoorCommand));
+		RegisterCommand("sSpoorIllusionInfo", typeof(SpoorCommand));
+		RegisterCommand("sSetSpoorIllusion", typeof(SpoorCommand));
+		RegisterProxy(new SpoorProxy());
 		// Red envelopes
 		foreach (string n in new[] { "sOpenRedEnvelope", "sNatchRedEnvelope", "sOpenRedEnvelopeRecord", "sRedEnvelopeDetail", "sCloseRedEnvelope" })
 			RegisterCommand(n, typeof(RedEnvelopeCommand));
 		RegisterProxy(new RedEnvelopeProxy());
-
 		// First recharge, love gift and login gifts
 		RegisterCommand("sGetChargeInfo", typeof(FirstChargeCommand));
 		RegisterCommand("sGetChargeAward", typeof(FirstChargeCommand));
@@ -62,12 +74,10 @@ public class AppFacade : Facade
 		RegisterCommand("sGetLoginGift", typeof(LoginGiftCommand));
 		RegisterProxy(new FirstChargeProxy());
 		RegisterProxy(new LoginGiftProxy());
-
 		// Exchange experience for cultivation
 		foreach (string n in new[] { "sEnterExchange", "sDoExchange", "sQuickBuy", "sEnterChangeLife" })
 			RegisterCommand(n, typeof(ExchangeCommand));
 		RegisterProxy(new ExchangeProxy());
-
 		// Hunter activity and the medal shop
 		RegisterCommand(GameCommand.S_ENTER_HUNTER, typeof(HunterCommand));
 		RegisterCommand(GameCommand.S_GETNPCSHOPINFO, typeof(NpcShopCommand));
@@ -78,5 +88,29 @@ public class AppFacade : Facade
 		RegisterCommand("sShowFashion", typeof(FashionBoxCommand));
 		RegisterCommand("sChooseFashion", typeof(FashionBoxCommand));
 		RegisterProxy(new FashionBoxProxy());
+
+		// Dungeons: magic tower, pickers, teams, HUD pushes.
+		RegisterCommand("sGetWindowInfo", typeof(MagicTowerCommand));
+		RegisterCommand("sFuBenTeam", typeof(MagicTowerCommand));
+		RegisterCommand("sSavePeople", typeof(MagicTowerCommand));
+		RegisterCommand("sExchallengeFuben", typeof(FuBenCommand));
+		RegisterCommand("sFubenTeamStart", typeof(FuBenCommand));
+		RegisterCommand("sFubenInfo", typeof(FuBenCommand));
+		RegisterCommand("sFubenMopup", typeof(FuBenCommand));
+		RegisterCommand("sFubenResponseTeam", typeof(FuBenCommand));
+		RegisterCommand("sEnterFieldFuben", typeof(FuBenCommand));
+		RegisterCommand("sFubenExit", typeof(FuBenCommand));
+		RegisterCommand("sFubenBuyStrength", typeof(FuBenCommand));
+		RegisterCommand("sFiveSelectProperty", typeof(FuBenCommand));
+		RegisterProxy(new MagicTowerProxy());
+		RegisterProxy(new FuBenProxy());
+
+		// Masterpiece: upgrade, shapes, aptitude pills, soul skills
+		RegisterCommand("sMasterPieceInfo", typeof(MasterpieceCommand));
+		RegisterCommand("sUpgradeMasterpiece", typeof(MasterpieceCommand));
+		RegisterCommand("sWearMasterpiece", typeof(MasterpieceCommand));
+		RegisterCommand("sUseTalentDrug", typeof(MasterpieceCommand));
+		RegisterCommand("sMasterpieceSoul", typeof(MasterpieceCommand));
+		RegisterProxy(new MasterpieceProxy());
 	}
 }

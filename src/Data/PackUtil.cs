@@ -34,6 +34,11 @@ public enum ItemSource
 	Masterpiece = 12
 }
 
+public static class DetailAction
+{
+	public enum Context { PackItem = 12 }
+}
+
 public static class PackConfig
 {
 	/// <summary>The item table config/item.json: item id -> the item's fields (name, color, type, goldPrice, ...).</summary>
@@ -90,13 +95,15 @@ public class PackListUtil
 		return getDataProvides (PackType.bag) [index] as ToolVO;
 	}
 
-	/// <summary>Item id, its counts the number of it in the bag (0 when none).</summary>
+	/// <summary>Item id, its counts the number of it in the bag (0 when none), its index a slot holding it.</summary>
 	public ToolVO getVoInBag (string id)
 	{
 		ToolVO vo = MoreUtil.PackVo (id);
 		foreach (ToolVO t in getDataProvides (PackType.bag).Values)
-			if (t.id == id)
+			if (t.id == id) {
 				vo.counts += t.counts;
+				vo.index = t.index;
+			}
 		return vo;
 	}
 
@@ -171,8 +178,13 @@ public static class ItemDetailUtil
 	}
 }
 
-/// <summary>Red-dot states by tip id, as the server sends them (0: none).</summary>
+/// <summary>Red-dot states by tip id, as the server sends them (0: none, also for an id not sent).</summary>
 public static class TipsIconVo
 {
-	public static Dictionary<int, int> tipsStatue = new Dictionary<int, int> ();
+	public class Statue : Dictionary<int, int>
+	{
+		public new int this [int id] { get { int v; TryGetValue (id, out v); return v; } set { base [id] = value; } }
+	}
+
+	public static Statue tipsStatue = new Statue ();
 }

@@ -22,7 +22,7 @@ public class ModuleConfig
 		{ "PiFeng", "PiFengWindow" }, { "PiFengCarving", "CarvingWindow" }, { "GodRing", "GodRingWindow" },
 		{ "instrument", "InstrumentWindow" }, { "InstrumentSeal", "InstrumentSealWindow" },
 		{ "InstrumentSmelt", "InstrumentSmeltWindow" }, { "fuBenTeam", "FuBenTeamWindow" },
-		{ "fubenBuyWindow", "FubenBuyWindow" }, { "RecomFriendWindow", "RecomFriendWindow" },
+		{ "fubenBuyWindow", "FubenBuyWindow" }, { "fubenList", "FuBenListWindow" }, { "RecomFriendWindow", "RecomFriendWindow" },
 		{ "CompoundWindow", "CompoundWindow" },
 		// Other parts of the program: no window of theirs in src/ and none that src/ names.
 		{ "PayWindow", null }, { "friend", null }, { "BindGift", null }, { "BraveShop", null },
@@ -40,6 +40,8 @@ public class ModuleConfig
 		"FactionVsMyBidWindow", "FashionBoxWindow", "FactionVsRankWindow", "FactionVsRankWindow2", "FightSoulMasterWindow",
 		"FightSoulWindow", "FirstChargeWindow", "FriendAlert", "FubenFailPopup", "FubenTeamConfirm", "GreenFieldFubenWindow",
 		"HeartSkillWindow", "LoginGiftWindow", "LoveGiftWindow", "MasterpiecePreview", "MasterpieceWindow", "MoneyCatAwardWindow",
+		"FightSoulWindow", "FiveElementsWindow", "FriendAlert", "FubenFailPopup", "FubenTeamConfirm", "GreenFieldFubenWindow",
+		"HeartSkillWindow", "MagicTowerWindow", "MasterpiecePreview", "MasterpieceWindow", "MoneyCatAwardWindow",
 		"MoneyCatExchangeWindow", "MyAlert", "PeakVsCombatWindow", "PeakVsMyBidWindow", "PeakVsRankWindow",
 		"petsEvolutionWindow", "RankingWindow", "RebateWindow", "RedEnvelopeResultWindow", "SLHistoryWindow", "SLResultWindow",
 		"SoulWeaponSkillWindow", "SoulWeaponWindow", "SpanLadderReadyGo", "SpinPurchase", "SpinRecharge",
