@@ -353,7 +353,7 @@ public class TreasureHuntWindow : Window
         
         #endregion
         initEquips();
-        setData();
+        if (TreasureHuntUtil.msg != null) setData();
     }
 
     void initEquips()
@@ -536,9 +536,7 @@ public class TreasureHuntWindow : Window
         LoadManager.getInstance().removeResource(UrlManager.ModelPath("treasure", "uiatlas"));
         LoadManager.getInstance().removeResource(UrlManager.ModelPath("firstCharge", "uiatlas"));
 
-        // The mediator is removed by the name "TreasureMediator", while OnStart registers a
-        // TreasureHuntMediator; the removal only matches if that mediator reports this name.
-        AppFacade.getInstance().RemoveMediator("TreasureMediator");
+        AppFacade.getInstance().RemoveMediator(TreasureHuntMediator.NAME);
         // Sent after the mediator is removed, so that mediator no longer handles this
         // notification.
         AppFacade.getInstance().SendNotification("sCloseTreasure");

@@ -112,5 +112,10 @@ public class AppFacade : Facade
 		RegisterCommand("sUseTalentDrug", typeof(MasterpieceCommand));
 		RegisterCommand("sMasterpieceSoul", typeof(MasterpieceCommand));
 		RegisterProxy(new MasterpieceProxy());
+
+		// Treasure draw, treasure hunt and the treasure pavilion
+		foreach (string n in TreasureCommand.names)
+			RegisterCommand(n, typeof(TreasureCommand));
+		RegisterProxy(new TreasureProxy());
 	}
 }

@@ -35,4 +35,12 @@ namespace Proto
 	[ProtoContract] public class Proto11404002 { [ProtoMember(1)] public int fashion_id; }
 	[ProtoContract] public class Proto81404001 { [ProtoMember(1)] public int fashion_index; [ProtoMember(2)] public List<ProtoFashionBox> fashion_list = new List<ProtoFashionBox>(); }
 	[ProtoContract] public class ProtoFashionBox { [ProtoMember(1)] public int fashion_id; [ProtoMember(2)] public int is_owner; }
+	[ProtoContract] public class Proto51400903 { [ProtoMember(1)] public List<ProtoDivineRecord> record = new List<ProtoDivineRecord>(); }
+	[ProtoContract] public class Proto51403502 { [ProtoMember(1)] public List<ProtoDivineRecord> record = new List<ProtoDivineRecord>(); }
+	/// <summary>A draw: 0 free, else the number of draws.</summary>
+	[ProtoContract] public class Proto11400904 { [ProtoMember(1)] public int type; }
+	[ProtoContract] public class Proto11403503 { [ProtoMember(1)] public int type; }
+	/// <summary>A refresh: 1 once, 0 all in one go.</summary>
+	[ProtoContract] public class Proto11400155 { [ProtoMember(1)] public int type; }
+	[ProtoContract] public class Proto11400156 { [ProtoMember(1)] public int type; [ProtoMember(2)] public int index; [ProtoMember(3)] public int item_id; }
 }

@@ -401,4 +401,133 @@ public class GiftTests
 			Assert.Equal (130000101, ((Proto11404002)g.Request (11404002)).fashion_id);
 		});
 	}
+
+	static string Records (params string[] names)
+	{
+		return "{\"record\": [" + string.Join (", ", names.Select ((n, i) => "{\"name\": \"" + n + "\", \"id\": 20140090" + (i + 1) + ", \"amount\": 1}")) + "]}";
+	}
+
+	static void Treasure (string module, string script, System.Action<GameHarness> body)
+	{
+		using (GameHarness g = new GameHarness (script))
+			try {
+				g.Open (module);
+				body (g);
+			} finally {
+				g.Open (module, -1);
+			}
+	}
+
+	static string Line (string verb, string name, string item, string color)
+	{
+		return "[00ff00]" + name + "[-]" + verb + HtmlUtil.Color (item, color) + "×1\n";
+	}
+
+	[Fact]
+	public void TreasureShowsCostsAndRecordsDrawsAndCloses ()
+	{
+		string script = "\"11400902\": [{\"id\": 51400902, \"fields\": {\"cost_one\": [10, 100], \"cost_ten\": [90, 1000], \"cost_fifty\": [400, 5000]}}]"
+			+ ", \"11400903\": [{\"id\": 51400903, \"fields\": " + Records ("A", "B") + "}]";
+		Treasure ("Treasure", script, g => {
+			Assert.True (g.Until (() => Text (g, "lblCostFiftyTimes") == "400" && Text (g, "lblRecord") != ""));
+			Assert.Equal ("10", Text (g, "lblCostOnce"));
+			Assert.Contains ("赠送1000铜钱", g.Find ("btnDrawTenTimes").GetComponentsInChildren<UILabel> ().Select (l => l.text));
+			Assert.Equal (Line ("开启宝箱获得", "B", "金钥匙", "c800ff") + Line ("开启宝箱获得", "A", "藏宝图", "00b4ff"), Text (g, "lblRecord"));
+			g.Request (11400901);
+			// A free draw, a second press of the same button within a second (dropped), ten draws; a second on, one draw.
+			TreasureWindow.freeDraw = true;
+			g.Click ("btnDrawOnce");
+			g.Click ("btnDrawOnce");
+			g.Click ("btnDrawTenTimes");
+			g.Frames (31);
+			g.Click ("btnDrawOnce");
+			Assert.True (g.Until (() => g.Received (11400904) == 3));
+			lock (g.server.received)
+				Assert.Equal (new[] { 0, 10, 1 }, g.server.received.Where (r => r.id == 11400904).Select (r => ((Proto11400904)r.msg).type));
+			g.Click ("closeBtn");
+			g.Request (11400905);
+			Assert.Null (g.Find ("Treasure"));
+		});
+	}
+
+	// The hunt's costs come once logged in; a draw brings new ones and a new record.
+	const string Hunt = "\"11403501\": [{\"id\": 51403501, \"fields\": {\"cost_one\": [20, 200], \"cost_ten\": [180, 2000], \"cost_fifty\": [800, 9000], \"brave_value\": 7}}]"
+		+ ", \"11403503\": [{\"id\": 51403501, \"fields\": {\"cost_one\": [20, 200], \"cost_ten\": [180, 2000], \"cost_fifty\": [800, 9000], \"brave_value\": 8}}]";
+
+	[Fact]
+	public void TreasureHuntShowsCostsBraveValueAndRecordAndDraws ()
+	{
+		Treasure ("TreasureHunt", Hunt + ", \"11403502\": [{\"id\": 51403502, \"fields\": " + Records ("C") + "}]", g => {
+			Assert.True (g.Until (() => g.Find ("lblRecord") != null && Text (g, "lblRecord") != ""));
+			Assert.Equal ("20", Text (g, "lblCostOnce"));
+			Assert.Equal ("勇者, 来寻宝吧!", Text (g, "lblTalk"));
+			Assert.Equal (Line ("寻宝获得", "C", "藏宝图", "00b4ff"), Text (g, "lblRecord"));
+			Assert.Contains ("勇气值:7", g.Find ("TreasureHunt").GetComponentsInChildren<UILabel> ().Select (l => l.text));
+			g.Click ("btnDrawTenTimes");
+			Assert.Equal (10, ((Proto11403503)g.Request (11403503)).type);
+			Assert.True (g.Until (() => g.Find ("TreasureHunt").GetComponentsInChildren<UILabel> ().Any (l => l.text == "勇气值:8")));
+			g.Click ("closeBtn");
+			g.Request (11400905);
+		});
+	}
+
+	[Fact]
+	public void TreasureHuntReopenedGetsItsRecordAgain ()
+	{
+		Treasure ("TreasureHunt", Hunt + ", \"11403502\": [{\"id\": 51403502, \"fields\": " + Records ("C") + "}]", g => {
+			Assert.True (g.Until (() => g.Find ("lblRecord") != null && Text (g, "lblRecord") != ""));
+			g.Click ("closeBtn");
+			g.Open ("TreasureHunt");
+			Assert.True (g.Until (() => g.Received (11403502) == 2 && g.Find ("lblRecord") != null && Text (g, "lblRecord") != ""));
+		});
+	}
+
+	[Fact]
+	public void HuntPrizeCellShowsUpToTenIcons ()
+	{
+		EngineLoop.Reset ();
+		DragList list = new DragList (DataUtils.getWindowUIGo, new Vector4 (0, 0, 600, 200), DragList.Horizontal, "prizes");
+		list.setCell<AssemblyCSharp.HunrChestListItem> (200, 600);
+		list.setListData (new System.Collections.Generic.List<object> { Enumerable.Range (1, 3).Select (i => MoreUtil.PackVo ("20140090" + i)).ToList () });
+		Assert.Equal ("201400903", Prize (list, "item02").Value.id);
+		Assert.Null (Prize (list, "item03").Value);
+	}
+
+	static ToolImage Prize (DragList list, string item) { return list.getTileList.cellList [0].transform.Find (item).GetComponent<ToolImage> (); }
+
+	// Nine slots: the first for sale at 100 (was 120), the second bought (a negative id); the push gives the refresh counts and the record.
+	static string Slots (int sale)
+	{
+		return "\"item_set\": [{\"id\": 201400901, \"amount\": 1, \"sale_price\": " + sale + ", \"type\": 0, \"price\": 120}, {\"id\": -201400902, \"sale_price\": 50, \"price\": 60}"
+			+ string.Concat (Enumerable.Repeat (", {\"id\": 201400903, \"amount\": 1, \"sale_price\": 10, \"price\": 12}", 7)) + "]";
+	}
+
+	[Fact]
+	public void TreasurePavilionShowsItsShopRefreshesBuysAllAndTheRecord ()
+	{
+		string script = "\"11400154\": [{\"id\": 51400154, \"fields\": {\"start\": 1700000000, \"tick\": 3600, \"price\": 20, \"jewel_id\": [{\"id\": 201400903}], \"awards\": [{\"id\": 201400901, \"amount\": 2}], " + Slots (100) + ", \"stop\": 1700600000}}"
+			+ ", {\"id\": 80100120, \"fields\": {\"fresh_count\": 2, \"total_count\": 5, \"lvl\": 60, " + Records ("D").Substring (1) + "}]"
+			+ ", \"11400155\": [{\"id\": 51400155, \"fields\": {\"count\": 1, " + Slots (90) + "}}]"
+			+ ", \"11400156\": [{\"id\": 51400156, \"fields\": {" + Slots (80) + "}}]";
+		Treasure ("TreasurePavilionWindow", script, g => {
+			Assert.True (g.Until (() => g.Find ("treasureItem0/lblSale") != null && Text (g, "treasureItem0/lblSale") == "100" && Text (g, "lblRecord") != ""));
+			Assert.Equal ("20", Text (g, "lbl_once_cost"));
+			Assert.Matches (@"^\[u\]\[ff0000\]刷新时间:(01:00:00|00:59:5\d)\[-\]$", Text (g, "lbl_refresh_time"));
+			Assert.Equal ("[ff0000]2[-][52360b]/5[-]", Text (g, "frequencyLabel2"));
+			Assert.Equal (Line ("在宝阁购得", "D", "藏宝图", "00b4ff"), Text (g, "lblRecord"));
+			Assert.Equal (Color.gray, g.Find ("treasureItem1").GetComponentInChildren<ToolImage> ().icon.color);
+			g.Click ("refreshBtn");
+			g.Click ("refreshBtn");
+			Assert.Equal (1, ((Proto11400155)g.Request (11400155)).type);
+			Assert.True (g.Until (() => Text (g, "treasureItem0/lblSale") == "90"));
+			Assert.Equal (1, g.Received (11400155));
+			g.Click ("purchaseBtn");
+			Assert.True (g.Until (() => g.Find ("desLabel") != null));
+			Assert.Equal ("确定花费160元宝购买全部宝物吗?", Text (g, "desLabel"));
+			g.Click ("myAlert/content/button");
+			Proto11400156 buy = (Proto11400156)g.Request (11400156);
+			Assert.Equal (0, buy.type + buy.index + buy.item_id);
+			Assert.True (g.Until (() => Text (g, "treasureItem0/lblSale") == "80"));
+		});
+	}
 }
