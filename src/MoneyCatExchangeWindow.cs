@@ -162,7 +162,7 @@ public class MoneyCatExchangeWindow : Window
         // A zero amount never reaches the server; the player gets an alert instead.
         if (inputExchangeNum.text == 0)
         {
-            OperateAlert.getInstance().show(LanUtil.getValue(LanUtil.getValue(108017)));
+            OperateAlert.getInstance().show(LanUtil.getValue(108017));
         }
         else
         {

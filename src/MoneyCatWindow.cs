@@ -570,16 +570,16 @@ public class MoneyCatWindow : Window
 
 	public void setRecord(System.Collections.Generic.List<Proto.ProtoMoneyLuckRecord> list)
 	{
-		// While the reels spin, the list is only stored so the result is not revealed early.
-		// tweenFinish applies it.
+		// The list is kept for tweenFinish; while the reels spin it is only stored so the result
+		// is not revealed early.
+		this.recordList = list;
 		if (this.isTweening)
 		{
-			this.recordList = list;
 			return;
 		}
 		this.initRecord();
-		// Reverses the caller's list in place. It may hold at most five entries, one per record
-		// row.
+		// Newest first, on a copy. It may hold at most five entries, one per record row.
+		list = new System.Collections.Generic.List<Proto.ProtoMoneyLuckRecord>(list);
 		list.Reverse();
 		for (int i = 0; i < list.Count; i++)
 		{
@@ -651,8 +651,7 @@ public class MoneyCatWindow : Window
 		}
 		this.cleanList.Clear();
 		LoadManager.getInstance().removeResource(UrlManager.ModelPath("moneyCat", "uiatlas"));
-		AppFacade.getInstance().RemoveMediator("TreasureMediator");
-		AppFacade.getInstance().SendNotification("sCloseTreasure");
+		AppFacade.getInstance().RemoveMediator(MoneyCatMediator.NAME);
 		base.destroy();
 	}
 }

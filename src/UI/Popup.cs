@@ -25,9 +25,12 @@ public class Popup : MonoBehaviour
 	protected UISprite gb { get { return dimmerBg; } }
 	protected UISprite mainBaseboard { get { return dimmerBg; } }
 	protected UISprite mask { get { return dimmerBg; } }
-	protected UISprite scroll { get { return hidden ("scroll"); } }
-	protected UISprite helpIcon { get { return hidden ("helpIcon"); } }
-	protected UISprite cutoffRule { get { return hidden ("cutoffRule"); } }
+	protected UISprite scroll { get { return hidden<UISprite> ("scroll"); } }
+	protected UISprite helpIcon { get { return hidden<UISprite> ("helpIcon"); } }
+	protected UISprite cutoffRule { get { return hidden<UISprite> ("cutoffRule"); } }
+	protected UISprite go { get { return hidden<UISprite> ("go"); } }
+	protected UILabel hyOtherLabel { get { return hidden<UILabel> ("hyOtherLabel"); } }
+	protected int halfHeight { get { return h / 2; } }
 
 	private T part<T> (string path)
 	{
@@ -35,13 +38,14 @@ public class Popup : MonoBehaviour
 		return t == null ? default (T) : t.GetComponent<T> ();
 	}
 
-	// A part the frame does not have: a hidden sprite, made on first use.
-	private UISprite hidden (string name)
+	// A part the frame does not have: a hidden widget, made on first use.
+	private T hidden<T> (string name) where T : UIWidget
 	{
 		Transform t = transform.Find (name);
 		if (t != null)
-			return t.GetComponent<UISprite> ();
-		UISprite s = UICreate.createUISprite (gameObject, name);
+			return t.GetComponent<T> ();
+		T s = NGUITools.AddWidget<T> (gameObject);
+		s.name = name;
 		s.gameObject.SetActive (false);
 		return s;
 	}
