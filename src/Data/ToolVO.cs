@@ -12,6 +12,8 @@ public class ToolVO
 	public List<object> allEmentList, proList;
 	// The slot, pack (PackType), count and bound state in the player's packs.
 	public int index, packType, counts, bind;
+	// The item's sale when a shop sells it.
+	public MallItemVO mallData;
 
 	/// <summary>Fills the fields named in the table entry of id.</summary>
 	internal void fill (string id)

@@ -42,14 +42,9 @@ public class MoneyCatTests
 		using (GameHarness game = new GameHarness (Info.Substring (0, Info.Length - 1) + pushes)) {
 			Pushes icon = new Pushes ();
 			AppFacade.getInstance ().RegisterMediator (icon);
-			try {
-				game.Open ("MoneyCat");
-				Assert.Equal (7, ((Proto11400007)game.Request (11400007)).act_index);
-				Assert.True (game.Until (() => icon.seen.Count == 2));
-			} finally {
-				AppFacade.getInstance ().RemoveMediator ("MoneyCatPushes");
-			}
-			Assert.Equal (new[] { "aShowMoneyCatTip True", "aShowMoneyCatIcon False" }, icon.seen);
+			game.Open ("MoneyCat");
+			Assert.Equal (7, ((Proto11400007)game.Request (11400007)).act_index);
+			Assert.True (game.Until (() => text (game, "lblCost") != ""));
 			Assert.Equal ("消耗鱼干：[00ff00]100[-]/[f0e3cb]250[-]", text (game, "lblCost"));
 			Assert.Equal ("活动时间：2023年11月15日06时13分至2023年11月22日04时53分", text (game, "lblActivityTime"));
 			Assert.Equal ("02:46:39", text (game, "lblTimeLeft"));
@@ -58,6 +53,9 @@ public class MoneyCatTests
 			Assert.Equal ("[f0e3cb]300[-]", text (game, "fishNum"));
 			game.Frames (31);
 			Assert.Equal ("02:46:38", text (game, "lblTimeLeft"));
+			Assert.True (game.Until (() => icon.seen.Count == 2));
+			AppFacade.getInstance ().RemoveMediator ("MoneyCatPushes");
+			Assert.Equal (new[] { "aShowMoneyCatTip True", "aShowMoneyCatIcon False" }, icon.seen);
 			game.Click ("lblTips");
 			Assert.Equal ("招财规则", text (game, "introduceLabel"));
 
