@@ -48,7 +48,11 @@ public class AppFacade : Facade
 		RegisterCommand("sGetSpinInfo", typeof(LuckySpinCommand));
 		RegisterCommand("sLottery", typeof(LuckySpinCommand));
 		RegisterCommand("sCloseSpinWindow", typeof(LuckySpinCommand));
+		RegisterCommand("sRechargeLuckyInfo", typeof(RechargeLuckyCommand));
+		RegisterCommand(GameCommand.S_SHOW_LUCKYSHOP, typeof(RechargeLuckyCommand));
+		RegisterCommand("sBuyShopItem", typeof(RechargeLuckyCommand));
 		RegisterProxy(new LuckySpinProxy());
+		RegisterProxy(new RechargeLuckyProxy());
 		// Cloak (PiFeng) and its carving
 		RegisterCommand("sPiFengInfo", typeof(PiFengCommand));
 		RegisterCommand("sUpgradePiFeng", typeof(PiFengCommand));

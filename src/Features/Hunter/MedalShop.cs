@@ -3,11 +3,12 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using Proto;
 
-/// <summary>An item of a shop list: its icon, coloured name and price (lucky points in the lucky shop, else the shop's own money).</summary>
+/// <summary>An item of a shop list: its icon, coloured name and price (lucky points in the lucky shop, else the shop's own money), how many of its limit were bought, and a buy button ("sBuyShopItem").</summary>
 public class HunterShopItem : DragListCell
 {
 	private ToolImage icon;
-	private UILabel lblName, lblPrice;
+	private UILabel lblName, lblPrice, lblBuyed;
+	private ShopItemVO vo;
 
 	protected override void createChildren()
 	{
@@ -17,13 +18,21 @@ public class HunterShopItem : DragListCell
 		lblName.name = "lblName";
 		lblPrice = UICreate.createLabel(gameObject, "", -40, -10, 180, 30, 20);
 		lblPrice.name = "lblPrice";
+		lblBuyed = UICreate.createLabel(gameObject, "", -40, -40, 180, 30, 20);
+		lblBuyed.name = "lblBuyed";
+		Button buy = UICreate.createButton(gameObject, LanUtil.getValue(111502), 0, -90);
+		buy.name = "btnBuy";
+		buy.onClick = go => AppFacade.getInstance().SendNotification("sBuyShopItem", vo);
 		base.createChildren();
 	}
 
 	protected override void setData(object data)
 	{
-		ShopItemVO vo = (ShopItemVO)data;
+		vo = (ShopItemVO)data;
+		if (vo.url == null)
+			vo.fill(vo.id);
 		icon.Value = vo;
+		lblBuyed.text = vo.maxBuyCount > 0 ? vo.buyed_counts + "/" + vo.maxBuyCount : "";
 		lblName.text = ToolUtil.getItemNameWithColor(vo);
 		lblPrice.text = (vo.shopType.ToString() == ShopConfig.LUCKY_PRICE ? vo.lucky_price : vo.goldPrice).ToString();
 	}

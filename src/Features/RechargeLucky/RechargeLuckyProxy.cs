@@ -1,0 +1,106 @@
+using PureMVC.Patterns;
+using Proto;
+
+/// <summary>The recharge lottery's info and the lucky-points shop: requests, and replies as notifications.</summary>
+public class RechargeLuckyProxy : Proxy
+{
+	public new const string NAME = "RechargeLuckyProxy";
+	IConnection con;
+
+	public RechargeLuckyProxy() : base(NAME)
+	{
+		con = ConnectionManager.getConnection("default");
+		MsgUtil.addEventListener("50100043", rRechargeLuckyInfo);
+		MsgUtil.addEventListener("51400014", rShowLuckyShop);
+		MsgUtil.addEventListener("51400015", rBuyLuckyShop);
+	}
+
+	public void sRechargeLuckyInfo() { con.sendMsg(new BaseCmd(10100043)); }
+
+	public void sShowLuckyShop() { con.sendMsg(new BaseCmd(11400014)); }
+
+	public void sBuyLuckyShop(int id) { con.sendMsg(new Proto11400015 { id = id, count = 1 }); }
+
+	void rRechargeLuckyInfo(object o)
+	{
+		ByteCode bc = (ByteCode)o;
+		// The activity is on while the server answers its info; an error reply means it is over.
+		RechargeLuckyUtil.showRechargeLucky = bc.getErrorCode() == 0;
+		if (bc.getErrorCode() == 0)
+			SendNotification("rRechargeLuckyInfo", MsgUtil.unSerialize(bc.getBody(), typeof(Proto50100043)));
+	}
+
+	void rShowLuckyShop(object o)
+	{
+		ByteCode bc = (ByteCode)o;
+		if (bc.getErrorCode() == 0)
+			SendNotification("rShowLuckyShop", MsgUtil.unSerialize(bc.getBody(), typeof(Proto51400014)));
+	}
+
+	void rBuyLuckyShop(object o)
+	{
+		ByteCode bc = (ByteCode)o;
+		if (bc.getErrorCode() == 0)
+			SendNotification("rBuyLuckyShop", MsgUtil.unSerialize(bc.getBody(), typeof(Proto51400015)));
+	}
+}
+
+/// <summary>Routes the recharge lottery's and lucky shop's requests to RechargeLuckyProxy.</summary>
+public class RechargeLuckyCommand : SimpleCommand
+{
+	public override void Execute(PureMVC.Interfaces.INotification notification)
+	{
+		RechargeLuckyProxy proxy = Facade.RetrieveProxy(RechargeLuckyProxy.NAME) as RechargeLuckyProxy;
+		switch (notification.Name)
+		{
+			case "sRechargeLuckyInfo": proxy.sRechargeLuckyInfo(); break;
+			case GameCommand.S_SHOW_LUCKYSHOP: proxy.sShowLuckyShop(); break;
+			case "sBuyShopItem":
+				ShopItemVO vo = notification.Body as ShopItemVO;
+				if (vo.shopType.ToString() == ShopConfig.LUCKY_PRICE) proxy.sBuyLuckyShop(int.Parse(vo.id));
+				break;
+		}
+	}
+}
+
+/// <summary>Whether the recharge lottery is on: its info reply turns it on, an error reply off.</summary>
+public static class RechargeLuckyUtil
+{
+	public static bool showRechargeLucky;
+}
+
+public class RechargeLuckyMediator : PureMVC.Patterns.Mediator
+{
+	public new const string NAME = "RechargeLuckyMediator";
+
+	public RechargeLuckyMediator(object view) : base(NAME, view) { }
+
+	public override System.Collections.Generic.IList<string> ListNotificationInterests()
+	{
+		return new[] { "rRechargeLuckyInfo" };
+	}
+
+	public override void HandleNotification(PureMVC.Interfaces.INotification notification)
+	{
+		(ViewComponent as RechargeLuckyWindow).setData(notification.Body as Proto50100043);
+	}
+}
+
+public class LuckyShopMediator : PureMVC.Patterns.Mediator
+{
+	public new const string NAME = "LuckyShopMediator";
+
+	public LuckyShopMediator(object view) : base(NAME, view) { }
+
+	public override System.Collections.Generic.IList<string> ListNotificationInterests()
+	{
+		return new[] { "rShowLuckyShop", "rBuyLuckyShop" };
+	}
+
+	public override void HandleNotification(PureMVC.Interfaces.INotification notification)
+	{
+		LuckyShopWindow view = ViewComponent as LuckyShopWindow;
+		if (notification.Name == "rShowLuckyShop") view.SetData(notification.Body);
+		else view.SetItemMoney(notification.Body);
+	}
+}
