@@ -169,7 +169,7 @@ public class GodRingPanel : MonoBehaviour
 	{
 		this.data = data;
 
-		lblSkillTips.text = "当前等阶效果：" + GodRingUtil.getSkillDesc(data);
+		lblSkillTips.text = "当前等阶效果：" + GodRingUtil.getSkillDesc(data, true);
 		// The next-level effect line is shown only while the last digit of the id is below MAX_LVL
 		// / 10 - 1; e.g. with MAX_LVL 100 that means id digits 0 to 8.
 		if (data.id % 10 < MAX_LVL / 10 - 1)

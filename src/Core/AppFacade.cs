@@ -42,5 +42,10 @@ public class AppFacade : Facade
 		RegisterProxy(new PropSaleProxy());
 		RegisterProxy(new RebateProxy());
 		RegisterProxy(new SpanRankProxy());
+
+		// God ring
+		foreach (string n in new[] { "sGodRingInfo", "selectUpgradeGodRingWay", "sUpgradeGodRing", "sWearGodRing" })
+			RegisterCommand(n, typeof(GodRingCommand));
+		RegisterProxy(new GodRingProxy());
 	}
 }

@@ -82,8 +82,17 @@ namespace Proto
 	public class Proto51403301
 	{
 		[ProtoMember(1)] public List<int> ring_id = new List<int>();
+		[ProtoMember(2)] public List<ProtoGodRing> ring_info = new List<ProtoGodRing>();
 	}
-	[ProtoContract] public class Proto51403303 { }
+	[ProtoContract] public class Proto51403303 { [ProtoMember(1)] public ProtoGodRing ring_info; }
+	[ProtoContract]
+	public class ProtoGodRing
+	{
+		[ProtoMember(1)] public int id;
+		[ProtoMember(2)] public int level;
+		[ProtoMember(3)] public int process;
+		[ProtoMember(4)] public int select;
+	}
 	[ProtoContract]
 	public class Proto51403401
 	{
