@@ -47,5 +47,9 @@ public class AppFacade : Facade
 		foreach (string n in new[] { "sGodRingInfo", "selectUpgradeGodRingWay", "sUpgradeGodRing", "sWearGodRing" })
 			RegisterCommand(n, typeof(GodRingCommand));
 		RegisterProxy(new GodRingProxy());
+
+		// Heart method
+		foreach (string n in new[] { "sHeartInfo", "sUpgradeHeart", "sHeartSkillInfo", "sUpgradeHeartSkill" })
+			RegisterCommand(n, typeof(HeartCommand));
 	}
 }
