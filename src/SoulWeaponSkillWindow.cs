@@ -191,7 +191,7 @@ public class SoulWeaponSkillWindow : Window {
 
         // A locked skill shows its unlock hint image where the button would be.
         if (!active) {
-            var headAB = UICreate.createUIAtlasSimpleBg(content, UrlManager.ModuleAtlasPath("heart", "lbl" + (index + 1), "uiatlas"), 307, -250);
+            var headAB = UICreate.createUIAtlasSimpleBg(content, UrlManager.ModuleAtlasPath("soulweapon", "lbl" + (index + 1), "uiatlas"), 307, -250);
             headAB.depth = 2;
             cleanList.Add(headAB);
         }

@@ -81,9 +81,7 @@ public class SoulWeaponWindow : Window {
         foreach (var item in skillList)
             item.dispose();
         skillList.Clear();
-        // The mediator removed here is named "MECompoundMediator", not the one registered in
-        // OnStart.
-        AppFacade.getInstance().RemoveMediator("MECompoundMediator");
+        AppFacade.getInstance().RemoveMediator(SoulWeaponMediator.NAME);
         LoadManager.getInstance().removeResource(UrlManager.ModelPath("masterpiece", "uiatlas"));
         LoadManager.getInstance().removeResource(UrlManager.ModelPath("heart", "uiatlas"));
         LoadManager.getInstance().removeResource(UrlManager.ModelPath("soulweapon", "uiatlas"));

@@ -51,5 +51,10 @@ public class AppFacade : Facade
 		// Heart method
 		foreach (string n in new[] { "sHeartInfo", "sUpgradeHeart", "sHeartSkillInfo", "sUpgradeHeartSkill" })
 			RegisterCommand(n, typeof(HeartCommand));
+
+		// Soul weapon
+		foreach (string n in new[] { "sSoulWeaponInfo", "sSoulWeaponSkillInfo", "sSoulWeaponSkillUpgrade" })
+			RegisterCommand(n, typeof(SoulWeaponCommand));
+		RegisterProxy(new SoulWeaponProxy());
 	}
 }

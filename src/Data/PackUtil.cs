@@ -158,8 +158,13 @@ public static class ItemDetailUtil
 	}
 }
 
-/// <summary>Red-dot states by tip id, as the server sends them (0: none).</summary>
+/// <summary>Red-dot states by tip id, as the server sends them (0: none, also for an id not sent).</summary>
 public static class TipsIconVo
 {
-	public static Dictionary<int, int> tipsStatue = new Dictionary<int, int> ();
+	public static TipsStatue tipsStatue = new TipsStatue ();
+}
+
+public class TipsStatue : Dictionary<int, int>
+{
+	public new int this [int id] { get { int v; TryGetValue (id, out v); return v; } set { base [id] = value; } }
 }

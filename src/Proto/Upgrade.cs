@@ -19,6 +19,8 @@ namespace Proto
 	[ProtoContract] public class Proto11403102 { [ProtoMember(1)] public int auto_buy; }
 	[ProtoContract] public class Proto11403103 { [ProtoMember(1)] public int skil_id; }
 	[ProtoContract] public class Proto11403104 { [ProtoMember(1)] public int skill_id; }
+	[ProtoContract] public class Proto11403403 { [ProtoMember(1)] public int skill_id; }
+	[ProtoContract] public class Proto11403404 { [ProtoMember(1)] public int skill_id; }
 	[ProtoContract]
 	public class Proto11403302
 	{
