@@ -145,16 +145,14 @@ public class SacrificeInfoPanel : MonoBehaviour {
 				} else {
 					bool a = true;
 					// Shows the prompt when no choice is stored for this key, or when the stored
-					// value is true.
-					if(!NoMoreTipsWindow.tipsDic2.TryGetValue("SacrificeBindGoldNotEnough", out a) || a)
+					// value is false; "don't show again" sends at once.
+					if(!NoMoreTipsWindow.tipsDic2.TryGetValue("SacrificeBindGoldNotEnough", out a) || !a)
 					{
-						// The formatted shortfall is overwritten with an empty string on the next
-						// line, so the popup text is empty.
 						string str = string.Format(LanUtil.getValue(102215), SacrificeUtil.normal_consume - PlayerData.getInstance().data.moneyData.bind_gold);
-						str= "";
 						NoMoreTipsWindow.boxShow = true;
 						NoMoreTipsWindow.showPopup ("SacrificeBindGoldNotEnough", str, (NoMoreTipsWindow.OKCallback)this.SendNormalSacrificeRequest,null, LanUtil.getValue (100205) ,LanUtil.getValue(102216));
 					}
+					else SendNormalSacrificeRequest();
 				}
 		} else {
 			AudioManager.play("zhuhun",false);

@@ -56,5 +56,10 @@ public class AppFacade : Facade
 		foreach (string n in new[] { "sSoulWeaponInfo", "sSoulWeaponSkillInfo", "sSoulWeaponSkillUpgrade" })
 			RegisterCommand(n, typeof(SoulWeaponCommand));
 		RegisterProxy(new SoulWeaponProxy());
+
+		// Sacrifice
+		RegisterCommand("sSacrificeBallInfoReq", typeof(SacrificeCommand));
+		RegisterCommand("sSacrificeResultInfoReq", typeof(SacrificeCommand));
+		RegisterProxy(new SacrificePorxy());
 	}
 }
