@@ -229,7 +229,7 @@ public class InstrumentSealWindow : Window {
 		sealLv = (int)a ["sealLv"];
 		// The quality value picks a color code from the table, and the level is wrapped in that
 		// color markup.
-		string quality = string.Format ("[{0}]Lv." + sealLv.ToString () + "[-]", InstrumentUtil.QuasInt [(int)a ["quality"]]);
+		string quality = string.Format ("[{0}]Lv." + sealLv.ToString () + "[-]", InstrumentUtil.QuasInt [qualityIndex]);
 		lblSealLv.text = LanUtil.getValue (112021) + quality;
 		Hashtable sealConfig = InstrumentUtil.getSealConfig (type, sealLv, qualityIndex);
 

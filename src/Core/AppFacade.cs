@@ -61,5 +61,10 @@ public class AppFacade : Facade
 		RegisterCommand("sSacrificeBallInfoReq", typeof(SacrificeCommand));
 		RegisterCommand("sSacrificeResultInfoReq", typeof(SacrificeCommand));
 		RegisterProxy(new SacrificePorxy());
+
+		// Instrument
+		foreach (string n in new[] { GameCommand.S_INSTRUMENT_INFO, GameCommand.S_INSTRUMENT_SMELT, GameCommand.S_INSTRUMENT_SEAL, GameCommand.S_INSTRUMENT_WEAR, GameCommand.SHOW_INSTRUMENT_NEW })
+			RegisterCommand(n, typeof(InstrumentCommand));
+		RegisterProxy(new InstrumentProxy());
 	}
 }

@@ -109,7 +109,7 @@ namespace Proto
 		[ProtoMember(2)] public int skill_level;
 		[ProtoMember(3)] public int cost_item;
 	}
-	[ProtoContract] public class Proto51403802 { }
+	[ProtoContract] public class Proto51403802 { [ProtoMember(1)] public ProtoMagicAppliancesInfo info; }
 	[ProtoContract]
 	public class Proto51403803
 	{
@@ -164,5 +164,8 @@ namespace Proto
 		[ProtoMember(1)] public int type;
 		[ProtoMember(2)] public List<int> additionals = new List<int>();
 		[ProtoMember(3)] public int quality;
+		[ProtoMember(4)] public int seal_lv;
+		[ProtoMember(5)] public int seal_process;
+		[ProtoMember(6)] public int smelt_lv;
 	}
 }
