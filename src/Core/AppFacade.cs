@@ -66,5 +66,10 @@ public class AppFacade : Facade
 		foreach (string n in new[] { GameCommand.S_INSTRUMENT_INFO, GameCommand.S_INSTRUMENT_SMELT, GameCommand.S_INSTRUMENT_SEAL, GameCommand.S_INSTRUMENT_WEAR, GameCommand.SHOW_INSTRUMENT_NEW })
 			RegisterCommand(n, typeof(InstrumentCommand));
 		RegisterProxy(new InstrumentProxy());
+
+		// Mount
+		foreach (string n in new[] { "sGetMountInfo", "sSitonMount", "sGetOffMount", "sChooseMount", "sMountEvolution", "S_PANEL_MONEY", "sGetMounIllusion", "sSelectMountIllusion", "sRelieveMountIllusion" })
+			RegisterCommand(n, typeof(MountCommand));
+		RegisterProxy(new MountProxy());
 	}
 }
