@@ -43,8 +43,14 @@ public class GodRingWindow : Window
 		btnWear.name = "btnWear";
 		btnWear.onClick = wear;
 		btnWear.gameObject.SetActive(false);
-		AppFacade.getInstance().SendNotification("sGodRingInfo");
 		AppFacade.getInstance().RegisterMediator(new GodRingMediator(this));
+		// Asked after this frame, so the reply finds the panels started.
+		Invoke("requestInfo", 0);
+	}
+
+	private void requestInfo()
+	{
+		AppFacade.getInstance().SendNotification("sGodRingInfo");
 	}
 
 	public void showUpgradePanel(bool show)

@@ -28,8 +28,14 @@ public class HeartWindow : Window
 			UIEventListener.Get(s.gameObject).onClick = go => openSkill(n);
 			skills.Add(s);
 		}
-		AppFacade.getInstance().SendNotification("sHeartInfo");
 		AppFacade.getInstance().RegisterMediator(new HeartMediator(this));
+		// Asked after this frame, so the reply finds the panel started.
+		Invoke("requestInfo", 0);
+	}
+
+	private void requestInfo()
+	{
+		AppFacade.getInstance().SendNotification("sHeartInfo");
 	}
 
 	private bool active(int i)

@@ -112,7 +112,7 @@ public class SoulWeaponPropertyPanel : MonoBehaviour
 	private static readonly float[] weights = { 1 / 50f, 1, 1, 1, 1, 2, 2 };
 	private UILabel lblForce, lblProp;
 
-	void Start()
+	void Awake()
 	{
 		lblForce = UICreate.createLabel(gameObject, "", -17, -46, 100, 30, 28);
 		lblForce.name = "lblForce";
