@@ -22,11 +22,11 @@ public class HeartWindow : Window
 		for (int i = 0; i < skillIds.Length; i++)
 		{
 			int n = i;
-			UIAtlasSimpleBg s = UICreate.createUIAtlasSimpleBg(content, UrlManager.ModuleAtlasPath("heart", "s" + (i + 1) + "g", "uiatlas"), 170 + i * 120, -448, 90, 90);
-			s.name = "skill" + i;
-			s.gameObject.AddComponent<BoxCollider>().size = new Vector3(90, 90);
-			UIEventListener.Get(s.gameObject).onClick = go => openSkill(n);
-			skills.Add(s);
+			GameObject icon = UICreate.createGameObject(content, 170 + i * 120, -448);
+			icon.name = "skill" + i;
+			icon.AddComponent<BoxCollider>().size = new Vector3(90, 90);
+			UIEventListener.Get(icon).onClick = go => openSkill(n);
+			skills.Add(UICreate.createUIAtlasSimpleBg(icon, UrlManager.ModuleAtlasPath("heart", "s" + (i + 1) + "g", "uiatlas"), 0, 0, 90, 90));
 		}
 		AppFacade.getInstance().RegisterMediator(new HeartMediator(this));
 		// Asked after this frame, so the reply finds the panel started.
