@@ -62,12 +62,13 @@ namespace AssemblyCSharp
 	{
 		public static RolePlayer player { get { return RolePlayer.getInstance (); } }
 		public static ThingContainer thingContainer = new ThingContainer ();
-		public static MainPanel mainPanel;
+		public static MainPanel mainPanel { get { return MainPanel.Instance; } }
 		private static Collider mapClick;
 		// The map's click catcher; shut while a window must not let clicks reach the map.
 		public static Collider mapClickCollider {
 			get { return mapClick != null ? mapClick : mapClick = new GameObject ("mapClick").AddComponent<BoxCollider> (); }
 		}
+		// The screen's width in UI units; with no screen, the 1136 the UI is laid out for.
 		public static int fullScreenWidth = 1136;
 		// A story scene is playing.
 		public static bool isDramaing;
