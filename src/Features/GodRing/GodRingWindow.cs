@@ -23,7 +23,7 @@ public class GodRingWindow : Window
 	private Dictionary<GodRingData, int> bagSlots = new Dictionary<GodRingData, int>();
 	private List<Button> ringBtns = new List<Button>();
 	private GodRingData curr;
-	private bool upgrading;
+	private bool upgrading, asked;
 
 	public static GodRingWindow getInstance()
 	{
@@ -50,6 +50,7 @@ public class GodRingWindow : Window
 
 	private void requestInfo()
 	{
+		asked = true;
 		AppFacade.getInstance().SendNotification("sGodRingInfo");
 	}
 
@@ -68,6 +69,9 @@ public class GodRingWindow : Window
 	/// <summary>The worn rings of the reply, then the rings in the bag; selects selectId, else the ring shown before, else the first.</summary>
 	internal void setData(Proto51403301 msg)
 	{
+		// An answer to another's request (the new-ring prompt's) may come before the panels start: this window's own follows.
+		if (!asked)
+			return;
 		int id = selectId != 0 ? selectId : curr != null ? curr.id : 0;
 		selectId = 0;
 		rings.Clear();
