@@ -40,6 +40,7 @@ public class SacrificeTests
 			// The first orb's flying effect comes after half a second.
 			Assert.True(h.Until(() => h.Find("Jisi_firespirit") != null));
 			h.Click("watersoul02");
+			Assert.True(h.Until(() => h.Received(11403601) == 2));
 			Assert.Equal(2, ((Proto11403601)h.Request(11403601)).index);
 			Assert.True(h.Until(() => GodRingTests.text(h, "AwardLabel") == "奖励：[00b4ff]水灵珠[-]"));
 			Assert.True(h.Until(() => h.Find("Jisi_watersoul") != null));
