@@ -54,6 +54,8 @@ public class GameServer
 			}
 		}
 		catch (SocketException) { }
+		// Stop() between two accepts.
+		catch (InvalidOperationException) { }
 	}
 
 	void serve(TcpClient c)
