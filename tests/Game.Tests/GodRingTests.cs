@@ -126,7 +126,7 @@ public class GodRingTests
 			h.Click("GodRingPanel/btnUpgrade");
 			Assert.True(h.Until(() => text(h, "GodRingUpgradePanel/lblLvl") == "神戒等级：[ffcc00]100"));
 			Assert.Null(h.Find("GodRingUpgradePanel/btnUpgrade"));
-			Assert.Contains("已达最高级", texts(h, "GodRingUpgradePanel"));
+			Assert.Contains(LanUtil.getValue(110959), texts(h, "GodRingUpgradePanel"));
 		}
 	}
 }
