@@ -35,7 +35,7 @@ public class HeartTests
 			Assert.Contains("消耗：[c800ff]心法果[-]×[ff0000]3[-]", texts);
 			Assert.Contains("3000", texts);
 			Assert.Contains("300/1000", texts);
-			Assert.Equal("生命：100\n攻击：10\n防御：0\n暴击：0\n韧性：0\n命中：0\n闪避：0[-]", GodRingTests.text(h, "HeartPropertyPanel/lblProp"));
+			Assert.Equal("生命：100\n攻击：10\n防御：0\n暴击：0\n抗暴：0\n命中：0\n闪避：0[-]", GodRingTests.text(h, "HeartPropertyPanel/lblProp"));
 			Assert.Equal("[00ff00]+8", GodRingTests.text(h, "lblNextProp"));
 			Assert.Equal(new[] { 3, 3, 0, 0, 0, 0, 0, 0, 0, 0 }, stars(h).Select(s => s[s.Length - 1] - '0'));
 			Assert.Equal(1, h.Received(11403101));

@@ -20,7 +20,7 @@ public class InstrumentVO : ToolVO
 /// The five instruments (types 1-5, one per card index) as the last info gave them, and the
 /// "instrument" config: per type its name, model and unlock level; its seal levels by type, quality and level.
 /// </summary>
-public static class InstrumentUtil
+public partial class InstrumentUtil
 {
 	/// <summary>Quality colours, by quality - 1.</summary>
 	public static readonly string[] QuasInt = { "00ff00", "00b4ff", "c800ff", "ff9600" };
