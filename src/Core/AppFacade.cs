@@ -63,6 +63,39 @@ public class AppFacade : Facade
 		RegisterCommand("sSpoorIllusionInfo", typeof(SpoorCommand));
 		RegisterCommand("sSetSpoorIllusion", typeof(SpoorCommand));
 		RegisterProxy(new SpoorProxy());
+		// Red envelopes
+		foreach (string n in new[] { "sOpenRedEnvelope", "sNatchRedEnvelope", "sOpenRedEnvelopeRecord", "sRedEnvelopeDetail", "sCloseRedEnvelope" })
+			RegisterCommand(n, typeof(RedEnvelopeCommand));
+		RegisterProxy(new RedEnvelopeProxy());
+		// First recharge, love gift and login gifts
+		RegisterCommand("sGetChargeInfo", typeof(FirstChargeCommand));
+		RegisterCommand("sGetChargeAward", typeof(FirstChargeCommand));
+		RegisterCommand("sLoginGiftInfo", typeof(LoginGiftCommand));
+		RegisterCommand("sGetLoginGift", typeof(LoginGiftCommand));
+		RegisterProxy(new FirstChargeProxy());
+		RegisterProxy(new LoginGiftProxy());
+		// Exchange experience for cultivation
+		foreach (string n in new[] { "sEnterExchange", "sDoExchange", "sQuickBuy", "sEnterChangeLife" })
+			RegisterCommand(n, typeof(ExchangeCommand));
+		RegisterProxy(new ExchangeProxy());
+		// Hunter activity and the medal shop
+		RegisterCommand(GameCommand.S_ENTER_HUNTER, typeof(HunterCommand));
+		RegisterProxy(new HunterProxy());
+		// Dungeons: magic tower, pickers, teams, HUD pushes.
+		RegisterCommand("sGetWindowInfo", typeof(MagicTowerCommand));
+		RegisterCommand("sFuBenTeam", typeof(MagicTowerCommand));
+		RegisterCommand("sSavePeople", typeof(MagicTowerCommand));
+		RegisterCommand("sExchallengeFuben", typeof(FuBenCommand));
+		RegisterCommand("sFubenTeamStart", typeof(FuBenCommand));
+		RegisterCommand("sFubenInfo", typeof(FuBenCommand));
+		RegisterCommand("sFubenMopup", typeof(FuBenCommand));
+		RegisterCommand("sFubenResponseTeam", typeof(FuBenCommand));
+		RegisterCommand("sEnterFieldFuben", typeof(FuBenCommand));
+		RegisterCommand("sFubenExit", typeof(FuBenCommand));
+		RegisterCommand("sFubenBuyStrength", typeof(FuBenCommand));
+		RegisterCommand("sFiveSelectProperty", typeof(FuBenCommand));
+		RegisterProxy(new MagicTowerProxy());
+		RegisterProxy(new FuBenProxy());
 		// God ring
 		foreach (string n in new[] { "sGodRingInfo", "selectUpgradeGodRingWay", "sUpgradeGodRing", "sWearGodRing" })
 			RegisterCommand(n, typeof(GodRingCommand));
