@@ -134,7 +134,7 @@ public partial class InstrumentUtil
 		return force * 2;
 	}
 
-	/// <summary>The instrument items in the bag.</summary>
+	/// <summary>The instrument items in the bag, by slot.</summary>
 	public static List<InstrumentVO> getBagItems()
 	{
 		List<InstrumentVO> list = new List<InstrumentVO>();
@@ -142,6 +142,7 @@ public partial class InstrumentUtil
 		foreach (ToolVO vo in PackListUtil.getInstance().getDataProvides(Const.PackType.bag).Values)
 			if (vo.type == itemType)
 				list.Add(InstrumentVO.of(vo));
+		list.Sort((a, b) => a.index - b.index);
 		return list;
 	}
 }
