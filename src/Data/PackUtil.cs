@@ -168,10 +168,10 @@ public static class ItemDetailUtil
 /// <summary>Red-dot states by tip id, as the server sends them (0: none, also for an id not sent).</summary>
 public static class TipsIconVo
 {
-	public static TipsStatue tipsStatue = new TipsStatue ();
-}
+	public class Statue : Dictionary<int, int>
+	{
+		public new int this [int id] { get { int v; TryGetValue (id, out v); return v; } set { base [id] = value; } }
+	}
 
-public class TipsStatue : Dictionary<int, int>
-{
-	public new int this [int id] { get { int v; TryGetValue (id, out v); return v; } set { base [id] = value; } }
+	public static Statue tipsStatue = new Statue ();
 }
