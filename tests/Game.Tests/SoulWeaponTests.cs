@@ -36,7 +36,7 @@ public class SoulWeaponTests
 			{
 				// Level 2: health 1400, attack 140, defence 70, crit 20, toughness 10.
 				Assert.Equal("生命：1400\n攻击：140\n防御：70\n暴击：20\n抗暴：10\n命中：0\n闪避：0", GodRingTests.text(h, "soulweaponPropertyPanel/lblProp"));
-				Assert.Equal("一转二", GodRingTests.text(h, "soulweaponModel/lvLabel"));
+				Assert.Equal("一阶二星", GodRingTests.text(h, "soulweaponModel/lvLabel"));
 				Assert.NotNull(h.Find("soulweaponModel/soulweapon01"));
 				Assert.NotNull(h.Find("s1/tipsSprite"));
 				// Skill 2 is at its top level, so its dot stays off.
