@@ -35,6 +35,7 @@ public class FactionVsRankWindow : Window
 		lstRank.setCell<FactionRankListCell>(32, 562, 1,1, 0);
 		lstRank.setLocation(308, -134, 0);
 		lstRank.isNeedToLoadNextData = true;
+		lstRank.autoRefreshNextPageCallBack = refreshCallBack;
 		lstRank.setAutoRefreshPos(211,-421);
 		lstRank.depth = PopupUtil.z+1;
 		// The first page is requested for FactionVSData.areaId.
@@ -47,15 +48,16 @@ public class FactionVsRankWindow : Window
 		for (int i = 0; i < data.rank_list.Count; i++)
 			lt.Add(data.rank_list[i]);
 
-		lstRank.setListData(lt);
+		if (lstRank.list.items.Count == 0) lstRank.setListData(lt);
+		else lstRank.addNewData(lt);
         // Dragging is enabled only past nine rows.
         lstRank.dragable(lt.Count > 9);
 	}
 
 	public void refreshCallBack()
 	{
-		// Paging requests pass 1, not the area id used by the first request.
-		AppFacade.getInstance().SendNotification("sFactionWorthRank",1);
+		// Without an area id: the next page of the same area.
+		AppFacade.getInstance().SendNotification("sFactionWorthRank");
 	}
 	
 	public override void destroy ()

@@ -5,7 +5,7 @@ using Proto;
 using AssemblyCSharp;
 
 /// <summary>
-/// Handles the peak record under its own name, so it can be registered alongside
+/// Handles the guild record under its own name, so it can be registered alongside
 /// FactionVsRecordMediator; it feeds the same window type.
 /// </summary>
 public class FactionVsRecordMediator2 : PureMVC.Patterns.Mediator
@@ -21,7 +21,7 @@ public class FactionVsRecordMediator2 : PureMVC.Patterns.Mediator
     override public IList<string> ListNotificationInterests()
     {
         List<string> l = new List<string>();
-        l.Add("rPeakMyRecord");
+        l.Add("rFactionMyRecord");
         return l;
     }
 
@@ -32,7 +32,7 @@ public class FactionVsRecordMediator2 : PureMVC.Patterns.Mediator
 
         switch (notiName)
         {
-            case "rPeakMyRecord":
+            case "rFactionMyRecord":
                 view.setData(notiBody as Proto50401709);
                 break;
         }

@@ -43,5 +43,10 @@ public class AppFacade : Facade
 		RegisterProxy(new PropSaleProxy());
 		RegisterProxy(new RebateProxy());
 		RegisterProxy(new SpanRankProxy());
+
+		// Guild contest
+		foreach (string n in new[] { "sFactionBid", "sFactionMyBidInfo", "sFactionWorthRank", "sFactionScoreRank", "sFactionMyRecord", "sPeakBidTurns" })
+			RegisterCommand(n, typeof(FactionVsCommand));
+		RegisterProxy(new FactionVsProxy());
 	}
 }

@@ -52,6 +52,7 @@ public class GameWorld : MonoBehaviour
 		role.lvl = msg.lvl;
 		role.vipType = msg.vipType;
 		role.sceneId = msg.sceneId;
+		role.hp = msg.hp;
 		role.moneyData.copper = msg.copper;
 		role.moneyData.bind_coppper = msg.bind_coppper;
 		role.moneyData.gold = msg.gold;

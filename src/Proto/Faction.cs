@@ -33,12 +33,26 @@ namespace Proto
 		[ProtoMember(1)] public List<ProtoMilitaryExploit> military_exploits_list = new List<ProtoMilitaryExploit>();
 		[ProtoMember(2)] public int is_knockout;
 	}
+	[ProtoContract] public class Proto10401704 { [ProtoMember(1)] public int index; }
+	[ProtoContract]
+	public class Proto10401705
+	{
+		[ProtoMember(1)] public int turn;
+		[ProtoMember(2)] public long area_id;
+		[ProtoMember(3)] public long faction_id;
+		[ProtoMember(4)] public int num;
+		[ProtoMember(5)] public int bid_index;
+	}
+	[ProtoContract] public class Proto10401708 { [ProtoMember(1)] public int area_id; [ProtoMember(2)] public int page; }
 	[ProtoContract]
 	public class Proto50401704
 	{
 		[ProtoMember(1)] public int turn;
 		[ProtoMember(2)] public long id;
+		[ProtoMember(3)] public List<PTLeagueItem> league_list = new List<PTLeagueItem>();
+		[ProtoMember(4)] public List<int> bid_list = new List<int>();
 	}
+	[ProtoContract] public class Proto50401706 { [ProtoMember(1)] public List<ProtoTravelPeakBet> bet_list = new List<ProtoTravelPeakBet>(); }
 	[ProtoContract]
 	public class Proto50401707
 	{
@@ -49,8 +63,14 @@ namespace Proto
 	public class Proto50401708
 	{
 		[ProtoMember(1)] public List<PTLeagueItem> rank_list = new List<PTLeagueItem>();
+		[ProtoMember(2)] public long self;
 	}
-	[ProtoContract] public class Proto50401709 { }
+	[ProtoContract]
+	public class Proto50401709
+	{
+		[ProtoMember(1)] public List<PTLeagueItem> record_list = new List<PTLeagueItem>();
+		[ProtoMember(2)] public List<ProtoPromotRound> round_list = new List<ProtoPromotRound>();
+	}
 	[ProtoContract]
 	public class Proto80101506
 	{
@@ -96,6 +116,14 @@ namespace Proto
 	}
 	[ProtoContract] public class ProtoMilitaryExploit { }
 	[ProtoContract]
+	public class ProtoPromotRound
+	{
+		[ProtoMember(1)] public int promot_turns;
+		[ProtoMember(2)] public int fight_result;
+		[ProtoMember(3)] public List<ProtoPromotGame> games = new List<ProtoPromotGame>();
+	}
+	[ProtoContract] public class ProtoPromotGame { [ProtoMember(1)] public int turns; [ProtoMember(2)] public long result; }
+	[ProtoContract]
 	public class ProtoTeamer
 	{
 		[ProtoMember(1)] public int role_career;
@@ -103,9 +131,24 @@ namespace Proto
 		[ProtoMember(3)] public int role_level;
 		[ProtoMember(4)] public int role_force;
 	}
-	[ProtoContract] public class ProtoTopWarRank { }
+	[ProtoContract]
+	public class ProtoTopWarRank
+	{
+		[ProtoMember(1)] public int rank;
+		[ProtoMember(2)] public string role_name;
+		[ProtoMember(3)] public string faction_name;
+		[ProtoMember(4)] public int force;
+		[ProtoMember(5)] public int kill;
+		[ProtoMember(6)] public int score;
+	}
 	[ProtoContract] public class ProtoTravPeakWorth { }
-	[ProtoContract] public class ProtoTravelPeakBet { }
+	[ProtoContract]
+	public class ProtoTravelPeakBet
+	{
+		[ProtoMember(1)] public int turn;
+		[ProtoMember(2)] public string team_name;
+		[ProtoMember(3)] public int num;
+	}
 	[ProtoContract]
 	public class ProtoTravelTeam
 	{

@@ -18,5 +18,6 @@ namespace Proto
 		[ProtoMember(10)] public long gold;
 		[ProtoMember(11)] public long bind_gold;
 		[ProtoMember(12)] public long medal;
+		[ProtoMember(13)] public int hp;
 	}
 }

@@ -16,11 +16,11 @@ namespace AssemblyCSharp
 
 		public RolePlayer (ScData data) : base (data) { }
 
-		/// <summary>The logged-in role's player, put on the scene by its role id.</summary>
+		/// <summary>The logged-in role's player, put on the scene by its role id (again once the scene's objects are gone).</summary>
 		public static RolePlayer getInstance ()
 		{
 			RoleData role = PlayerData.getInstance ().data;
-			if (instance == null || instance.data.roleId != role.roleId) {
+			if (instance == null || instance.data.roleId != role.roleId || instance.self == null) {
 				instance = new RolePlayer (new AnData { roleId = role.roleId, kind = AnKind.USER });
 				ThingUtil.add (instance);
 			}

@@ -98,7 +98,7 @@ namespace AssemblyCSharp
 		public void stop ()
 		{
 			instance = null;
-			Destroy (gameObject);
+			DestroyImmediate (gameObject);
 		}
 	}
 }

@@ -16,6 +16,7 @@ public class UIWidget : MonoBehaviour
 	public float alpha { get { return color.a; } set { color.a = value; } }
 
 	public void SetDimensions (int w, int h) { width = w; height = h; }
+	public void SetDimensions (float w, float h, float z) { SetDimensions ((int)w, (int)h); }
 
 	public virtual void MakePixelPerfect () { }
 }
