@@ -48,5 +48,10 @@ public class AppFacade : Facade
 		foreach (string n in new[] { "sFactionBid", "sFactionMyBidInfo", "sFactionWorthRank", "sFactionScoreRank", "sFactionMyRecord", "sPeakBidTurns" })
 			RegisterCommand(n, typeof(FactionVsCommand));
 		RegisterProxy(new FactionVsProxy());
+
+		// Peak contest
+		foreach (string n in new[] { "sPeakMyBidInfo", "sPeakWorthRank", "sPeakMyRecord", "sPeakRequestList", "sPeakTeamInfo" })
+			RegisterCommand(n, typeof(PeakVsCommand));
+		RegisterProxy(new PeakVsProxy());
 	}
 }

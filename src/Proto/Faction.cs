@@ -18,7 +18,9 @@ namespace Proto
 		[ProtoMember(10)] public int left;
 		[ProtoMember(11)] public int occupy;
 	}
-	[ProtoContract] public class Proto50101505 { }
+	[ProtoContract] public class Proto10101510 { [ProtoMember(1)] public long team_id; }
+	[ProtoContract] public class Proto10101512 { [ProtoMember(1)] public int next; }
+	[ProtoContract] public class Proto50101505 { [ProtoMember(1)] public List<ProtoTravelTeam> team_list = new List<ProtoTravelTeam>(); }
 	[ProtoContract]
 	public class Proto50101510
 	{
@@ -26,7 +28,10 @@ namespace Proto
 		[ProtoMember(2)] public string team_name;
 		[ProtoMember(3)] public int team_force;
 		[ProtoMember(4)] public string server_name;
+		[ProtoMember(5)] public List<ProtoTeamer> teamer_list = new List<ProtoTeamer>();
 	}
+	[ProtoContract] public class Proto50101511 { [ProtoMember(1)] public List<ProtoTravelPeakBet> bet_list = new List<ProtoTravelPeakBet>(); }
+	[ProtoContract] public class Proto50101512 { [ProtoMember(1)] public List<ProtoTravPeakWorth> worth_list = new List<ProtoTravPeakWorth>(); }
 	[ProtoContract]
 	public class Proto50101520
 	{
@@ -78,6 +83,7 @@ namespace Proto
 		[ProtoMember(2)] public int knock_loss_times;
 		[ProtoMember(3)] public int left_knock_team;
 		[ProtoMember(4)] public int left_tick;
+		[ProtoMember(5)] public int is_enroll;
 	}
 	[ProtoContract]
 	public class Proto80101507
@@ -86,6 +92,15 @@ namespace Proto
 		[ProtoMember(2)] public int stop_turns;
 		[ProtoMember(3)] public int left_tick;
 		[ProtoMember(4)] public int is_start;
+	}
+	[ProtoContract]
+	public class Proto80101508
+	{
+		[ProtoMember(1)] public ProtoTravelTeam self_team;
+		[ProtoMember(2)] public ProtoTravelTeam attack_team;
+		[ProtoMember(3)] public List<ProtoTeamer> self_teamer_list = new List<ProtoTeamer>();
+		[ProtoMember(4)] public List<ProtoTeamer> attack_teamer_list = new List<ProtoTeamer>();
+		[ProtoMember(5)] public int left_tick;
 	}
 	[ProtoContract]
 	public class Proto80400322
@@ -114,7 +129,14 @@ namespace Proto
 		[ProtoMember(1)] public int left_time;
 		[ProtoMember(2)] public List<PTLeagueItem> league_list = new List<PTLeagueItem>();
 	}
-	[ProtoContract] public class ProtoMilitaryExploit { }
+	[ProtoContract]
+	public class ProtoMilitaryExploit
+	{
+		[ProtoMember(1)] public int turns;
+		[ProtoMember(2)] public string team_name;
+		[ProtoMember(3)] public int win;
+		[ProtoMember(4)] public int lose;
+	}
 	[ProtoContract]
 	public class ProtoPromotRound
 	{
@@ -141,7 +163,14 @@ namespace Proto
 		[ProtoMember(5)] public int kill;
 		[ProtoMember(6)] public int score;
 	}
-	[ProtoContract] public class ProtoTravPeakWorth { }
+	[ProtoContract]
+	public class ProtoTravPeakWorth
+	{
+		[ProtoMember(1)] public int rank;
+		[ProtoMember(2)] public string team_name;
+		[ProtoMember(3)] public int team_force;
+		[ProtoMember(4)] public int worth;
+	}
 	[ProtoContract]
 	public class ProtoTravelPeakBet
 	{

@@ -14,6 +14,8 @@ public class DragListCell : MonoBehaviour
 	public UIEventListener.VoidDelegate onClick;
 	public BoxCollider bgCollider;
 	public bool isSelected;
+	/// <summary>The item the cell shows.</summary>
+	public object data;
 
 	void Awake ()
 	{
@@ -32,6 +34,7 @@ public class DragListCell : MonoBehaviour
 
 	internal void show (object item)
 	{
+		data = item;
 		setData (item);
 	}
 

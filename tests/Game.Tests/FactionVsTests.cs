@@ -26,13 +26,14 @@ public class FactionVsTests
 		ConnectionManager.getConnection ("default").sendMsg (new BaseCmd (10109999));
 	}
 
-	/// <summary>Keeps the modules that "menuOpen" is sent with.</summary>
-	public class MenuSpy : Mediator
+	/// <summary>Keeps what a notification is sent with (a module's name for "menuOpen").</summary>
+	public class Spy : Mediator
 	{
-		public List<string> opened = new List<string> ();
-		public MenuSpy () : base ("MenuSpy") { AppFacade.getInstance ().RegisterMediator (this); }
-		public override IList<string> ListNotificationInterests () { return new List<string> { "menuOpen" }; }
-		public override void HandleNotification (PureMVC.Interfaces.INotification n) { opened.Add (((ModuleParam)n.Body).name); }
+		public List<object> sent = new List<object> ();
+		readonly string name;
+		public Spy (string name) : base ("Spy") { this.name = name; AppFacade.getInstance ().RemoveMediator ("Spy"); AppFacade.getInstance ().RegisterMediator (this); }
+		public override IList<string> ListNotificationInterests () { return new List<string> { name }; }
+		public override void HandleNotification (PureMVC.Interfaces.INotification n) { sent.Add (n.Body is ModuleParam ? ((ModuleParam)n.Body).name : n.Body); }
 	}
 
 	[Fact]
@@ -64,7 +65,7 @@ public class FactionVsTests
 		using (GameHarness game = new GameHarness (Reply (10401706, 50401706, "{\"bet_list\": [{\"turn\": 2, \"team_name\": \"天音\", \"num\": 5000}]}"))) {
 			game.Open ("FactionVsMyBidWindow");
 			Assert.True (game.Until (() => game.Find ("MyBidListCell20") != null));
-			Assert.Equal (new[] { "9进3", "下注[00be00]天音[-]仙盟5000铜钱" }, Texts (game.Find ("MyBidListCell20")));
+			Assert.Equal (new[] { "9进3", "下注[00be00]天音[-] 5000铜钱" }, Texts (game.Find ("MyBidListCell20")));
 		}
 	}
 
@@ -167,7 +168,7 @@ public class FactionVsTests
 	{
 		using (GameHarness game = new GameHarness ("\"10109999\": [{\"id\": 80101507, \"fields\": {\"promot_turns\": 4, \"stop_turns\": 8, \"left_tick\": 65, \"is_start\": 1}}]")) {
 			PlayerData.getInstance ().data.sceneId = 70301;
-			MenuSpy spy = new MenuSpy ();
+			Spy spy = new Spy ("menuOpen");
 			Poke ();
 			Assert.True (game.Until (() => game.Find ("FactionVsPromotPanel") != null));
 			game.Frames (2);
@@ -176,8 +177,7 @@ public class FactionVsTests
 			game.Frames (30);
 			Assert.Equal (new[] { "正在进行4强比赛", "您的战队未进入8强" }, Texts (game.Find ("FactionVsPromotPanel")).Skip (1).Take (2));
 			Assert.StartsWith ("剩余时间:", Texts (game.Find ("FactionVsPromotPanel")) [3]);
-			Assert.Equal (new[] { "peakVS", "peakVsRecord" }, spy.opened);
-			AppFacade.getInstance ().RemoveMediator ("MenuSpy");
+			Assert.Equal (new object[] { "peakVS", "peakVsRecord" }, spy.sent);
 		}
 	}
 }

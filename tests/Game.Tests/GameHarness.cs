@@ -78,6 +78,8 @@ public sealed class GameHarness : IDisposable
 
 	public void Dispose ()
 	{
+		// Open windows close as a player would close them, taking their mediators out of the facade.
+		AssemblyCSharp.NewBieUtil.closeAllWin ();
 		server.Stop ();
 		EngineLoop.Reset ();
 	}

@@ -23,13 +23,14 @@ public class ModuleConfig
 		{ "instrument", "InstrumentWindow" }, { "InstrumentSeal", "InstrumentSealWindow" },
 		{ "InstrumentSmelt", "InstrumentSmeltWindow" }, { "fuBenTeam", "FuBenTeamWindow" },
 		{ "fubenBuyWindow", "FubenBuyWindow" }, { "RecomFriendWindow", "RecomFriendWindow" },
-		{ "CompoundWindow", "CompoundWindow" },
+		{ "CompoundWindow", "CompoundWindow" }, { "peakVS", "PeakVsRequestWindow" },
+		{ "peakVsTeamInfo", "PeakVsTeamInfoWindow" },
 		// Other parts of the program: no window of theirs in src/ and none that src/ names.
 		{ "PayWindow", null }, { "friend", null }, { "BindGift", null }, { "BraveShop", null },
 		{ "QuartetTaskWindow", null }, { "test", null }, { "panicBuying", null }, { "mount", null },
 		{ "EquipResolve", null }, { "SpanLadder", null }, { "wingWindow", null }, { "cutePet", null },
-		{ "choosePetWindow", null }, { "chooseFlowerWindow", null }, { "peakVS", null },
-		{ "peakVsTeamInfo", null }, { "TreasurePreview", null }, { "TreasureStock", null },
+		{ "choosePetWindow", null }, { "chooseFlowerWindow", null },
+		{ "TreasurePreview", null }, { "TreasureStock", null },
 		{ "TreasureHuntPreview", null }, { "TreasureHuntStock", null }, { "RedEnvelopeRule", null },
 		{ "HunterRank", null }, { "HunterAward", null }, { "ItemDetail", null }, { "fubenOver", null },
 	};
