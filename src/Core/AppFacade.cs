@@ -44,6 +44,26 @@ public class AppFacade : Facade
 		RegisterProxy(new RebateProxy());
 		RegisterProxy(new SpanRankProxy());
 
+		// Shop and activity features (lucky spin, recharge lottery, lucky shop)
+		RegisterCommand("sGetSpinInfo", typeof(LuckySpinCommand));
+		RegisterCommand("sLottery", typeof(LuckySpinCommand));
+		RegisterCommand("sCloseSpinWindow", typeof(LuckySpinCommand));
+		RegisterProxy(new LuckySpinProxy());
+		// Cloak (PiFeng) and its carving
+		RegisterCommand("sPiFengInfo", typeof(PiFengCommand));
+		RegisterCommand("sUpgradePiFeng", typeof(PiFengCommand));
+		RegisterCommand("sWearPiFeng", typeof(PiFengCommand));
+		RegisterCommand("sPifengCarving", typeof(PiFengCommand));
+		RegisterProxy(new PifengProxy());
+
+		// Trail (Spoor) and its skins
+		RegisterCommand("sSpoorInfo", typeof(SpoorCommand));
+		RegisterCommand("sUpgradeSpoor", typeof(SpoorCommand));
+		RegisterCommand("sWearSpoor", typeof(SpoorCommand));
+		RegisterCommand("sSpoorIllusionInfo", typeof(SpoorCommand));
+		RegisterCommand("sSetSpoorIllusion", typeof(SpoorCommand));
+		RegisterProxy(new SpoorProxy());
+
 		// Guild contest
 		foreach (string n in new[] { "sFactionBid", "sFactionMyBidInfo", "sFactionWorthRank", "sFactionScoreRank", "sFactionMyRecord", "sPeakBidTurns" })
 			RegisterCommand(n, typeof(FactionVsCommand));
