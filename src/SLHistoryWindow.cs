@@ -61,6 +61,7 @@ public class SLHistoryWindow : Window{
 			cleanList[i] = null;
 		}
 		cleanList.Clear();
+		instance = null;
 		base.destroy();
 	}
 

@@ -288,8 +288,8 @@ public class SLMatchPanel : MonoBehaviour, ITabbed, ISetData {
 		lblLeftHonorTimes.text=LanUtil.getValue(112326)+selfMsg.honor_times;
 		// left_tick is decremented in the message itself, so the value on selfMsg counts down too.
 		lblLeftTime.text=LanUtil.getValue(112327)+TimeTransform.getInstance().transSeconds6(selfMsg.left_tick--);
-		// Every call adds this timer again. The repeat count is int.MaxValue, and it removes
-		// itself only when left_tick goes below 0.
+		// The repeat count is int.MaxValue, and it removes itself only when left_tick goes below 0.
+		FrameTimerManager.getInstance("default").remove(setLeftTime);
 		FrameTimerManager.getInstance("default").add(30,int.MaxValue,setLeftTime);
 	}
 	private void setLeftTime() {
@@ -310,6 +310,7 @@ public class SLMatchPanel : MonoBehaviour, ITabbed, ISetData {
 		// A match still pending when the panel goes away is cancelled on the server as well.
 		if(matchGroup.gameObject.activeSelf) AppFacade.getInstance().SendNotification("sSpanLadderCancelMatch");
 		FrameTimerManager.getInstance("default").remove(startMatch);
+		FrameTimerManager.getInstance("default").remove(setLeftTime);
 	}
 	
 	public bool isCreated() {

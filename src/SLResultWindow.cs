@@ -80,6 +80,8 @@ public class SLResultWindow : Window{
 		}
 		BG1 = null;
 		cleanList.Clear();
+		FrameTimerManager.getInstance().remove(setLabel);
+		instance = null;
 		base.destroy();
 	}
 	internal void showWindow(Proto80102001 msg){
@@ -122,11 +124,8 @@ public class SLResultWindow : Window{
 		// 0.
 		btnClose.setText(string.Format(LanUtil.getValue(112338),second--));
 		if(second < 0){
-			FrameTimerManager.getInstance().remove(setLabel);
-			// Guards against a window already destroyed by the close button while the timer was
-			// still firing.
-			if(this != null && gameObject != null)
-				destroy();
+			AppFacade.getInstance().SendNotification ("sFubenExit");
+			destroy();
 		}
 	}
 	

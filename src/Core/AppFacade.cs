@@ -73,5 +73,10 @@ public class AppFacade : Facade
 		foreach (string n in new[] { "sPeakMyBidInfo", "sPeakWorthRank", "sPeakMyRecord", "sPeakRequestList", "sPeakTeamInfo" })
 			RegisterCommand(n, typeof(PeakVsCommand));
 		RegisterProxy(new PeakVsProxy());
+
+		// Cross-server ladder
+		foreach (string n in new[] { "sSpanLadderMyInfo", "sSpanLadderRanking", "sSpanLadderMatch", "sSpanLadderCancelMatch", "sSpanLadderHistory", "sSpanLadderDrawAward" })
+			RegisterCommand(n, typeof(SpanLadderCommand));
+		RegisterProxy(new SpanLadderProxy());
 	}
 }

@@ -3,6 +3,8 @@ using ProtoBuf;
 
 namespace Proto
 {
+	[ProtoContract] public class Proto10102001 { [ProtoMember(1)] public int type; [ProtoMember(2)] public int page; }
+	[ProtoContract] public class Proto10102007 { [ProtoMember(1)] public int index; }
 	[ProtoContract]
 	public class Proto50102000
 	{
@@ -14,6 +16,7 @@ namespace Proto
 		[ProtoMember(6)] public int score;
 		[ProtoMember(7)] public int join;
 		[ProtoMember(8)] public int win;
+		[ProtoMember(9)] public List<ProtoLadderAward> awards = new List<ProtoLadderAward>();
 	}
 	[ProtoContract]
 	public class Proto50102001

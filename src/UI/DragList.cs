@@ -338,6 +338,7 @@ public class ButtonList : MonoBehaviour
 
 public interface ITabbed
 {
+	void init ();
 }
 
 public interface ISetData

@@ -237,9 +237,12 @@ namespace UnityEngine
 		/// <summary>Destroys every object and sets the clock back to zero (a fresh scene).</summary>
 		public static void Reset ()
 		{
-			foreach (GameObject go in roots.ToArray ())
+			// An OnDestroy may make a new root (a timer's ticker): it goes too.
+			while (roots.Count > 0) {
+				GameObject go = roots [0];
 				destroyNow (go);
-			roots.Clear ();
+				roots.Remove (go);
+			}
 			behaviours.Clear ();
 			pending.Clear ();
 			Time.time = 0;

@@ -24,11 +24,11 @@ public class ModuleConfig
 		{ "InstrumentSmelt", "InstrumentSmeltWindow" }, { "fuBenTeam", "FuBenTeamWindow" },
 		{ "fubenBuyWindow", "FubenBuyWindow" }, { "RecomFriendWindow", "RecomFriendWindow" },
 		{ "CompoundWindow", "CompoundWindow" }, { "peakVS", "PeakVsRequestWindow" },
-		{ "peakVsTeamInfo", "PeakVsTeamInfoWindow" },
+		{ "peakVsTeamInfo", "PeakVsTeamInfoWindow" }, { "SpanLadder", "SpanLadderWindow" },
 		// Other parts of the program: no window of theirs in src/ and none that src/ names.
 		{ "PayWindow", null }, { "friend", null }, { "BindGift", null }, { "BraveShop", null },
 		{ "QuartetTaskWindow", null }, { "test", null }, { "panicBuying", null }, { "mount", null },
-		{ "EquipResolve", null }, { "SpanLadder", null }, { "wingWindow", null }, { "cutePet", null },
+		{ "EquipResolve", null }, { "wingWindow", null }, { "cutePet", null },
 		{ "choosePetWindow", null }, { "chooseFlowerWindow", null },
 		{ "TreasurePreview", null }, { "TreasureStock", null },
 		{ "TreasureHuntPreview", null }, { "TreasureHuntStock", null }, { "RedEnvelopeRule", null },
