@@ -17,7 +17,7 @@ public class ConnectionManager
 {
 	static readonly Connection con = new Connection();
 
-	public static IConnection getConnection(string name)
+	public static IConnection getConnection(string name = "default")
 	{
 		return con;
 	}
@@ -84,3 +84,5 @@ namespace Net
 // Imported by files of src/ that use nothing from them.
 namespace cmd { }
 namespace LZ4 { }
+namespace Torbedex.Util { }
+namespace Data { }

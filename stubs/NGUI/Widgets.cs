@@ -128,4 +128,5 @@ public class UIPanel : MonoBehaviour
 	public Vector2 clipSoftness = new Vector2 (4, 4), clipOffset;
 
 	public Vector4 clipRange { get { return baseClipRegion; } set { baseClipRegion = value; } }
+	public void Refresh () { }
 }
