@@ -70,7 +70,7 @@ public class PeakVsTeamInfoWindow : Window
 	}
 
 	/// <summary>Hands "rPeakTeamDetail" to the window.</summary>
-	new class Mediator : PureMVC.Patterns.Mediator
+	class Mediator : PureMVC.Patterns.Mediator
 	{
 		public new const string NAME = "PeakVsTeamInfoMediator";
 

@@ -57,7 +57,7 @@ public class SpanLadderWindow : Window
 	}
 
 	/// <summary>Hands "rSpanLadder" to the window.</summary>
-	new class Mediator : PureMVC.Patterns.Mediator
+	class Mediator : PureMVC.Patterns.Mediator
 	{
 		public new const string NAME = "SpanLadderMediator";
 
