@@ -132,5 +132,17 @@ public class AppFacade : Facade
 		foreach (string n in new[] { "sGetMountInfo", "sSitonMount", "sGetOffMount", "sChooseMount", "sMountEvolution", "S_PANEL_MONEY", "sGetMounIllusion", "sSelectMountIllusion", "sRelieveMountIllusion" })
 			RegisterCommand(n, typeof(MountCommand));
 		RegisterProxy(new MountProxy());
+		// Guild contest
+		foreach (string n in new[] { "sFactionBid", "sFactionMyBidInfo", "sFactionWorthRank", "sFactionScoreRank", "sFactionMyRecord", "sPeakBidTurns" })
+			RegisterCommand(n, typeof(FactionVsCommand));
+		RegisterProxy(new FactionVsProxy());
+		// Peak contest
+		foreach (string n in new[] { "sPeakMyBidInfo", "sPeakWorthRank", "sPeakMyRecord", "sPeakRequestList", "sPeakTeamInfo" })
+			RegisterCommand(n, typeof(PeakVsCommand));
+		RegisterProxy(new PeakVsProxy());
+		// Cross-server ladder
+		foreach (string n in new[] { "sSpanLadderMyInfo", "sSpanLadderRanking", "sSpanLadderMatch", "sSpanLadderCancelMatch", "sSpanLadderHistory", "sSpanLadderDrawAward" })
+			RegisterCommand(n, typeof(SpanLadderCommand));
+		RegisterProxy(new SpanLadderProxy());
 	}
 }
