@@ -116,5 +116,45 @@ public class AppFacade : Facade
 		RegisterCommand("sUseTalentDrug", typeof(MasterpieceCommand));
 		RegisterCommand("sMasterpieceSoul", typeof(MasterpieceCommand));
 		RegisterProxy(new MasterpieceProxy());
+		// God ring
+		foreach (string n in new[] { "sGodRingInfo", "selectUpgradeGodRingWay", "sUpgradeGodRing", "sWearGodRing" })
+			RegisterCommand(n, typeof(GodRingCommand));
+		RegisterProxy(new GodRingProxy());
+
+		// Heart method
+		foreach (string n in new[] { "sHeartInfo", "sUpgradeHeart", "sHeartSkillInfo", "sUpgradeHeartSkill" })
+			RegisterCommand(n, typeof(HeartCommand));
+
+		// Soul weapon
+		foreach (string n in new[] { "sSoulWeaponInfo", "sSoulWeaponSkillInfo", "sSoulWeaponSkillUpgrade" })
+			RegisterCommand(n, typeof(SoulWeaponCommand));
+		RegisterProxy(new SoulWeaponProxy());
+
+		// Sacrifice
+		RegisterCommand("sSacrificeBallInfoReq", typeof(SacrificeCommand));
+		RegisterCommand("sSacrificeResultInfoReq", typeof(SacrificeCommand));
+		RegisterProxy(new SacrificePorxy());
+
+		// Instrument
+		foreach (string n in new[] { GameCommand.S_INSTRUMENT_INFO, GameCommand.S_INSTRUMENT_SMELT, GameCommand.S_INSTRUMENT_SEAL, GameCommand.S_INSTRUMENT_WEAR, GameCommand.SHOW_INSTRUMENT_NEW })
+			RegisterCommand(n, typeof(InstrumentCommand));
+		RegisterProxy(new InstrumentProxy());
+
+		// Mount
+		foreach (string n in new[] { "sGetMountInfo", "sSitonMount", "sGetOffMount", "sChooseMount", "sMountEvolution", "S_PANEL_MONEY", "sGetMounIllusion", "sSelectMountIllusion", "sRelieveMountIllusion" })
+			RegisterCommand(n, typeof(MountCommand));
+		RegisterProxy(new MountProxy());
+		// Guild contest
+		foreach (string n in new[] { "sFactionBid", "sFactionMyBidInfo", "sFactionWorthRank", "sFactionScoreRank", "sFactionMyRecord", "sPeakBidTurns" })
+			RegisterCommand(n, typeof(FactionVsCommand));
+		RegisterProxy(new FactionVsProxy());
+		// Peak contest
+		foreach (string n in new[] { "sPeakMyBidInfo", "sPeakWorthRank", "sPeakMyRecord", "sPeakRequestList", "sPeakTeamInfo" })
+			RegisterCommand(n, typeof(PeakVsCommand));
+		RegisterProxy(new PeakVsProxy());
+		// Cross-server ladder
+		foreach (string n in new[] { "sSpanLadderMyInfo", "sSpanLadderRanking", "sSpanLadderMatch", "sSpanLadderCancelMatch", "sSpanLadderHistory", "sSpanLadderDrawAward" })
+			RegisterCommand(n, typeof(SpanLadderCommand));
+		RegisterProxy(new SpanLadderProxy());
 	}
 }
