@@ -80,7 +80,15 @@ public class AppFacade : Facade
 		RegisterProxy(new ExchangeProxy());
 		// Hunter activity and the medal shop
 		RegisterCommand(GameCommand.S_ENTER_HUNTER, typeof(HunterCommand));
+		RegisterCommand(GameCommand.S_GETNPCSHOPINFO, typeof(NpcShopCommand));
 		RegisterProxy(new HunterProxy());
+		RegisterProxy(new NpcShopProxy());
+
+		// Fashion box
+		RegisterCommand("sShowFashion", typeof(FashionBoxCommand));
+		RegisterCommand("sChooseFashion", typeof(FashionBoxCommand));
+		RegisterProxy(new FashionBoxProxy());
+
 		// Dungeons: magic tower, pickers, teams, HUD pushes.
 		RegisterCommand("sGetWindowInfo", typeof(MagicTowerCommand));
 		RegisterCommand("sFuBenTeam", typeof(MagicTowerCommand));
