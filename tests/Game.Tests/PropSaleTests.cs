@@ -56,7 +56,7 @@ public class PropSaleTests
 			Assert.Equal ("道具", text (game, "BookMarkPanel/1/UILabel"));
 			Assert.Equal ("礼包", text (game, "BookMarkPanel/2/UILabel"));
 			Assert.Equal ("活动时间：11月15日06时13分~11月22日04时53分", text (game, "lblTimeActivity"));
-			Assert.StartsWith ("剩余时间：0天00:01:", text (game, "lblTimeSurplus"));
+			Assert.StartsWith ("剩余时间 0天00:01:", text (game, "lblTimeSurplus"));
 			Assert.Equal ("[ff9600]金砖[-]", text (game, "itemPanel0/item0/lbl_title"));
 			Assert.Equal ("原价:    100", text (game, "item0/lbl_original_price"));
 			Assert.Equal ("现价:    80", text (game, "item0/lbl_present_price"));
@@ -129,7 +129,7 @@ public class PropSaleTests
 			Assert.True (game.Until (() => game.Find ("itemPanel1/item6") != null));
 			Assert.True (buy (game, "item0").enable);
 			game.Frames (62);
-			Assert.Equal ("剩余时间：0天00:00:00", text (game, "lblTimeSurplus"));
+			Assert.Equal ("剩余时间 0天00:00:00", text (game, "lblTimeSurplus"));
 			Assert.False (buy (game, "item0").enable);
 			Assert.False (buy (game, "item6").enable);
 			game.Open ("PropSale", 0, 2);
