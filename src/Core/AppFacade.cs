@@ -43,5 +43,11 @@ public class AppFacade : Facade
 		RegisterProxy(new PropSaleProxy());
 		RegisterProxy(new RebateProxy());
 		RegisterProxy(new SpanRankProxy());
+
+		// Friends: recommendation, requests, adding
+		RegisterCommand("sPushFrienResult", typeof(AssemblyCSharp.RecomFriendCommand));
+		RegisterCommand("sAddFriendToList", typeof(FriendCommand));
+		RegisterProxy(new AssemblyCSharp.RecomFriendProxy());
+		RegisterMediator(new IconPanel());
 	}
 }
