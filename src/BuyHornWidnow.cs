@@ -54,9 +54,7 @@ public class BuyHornWidnow : Window {
         batchAdd.setTextlabelColor(Color.white);
         batchAdd.setDepth(2);
         
-        // This button is named "button", but the buy branch in onBtnClick matches "mybutton", so
-        // clicking it sends no request unless createButton renames the object.
-        Button btn = UICreate.createButton(content, "button", 0,0, 125, 60, 24);
+        Button btn = UICreate.createButton(content, "mybutton", 0,0, 125, 60, 24);
         btn.setText(LanUtil.getValue("100928"));
         btn.setLocation(170, -258, -10);
         btn.onClick = onBtnClick;
@@ -87,7 +85,7 @@ public class BuyHornWidnow : Window {
                 numInput.text += 10;
                 break;
             case "mybutton":
-                AssemblyCSharp.AppFacade.getInstance().SendNotification("sBuyHorn", numInput.text);
+                AppFacade.getInstance().SendNotification("sBuyHorn", numInput.text);
                 // Closes right after sending; whether the buy succeeded is not reported back here.
                 this.destroy();
                 break;

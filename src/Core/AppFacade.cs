@@ -49,5 +49,8 @@ public class AppFacade : Facade
 		RegisterCommand("sAddFriendToList", typeof(FriendCommand));
 		RegisterProxy(new AssemblyCSharp.RecomFriendProxy());
 		RegisterMediator(new IconPanel());
+
+		// Chat: buying horns
+		RegisterCommand("sBuyHorn", typeof(ChatCommand));
 	}
 }

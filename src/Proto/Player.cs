@@ -9,12 +9,6 @@ namespace Proto
 		[ProtoMember(1)] public int type;
 		[ProtoMember(2)] public int gold_cast;
 	}
-	[ProtoContract]
-	public class Proto10100159
-	{
-		[ProtoMember(1)] public List<long> list = new List<long>();
-		[ProtoMember(2)] public int type;
-	}
 	[ProtoContract] public class Proto10400937 { [ProtoMember(1)] public long mover_id; }
 	[ProtoContract]
 	public class Proto50100031

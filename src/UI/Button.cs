@@ -191,8 +191,11 @@ public class CheckBox : MonoBehaviour
 	public UILabel label;
 	private bool selected;
 
-	void Awake ()
+	/// <summary>UICreate builds the parts at once: under an inactive parent the engine calls Awake only later.</summary>
+	public void Awake ()
 	{
+		if (box != null)
+			return;
 		box = NGUITools.AddWidget<UISprite> (gameObject);
 		box.atlas = MyUISettings.atlas;
 		box.spriteName = "checkbox";

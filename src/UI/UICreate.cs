@@ -176,6 +176,7 @@ public static class UICreate
 	public static CheckBox createCheckBox (GameObject parent, string text, float x = 0, float y = 0)
 	{
 		CheckBox c = create<CheckBox> (parent, x, y);
+		c.Awake ();
 		c.setText (text);
 		return c;
 	}
