@@ -52,5 +52,10 @@ public class AppFacade : Facade
 
 		// Chat: buying horns
 		RegisterCommand("sBuyHorn", typeof(ChatCommand));
+
+		// Ranking boards
+		RegisterCommand("sGetRankList", typeof(RankingCommand));
+		RegisterCommand("sGetRankModel", typeof(RankingCommand));
+		RegisterProxy(new RankingProxy());
 	}
 }

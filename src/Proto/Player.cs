@@ -114,7 +114,14 @@ namespace Proto
 		[ProtoMember(4)] public int level;
 	}
 	[ProtoContract] public class Proto81401805 { [ProtoMember(1)] public int show; }
-	[ProtoContract] public class ProtoRankRecord { }
+	[ProtoContract]
+	public class ProtoRankRecord
+	{
+		[ProtoMember(1)] public int rank;
+		[ProtoMember(2)] public long role_id;
+		[ProtoMember(3)] public string name;
+		[ProtoMember(4)] public long value;
+	}
 	[ProtoContract]
 	public class ProtoSkillInfo
 	{

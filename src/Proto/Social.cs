@@ -12,4 +12,24 @@ namespace Proto
 	}
 	/// <summary>Buys that many chat horns (no line of src/ numbers it).</summary>
 	[ProtoContract] public class Proto10100160 { [ProtoMember(1)] public int num; }
+	/// <summary>A rank board's first page (is_first_time 0) or its next page (1).</summary>
+	[ProtoContract]
+	public class Proto10100701
+	{
+		[ProtoMember(1)] public int rank_type;
+		[ProtoMember(2)] public int is_first_time;
+	}
+	[ProtoContract]
+	public class Proto50100701
+	{
+		[ProtoMember(1)] public int rank_type;
+		[ProtoMember(2)] public List<ProtoRankRecord> rank_list = new List<ProtoRankRecord>();
+		[ProtoMember(3)] public ProtoRankRecord my_record;
+	}
+	[ProtoContract]
+	public class Proto10100702
+	{
+		[ProtoMember(1)] public int rank_type;
+		[ProtoMember(2)] public long role_id;
+	}
 }

@@ -10,7 +10,7 @@ public class Popup : MonoBehaviour
 {
 	public int w, h;
 	public float z;
-	public bool isModel, isShow, isDispose;
+	public bool isModel, isHaveModel, isShow, isDispose;
 	public string moduleName;
 	/// <summary>Set when a resize came before the frame existed; Window.Update applies it.</summary>
 	protected bool gd;
