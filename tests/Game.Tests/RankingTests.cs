@@ -69,6 +69,7 @@ public class RankingTests
 
 			Assert.True (game.Until (() => game.Find ("tab4") != null));
 			game.Click ("tab4");
+			Assert.True (game.Until (() => game.Received (10100701) == 3));
 			Assert.Equal (4, ((Proto10100701)game.Request (10100701)).rank_type);
 			Assert.True (game.Until (() => game.Find ("RankingListCell3") == null));
 			Assert.True (game.Find ("tab4").GetComponent<RankImageCell> ().isSelected);
