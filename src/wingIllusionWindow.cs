@@ -469,7 +469,7 @@ public class wingIllusionWindow : Window {
 		this.bar.setMax (max);
 		this.bar.setValue (msg.curr_exp);
 		this.bar.setText (msg.curr_exp + "/" + max);
-		setLabel (msg.id);
+		setLabel (currShowId);
 		setWingIllusionData ();
 	}
 

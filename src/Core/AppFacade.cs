@@ -57,5 +57,11 @@ public class AppFacade : Facade
 		RegisterCommand("sGetRankList", typeof(RankingCommand));
 		RegisterCommand("sGetRankModel", typeof(RankingCommand));
 		RegisterProxy(new RankingProxy());
+
+		// Wing skins
+		RegisterCommand("sGetWingIllusion", typeof(WingIllusionCommand));
+		RegisterCommand("sSelectWingIllusion", typeof(WingIllusionCommand));
+		RegisterCommand("sRelieveWingIllusion", typeof(WingIllusionCommand));
+		RegisterProxy(new WingIllusionProxy());
 	}
 }

@@ -32,4 +32,7 @@ namespace Proto
 		[ProtoMember(1)] public int rank_type;
 		[ProtoMember(2)] public long role_id;
 	}
+	/// <summary>Wears that wing skin (11401906 takes it off); the reply names the skin worn.</summary>
+	[ProtoContract] public class Proto11401905 { [ProtoMember(1)] public int id; }
+	[ProtoContract] public class Proto51401905 { [ProtoMember(1)] public int id; }
 }

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>The game's log, handed to the engine's.</summary>
+public static class DebugManager
+{
+	public static void Log (object message)
+	{
+		Debug.Log (message);
+	}
+
+	public static void LogError (object message)
+	{
+		Debug.LogError (message);
+	}
+}
