@@ -315,7 +315,7 @@ public class petsEvolutionWindow : Window
         for (int i = 0; i < propStringList.Count; ++i)
         {
             // Each stat key maps to its list position + 2, so "blood" gives 2, "element_attack"
-            // gives 9 and "all_element_defence" gives 10. propText relies on this offset: 2..6
+            // gives 9 and "all_element_defence" gives 10. propText relies on this offset: 2..8
             // build the "10490"+index keys, 9 picks 112024 and anything else picks 112025.
             propOrderDic.Add(propStringList[i], i + 1 + 1);
         }
@@ -755,7 +755,7 @@ public class petsEvolutionWindow : Window
     private string propText(int index,bool need)
     {
         string label = "";
-        if (index < 7)
+        if (index < 9)
             label = LanUtil.getValue("10490" + index);
         else
         {
@@ -838,7 +838,7 @@ public class petsEvolutionWindow : Window
     public void ClickDetail(GameObject go)
     {
         ToolVO toolVo = new ToolVO();
-        toolVo = MoreUtil.PackVo("201300014");
+        toolVo = MoreUtil.PackVo("204000006");
         toolVo.packType = PackType.Other;
         ItemDetailUtil.openDetail(12,toolVo);
     }
@@ -963,6 +963,7 @@ public class petsEvolutionWindow : Window
         // The static data is cleared so a reopened window waits for fresh server data instead of
         // drawing stale data.
         data502 = null;
+        AppFacade.getInstance().RemoveMediator(petsEvolutionMediator.NAME);
         foreach (UIAtlasSimpleBg it in cleanList) it.Clean();
         cleanList.Clear();
         instance = null;

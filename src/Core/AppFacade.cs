@@ -63,5 +63,11 @@ public class AppFacade : Facade
 		RegisterCommand("sSelectWingIllusion", typeof(WingIllusionCommand));
 		RegisterCommand("sRelieveWingIllusion", typeof(WingIllusionCommand));
 		RegisterProxy(new WingIllusionProxy());
+
+		// Pet evolution
+		RegisterCommand("sGetPetLIst", typeof(PetsEvolutionCommand));
+		RegisterCommand("sEvolutionBtn", typeof(PetsEvolutionCommand));
+		RegisterCommand("sResetBtn", typeof(PetsEvolutionCommand));
+		RegisterProxy(new PetsEvolutionProxy());
 	}
 }
