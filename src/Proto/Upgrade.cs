@@ -19,6 +19,11 @@ namespace Proto
 	[ProtoContract] public class Proto11403102 { [ProtoMember(1)] public int auto_buy; }
 	[ProtoContract] public class Proto11403103 { [ProtoMember(1)] public int skil_id; }
 	[ProtoContract] public class Proto11403104 { [ProtoMember(1)] public int skill_id; }
+	[ProtoContract] public class Proto11403403 { [ProtoMember(1)] public int skill_id; }
+	[ProtoContract] public class Proto11403404 { [ProtoMember(1)] public int skill_id; }
+	[ProtoContract] public class Proto11403201 { [ProtoMember(1)] public int auto_buy; }
+	[ProtoContract] public class Proto11403202 { [ProtoMember(1)] public int id; }
+	[ProtoContract] public class Proto11403203 { [ProtoMember(1)] public int id; }
 	[ProtoContract]
 	public class Proto11403302
 	{
@@ -70,6 +75,8 @@ namespace Proto
 		[ProtoMember(2)] public int skill_level;
 		[ProtoMember(3)] public int cost_item;
 	}
+	[ProtoContract] public class Proto51403202 { [ProtoMember(1)] public int id; }
+	[ProtoContract] public class Proto51403203 { [ProtoMember(1)] public int id; }
 	[ProtoContract]
 	public class Proto51403204
 	{
@@ -77,13 +84,28 @@ namespace Proto
 		[ProtoMember(2)] public int progress_upper;
 		[ProtoMember(3)] public float spoor_progress;
 	}
-	[ProtoContract] public class Proto51403205 { }
+	[ProtoContract]
+	public class Proto51403205
+	{
+		[ProtoMember(1)] public List<SpoorIllusionInfo> illusion_list = new List<SpoorIllusionInfo>();
+		[ProtoMember(2)] public int id;
+		[ProtoMember(3)] public int first_id;
+	}
 	[ProtoContract]
 	public class Proto51403301
 	{
 		[ProtoMember(1)] public List<int> ring_id = new List<int>();
+		[ProtoMember(2)] public List<ProtoGodRing> ring_info = new List<ProtoGodRing>();
 	}
-	[ProtoContract] public class Proto51403303 { }
+	[ProtoContract] public class Proto51403303 { [ProtoMember(1)] public ProtoGodRing ring_info; }
+	[ProtoContract]
+	public class ProtoGodRing
+	{
+		[ProtoMember(1)] public int id;
+		[ProtoMember(2)] public int level;
+		[ProtoMember(3)] public int process;
+		[ProtoMember(4)] public int select;
+	}
 	[ProtoContract]
 	public class Proto51403401
 	{
@@ -98,7 +120,7 @@ namespace Proto
 		[ProtoMember(2)] public int skill_level;
 		[ProtoMember(3)] public int cost_item;
 	}
-	[ProtoContract] public class Proto51403802 { }
+	[ProtoContract] public class Proto51403802 { [ProtoMember(1)] public ProtoMagicAppliancesInfo info; }
 	[ProtoContract]
 	public class Proto51403803
 	{
@@ -123,6 +145,13 @@ namespace Proto
 	{
 		[ProtoMember(1)] public int ring_id;
 		[ProtoMember(2)] public int item_bind;
+	}
+	[ProtoContract]
+	public class SpoorIllusionInfo
+	{
+		[ProtoMember(1)] public int illusion_id;
+		[ProtoMember(2)] public int left_sec;
+		[ProtoMember(3)] public bool forever;
 	}
 	[ProtoContract]
 	public class ProtoAIllusion
@@ -153,5 +182,8 @@ namespace Proto
 		[ProtoMember(1)] public int type;
 		[ProtoMember(2)] public List<int> additionals = new List<int>();
 		[ProtoMember(3)] public int quality;
+		[ProtoMember(4)] public int seal_lv;
+		[ProtoMember(5)] public int seal_process;
+		[ProtoMember(6)] public int smelt_lv;
 	}
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-/// <summary>The game's log, handed to the engine's.</summary>
+/// <summary>The game's log.</summary>
 public static class DebugManager
 {
 	public static void Log (object message)

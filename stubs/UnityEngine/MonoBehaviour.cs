@@ -182,6 +182,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> roots = new List<GameObject> ();
 		private static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour> ();
 		private static readonly List<Object> pending = new List<Object> ();
+		private static readonly List<(Object o, float at)> timed = new List<(Object, float)> ();
 		private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo> ();
 
 		/// <summary>The objects at the top of the scene.</summary>
@@ -192,12 +193,15 @@ namespace UnityEngine
 			Time.frameCount++;
 			Time.deltaTime = step;
 			Time.time += step;
-			MonoBehaviour[] all = behaviours.ToArray ();
-			foreach (MonoBehaviour b in all)
+			// Behaviours added by a Start start too, before any Update (a reply can't reach them unbuilt).
+			for (int i = 0; i < behaviours.Count; i++) {
+				MonoBehaviour b = behaviours [i];
 				if (!b.destroyed && b.isActiveAndEnabled && !b.started) {
 					b.started = true;
 					call (b, "Start", null);
 				}
+			}
+			MonoBehaviour[] all = behaviours.ToArray ();
 			foreach (MonoBehaviour b in all)
 				if (!b.destroyed && b.started && b.isActiveAndEnabled)
 					call (b, "FixedUpdate", null);
@@ -217,6 +221,11 @@ namespace UnityEngine
 				if (!b.destroyed && b.go.activeInHierarchy)
 					b.stepCoroutines (true);
 			Input.keysDown.Clear ();
+			foreach (var d in timed.ToArray ())
+				if (Time.time >= d.at) {
+					timed.Remove (d);
+					destroyLater (d.o);
+				}
 			// Objects destroyed by an OnDestroy go too.
 			while (pending.Count > 0) {
 				Object o = pending [0];
@@ -234,11 +243,15 @@ namespace UnityEngine
 		/// <summary>Destroys every object and sets the clock back to zero (a fresh scene).</summary>
 		public static void Reset ()
 		{
-			foreach (GameObject go in roots.ToArray ())
+			// An OnDestroy may make a new root (a timer's ticker): it goes too.
+			while (roots.Count > 0) {
+				GameObject go = roots [0];
 				destroyNow (go);
-			roots.Clear ();
+				roots.Remove (go);
+			}
 			behaviours.Clear ();
 			pending.Clear ();
+			timed.Clear ();
 			Time.time = 0;
 			Time.frameCount = 0;
 			Random.rnd = new System.Random (0);
@@ -277,6 +290,11 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.children.ToArray ())
 				if (child.gameObject.activeSelf)
 					activationChanged (child.gameObject, nowActive);
+		}
+
+		internal static void destroyAt (Object o, float at)
+		{
+			timed.Add ((o, at));
 		}
 
 		internal static void destroyLater (Object o)

@@ -55,7 +55,7 @@ public class ChatTests
 			game.Click ("channelBtn");
 			Assert.Null (game.Find ("checkbox_World"));
 
-			PlayerData.getInstance ().data.sceneId = 60101;
+			PlayerData.getInstance ().data.sceneId = 70401;
 			game.Click ("channelBtn");
 			Assert.Null (game.Find ("checkbox_World"));
 		}

@@ -26,11 +26,8 @@ public class PetsEvolutionTests
 		return game.Find (path).GetComponentsInChildren<UILabel> ().Select (l => l.text).ToArray ();
 	}
 
-	// A window left open by an earlier test keeps its mediator and its static data.
 	static GameHarness open (string more = "")
 	{
-		AppFacade.getInstance ().RemoveMediator ("petsEvolutionMediator");
-		petsEvolutionWindow.data502 = null;
 		GameHarness game = new GameHarness ("\"11400502\": [" + Tracks + more + "]" + Replies);
 		game.Open ("petsEvolutionWindow");
 		Assert.True (game.Until (() => texts (game, "rightObject").Contains ("火火")));

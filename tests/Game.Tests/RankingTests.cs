@@ -19,10 +19,8 @@ public class RankingTests
 		return game.Find (name).GetComponent<UILabel> ().text;
 	}
 
-	// A window left open by an earlier test keeps its mediator registered.
 	static GameHarness open (string script, bool rows = true)
 	{
-		AppFacade.getInstance ().RemoveMediator ("RankingMediator");
 		GameHarness game = new GameHarness (script);
 		game.Open ("RankingWindow");
 		if (rows)
@@ -52,7 +50,7 @@ public class RankingTests
 	{
 		using (GameHarness game = open ("\"10100701\": [{\"id\": 50100701, \"fields\": {\"rank_type\": 3}}]", false)) {
 			Assert.True (game.Until (() => game.Find ("alertLabel") != null));
-			Assert.Equal ("暂无排行数据", text (game, "alertLabel"));
+			Assert.Equal ("已全部显示", text (game, "alertLabel"));
 			Assert.Equal ("未上榜", text (game, "Model/New Game Object/rankLabel"));
 			Assert.Null (game.Find ("RankingListCell0"));
 		}

@@ -17,7 +17,6 @@ public class WingTests
 
 	static GameHarness open (int first = 0)
 	{
-		AppFacade.getInstance ().RemoveMediator ("WingIllusionMediator");
 		GameHarness game = new GameHarness (List.Replace ("FIRST", first + "") + Wear);
 		game.Open ("wingIllusion");
 		Assert.True (game.Until (() => game.Find ("wingItem1005") != null));
