@@ -790,11 +790,10 @@ public class OtherCutePanel : MonoBehaviour,ITabbed
 		mingzhongGrowAdd.text = JsonUtil.getInt(growUpData, obj.growth + ".property.1").ToString( );
 		baojiGrowAdd.text = JsonUtil.getInt(growUpData, obj.growth + ".property.2").ToString( );
 
-		// The soul values are read in sky, life, earth order into the attack, hit and crit
-		// columns.
+		// The sky, earth and life soul values go into the attack, hit and crit rows.
 		gongjiSoulAdd.text = obj.sky_value.ToString( );
-		mingzhongSoulAdd.text = obj.life_value.ToString( );
-		baojiSoulAdd.text = obj.earth_value.ToString( );
+		mingzhongSoulAdd.text = obj.earth_value.ToString( );
+		baojiSoulAdd.text = obj.life_value.ToString( );
 
 		// The mount grade row supplies the grade name and an eight-value property list. If that
 		// grade is missing from the config, md is null and the next reads fail.

@@ -167,6 +167,11 @@ public class AppFacade : Facade
 		RegisterCommand("sGetRankModel", typeof(RankingCommand));
 		RegisterProxy(new RankingProxy());
 
+		// Another player's info
+		RegisterCommand("sGetOtherInfo", typeof(otherPlayerInfoCommand));
+		RegisterCommand("sOtherPetMountInfo", typeof(otherPlayerInfoCommand));
+		RegisterProxy(new OtherPlayerInforProxy());
+
 		// Wing skins
 		RegisterCommand("sGetWingIllusion", typeof(WingIllusionCommand));
 		RegisterCommand("sSelectWingIllusion", typeof(WingIllusionCommand));

@@ -35,4 +35,6 @@ namespace Proto
 	/// <summary>Wears that wing skin (11401906 takes it off); the reply names the skin worn.</summary>
 	[ProtoContract] public class Proto11401905 { [ProtoMember(1)] public int id; }
 	[ProtoContract] public class Proto51401905 { [ProtoMember(1)] public int id; }
+	[ProtoContract] public class Proto10100156 { [ProtoMember(1)] public long role_id; }
+	[ProtoContract] public class Proto10100031 { [ProtoMember(1)] public long role_id; }
 }

@@ -133,8 +133,9 @@ public class PetsEvolutionTests
 			Assert.Contains ("cutePet is not in this build", log.ToString ());
 			Assert.Null (game.Find ("petsEvolutionWindow"));
 			game.Open ("petsEvolutionWindow");
-			Assert.True (game.Until (() => texts (game, "rightObject").Contains ("火火")));
+			Assert.True (game.Until (() => game.Find ("lblStage").GetComponent<UILabel> ().text == "第2条 0阶"));
 			Assert.Equal (2, game.Received (11400502));
+			game.Click ("leftArrow");
 			game.Click ("btnUpgrade");
 			Assert.True (game.Until (() => texts (game, "rightObject").Contains ("生命：1300\n攻击：130\n命中：5[-]")));
 		}
