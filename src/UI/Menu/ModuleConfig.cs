@@ -38,15 +38,15 @@ public class ModuleConfig
 	/// <summary>The other windows of src/, each opened by its own class name.</summary>
 	static readonly string[] windows = {
 		"BuyHornWidnow", "ExchangeBehaviourWindow", "FactionBidWindow", "FactionRaceResultWindow",
-		"FactionVsMyBidWindow", "FashionBoxWindow", "FactionVsRankWindow", "FactionVsRankWindow2", "FightSoulMasterWindow",
-		"FightSoulWindow", "FirstChargeWindow", "FriendAlert", "FubenFailPopup", "FubenTeamConfirm", "GreenFieldFubenWindow",
-		"HeartSkillWindow", "HeartWindow", "LoginGiftWindow", "LoveGiftWindow", "MasterpiecePreview", "MasterpieceWindow", "MoneyCatAwardWindow",
-		"FightSoulWindow", "FiveElementsWindow", "FriendAlert", "FubenFailPopup", "FubenTeamConfirm", "GreenFieldFubenWindow",
-		"HeartSkillWindow", "MagicTowerWindow", "MasterpiecePreview", "MasterpieceWindow", "MoneyCatAwardWindow",
-		"MoneyCatExchangeWindow", "MyAlert", "PeakVsCombatWindow", "PeakVsMyBidWindow", "PeakVsRankWindow",
-		"petsEvolutionWindow", "RankingWindow", "RebateWindow", "RedEnvelopeResultWindow", "SacrificeWindow", "SLHistoryWindow", "SLResultWindow",
-		"SoulWeaponSkillWindow", "SoulWeaponWindow", "SpanLadderReadyGo", "SpinPurchase", "SpinRecharge",
-		"SpoorIllusionNewGet", "SpoorPreview", "TreasurePavilionWindow", "wingLevelWindow",
+		"FactionVsMyBidWindow", "FactionVsRankWindow", "FactionVsRankWindow2", "FashionBoxWindow",
+		"FightSoulMasterWindow", "FightSoulWindow", "FirstChargeWindow", "FiveElementsWindow", "FriendAlert",
+		"FubenFailPopup", "FubenTeamConfirm", "GreenFieldFubenWindow", "HeartSkillWindow", "HeartWindow",
+		"LoginGiftWindow", "LoveGiftWindow", "MagicTowerWindow", "MasterpiecePreview", "MasterpieceWindow",
+		"MoneyCatAwardWindow", "MoneyCatExchangeWindow", "MyAlert", "PeakVsCombatWindow", "PeakVsMyBidWindow",
+		"PeakVsRankWindow", "petsEvolutionWindow", "RankingWindow", "RebateWindow", "RedEnvelopeResultWindow",
+		"SacrificeWindow", "SLHistoryWindow", "SLResultWindow", "SoulWeaponSkillWindow", "SoulWeaponWindow",
+		"SpanLadderReadyGo", "SpinPurchase", "SpinRecharge", "SpoorIllusionNewGet", "SpoorPreview",
+		"TreasurePavilionWindow", "wingLevelWindow",
 	};
 
 	readonly Dictionary<string, Popup> open = new Dictionary<string, Popup> ();
