@@ -157,6 +157,37 @@ public class AppFacade : Facade
 			RegisterCommand(n, typeof(SpanLadderCommand));
 		RegisterProxy(new SpanLadderProxy());
 
+		// Friends: recommendation, requests, adding
+		RegisterCommand("sPushFrienResult", typeof(AssemblyCSharp.RecomFriendCommand));
+		RegisterCommand("sAddFriendToList", typeof(FriendCommand));
+		RegisterProxy(new AssemblyCSharp.RecomFriendProxy());
+		RegisterMediator(new IconPanel());
+
+		// Chat: buying horns
+		RegisterCommand("sBuyHorn", typeof(ChatCommand));
+
+		// Ranking boards
+		RegisterCommand("sGetRankList", typeof(RankingCommand));
+		RegisterCommand("sGetRankModel", typeof(RankingCommand));
+		RegisterProxy(new RankingProxy());
+
+		// Another player's info
+		RegisterCommand("sGetOtherInfo", typeof(otherPlayerInfoCommand));
+		RegisterCommand("sOtherPetMountInfo", typeof(otherPlayerInfoCommand));
+		RegisterProxy(new OtherPlayerInforProxy());
+
+		// Wing skins
+		RegisterCommand("sGetWingIllusion", typeof(WingIllusionCommand));
+		RegisterCommand("sSelectWingIllusion", typeof(WingIllusionCommand));
+		RegisterCommand("sRelieveWingIllusion", typeof(WingIllusionCommand));
+		RegisterProxy(new WingIllusionProxy());
+
+		// Pet evolution
+		RegisterCommand("sGetPetLIst", typeof(PetsEvolutionCommand));
+		RegisterCommand("sEvolutionBtn", typeof(PetsEvolutionCommand));
+		RegisterCommand("sResetBtn", typeof(PetsEvolutionCommand));
+		RegisterProxy(new PetsEvolutionProxy());
+
 		// Treasure draw, treasure hunt and the treasure pavilion
 		foreach (string n in TreasureCommand.names)
 			RegisterCommand(n, typeof(TreasureCommand));
