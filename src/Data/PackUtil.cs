@@ -34,6 +34,11 @@ public enum ItemSource
 	Masterpiece = 12
 }
 
+public static class DetailAction
+{
+	public enum Context { PackItem = 12 }
+}
+
 public static class PackConfig
 {
 	/// <summary>The item table config/item.json: item id -> the item's fields (name, color, type, goldPrice, ...).</summary>
@@ -90,19 +95,34 @@ public class PackListUtil
 		return getDataProvides (PackType.bag) [index] as ToolVO;
 	}
 
-	/// <summary>Item id, its counts the number of it in the bag (0 when none).</summary>
+	/// <summary>Item id, its counts the number of it in the bag (0 when none), its index a slot holding it.</summary>
 	public ToolVO getVoInBag (string id)
 	{
 		ToolVO vo = MoreUtil.PackVo (id);
 		foreach (ToolVO t in getDataProvides (PackType.bag).Values)
-			if (t.id == id)
+			if (t.id == id) {
 				vo.counts += t.counts;
+				vo.index = t.index;
+			}
 		return vo;
 	}
 
 	public ToolVO getDragInfoVO (string id)
 	{
 		return getVoInBag (id);
+	}
+
+	/// <summary>The equipment an update describes.</summary>
+	public EquipVO getVoByPackUpdateVO (PackUpdateVO u)
+	{
+		EquipVO vo = new EquipVO ();
+		vo.fill (u.id);
+		vo.packType = u.packType;
+		vo.index = u.index;
+		vo.counts = u.counts;
+		vo.bind = u.bind;
+		vo.intensifyLevel = u.equipData.intensity_level;
+		return vo;
 	}
 
 	/// <summary>Gold for the copper (bound and not) the player lacks to pay cost: 1 per 1000, rounded up.</summary>
@@ -158,8 +178,13 @@ public static class ItemDetailUtil
 	}
 }
 
-/// <summary>Red-dot states by tip id, as the server sends them (0: none).</summary>
+/// <summary>Red-dot states by tip id, as the server sends them (0: none, also for an id not sent).</summary>
 public static class TipsIconVo
 {
-	public static Dictionary<int, int> tipsStatue = new Dictionary<int, int> ();
+	public class Statue : Dictionary<int, int>
+	{
+		public new int this [int id] { get { int v; TryGetValue (id, out v); return v; } set { base [id] = value; } }
+	}
+
+	public static Statue tipsStatue = new Statue ();
 }

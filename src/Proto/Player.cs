@@ -97,7 +97,7 @@ namespace Proto
 		[ProtoMember(15)] public int pet_sort;
 		[ProtoMember(16)] public int mounter;
 	}
-	[ProtoContract] public class Proto51401806 { }
+	[ProtoContract] public class Proto51401806 { [ProtoMember(1)] public int state; [ProtoMember(2)] public List<TipsItem> awards = new List<TipsItem>(); }
 	[ProtoContract]
 	public class Proto80100109
 	{
@@ -114,7 +114,14 @@ namespace Proto
 		[ProtoMember(4)] public int level;
 	}
 	[ProtoContract] public class Proto81401805 { [ProtoMember(1)] public int show; }
-	[ProtoContract] public class ProtoRankRecord { }
+	[ProtoContract]
+	public class ProtoRankRecord
+	{
+		[ProtoMember(1)] public int rank;
+		[ProtoMember(2)] public long role_id;
+		[ProtoMember(3)] public string name;
+		[ProtoMember(4)] public long value;
+	}
 	[ProtoContract]
 	public class ProtoSkillInfo
 	{

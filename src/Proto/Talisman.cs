@@ -3,8 +3,8 @@ using ProtoBuf;
 
 namespace Proto
 {
-	// The talismans held (see TalismanProxy): the reply to 11403601, which no line of the tree numbers.
-	[ProtoContract] public class Proto51403601 { [ProtoMember(1)] public List<ProtoTalisman> list = new List<ProtoTalisman>(); }
+	// The talismans held (see TalismanProxy): the reply to 10104501, which no line of the tree numbers.
+	[ProtoContract] public class Proto50104501 { [ProtoMember(1)] public List<ProtoTalisman> list = new List<ProtoTalisman>(); }
 	[ProtoContract]
 	public class ProtoTalisman
 	{

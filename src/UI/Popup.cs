@@ -10,7 +10,7 @@ public class Popup : MonoBehaviour
 {
 	public int w, h;
 	public float z;
-	public bool isModel, isShow, isDispose;
+	public bool isModel, isHaveModel, isShow, isDispose;
 	public string moduleName;
 	/// <summary>Set when a resize came before the frame existed; Window.Update applies it.</summary>
 	protected bool gd;
@@ -24,8 +24,13 @@ public class Popup : MonoBehaviour
 	protected UISprite dimmerBg { get { return part<UISprite> ("Background"); } }
 	protected UISprite gb { get { return dimmerBg; } }
 	protected UISprite mainBaseboard { get { return dimmerBg; } }
-	protected UISprite helpIcon { get { return hidden ("helpIcon"); } }
-	protected UISprite cutoffRule { get { return hidden ("cutoffRule"); } }
+	protected UISprite mask { get { return dimmerBg; } }
+	protected UISprite scroll { get { return hidden<UISprite> ("scroll"); } }
+	protected UISprite helpIcon { get { return hidden<UISprite> ("helpIcon"); } }
+	protected UISprite cutoffRule { get { return hidden<UISprite> ("cutoffRule"); } }
+	protected UISprite go { get { return hidden<UISprite> ("go"); } }
+	protected UILabel hyOtherLabel { get { return hidden<UILabel> ("hyOtherLabel"); } }
+	protected int halfHeight { get { return h / 2; } }
 
 	private T part<T> (string path)
 	{
@@ -33,13 +38,14 @@ public class Popup : MonoBehaviour
 		return t == null ? default (T) : t.GetComponent<T> ();
 	}
 
-	// A part the frame does not have: a hidden sprite, made on first use.
-	private UISprite hidden (string name)
+	// A part the frame does not have: a hidden widget, made on first use.
+	private T hidden<T> (string name) where T : UIWidget
 	{
 		Transform t = transform.Find (name);
 		if (t != null)
-			return t.GetComponent<UISprite> ();
-		UISprite s = UICreate.createUISprite (gameObject, name);
+			return t.GetComponent<T> ();
+		T s = NGUITools.AddWidget<T> (gameObject);
+		s.name = name;
 		s.gameObject.SetActive (false);
 		return s;
 	}

@@ -171,8 +171,10 @@ namespace AssemblyCSharp
 
 		public static void closeAllWin ()
 		{
+			// A window that renamed itself after opening (RankingWindow) leaves its first name behind: skip it once closed.
 			foreach (Popup p in new List<Popup> (MainWinUtil.wins.Values))
-				p.destroy ();
+				if (p != null && !p.isDispose)
+					p.destroy ();
 		}
 	}
 }

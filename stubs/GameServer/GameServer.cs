@@ -49,11 +49,14 @@ public class GameServer
 			while (true)
 			{
 				TcpClient c = listener.AcceptTcpClient();
+				c.NoDelay = true;
 				lock (clients) clients.Add(c);
 				new Thread(() => serve(c)) { IsBackground = true }.Start();
 			}
 		}
 		catch (SocketException) { }
+		// Stop() between two accepts.
+		catch (InvalidOperationException) { }
 	}
 
 	void serve(TcpClient c)

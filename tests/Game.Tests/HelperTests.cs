@@ -91,7 +91,7 @@ public class HelperTests
 			Key (game, KeyCode.F12);
 			Key (game, KeyCode.F12);
 			game.Frames (2);
-			Assert.Equal ("镇魔塔：每层限时通关，通关后自动进入下一层。", game.Find ("tipLabel").GetComponent<UILabel> ().text);
+			Assert.Equal ("镇魔塔：每层限时通关，通关后自动进入下一层。", game.Find ("firstTipLabel").GetComponent<UILabel> ().text);
 			Assert.Single (DataUtils.getWindowUIGo.GetComponentsInChildren<FirstTipDialog> ());
 		}
 	}

@@ -22,7 +22,7 @@ public class TalismanTests
 	[Fact]
 	public void CellsShowTheirStateAndTheSelectedOneIsSent ()
 	{
-		string script = "\"11403601\": [{\"id\": 51403601, \"fields\": {\"list\": [{\"id\": 1, \"activity_state\": 1, \"is_upgrade\": true, \"rank_lvl\": 3, \"rank_grade\": 1}, {\"id\": 2, \"quality_lvl\": 2}, {\"id\": 3, \"activity_state\": 2, \"quality_lvl\": 1}]}}]";
+		string script = "\"10104501\": [{\"id\": 50104501, \"fields\": {\"list\": [{\"id\": 1, \"activity_state\": 1, \"is_upgrade\": true, \"rank_lvl\": 3, \"rank_grade\": 1}, {\"id\": 2, \"quality_lvl\": 2}, {\"id\": 3, \"activity_state\": 2, \"quality_lvl\": 1}]}}]";
 		using (GameHarness game = new GameHarness (script)) {
 			Heard heard = new Heard ();
 			AppFacade.getInstance ().RegisterMediator (heard);

@@ -91,6 +91,6 @@ public class FirstTipDialog : Window
 	protected override void OnStart ()
 	{
 		setSize (400, 250);
-		UICreate.createLabel (content, tip, 30, -60, 340, 120, 22).name = "tipLabel";
+		UICreate.createLabel (content, tip, 30, -60, 340, 120, 22).name = "firstTipLabel";
 	}
 }

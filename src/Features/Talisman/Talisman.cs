@@ -57,19 +57,19 @@ public class TalismanWindow : Window
 	}
 }
 
-/// <summary>"sTalismanInfo" asks for the talismans held (11403601); the reply fills the talisman window.</summary>
+/// <summary>"sTalismanInfo" asks for the talismans held (10104501); the reply fills the talisman window.</summary>
 public class TalismanProxy : Proxy
 {
 	public new const string NAME = "TalismanProxy";
 
 	public TalismanProxy () : base (NAME)
 	{
-		MsgUtil.addEventListener ("51403601", rTalismanInfo);
+		MsgUtil.addEventListener ("50104501", rTalismanInfo);
 	}
 
 	public void sTalismanInfo ()
 	{
-		ConnectionManager.getConnection ("default").sendMsg (new BaseCmd (11403601));
+		ConnectionManager.getConnection ("default").sendMsg (new BaseCmd (10104501));
 	}
 
 	private void rTalismanInfo (object data)
@@ -78,7 +78,7 @@ public class TalismanProxy : Proxy
 		if (bc.getErrorCode () != 0 || TalismanWindow.instance == null)
 			return;
 		List<TalismanVo> items = new List<TalismanVo> ();
-		foreach (ProtoTalisman t in ((Proto51403601)MsgUtil.unSerialize (bc.getBody (), typeof (Proto51403601))).list)
+		foreach (ProtoTalisman t in ((Proto50104501)MsgUtil.unSerialize (bc.getBody (), typeof (Proto50104501))).list)
 			items.Add (new TalismanVo { id = t.id, activityState = t.activity_state, isUpgrade = t.is_upgrade, rankLvl = t.rank_lvl, qualityLvl = t.quality_lvl, rankGrade = t.rank_grade });
 		TalismanWindow.instance.setList (items);
 	}

@@ -23,13 +23,14 @@ public class ModuleConfig
 		{ "instrument", "InstrumentWindow" }, { "InstrumentSeal", "InstrumentSealWindow" },
 		{ "InstrumentSmelt", "InstrumentSmeltWindow" }, { "fuBenTeam", "FuBenTeamWindow" },
 		{ "fubenBuyWindow", "FubenBuyWindow" }, { "fubenList", "FuBenListWindow" }, { "talisman", "TalismanWindow" }, { "RecomFriendWindow", "RecomFriendWindow" },
-		{ "CompoundWindow", "CompoundWindow" },
+		{ "CompoundWindow", "CompoundWindow" }, { "peakVS", "PeakVsRequestWindow" },
+		{ "peakVsTeamInfo", "PeakVsTeamInfoWindow" }, { "SpanLadder", "SpanLadderWindow" },
 		// Other parts of the program: no window of theirs in src/ and none that src/ names.
 		{ "PayWindow", null }, { "friend", null }, { "BindGift", null }, { "BraveShop", null },
 		{ "QuartetTaskWindow", null }, { "test", null }, { "panicBuying", null }, { "mount", null },
-		{ "EquipResolve", null }, { "SpanLadder", null }, { "wingWindow", null }, { "cutePet", null },
-		{ "choosePetWindow", null }, { "chooseFlowerWindow", null }, { "peakVS", null },
-		{ "peakVsTeamInfo", null }, { "TreasurePreview", null }, { "TreasureStock", null },
+		{ "EquipResolve", null }, { "wingWindow", null }, { "cutePet", null },
+		{ "choosePetWindow", null }, { "chooseFlowerWindow", null },
+		{ "TreasurePreview", null }, { "TreasureStock", null },
 		{ "TreasureHuntPreview", null }, { "TreasureHuntStock", null }, { "RedEnvelopeRule", null },
 		{ "HunterRank", null }, { "HunterAward", null }, { "ItemDetail", null }, { "fubenOver", null },
 	};
@@ -37,13 +38,15 @@ public class ModuleConfig
 	/// <summary>The other windows of src/, each opened by its own class name.</summary>
 	static readonly string[] windows = {
 		"BuyHornWidnow", "ExchangeBehaviourWindow", "FactionBidWindow", "FactionRaceResultWindow",
-		"FactionVsMyBidWindow", "FactionVsRankWindow", "FactionVsRankWindow2", "FightSoulMasterWindow",
-		"FightSoulWindow", "FiveElementsWindow", "FriendAlert", "FubenFailPopup", "FubenTeamConfirm", "GreenFieldFubenWindow",
-		"HeartSkillWindow", "MagicTowerWindow", "MasterpiecePreview", "MasterpieceWindow", "MoneyCatAwardWindow",
-		"MoneyCatExchangeWindow", "MyAlert", "PeakVsCombatWindow", "PeakVsMyBidWindow", "PeakVsRankWindow",
-		"petsEvolutionWindow", "RankingWindow", "RebateWindow", "SLHistoryWindow", "SLResultWindow",
-		"SoulWeaponSkillWindow", "SoulWeaponWindow", "SpanLadderReadyGo", "SpinPurchase", "SpinRecharge",
-		"SpoorIllusionNewGet", "SpoorPreview", "TreasurePavilionWindow", "wingLevelWindow",
+		"FactionVsMyBidWindow", "FactionVsRankWindow", "FactionVsRankWindow2", "FashionBoxWindow",
+		"FightSoulMasterWindow", "FightSoulWindow", "FirstChargeWindow", "FiveElementsWindow", "FriendAlert",
+		"FubenFailPopup", "FubenTeamConfirm", "GreenFieldFubenWindow", "HeartSkillWindow", "HeartWindow",
+		"LoginGiftWindow", "LoveGiftWindow", "MagicTowerWindow", "MasterpiecePreview", "MasterpieceWindow",
+		"MoneyCatAwardWindow", "MoneyCatExchangeWindow", "MyAlert", "PeakVsCombatWindow", "PeakVsMyBidWindow",
+		"PeakVsRankWindow", "petsEvolutionWindow", "RankingWindow", "RebateWindow", "RedEnvelopeResultWindow",
+		"SacrificeWindow", "SLHistoryWindow", "SLResultWindow", "SoulWeaponSkillWindow", "SoulWeaponWindow",
+		"SpanLadderReadyGo", "SpinPurchase", "SpinRecharge", "SpoorIllusionNewGet", "SpoorPreview",
+		"TreasurePavilionWindow", "wingLevelWindow",
 	};
 
 	readonly Dictionary<string, Popup> open = new Dictionary<string, Popup> ();
