@@ -10,7 +10,6 @@ public class UIGrid : MonoBehaviour
 
 	public Arrangement arrangement;
 	public float cellWidth = 200f, cellHeight = 200f;
-	public int maxPerLine;
 	public bool repositionNow;
 	public UIWidget.Pivot pivot = UIWidget.Pivot.TopLeft;
 
@@ -22,7 +21,7 @@ public class UIGrid : MonoBehaviour
 			Reposition ();
 	}
 
-	/// <summary>Places the active children in rows (or columns) of maxPerLine cells, then moves the block so its pivot sits on the grid.</summary>
+	/// <summary>Places the active children in a row (or column), then moves the block so its pivot sits on the grid.</summary>
 	public void Reposition ()
 	{
 		repositionNow = false;
@@ -35,9 +34,10 @@ public class UIGrid : MonoBehaviour
 			t.localPosition = new Vector3 (x * cellWidth, -y * cellHeight, t.localPosition.z);
 			maxX = Math.Max (maxX, x);
 			maxY = Math.Max (maxY, y);
-			if (arrangement == Arrangement.Horizontal) {
-				if (++x >= maxPerLine && maxPerLine > 0) { x = 0; y++; }
-			} else if (++y >= maxPerLine && maxPerLine > 0) { y = 0; x++; }
+			if (arrangement == Arrangement.Horizontal)
+				x++;
+			else
+				y++;
 		}
 		int p = (int)pivot;
 		Vector3 shift = new Vector3 (-(p % 3) * 0.5f * maxX * cellWidth, (p / 3) * 0.5f * maxY * cellHeight, 0);

@@ -38,20 +38,18 @@ public class UILabel : UIWidget
 	public Effect effectStyle;
 	public Color effectColor = Color.black;
 	public int spacingX, spacingY;
-	public int maxLineCount;
-	public bool supportEncoding = true, multiLine = true, applyGradient;
+	public bool multiLine = true, applyGradient;
 	public Color gradientTop = Color.white, gradientBottom = new Color (0.7f, 0.7f, 0.7f);
 	public NGUIText.Alignment alignment;
 
 	public string text { get { return mText; } set { mText = value ?? ""; fit (); } }
 	public int fontSize { get { return mFontSize; } set { mFontSize = value; fit (); } }
 	public Overflow overflowMethod { get { return mOverflow; } set { mOverflow = value; fit (); } }
-	public int lineWidth { get { return width; } set { width = value; } }
 
 	/// <summary>The text's size: ASCII characters half the font size wide, others the full size.</summary>
 	public Vector2 printedSize {
 		get {
-			string s = supportEncoding ? Regex.Replace (mText, @"\[([0-9a-fA-F]{6}|-|/?[bius]|/?sub|/?sup|/?url[^\]]*)\]", "") : mText;
+			string s = Regex.Replace (mText, @"\[([0-9a-fA-F]{6}|-|/?[bius]|/?sub|/?sup|/?url[^\]]*)\]", "");
 			float w = 0, lineW = 0;
 			int lines = 1;
 			bool wrap = mOverflow != Overflow.ResizeFreely && multiLine;
@@ -66,8 +64,6 @@ public class UILabel : UIWidget
 				lineW += cw;
 				w = Math.Max (w, lineW);
 			}
-			if (maxLineCount > 0)
-				lines = Math.Min (lines, maxLineCount);
 			return new Vector2 (w, lines * (mFontSize + spacingY) - spacingY);
 		}
 	}

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (host): the bridge to Java on Android. There is no Java here: each
-// Call/CallStatic/Get/GetStatic is handed to AndroidJavaObject.handler, which the platform's stand-in sets;
+// Call/Get/GetStatic is handed to AndroidJavaObject.handler, which the platform's stand-in sets;
 // without it a call does nothing and answers default.
 using System;
 
@@ -20,7 +20,6 @@ namespace UnityEngine
 		}
 
 		public void Call (string methodName, params object[] args) { send<object> (methodName, args); }
-		public void CallStatic (string methodName, params object[] args) { send<object> (methodName, args); }
 		public T Get<T> (string fieldName) { return send<T> (fieldName, new object[0]); }
 		public T GetStatic<T> (string fieldName) { return send<T> (fieldName, new object[0]); }
 		public void Dispose () { }

@@ -88,8 +88,6 @@ namespace UnityEngine
 		public static Color gray { get { return new Color (0.5f, 0.5f, 0.5f); } }
 		public static Color grey { get { return gray; } }
 		public static Color clear { get { return new Color (0, 0, 0, 0); } }
-		public static Color cyan { get { return new Color (0, 1, 1); } }
-		public static Color magenta { get { return new Color (1, 0, 1); } }
 		public static implicit operator Color (Color32 c) { return new Color (c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
 		public static bool operator == (Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
 		public static bool operator != (Color x, Color y) { return !(x == y); }

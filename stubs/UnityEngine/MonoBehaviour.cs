@@ -142,7 +142,6 @@ namespace UnityEngine
 
 		public void StopCoroutine (Coroutine routine) { coroutines.Remove (routine); }
 		public void StopCoroutine (IEnumerator routine) { coroutines.RemoveAll (c => c.routine == routine); }
-		public void StopAllCoroutines () { coroutines.Clear (); }
 
 		internal void stepCoroutines (bool endOfFrame)
 		{
@@ -159,9 +158,7 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
 		public static float realtimeSinceStartup { get { return time; } }
-		public static float timeSinceLevelLoad { get { return time; } }
 		public static int frameCount { get; internal set; }
-		public static float timeScale = 1f;
 	}
 
 	public static class Debug

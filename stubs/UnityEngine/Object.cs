@@ -244,8 +244,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void SetParent (Transform p) { parent = p; }
-		public void SetParent (Transform p, bool worldPositionStays) { parent = p; }
 		public Transform root { get { return parentT == null ? this : parentT.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild (int index) { return children [index]; }
@@ -310,12 +308,6 @@ namespace UnityEngine
 		}
 
 		public Transform FindChild (string path) { return Find (path); }
-
-		public void DetachChildren ()
-		{
-			foreach (Transform c in children.ToArray ())
-				c.parent = null;
-		}
 
 		public bool IsChildOf (Transform p) { return this == p || (parentT != null && parentT.IsChildOf (p)); }
 	}
