@@ -1,4 +1,4 @@
-// Stand-in for MiniJSON (outside library): Json.Deserialize/Serialize handing on to System.Text.Json.
+// Stand-in for MiniJSON (outside library): Json.Deserialize handing on to System.Text.Json.
 // Objects come back as Dictionary<string,object>, arrays as List<object>, whole numbers as long,
 // other numbers as double; text that is not JSON gives null.
 using System.Collections.Generic;
@@ -38,11 +38,6 @@ namespace MiniJSON
 			case JsonValueKind.False: return false;
 			default: return null;
 			}
-		}
-
-		public static string Serialize(object obj)
-		{
-			return JsonSerializer.Serialize(obj);
 		}
 	}
 }

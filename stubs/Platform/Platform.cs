@@ -1,7 +1,7 @@
 // Stand-in for the phone platform (host) behind AndroidJavaClass: it answers "currentActivity" with an
 // activity object, records each call made on it, and answers as the platform does, by SendMessage to the
 // "SDKInterface" GameObject. Sign-in and billing are not rebuilt: Login answers with a fixed account, and
-// Pay answers unpaid unless a test sets paid.
+// Pay answers unpaid.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,13 +9,11 @@ public static class Platform
 {
 	public static readonly List<(string cls, string method, object[] args)> calls = new List<(string, string, object[])>();
 	public static string account = "standin_1";
-	public static bool paid;
 
-	/// <summary>Puts the platform behind AndroidJavaObject, with no calls recorded and Pay unpaid.</summary>
+	/// <summary>Puts the platform behind AndroidJavaObject, with no calls recorded.</summary>
 	public static void Install()
 	{
 		calls.Clear();
-		paid = false;
 		AndroidJavaObject.handler = answer;
 	}
 
@@ -35,7 +33,7 @@ public static class Platform
 		case "Login": sdk.SendMessage("OnMessage", "login " + account); break;
 		case "LoginOut": sdk.SendMessage("OnMessage", "logout"); break;
 		case "bindPhone": sdk.SendMessage("CheckBindPhone", "bindPhoneOK"); break;
-		case "Pay": sdk.SendMessage("OnMessage", paid ? "pay 1" : "pay 0"); break;
+		case "Pay": sdk.SendMessage("OnMessage", "pay 0"); break;
 		}
 		return null;
 	}

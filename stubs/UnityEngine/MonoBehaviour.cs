@@ -40,7 +40,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator> ();
-		internal IEnumerator routine;
 		internal string method;
 		internal object waiting;
 		internal float resumeAt;
@@ -106,7 +105,6 @@ namespace UnityEngine
 
 		public void CancelInvoke () { invokes.Clear (); }
 		public void CancelInvoke (string methodName) { invokes.RemoveAll (i => i.method == methodName); }
-		public bool IsInvoking () { return invokes.Count > 0; }
 		public bool IsInvoking (string methodName) { return invokes.Any (i => i.method == methodName); }
 
 		internal void runInvokes ()
@@ -124,7 +122,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine (IEnumerator routine)
 		{
-			Coroutine c = new Coroutine { routine = routine };
+			Coroutine c = new Coroutine ();
 			c.stack.Push (routine);
 			if (c.advance ())
 				coroutines.Add (c);
@@ -140,17 +138,12 @@ namespace UnityEngine
 
 		public void StopCoroutine (string methodName) { coroutines.RemoveAll (c => c.method == methodName); }
 
-		public void StopCoroutine (Coroutine routine) { coroutines.Remove (routine); }
-		public void StopCoroutine (IEnumerator routine) { coroutines.RemoveAll (c => c.routine == routine); }
-
 		internal void stepCoroutines (bool endOfFrame)
 		{
 			foreach (Coroutine c in coroutines.ToArray ())
 				if (coroutines.Contains (c) && c.ready (endOfFrame) && !c.advance ())
 					coroutines.Remove (c);
 		}
-
-		public static void print (object message) { Debug.Log (message); }
 	}
 
 	public static class Time
@@ -170,7 +163,7 @@ namespace UnityEngine
 
 	/// <summary>
 	/// The engine's frame loop, played by the host: Awake when a behaviour is added, Start once before
-	/// its first Update, FixedUpdate (one fixed step per frame), Update and LateUpdate each frame for active
+	/// its first Update, FixedUpdate (one fixed step per frame) and Update each frame for active
 	/// behaviours, Invoke timers and coroutines, then the objects destroyed during the frame, with OnDestroy.
 	/// </summary>
 	public static class EngineLoop
@@ -211,9 +204,6 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in behaviours.ToArray ())
 				if (!b.destroyed && b.go.activeInHierarchy)
 					b.stepCoroutines (false);
-			foreach (MonoBehaviour b in behaviours.ToArray ())
-				if (!b.destroyed && b.started && b.isActiveAndEnabled)
-					call (b, "LateUpdate", null);
 			foreach (MonoBehaviour b in behaviours.ToArray ())
 				if (!b.destroyed && b.go.activeInHierarchy)
 					b.stepCoroutines (true);

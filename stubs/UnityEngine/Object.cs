@@ -74,7 +74,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component> ();
 		private bool active = true;
 		public int layer;
-		public string tag = "Untagged";
 
 		public GameObject () : this ("New Game Object") { }
 
@@ -129,7 +128,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T> () { return (T)(object)GetComponent (typeof (T)); }
-		public Component GetComponent (string type) { return components.FirstOrDefault (c => c.GetType ().Name == type); }
 		public T[] GetComponents<T> () { return components.OfType<T> ().ToArray (); }
 
 		public T GetComponentInChildren<T> () { return GetComponentsInChildren<T> (false).FirstOrDefault (); }
@@ -156,8 +154,6 @@ namespace UnityEngine
 			foreach (Component c in components.ToArray ())
 				EngineLoop.call (c, methodName, value);
 		}
-
-		public void SendMessage (string methodName, SendMessageOptions options) { SendMessage (methodName, null, options); }
 
 		/// <summary>The first active object with that name, or whose path of names ends with that path.</summary>
 		public static GameObject Find (string name)
@@ -210,7 +206,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public Component GetComponent (Type type) { return go.GetComponent (type); }
 		public T GetComponent<T> () { return go.GetComponent<T> (); }
 		public T[] GetComponents<T> () { return go.GetComponents<T> (); }
@@ -244,7 +239,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Transform root { get { return parentT == null ? this : parentT.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild (int index) { return children [index]; }
 		public IEnumerator GetEnumerator () { return children.ToArray ().GetEnumerator (); }
@@ -291,8 +285,6 @@ namespace UnityEngine
 		}
 
 		public void Rotate (Vector3 euler) { localEulerAngles = localEulerAngles + euler; }
-		public void Rotate (float x, float y, float z) { Rotate (new Vector3 (x, y, z)); }
-		public void Rotate (Vector3 euler, Space relativeTo) { Rotate (euler); }
 		public void Rotate (Vector3 axis, float angle, Space relativeTo) { Rotate (axis * angle); }
 
 		/// <summary>Finds a child by name, or by a path of names separated by '/'.</summary>
