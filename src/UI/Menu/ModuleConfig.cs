@@ -3,8 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The module table (module name -> window class name) and the modules open now. A window class is
-/// looked up by name at run time, so a window enters the menu as soon as its file enters the build.
+/// The module table (module name -> window class name; any other window opens by its class name) and the
+/// modules open now. A window class is looked up by name at run time, so a window enters the menu as soon
+/// as its file enters the build.
 /// </summary>
 public class ModuleConfig
 {
@@ -17,13 +18,13 @@ public class ModuleConfig
 		{ "RedEnvelope", "RedEnvelopWindow" }, { "RedEnvelopeRecord", "RedEnvelopeRecordWindow" },
 		{ "MoneyCat", "MoneyCatWindow" }, { "RechargeLucky", "RechargeLuckyWindow" },
 		{ "LuckyShop", "LuckyShopWindow" }, { "Hunter", "HunterWindow" }, { "HunterShop", "MedalShopWindow" },
-		{ "MasterpieceTalent", "MasterpieceTalent" }, { "MasterpieceSoul", "MasterpieceSoulWindow" },
+		{ "MasterpieceSoul", "MasterpieceSoulWindow" },
 		{ "wingIllusion", "wingIllusionWindow" }, { "peakVsRecord", "PeakVsRecordWindow" },
 		{ "PiFeng", "PiFengWindow" }, { "PiFengCarving", "CarvingWindow" }, { "GodRing", "GodRingWindow" },
 		{ "instrument", "InstrumentWindow" }, { "InstrumentSeal", "InstrumentSealWindow" },
 		{ "InstrumentSmelt", "InstrumentSmeltWindow" }, { "fuBenTeam", "FuBenTeamWindow" },
-		{ "fubenBuyWindow", "FubenBuyWindow" }, { "fubenList", "FuBenListWindow" }, { "talisman", "TalismanWindow" }, { "RecomFriendWindow", "RecomFriendWindow" },
-		{ "CompoundWindow", "CompoundWindow" }, { "peakVS", "PeakVsRequestWindow" },
+		{ "fubenBuyWindow", "FubenBuyWindow" }, { "fubenList", "FuBenListWindow" }, { "talisman", "TalismanWindow" },
+		{ "peakVS", "PeakVsRequestWindow" },
 		{ "peakVsTeamInfo", "PeakVsTeamInfoWindow" }, { "SpanLadder", "SpanLadderWindow" },
 		// Other parts of the program: no window of theirs in src/ and none that src/ names.
 		{ "PayWindow", null }, { "friend", null }, { "BindGift", null }, { "BraveShop", null },
@@ -35,29 +36,12 @@ public class ModuleConfig
 		{ "HunterRank", null }, { "HunterAward", null }, { "ItemDetail", null }, { "fubenOver", null },
 	};
 
-	/// <summary>The other windows of src/, each opened by its own class name.</summary>
-	static readonly string[] windows = {
-		"BuyHornWidnow", "ExchangeBehaviourWindow", "FactionBidWindow", "FactionRaceResultWindow",
-		"FactionVsMyBidWindow", "FactionVsRankWindow", "FactionVsRankWindow2", "FashionBoxWindow",
-		"FightSoulMasterWindow", "FightSoulWindow", "FirstChargeWindow", "FiveElementsWindow", "FriendAlert",
-		"FubenFailPopup", "FubenTeamConfirm", "GreenFieldFubenWindow", "HeartSkillWindow", "HeartWindow",
-		"LoginGiftWindow", "LoveGiftWindow", "MagicTowerWindow", "MasterpiecePreview", "MasterpieceWindow",
-		"MoneyCatAwardWindow", "MoneyCatExchangeWindow", "MyAlert", "PeakVsCombatWindow", "PeakVsMyBidWindow",
-		"PeakVsRankWindow", "petsEvolutionWindow", "RankingWindow", "RebateWindow", "RedEnvelopeResultWindow",
-		"SacrificeWindow", "SLHistoryWindow", "SLResultWindow", "SoulWeaponSkillWindow", "SoulWeaponWindow",
-		"SpanLadderReadyGo", "SpinPurchase", "SpinRecharge", "SpoorIllusionNewGet", "SpoorPreview",
-		"TreasurePavilionWindow", "wingLevelWindow",
-	};
-
 	readonly Dictionary<string, Popup> open = new Dictionary<string, Popup> ();
 
 	public static ModuleConfig getInstance ()
 	{
-		if (instance == null) {
+		if (instance == null)
 			instance = new ModuleConfig ();
-			foreach (string w in windows)
-				modules [w] = w;
-		}
 		return instance;
 	}
 
@@ -69,7 +53,7 @@ public class ModuleConfig
 			return win;
 		if (!open)
 			return null;
-		// A name not in the table may still be a window class of the build (a window written later).
+		// A name not in the table is a window's class name.
 		string cls;
 		bool known = modules.TryGetValue (name, out cls);
 		Type type = known && cls == null ? null : typeof (Popup).Assembly.GetType (known ? cls : name);
