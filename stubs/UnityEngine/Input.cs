@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (host): input and the immediate-mode GUI. Nothing is touched; the host may
-// hold keys and release them (keysHeld, keysUp); no key goes down. GUI draws nothing.
+// set the mouse position and press keys (keysDown, down for the next frame only). GUI draws nothing.
 namespace UnityEngine
 {
 	public enum KeyCode { None, B, F, T, U, Escape, Home, LeftShift, LeftControl, F1, F2, F3, F4, F5, F9, F10, F11, F12 }
@@ -20,7 +20,8 @@ namespace UnityEngine
 		// Keys held (the host sets and clears them) and keys released, for the next frame only.
 		public static readonly System.Collections.Generic.List<KeyCode> keysHeld = new System.Collections.Generic.List<KeyCode> (), keysUp = new System.Collections.Generic.List<KeyCode> ();
 		public static bool GetKey (KeyCode key) { return keysHeld.Contains (key); }
-		public static bool GetKeyDown (KeyCode key) { return false; }
+		public static readonly System.Collections.Generic.List<KeyCode> keysDown = new System.Collections.Generic.List<KeyCode> ();
+		public static bool GetKeyDown (KeyCode key) { return keysDown.Contains (key); }
 		public static bool GetKeyUp (KeyCode key) { return keysUp.Contains (key); }
 		public static bool GetMouseButton (int button) { return false; }
 		public static bool GetMouseButtonDown (int button) { return false; }

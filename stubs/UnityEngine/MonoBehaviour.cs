@@ -207,6 +207,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in behaviours.ToArray ())
 				if (!b.destroyed && b.go.activeInHierarchy)
 					b.stepCoroutines (true);
+			Input.keysDown.Clear ();
 			Input.keysUp.Clear ();
 			foreach (var d in timed.ToArray ())
 				if (Time.time >= d.at) {
