@@ -1,7 +1,6 @@
 // The engine's and the phone platform's part, played by a console: puts GameWorld on a root GameObject, runs the frame loop and
 // reads typed lines (open MODULE, click NAME, key KEY, tree, frames N, quit).
 using System;
-using System.Linq;
 using System.Threading;
 using UnityEngine;
 
