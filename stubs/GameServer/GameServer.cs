@@ -19,8 +19,8 @@ public class GameServer
 	readonly Dictionary<string, List<JsonElement>> script;
 	readonly List<TcpClient> clients = new List<TcpClient>();
 	TcpListener listener;
-	/// <summary>The requests received: id, error code and the decoded message (null for a BaseCmd).</summary>
-	public readonly List<(int id, int code, object msg)> received = new List<(int, int, object)>();
+	/// <summary>The requests received: id and the decoded message (null for a BaseCmd).</summary>
+	public readonly List<(int id, object msg)> received = new List<(int, object)>();
 
 	public GameServer(string scriptJson)
 	{
@@ -74,7 +74,7 @@ public class GameServer
 					Type t = protoType(bc.id);
 					object msg = t == null ? null : MsgUtil.unSerialize(bc.getBody(), t);
 					Console.WriteLine("request " + bc.id + " code " + bc.getErrorCode() + " " + JsonSerializer.Serialize(msg, json));
-					lock (received) received.Add((bc.id, bc.getErrorCode(), msg));
+					lock (received) received.Add((bc.id, msg));
 					answer(s, bc.id.ToString());
 				}
 		}
