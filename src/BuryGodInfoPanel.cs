@@ -230,8 +230,7 @@ using AssemblyCSharp;
 				{
 					if(FubenStarPanel.instance != null && FubenStarPanel.instance.atlas != null)
 					{
-						// When bg1 has lost its atlas texture, all four backgrounds borrow the
-						// star panel's atlas; bg2 and bg3 must be set by then.
+						// When bg1 has lost its atlas texture, bg and bg1 borrow the star panel's atlas.
 						bg.atlas = bg1.atlas = FubenStarPanel.instance.atlas;
 						
 						transform.localScale = Vector3.one;

@@ -192,8 +192,7 @@ public class DemonInfoPanel : MonoBehaviour {
 	/// </summary>
 	private void onFresh(){
 		if(FubenCountDownPanel2.instance != null)	return;
-		// If bg1 has lost its atlas texture, it borrows FubenStarPanel's atlas. This assumes bg2
-		// and bg3 have already been created.
+		// If bg1 has lost its atlas texture, it borrows FubenStarPanel's atlas.
 		if(null != bg1 && (bg1.atlas == null || bg1.atlas.texture == null)){
 			if(null != FubenStarPanel.instance && FubenStarPanel.instance.atlas != null){
 				bg.atlas=bg1.atlas=FubenStarPanel.instance.atlas;
