@@ -86,10 +86,9 @@ public class FashionBoxProxy : Proxy
 
 	private void aOpenFashionBox(object evt)
 	{
-		ByteCode bc = (ByteCode)evt;
-		if (bc.getErrorCode() != 0)
+		Proto81404001 msg = FactionVsProxy.read<Proto81404001>(evt);
+		if (msg == null)
 			return;
-		Proto81404001 msg = MsgUtil.unSerialize(bc.getBody(), typeof(Proto81404001)) as Proto81404001;
 		FashionBoxDataControl.Instance.fashionIndex = msg.fashion_index;
 		FashionBoxDataControl.Instance.list = msg.fashion_list.ConvertAll<object>(f => new FashionBoxVO { fashionId = f.fashion_id, isOwner = f.is_owner });
 		SendNotification(CommandName.MENU_OPEN, new ModuleParam("FashionBoxWindow"));

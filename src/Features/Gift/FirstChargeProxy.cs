@@ -26,9 +26,9 @@ public class FirstChargeProxy : Proxy
 
 	private void rGetChargeInfo(object evt)
 	{
-		ByteCode bc = (ByteCode)evt;
-		if (bc.getErrorCode() == 0)
-			SendNotification("rGetChargeInfo", MsgUtil.unSerialize(bc.getBody(), typeof(Proto51401801)));
+		Proto51401801 msg = FactionVsProxy.read<Proto51401801>(evt);
+		if (msg != null)
+			SendNotification("rGetChargeInfo", msg);
 	}
 
 	private void rGetChargeAward(object evt)

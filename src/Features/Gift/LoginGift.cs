@@ -34,10 +34,9 @@ public class LoginGiftProxy : Proxy
 
 	private void rLoginGiftInfo(object evt)
 	{
-		ByteCode bc = (ByteCode)evt;
-		if (bc.getErrorCode() != 0)
+		Proto51401803 msg = FactionVsProxy.read<Proto51401803>(evt);
+		if (msg == null)
 			return;
-		Proto51401803 msg = MsgUtil.unSerialize(bc.getBody(), typeof(Proto51401803)) as Proto51401803;
 		LoginGiftDataCenter.loginDays = msg.login_days;
 		LoginGiftDataCenter.giftDays = msg.gift_list.Count;
 		LoginGiftDataCenter.drawDays = msg.draw_days;

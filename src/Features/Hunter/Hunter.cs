@@ -61,10 +61,9 @@ public class HunterProxy : Proxy
 
 	private void rHunterInfo(object evt)
 	{
-		ByteCode bc = (ByteCode)evt;
-		if (bc.getErrorCode() != 0)
+		Proto81403901 msg = FactionVsProxy.read<Proto81403901>(evt);
+		if (msg == null)
 			return;
-		Proto81403901 msg = MsgUtil.unSerialize(bc.getBody(), typeof(Proto81403901)) as Proto81403901;
 		HunterPanelData.score = msg.score;
 		HunterPanelData.count = msg.count;
 		HunterPanelData.time = msg.time;

@@ -57,10 +57,9 @@ public class NpcShopProxy : Proxy
 
 	private void rShopInfo(object evt)
 	{
-		ByteCode bc = (ByteCode)evt;
-		if (bc.getErrorCode() != 0)
+		Proto51400301 msg = FactionVsProxy.read<Proto51400301>(evt);
+		if (msg == null)
 			return;
-		Proto51400301 msg = MsgUtil.unSerialize(bc.getBody(), typeof(Proto51400301)) as Proto51400301;
 		List<object> list = new List<object>();
 		foreach (ProtoMallItem item in msg.item_list)
 		{

@@ -53,22 +53,13 @@ public class InstrumentProxy : Proxy
 		NewBieEquip.getInstance().showWindow("是否穿戴此法器？", msg.item_id + "", "穿戴", () => SendNotification(GameCommand.S_INSTRUMENT_WEAR, msg), false, true, false);
 	}
 
-	private static bool ok(object bc)
-	{
-		return ((ByteCode)bc).getErrorCode() == 0;
-	}
-
-	private static object read(object bc, System.Type t)
-	{
-		return MsgUtil.unSerialize(((ByteCode)bc).getBody(), t);
-	}
-
 	/// <summary>Keeps the instruments and sends a card for each of the five.</summary>
 	private void rInstrumentInfo(object bc)
 	{
-		if (!ok(bc))
+		Proto51403801 m = FactionVsProxy.read<Proto51403801>(bc);
+		if (m == null)
 			return;
-		foreach (ProtoMagicAppliancesInfo info in ((Proto51403801)read(bc, typeof(Proto51403801))).list)
+		foreach (ProtoMagicAppliancesInfo info in m.list)
 			InstrumentUtil.setInfo(info);
 		bool canSmelt = InstrumentUtil.getBagItems().Count > 0;
 		List<object> cards = new List<object>();
@@ -90,29 +81,31 @@ public class InstrumentProxy : Proxy
 
 	private void rInstrumentSmelt(object bc)
 	{
-		if (!ok(bc))
+		Proto51403802 msg = FactionVsProxy.read<Proto51403802>(bc);
+		if (msg == null)
 			return;
-		Proto51403802 msg = (Proto51403802)read(bc, typeof(Proto51403802));
 		InstrumentUtil.setInfo(msg.info);
 		SendNotification("rInstrumentSmelt", msg);
 	}
 
 	private void rInstrumentSeal(object bc)
 	{
-		if (ok(bc))
-			SendNotification("rInstrumentSeal", read(bc, typeof(Proto51403803)));
+		Proto51403803 msg = FactionVsProxy.read<Proto51403803>(bc);
+		if (msg != null)
+			SendNotification("rInstrumentSeal", msg);
 	}
 
 	private void rInstrumentWear(object bc)
 	{
-		if (ok(bc))
+		if (((ByteCode)bc).getErrorCode() == 0)
 			sInstrumentInfo();
 	}
 
 	private void aNewInstrument(object bc)
 	{
-		if (ok(bc))
-			SendNotification(GameCommand.SHOW_INSTRUMENT_NEW, read(bc, typeof(Proto81403801)));
+		Proto81403801 msg = FactionVsProxy.read<Proto81403801>(bc);
+		if (msg != null)
+			SendNotification(GameCommand.SHOW_INSTRUMENT_NEW, msg);
 	}
 }
 
