@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using AssemblyCSharp;
 
 /// <summary>The developer's frame counter: frames per second, counted each second.</summary>
 public class FpsPanel : MonoBehaviour

@@ -1,6 +1,5 @@
 using AssemblyCSharp;
 using Proto;
-using UnityEngine;
 
 /// <summary>The friend the server recommends: add (type 1) or ignore (type 0); the reply closes it.</summary>
 public class RecomFriendWindow : Window

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Module "fubenBuyWindow": buys stamina for the dungeon of FuBenListWindow.addSelectData
 /// ("sFubenBuyStrength" with its id), while MaxCanBuyNum buys are left today.

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Proto;
-using AssemblyCSharp;
 
 /// <summary>
 /// The god ring window (module "GodRing"): a button per ring worn or in the bag, the ring panel and

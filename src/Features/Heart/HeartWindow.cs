@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Proto;
-using AssemblyCSharp;
 
 /// <summary>
 /// The heart method window: HeartPropertyPanel, and the four skills, each unlocked at the heart level
