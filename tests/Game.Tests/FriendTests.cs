@@ -1,4 +1,3 @@
-using AssemblyCSharp;
 using Proto;
 using Xunit;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using AssemblyCSharp;
-using Proto;
 using UnityEngine;
 using Xunit;
 

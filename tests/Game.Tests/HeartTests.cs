@@ -1,6 +1,5 @@
 using System.Linq;
 using Proto;
-using UnityEngine;
 using Xunit;
 
 public class HeartTests

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Proto;
-using UnityEngine;
 using Xunit;
 
 public class LuckySpinTests

@@ -1,9 +1,7 @@
-using System;
 using System.Collections.Generic;
 using Proto;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using UnityEngine;
 using Xunit;
 
 public class MoneyCatTests
