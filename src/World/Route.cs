@@ -21,12 +21,8 @@ namespace AssemblyCSharp
 	public class WorldMapUtil
 	{
 		public static AutoRouteVO endPoint;
-		public static BaseVo endVo;
 
-		public static void setEndVo (BaseVo vo)
-		{
-			endVo = vo;
-		}
+		public static void setEndVo (BaseVo vo) { }
 
 		public static void moveTo (AutoRouteVO vo)
 		{
