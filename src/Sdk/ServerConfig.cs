@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using MiniJSON;
 
 /// <summary>
 /// The server in use (sign, market, id, name), the center server that takes pay callbacks and the channel,
@@ -16,7 +14,7 @@ public static class ServerConfig
 
 	static ServerConfig()
 	{
-		Dictionary<string, object> cfg = Json.Deserialize(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "config", "serverConfig.json"))) as Dictionary<string, object>;
+		Dictionary<string, object> cfg = ConfigManager.getInstance().getMiniJson("serverConfig") as Dictionary<string, object>;
 		sign = (string)cfg["sign"];
 		market = Convert.ToInt32(cfg["market"]);
 		serverId = Convert.ToInt32(cfg["serverId"]);
