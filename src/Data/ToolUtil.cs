@@ -1,5 +1,3 @@
-using UnityEngine;
-
 public static class ToolUtil
 {
 	// Equipment parts (UsData.equipList keys).
