@@ -35,4 +35,16 @@ public class DataTests
 		EngineLoop.Run (60);
 		Assert.Equal (new [] { 30, 60 }, fired);
 	}
+
+	[Fact]
+	public void BundleLoadCompletesOnTheNextFrameWithABlankBundle ()
+	{
+		EngineLoop.Reset ();
+		LoadParam got = null;
+		LoadManager.getInstance ().LoadSceneUnity3d (UrlManager.ModelPath ("GUI_luckeyRing", "effects"), p => got = p, "GUI_luckeyRing");
+		Assert.Null (got);
+		EngineLoop.Frame ();
+		Assert.Equal ("GUI_luckeyRing", got.customParam);
+		Assert.IsType<GameObject> (Object.Instantiate (got.assetbundle.Load ("GUI_luckeyRing", typeof (GameObject))));
+	}
 }
