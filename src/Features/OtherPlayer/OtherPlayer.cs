@@ -15,15 +15,8 @@ public class OtherPlayerInforProxy : Proxy
 	public OtherPlayerInforProxy () : base (NAME)
 	{
 		con = ConnectionManager.getConnection ("default");
-		MsgUtil.addEventListener ("50100156", evt => reply (evt, typeof (Proto50100156), "rOtherInfo"));
-		MsgUtil.addEventListener ("50100031", evt => reply (evt, typeof (Proto50100031), "rOtherPetInfo"));
-	}
-
-	private void reply (object evt, System.Type type, string note)
-	{
-		ByteCode bc = (ByteCode)evt;
-		if (bc.getErrorCode () == 0)
-			SendNotification (note, MsgUtil.unSerialize (bc.getBody (), type));
+		MsgUtil.addEventListener ("50100156", bc => FactionVsProxy.reply<Proto50100156> (bc, "rOtherInfo"));
+		MsgUtil.addEventListener ("50100031", bc => FactionVsProxy.reply<Proto50100031> (bc, "rOtherPetInfo"));
 	}
 
 	public void sOtherInfo ()

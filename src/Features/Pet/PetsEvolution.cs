@@ -13,19 +13,10 @@ public class PetsEvolutionProxy : Proxy
 	public PetsEvolutionProxy () : base (NAME)
 	{
 		con = ConnectionManager.getConnection ("default");
-		listen ("51400502", typeof (Proto51400502), "rGetPetList");
-		listen ("51400528", typeof (Proto51400528), "rPetsEvolution");
-		listen ("51400527", typeof (Proto51400527), "rPetsReset");
-		listen ("51400529", typeof (Proto51400529), "rChoosePets");
-	}
-
-	private void listen (string id, System.Type type, string note)
-	{
-		MsgUtil.addEventListener (id, evt => {
-			ByteCode bc = (ByteCode)evt;
-			if (bc.getErrorCode () == 0)
-				SendNotification (note, MsgUtil.unSerialize (bc.getBody (), type));
-		});
+		MsgUtil.addEventListener ("51400502", bc => FactionVsProxy.reply<Proto51400502> (bc, "rGetPetList"));
+		MsgUtil.addEventListener ("51400528", bc => FactionVsProxy.reply<Proto51400528> (bc, "rPetsEvolution"));
+		MsgUtil.addEventListener ("51400527", bc => FactionVsProxy.reply<Proto51400527> (bc, "rPetsReset"));
+		MsgUtil.addEventListener ("51400529", bc => FactionVsProxy.reply<Proto51400529> (bc, "rChoosePets"));
 	}
 
 	public void send (string name, object body)

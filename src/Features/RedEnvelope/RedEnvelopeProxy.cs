@@ -10,18 +10,11 @@ public class RedEnvelopeProxy : Proxy
 	public RedEnvelopeProxy() : base(NAME)
 	{
 		con = ConnectionManager.getConnection("default");
-		MsgUtil.addEventListener("50100081", bc => reply<Proto50100081>(bc, "rOpenRedEnvelope"));
-		MsgUtil.addEventListener("50100082", bc => reply<Proto50100082>(bc, "rRedEnvelopeDetail"));
-		MsgUtil.addEventListener("50100083", bc => reply<Proto50100083>(bc, "rOpenRedEnvelopeRecord"));
-		MsgUtil.addEventListener("50100084", bc => reply<Proto50100084>(bc, "rNatchRedEnvelope"));
-		MsgUtil.addEventListener("80100081", bc => reply<Proto80100081>(bc, "rRedEnvelopeStateChange"));
-	}
-
-	private void reply<T>(object evt, string name)
-	{
-		ByteCode bc = (ByteCode)evt;
-		if (bc.getErrorCode() == 0)
-			SendNotification(name, MsgUtil.unSerialize(bc.getBody(), typeof(T)));
+		MsgUtil.addEventListener("50100081", bc => FactionVsProxy.reply<Proto50100081>(bc, "rOpenRedEnvelope"));
+		MsgUtil.addEventListener("50100082", bc => FactionVsProxy.reply<Proto50100082>(bc, "rRedEnvelopeDetail"));
+		MsgUtil.addEventListener("50100083", bc => FactionVsProxy.reply<Proto50100083>(bc, "rOpenRedEnvelopeRecord"));
+		MsgUtil.addEventListener("50100084", bc => FactionVsProxy.reply<Proto50100084>(bc, "rNatchRedEnvelope"));
+		MsgUtil.addEventListener("80100081", bc => FactionVsProxy.reply<Proto80100081>(bc, "rRedEnvelopeStateChange"));
 	}
 
 	public void sOpenRedEnvelopeWindow()

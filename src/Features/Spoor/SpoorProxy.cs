@@ -11,10 +11,10 @@ public class SpoorProxy : Proxy
 	public SpoorProxy () : base (NAME)
 	{
 		con = ConnectionManager.getConnection ("default");
-		MsgUtil.addEventListener ("51403204", bc => reply<Proto51403204> (bc, "rSpoorInfo"));
-		MsgUtil.addEventListener ("51403202", bc => reply<Proto51403202> (bc, "rWearSpoor", m => m.id));
-		MsgUtil.addEventListener ("51403203", bc => reply<Proto51403203> (bc, "rSetSpoorIllusion", m => m.id));
-		MsgUtil.addEventListener ("51403205", bc => reply<Proto51403205> (bc, "aSpoorIllusionInfo"));
+		MsgUtil.addEventListener ("51403204", bc => FactionVsProxy.reply<Proto51403204> (bc, "rSpoorInfo"));
+		MsgUtil.addEventListener ("51403202", bc => { Proto51403202 m = FactionVsProxy.read<Proto51403202> (bc); if (m != null) SendNotification ("rWearSpoor", m.id); });
+		MsgUtil.addEventListener ("51403203", bc => { Proto51403203 m = FactionVsProxy.read<Proto51403203> (bc); if (m != null) SendNotification ("rSetSpoorIllusion", m.id); });
+		MsgUtil.addEventListener ("51403205", bc => FactionVsProxy.reply<Proto51403205> (bc, "aSpoorIllusionInfo"));
 	}
 
 	internal void sSpoorInfo ()
@@ -40,15 +40,5 @@ public class SpoorProxy : Proxy
 	internal void sSpoorIllusionInfo ()
 	{
 		con.sendMsg (new BaseCmd (11403205));
-	}
-
-	/// <summary>A reply without an error code goes out as the notification, its body the message or what body picks of it.</summary>
-	private void reply<T> (object bc, string name, System.Func<T, object> body = null) where T : class
-	{
-		ByteCode b = (ByteCode)bc;
-		if (b.getErrorCode () != 0)
-			return;
-		T msg = MsgUtil.unSerialize (b.getBody (), typeof (T)) as T;
-		AppFacade.getInstance ().SendNotification (name, body == null ? msg : body (msg));
 	}
 }

@@ -75,30 +75,14 @@ public class TreasureProxy : Proxy
 	public TreasureProxy() : base(NAME)
 	{
 		con = ConnectionManager.getConnection("default");
-		listen<Proto51400902>("51400902", "rTreasurePanelInfo");
-		listen<Proto51400903>("51400903", "rTreasureRecord");
-		listen<Proto51403502>("51403502", "rTreasureHuntRecord");
-		listen<Proto51400154>("51400154", "rGetTreasureInfo");
-		listen<Proto51400155>("51400155", "rRefurbishTreasure");
-		listen<Proto51400156>("51400156", "rBuyTreasure");
-		MsgUtil.addEventListener("51403501", bc => reply<Proto51403501>(bc, "rTreasureHuntInfo", m => TreasureHuntUtil.msg = m));
-		MsgUtil.addEventListener("80100120", bc => reply<Proto80100120>(bc, "rTreasureRefurbishInfo", m => TreasurePavilionWindow._data120 = m));
-	}
-
-	private void listen<T>(string id, string name)
-	{
-		MsgUtil.addEventListener(id, bc => reply<T>(bc, name, null));
-	}
-
-	private void reply<T>(object evt, string name, System.Action<T> keep)
-	{
-		ByteCode bc = (ByteCode)evt;
-		if (bc.getErrorCode() != 0)
-			return;
-		T msg = (T)MsgUtil.unSerialize(bc.getBody(), typeof(T));
-		if (keep != null)
-			keep(msg);
-		SendNotification(name, msg);
+		MsgUtil.addEventListener("51400902", bc => FactionVsProxy.reply<Proto51400902>(bc, "rTreasurePanelInfo"));
+		MsgUtil.addEventListener("51400903", bc => FactionVsProxy.reply<Proto51400903>(bc, "rTreasureRecord"));
+		MsgUtil.addEventListener("51403502", bc => FactionVsProxy.reply<Proto51403502>(bc, "rTreasureHuntRecord"));
+		MsgUtil.addEventListener("51400154", bc => FactionVsProxy.reply<Proto51400154>(bc, "rGetTreasureInfo"));
+		MsgUtil.addEventListener("51400155", bc => FactionVsProxy.reply<Proto51400155>(bc, "rRefurbishTreasure"));
+		MsgUtil.addEventListener("51400156", bc => FactionVsProxy.reply<Proto51400156>(bc, "rBuyTreasure"));
+		MsgUtil.addEventListener("51403501", bc => { Proto51403501 m = FactionVsProxy.read<Proto51403501>(bc); if (m != null) SendNotification("rTreasureHuntInfo", TreasureHuntUtil.msg = m); });
+		MsgUtil.addEventListener("80100120", bc => { Proto80100120 m = FactionVsProxy.read<Proto80100120>(bc); if (m != null) SendNotification("rTreasureRefurbishInfo", TreasurePavilionWindow._data120 = m); });
 	}
 
 	public void send(string name, object body)

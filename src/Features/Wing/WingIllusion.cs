@@ -30,15 +30,9 @@ public class WingIllusionProxy : Proxy
 			con.sendMsg (new BaseCmd (11401906));
 	}
 
-	private object body (object evt, System.Type type)
-	{
-		ByteCode bc = (ByteCode)evt;
-		return bc.getErrorCode () == 0 ? MsgUtil.unSerialize (bc.getBody (), type) : null;
-	}
-
 	private void rGetWingIllusion (object evt)
 	{
-		Proto51401904 msg = (Proto51401904)body (evt, typeof (Proto51401904));
+		Proto51401904 msg = FactionVsProxy.read<Proto51401904> (evt);
 		if (msg == null)
 			return;
 		unlocked.Clear ();
@@ -50,14 +44,14 @@ public class WingIllusionProxy : Proxy
 
 	private void rSelectWingIllusion (object evt)
 	{
-		Proto51401905 msg = (Proto51401905)body (evt, typeof (Proto51401905));
+		Proto51401905 msg = FactionVsProxy.read<Proto51401905> (evt);
 		if (msg != null)
 			SendNotification ("rSelectWingIllusion", msg.id);
 	}
 
 	private void aWingIllusion (object evt)
 	{
-		Proto80401306 msg = (Proto80401306)body (evt, typeof (Proto80401306));
+		Proto80401306 msg = FactionVsProxy.read<Proto80401306> (evt);
 		if (msg == null)
 			return;
 		SendNotification ("aWingIllusion", msg);
