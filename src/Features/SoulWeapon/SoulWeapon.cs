@@ -108,8 +108,6 @@ public class SoulWeaponMediator : Mediator
 public class SoulWeaponPropertyPanel : MonoBehaviour
 {
 	private static readonly string[] props = { "health", "attack", "defence", "crit", "toughness", "hit", "dodge" };
-	// Power per point of each stat, as the other upgrade panels count it (before doubling).
-	private static readonly float[] weights = { 1 / 50f, 1, 1, 1, 1, 2, 2 };
 	private UILabel lblForce, lblProp;
 
 	void Awake()
@@ -122,17 +120,16 @@ public class SoulWeaponPropertyPanel : MonoBehaviour
 
 	internal void setData(Proto51403401 data, bool isUpgrade)
 	{
-		RoleData role = PlayerData.getInstance().data;
 		string text = "";
-		double force = 0;
+		List<object> pro = new List<object>();
 		for (int i = 0; i < props.Length; i++)
 		{
 			int v = JsonUtil.getInt(SoulWeaponSkillUtil.getConfig(), "attr." + data.level + "." + props[i]);
 			text += (i > 0 ? "\n" : "") + LanUtil.getValue(104902 + i) + v;
-			force += v * weights[i] + (i == 1 ? v * role.damage : i == 2 ? v * 2 * role.reduction : 0);
+			pro.Add(new List<object> { props[i], v });
 		}
 		lblProp.text = text;
-		lblForce.text = (int)(force * 2) + "";
+		lblForce.text = (int)InstrumentUtil.GetInstance().GetSumForce(new ToolVO { proList = pro }) + "";
 	}
 
 	/// <summary>A skill upgrade changes none of the stats shown here.</summary>
