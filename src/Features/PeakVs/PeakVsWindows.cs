@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using AssemblyCSharp;
 using Proto;
 using PureMVC.Interfaces;
-using PureMVC.Patterns;
 using UnityEngine;
 
 /// <summary>The peak contest ("peakVS"): its teams, each with its leader, power, server and members.</summary>

@@ -1,4 +1,3 @@
-using UnityEngine;
 using Proto;
 
 /// <summary>A row of the red envelope list: sender, money, count left, and a button that claims it (status 0) or asks for its detail.</summary>

@@ -3,7 +3,6 @@ using UnityEngine;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using Proto;
-using AssemblyCSharp;
 
 /// <summary>
 /// Sends the soul weapon requests and turns their replies into notifications. The server answers a

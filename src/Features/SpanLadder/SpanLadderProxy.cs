@@ -1,5 +1,4 @@
 using System.Collections;
-using AssemblyCSharp;
 using Proto;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
