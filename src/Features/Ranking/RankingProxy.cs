@@ -16,7 +16,7 @@ public class RankingProxy : Proxy
 	{
 		con = ConnectionManager.getConnection ("default");
 		MsgUtil.addEventListener ("50100701", rGetRankList);
-		MsgUtil.addEventListener ("50100702", rGetRankModel);
+		MsgUtil.addEventListener ("50100702", bc => FactionVsProxy.reply<Proto50100702> (bc, "rGetRankModel"));
 	}
 
 	/// <summary>{rankType, isFirstTime}: 0 asks for the board's first page and makes it the selected board, 1 for its next page.</summary>
@@ -45,13 +45,6 @@ public class RankingProxy : Proxy
 		ht.Add ("dataType", dataType);
 		ht.Add ("rankRecord", msg.my_record);
 		SendNotification ("rGetRankList", ht);
-	}
-
-	private void rGetRankModel (object evt)
-	{
-		ByteCode bc = (ByteCode)evt;
-		if (bc.getErrorCode () == 0)
-			SendNotification ("rGetRankModel", MsgUtil.unSerialize (bc.getBody (), typeof (Proto50100702)));
 	}
 }
 

@@ -11,8 +11,8 @@ public class RechargeLuckyProxy : Proxy
 	{
 		con = ConnectionManager.getConnection("default");
 		MsgUtil.addEventListener("50100043", rRechargeLuckyInfo);
-		MsgUtil.addEventListener("51400014", rShowLuckyShop);
-		MsgUtil.addEventListener("51400015", rBuyLuckyShop);
+		MsgUtil.addEventListener("51400014", bc => FactionVsProxy.reply<Proto51400014>(bc, "rShowLuckyShop"));
+		MsgUtil.addEventListener("51400015", bc => FactionVsProxy.reply<Proto51400015>(bc, "rBuyLuckyShop"));
 	}
 
 	public void sRechargeLuckyInfo() { con.sendMsg(new BaseCmd(10100043)); }
@@ -28,20 +28,6 @@ public class RechargeLuckyProxy : Proxy
 		RechargeLuckyUtil.showRechargeLucky = bc.getErrorCode() == 0;
 		if (bc.getErrorCode() == 0)
 			SendNotification("rRechargeLuckyInfo", MsgUtil.unSerialize(bc.getBody(), typeof(Proto50100043)));
-	}
-
-	void rShowLuckyShop(object o)
-	{
-		ByteCode bc = (ByteCode)o;
-		if (bc.getErrorCode() == 0)
-			SendNotification("rShowLuckyShop", MsgUtil.unSerialize(bc.getBody(), typeof(Proto51400014)));
-	}
-
-	void rBuyLuckyShop(object o)
-	{
-		ByteCode bc = (ByteCode)o;
-		if (bc.getErrorCode() == 0)
-			SendNotification("rBuyLuckyShop", MsgUtil.unSerialize(bc.getBody(), typeof(Proto51400015)));
 	}
 }
 

@@ -16,8 +16,8 @@ public class SoulWeaponProxy : Proxy
 	public SoulWeaponProxy() : base(NAME)
 	{
 		con = ConnectionManager.getConnection("default");
-		MsgUtil.addEventListener("51403401", rSoulWeaponInfo);
-		MsgUtil.addEventListener("51403404", rSoulWeaponSkillInfo);
+		MsgUtil.addEventListener("51403401", bc => FactionVsProxy.reply<Proto51403401>(bc, "rSoulWeaponInfo"));
+		MsgUtil.addEventListener("51403404", bc => FactionVsProxy.reply<Proto51403404>(bc, "rSoulWeaponSkillInfo"));
 	}
 
 	internal void sSoulWeaponInfo()
@@ -33,18 +33,6 @@ public class SoulWeaponProxy : Proxy
 	internal void sSoulWeaponSkillUpgrade(int skillId)
 	{
 		con.sendMsg(new Proto11403403 { skill_id = skillId });
-	}
-
-	private void rSoulWeaponInfo(object bc)
-	{
-		if (((ByteCode)bc).getErrorCode() == 0)
-			SendNotification("rSoulWeaponInfo", MsgUtil.unSerialize(((ByteCode)bc).getBody(), typeof(Proto51403401)));
-	}
-
-	private void rSoulWeaponSkillInfo(object bc)
-	{
-		if (((ByteCode)bc).getErrorCode() == 0)
-			SendNotification("rSoulWeaponSkillInfo", MsgUtil.unSerialize(((ByteCode)bc).getBody(), typeof(Proto51403404)));
 	}
 }
 
