@@ -77,8 +77,8 @@ public class PifengProxy : PureMVC.Patterns.Proxy {
 			if(((ByteCode)bc).getErrorCode() != 0)return;
 			Proto51401720 proto = MsgUtil.unSerialize((bc as ByteCode).getBody(),typeof(Proto51401720)) as Proto51401720;
 			AppFacade.getInstance().SendNotification("rPiFengInfo",proto);
-			// currAct is set only from the first info reply. Later replies reach the UI through
-			// the notification but leave currAct as it was.
+			// The open window sets currAct from each reply (above); with no window open only the
+			// first reply sets it here.
 			if(PiFengWindow.currAct == null){
 			PiFengWindow.currAct = new ProtoFairyAct(){id = proto.shape,lvl = proto.lvl,process = proto.degree};
 			}
