@@ -3,7 +3,6 @@ using UnityEngine;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using Proto;
-using AssemblyCSharp;
 
 /// <summary>
 /// Sends the soul weapon requests and turns their replies into notifications. The server answers a
@@ -17,8 +16,8 @@ public class SoulWeaponProxy : Proxy
 	public SoulWeaponProxy() : base(NAME)
 	{
 		con = ConnectionManager.getConnection("default");
-		MsgUtil.addEventListener("51403401", rSoulWeaponInfo);
-		MsgUtil.addEventListener("51403404", rSoulWeaponSkillInfo);
+		MsgUtil.addEventListener("51403401", bc => FactionVsProxy.reply<Proto51403401>(bc, "rSoulWeaponInfo"));
+		MsgUtil.addEventListener("51403404", bc => FactionVsProxy.reply<Proto51403404>(bc, "rSoulWeaponSkillInfo"));
 	}
 
 	internal void sSoulWeaponInfo()
@@ -34,18 +33,6 @@ public class SoulWeaponProxy : Proxy
 	internal void sSoulWeaponSkillUpgrade(int skillId)
 	{
 		con.sendMsg(new Proto11403403 { skill_id = skillId });
-	}
-
-	private void rSoulWeaponInfo(object bc)
-	{
-		if (((ByteCode)bc).getErrorCode() == 0)
-			SendNotification("rSoulWeaponInfo", MsgUtil.unSerialize(((ByteCode)bc).getBody(), typeof(Proto51403401)));
-	}
-
-	private void rSoulWeaponSkillInfo(object bc)
-	{
-		if (((ByteCode)bc).getErrorCode() == 0)
-			SendNotification("rSoulWeaponSkillInfo", MsgUtil.unSerialize(((ByteCode)bc).getBody(), typeof(Proto51403404)));
 	}
 }
 
@@ -108,8 +95,6 @@ public class SoulWeaponMediator : Mediator
 public class SoulWeaponPropertyPanel : MonoBehaviour
 {
 	private static readonly string[] props = { "health", "attack", "defence", "crit", "toughness", "hit", "dodge" };
-	// Power per point of each stat, as the other upgrade panels count it (before doubling).
-	private static readonly float[] weights = { 1 / 50f, 1, 1, 1, 1, 2, 2 };
 	private UILabel lblForce, lblProp;
 
 	void Awake()
@@ -122,17 +107,16 @@ public class SoulWeaponPropertyPanel : MonoBehaviour
 
 	internal void setData(Proto51403401 data, bool isUpgrade)
 	{
-		RoleData role = PlayerData.getInstance().data;
 		string text = "";
-		double force = 0;
+		List<object> pro = new List<object>();
 		for (int i = 0; i < props.Length; i++)
 		{
 			int v = JsonUtil.getInt(SoulWeaponSkillUtil.getConfig(), "attr." + data.level + "." + props[i]);
 			text += (i > 0 ? "\n" : "") + LanUtil.getValue(104902 + i) + v;
-			force += v * weights[i] + (i == 1 ? v * role.damage : i == 2 ? v * 2 * role.reduction : 0);
+			pro.Add(new List<object> { props[i], v });
 		}
 		lblProp.text = text;
-		lblForce.text = (int)(force * 2) + "";
+		lblForce.text = (int)InstrumentUtil.GetInstance().GetSumForce(new ToolVO { proList = pro }) + "";
 	}
 
 	/// <summary>A skill upgrade changes none of the stats shown here.</summary>
