@@ -37,7 +37,7 @@ public class ConnectionManager
 	{
 		ByteCode bc;
 		for (int n = ready; n > 0 && con.received.TryDequeue(out bc); n--) MsgUtil.dispatch(bc);
-		ready = con.received.Count;
+		lock (con.received) ready = con.received.Count;
 	}
 }
 
@@ -66,7 +66,7 @@ namespace Net
 			try
 			{
 				while ((n = s.Read(b, 0, b.Length)) > 0)
-					foreach (ByteCode bc in reader.read(b, n)) received.Enqueue(bc);
+					lock (received) foreach (ByteCode bc in reader.read(b, n)) received.Enqueue(bc);
 			}
 			catch (IOException) { }
 			catch (ObjectDisposedException) { }

@@ -45,7 +45,8 @@ public class FrameTimerManager
 		return m;
 	}
 
-	private float now { get { return seconds ? Time.time : Time.frameCount; } }
+	// In seconds, a time due within half a frame counts as come, so the float clock's rounding moves no timer by a frame.
+	private float now { get { return seconds ? Time.time + Time.deltaTime / 2 : Time.frameCount; } }
 
 	/// <summary>Runs func every delay, count times (0: until removed). args and order are not used.</summary>
 	public void add (float delay, int count, TimeVo.TimeFunc func, object args = null, int order = 0)

@@ -88,6 +88,8 @@ public class GameServer
 	{
 		List<JsonElement> replies;
 		if (!script.TryGetValue(key, out replies)) return;
+		// All the replies of one request go in one write, as one answer.
+		MemoryStream all = new MemoryStream();
 		foreach (JsonElement r in replies)
 		{
 			int id = r.GetProperty("id").GetInt32();
@@ -95,9 +97,10 @@ public class GameServer
 			int code = r.TryGetProperty("code", out e) ? e.GetInt32() : 0;
 			object msg = r.TryGetProperty("fields", out e) ? e.Deserialize(protoType(id), json) : null;
 			byte[] frame = FrameReader.write(id, code, msg);
-			s.Write(frame, 0, frame.Length);
+			all.Write(frame, 0, frame.Length);
 			Console.WriteLine("reply " + id + " code " + code);
 		}
+		s.Write(all.ToArray(), 0, (int)all.Length);
 	}
 
 	static Type protoType(int id)

@@ -74,7 +74,7 @@ namespace UnityEngine
 			if (endOfFrame)
 				return false;
 			if (waiting is WaitForSeconds)
-				return Time.time >= resumeAt;
+				return Time.reached (resumeAt);
 			if (waiting is Coroutine)
 				return ((Coroutine)waiting).done;
 			return true;
@@ -110,7 +110,7 @@ namespace UnityEngine
 		internal void runInvokes ()
 		{
 			foreach (Invocation i in invokes.ToArray ()) {
-				if (Time.time < i.at || !invokes.Contains (i))
+				if (!Time.reached (i.at) || !invokes.Contains (i))
 					continue;
 				if (i.rate > 0)
 					i.at += i.rate;
@@ -152,6 +152,9 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float realtimeSinceStartup { get { return time; } }
 		public static int frameCount { get; internal set; }
+
+		/// <summary>Whether a moment is reached: one due within half a frame counts, so the float clock's rounding moves nothing by a frame.</summary>
+		internal static bool reached (float at) { return time + EngineLoop.step / 2 >= at; }
 	}
 
 	public static class Debug
@@ -182,7 +185,7 @@ namespace UnityEngine
 		{
 			Time.frameCount++;
 			Time.deltaTime = step;
-			Time.time += step;
+			Time.time = Time.frameCount * step;
 			// Behaviours added by a Start start too, before any Update (a reply can't reach them unbuilt).
 			for (int i = 0; i < behaviours.Count; i++) {
 				MonoBehaviour b = behaviours [i];
@@ -210,7 +213,7 @@ namespace UnityEngine
 			Input.keysDown.Clear ();
 			Input.keysUp.Clear ();
 			foreach (var d in timed.ToArray ())
-				if (Time.time >= d.at) {
+				if (Time.reached (d.at)) {
 					timed.Remove (d);
 					destroyLater (d.o);
 				}

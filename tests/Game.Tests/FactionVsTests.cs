@@ -149,6 +149,7 @@ public class FactionVsTests
 			GlobalVar.player.data.px = 0;
 			Poke ();
 			Assert.True (game.Until (() => game.Find ("New Game Object/7") != null));
+			game.Frames (1);
 			Assert.Equal (new[] { "[ff0000]青云:30[-][faf71c](资源占领者)[-]", "[00ff00]天音:20[-]", "" }, Texts (game.Find ("FactionVsInfoPanel")));
 			Assert.Equal ("0", game.Find ("mainUI").GetComponentsInChildren<UISprite> ().First (s => s.spriteName == "0" || s.spriteName == "3").spriteName);
 			Assert.NotNull (game.Find ("mainUI/collect_bg2"));
