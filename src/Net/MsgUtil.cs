@@ -52,6 +52,21 @@ public class MsgUtil
 		return Serializer.NonGeneric.Deserialize(t, new MemoryStream(body));
 	}
 
+	/// <summary>The body of a reply or push without an error, else null.</summary>
+	public static T read<T>(object bc) where T : class
+	{
+		ByteCode b = (ByteCode)bc;
+		return b.getErrorCode() != 0 ? null : unSerialize(b.getBody(), typeof(T)) as T;
+	}
+
+	/// <summary>Sends the body of a reply or push without an error on as the named notification.</summary>
+	public static void reply<T>(object bc, string name) where T : class
+	{
+		T m = read<T>(bc);
+		if (m != null)
+			AppFacade.getInstance().SendNotification(name, m);
+	}
+
 	/// <summary>Hands a received frame to the listeners of its id (main thread).</summary>
 	public static void dispatch(ByteCode bc)
 	{

@@ -52,11 +52,11 @@ public class FactionVsProxy : Proxy
 	{
 		MsgUtil.addEventListener ("50401704", rBidInfo);
 		MsgUtil.addEventListener ("50401706", rMyBidInfo);
-		MsgUtil.addEventListener ("50401707", bc => reply<Proto50401707> (bc, "rFactionScoreRank"));
+		MsgUtil.addEventListener ("50401707", bc => MsgUtil.reply<Proto50401707> (bc, "rFactionScoreRank"));
 		MsgUtil.addEventListener ("50401708", rWorthRank);
-		MsgUtil.addEventListener ("50401709", bc => reply<Proto50401709> (bc, "rFactionMyRecord"));
-		MsgUtil.addEventListener ("80400322", bc => { Proto80400322 m = read<Proto80400322> (bc); if (m != null && FactionVsInfoPanel.instance != null) FactionVsInfoPanel.instance.occupy (m); });
-		MsgUtil.addEventListener ("80400323", bc => { Proto80400323 m = read<Proto80400323> (bc); if (m != null && FactionVsInfoPanel.instance != null) FactionVsInfoPanel.instance.changeBody (m); });
+		MsgUtil.addEventListener ("50401709", bc => MsgUtil.reply<Proto50401709> (bc, "rFactionMyRecord"));
+		MsgUtil.addEventListener ("80400322", bc => { Proto80400322 m = MsgUtil.read<Proto80400322> (bc); if (m != null && FactionVsInfoPanel.instance != null) FactionVsInfoPanel.instance.occupy (m); });
+		MsgUtil.addEventListener ("80400323", bc => { Proto80400323 m = MsgUtil.read<Proto80400323> (bc); if (m != null && FactionVsInfoPanel.instance != null) FactionVsInfoPanel.instance.changeBody (m); });
 		MsgUtil.addEventListener ("80400324", rCombatResult);
 		MsgUtil.addEventListener ("80400325", rInfo);
 		MsgUtil.addEventListener ("80101507", rPromot);
@@ -79,24 +79,10 @@ public class FactionVsProxy : Proxy
 		send (new Proto10401708 { area_id = FactionVSData.areaId = area == null ? FactionVSData.areaId : (int)area, page = worthPage });
 	}
 
-	/// <summary>The body of a reply or push without an error, else null.</summary>
-	internal static T read<T> (object bc) where T : class
-	{
-		ByteCode b = (ByteCode)bc;
-		return b.getErrorCode () != 0 ? null : MsgUtil.unSerialize (b.getBody (), typeof (T)) as T;
-	}
-
-	internal static void reply<T> (object bc, string name) where T : class
-	{
-		T m = read<T> (bc);
-		if (m != null)
-			AppFacade.getInstance ().SendNotification (name, m);
-	}
-
 	/// <summary>A match to bet on: its turn and area, then each guild card, then the stakes.</summary>
 	private void rBidInfo (object bc)
 	{
-		Proto50401704 m = read<Proto50401704> (bc);
+		Proto50401704 m = MsgUtil.read<Proto50401704> (bc);
 		if (m == null)
 			return;
 		FactionVSData.areaId = (int)m.id;
@@ -108,14 +94,14 @@ public class FactionVsProxy : Proxy
 
 	private void rMyBidInfo (object bc)
 	{
-		Proto50401706 m = read<Proto50401706> (bc);
+		Proto50401706 m = MsgUtil.read<Proto50401706> (bc);
 		if (m != null)
 			SendNotification ("rFactionMyBidInfo", m.bet_list);
 	}
 
 	private void rWorthRank (object bc)
 	{
-		Proto50401708 m = read<Proto50401708> (bc);
+		Proto50401708 m = MsgUtil.read<Proto50401708> (bc);
 		if (m == null)
 			return;
 		FactionVSData.factionId = m.self;
@@ -124,7 +110,7 @@ public class FactionVsProxy : Proxy
 
 	private void rCombatResult (object bc)
 	{
-		Proto80400324 m = read<Proto80400324> (bc);
+		Proto80400324 m = MsgUtil.read<Proto80400324> (bc);
 		if (m == null || m.league_list.Count == 0)
 			return;
 		FactionVSData.factionId = m.self;
@@ -135,7 +121,7 @@ public class FactionVsProxy : Proxy
 	/// <summary>The contest scene's HUD, made by its first push.</summary>
 	private void rInfo (object bc)
 	{
-		Proto80400325 m = read<Proto80400325> (bc);
+		Proto80400325 m = MsgUtil.read<Proto80400325> (bc);
 		if (m == null || !FuBenUtil.isFactionVS ())
 			return;
 		if (FactionVsInfoPanel.instance == null)
@@ -145,7 +131,7 @@ public class FactionVsProxy : Proxy
 
 	private void rPromot (object bc)
 	{
-		Proto80101507 m = read<Proto80101507> (bc);
+		Proto80101507 m = MsgUtil.read<Proto80101507> (bc);
 		if (m == null || !FuBenUtil.isFactionVS ())
 			return;
 		if (FactionVsPromotPanel.instance == null)

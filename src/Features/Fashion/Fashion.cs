@@ -86,7 +86,7 @@ public class FashionBoxProxy : Proxy
 
 	private void aOpenFashionBox(object evt)
 	{
-		Proto81404001 msg = FactionVsProxy.read<Proto81404001>(evt);
+		Proto81404001 msg = MsgUtil.read<Proto81404001>(evt);
 		if (msg == null)
 			return;
 		FashionBoxDataControl.Instance.fashionIndex = msg.fashion_index;

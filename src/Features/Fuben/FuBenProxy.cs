@@ -83,7 +83,7 @@ public class FuBenProxy : Proxy
 	/// </summary>
 	private void rEnterScene (object data)
 	{
-		Proto80400901 msg = FactionVsProxy.read<Proto80400901> (data);
+		Proto80400901 msg = MsgUtil.read<Proto80400901> (data);
 		if (msg == null)
 			return;
 		PlayerData.getInstance ().data.sceneId = msg.scene_id;
@@ -113,7 +113,7 @@ public class FuBenProxy : Proxy
 
 	private void rFubenState (object data)
 	{
-		Proto50400903 msg = FactionVsProxy.read<Proto50400903> (data);
+		Proto50400903 msg = MsgUtil.read<Proto50400903> (data);
 		if (msg == null)
 			return;
 		if (buryGod != null)
@@ -126,7 +126,7 @@ public class FuBenProxy : Proxy
 
 	private void rMonster (object data)
 	{
-		Proto80400902 msg = FactionVsProxy.read<Proto80400902> (data);
+		Proto80400902 msg = MsgUtil.read<Proto80400902> (data);
 		if (msg != null && buryGod != null)
 			buryGod.updateMonster (msg);
 		if (msg != null && demon != null)
@@ -135,7 +135,7 @@ public class FuBenProxy : Proxy
 
 	private void rWave (object data)
 	{
-		Proto80400904 msg = FactionVsProxy.read<Proto80400904> (data);
+		Proto80400904 msg = MsgUtil.read<Proto80400904> (data);
 		if (msg != null && buryGod != null)
 			buryGod.updateBo (msg);
 		if (msg != null && demon != null)
@@ -150,7 +150,7 @@ public class FuBenProxy : Proxy
 	/// <summary>The bounty hunter's orbs and time: the panel shows them, or is made and shows them once built.</summary>
 	private void rBounty (object data)
 	{
-		GetMonyKillSoldie.data = FactionVsProxy.read<Proto80401411> (data);
+		GetMonyKillSoldie.data = MsgUtil.read<Proto80401411> (data);
 		if (GetMonyKillSoldie.instance != null)
 			GetMonyKillSoldie.instance.SetData (GetMonyKillSoldie.data);
 		else if (GetMonyKillSoldie.data != null)
@@ -159,14 +159,14 @@ public class FuBenProxy : Proxy
 
 	private void rMountainKing (object data)
 	{
-		MountainKingUtil.infoMsg = FactionVsProxy.read<Proto80401601> (data);
+		MountainKingUtil.infoMsg = MsgUtil.read<Proto80401601> (data);
 		if (MountainKingUtil.infoMsg != null)
 			MountainKingInfoPanel.getInstance ().show (true);
 	}
 
 	private void rMountainKingRanking (object data)
 	{
-		Proto80401602 msg = FactionVsProxy.read<Proto80401602> (data);
+		Proto80401602 msg = MsgUtil.read<Proto80401602> (data);
 		if (msg == null)
 			return;
 		AppFacade.getInstance ().SendNotification ("menuOpen", new ModuleParam ("MountainKingWindow"));
@@ -176,7 +176,7 @@ public class FuBenProxy : Proxy
 	/// <summary>A magic tower floor is cleared: its time and score, and the seconds before the next floor.</summary>
 	private void rFloorCleared (object data)
 	{
-		Proto80400909 msg = FactionVsProxy.read<Proto80400909> (data);
+		Proto80400909 msg = MsgUtil.read<Proto80400909> (data);
 		if (msg == null)
 			return;
 		MagicCountDownWindow.Instance.SetData (msg.time, msg.score, msg.count);
@@ -189,7 +189,7 @@ public class FuBenProxy : Proxy
 	/// </summary>
 	private void rFubenInfo (object data)
 	{
-		Proto50400901 msg = FactionVsProxy.read<Proto50400901> (data);
+		Proto50400901 msg = MsgUtil.read<Proto50400901> (data);
 		if (msg == null)
 			return;
 		FuBenUtil.strength = msg.strength;
@@ -209,7 +209,7 @@ public class FuBenProxy : Proxy
 
 	private void rFiveSelectProperty (object data)
 	{
-		Proto80400929 msg = FactionVsProxy.read<Proto80400929> (data);
+		Proto80400929 msg = MsgUtil.read<Proto80400929> (data);
 		if (msg == null)
 			return;
 		AppFacade.getInstance ().SendNotification ("menuOpen", new ModuleParam ("FiveElementsWindow"));

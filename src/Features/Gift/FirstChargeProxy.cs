@@ -26,7 +26,7 @@ public class FirstChargeProxy : Proxy
 
 	private void rGetChargeInfo(object evt)
 	{
-		Proto51401801 msg = FactionVsProxy.read<Proto51401801>(evt);
+		Proto51401801 msg = MsgUtil.read<Proto51401801>(evt);
 		if (msg != null)
 			SendNotification("rGetChargeInfo", msg);
 	}

@@ -34,7 +34,7 @@ public class LoginGiftProxy : Proxy
 
 	private void rLoginGiftInfo(object evt)
 	{
-		Proto51401803 msg = FactionVsProxy.read<Proto51401803>(evt);
+		Proto51401803 msg = MsgUtil.read<Proto51401803>(evt);
 		if (msg == null)
 			return;
 		LoginGiftDataCenter.loginDays = msg.login_days;

@@ -61,7 +61,7 @@ public class HunterProxy : Proxy
 
 	private void rHunterInfo(object evt)
 	{
-		Proto81403901 msg = FactionVsProxy.read<Proto81403901>(evt);
+		Proto81403901 msg = MsgUtil.read<Proto81403901>(evt);
 		if (msg == null)
 			return;
 		HunterPanelData.score = msg.score;

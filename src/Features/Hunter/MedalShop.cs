@@ -57,7 +57,7 @@ public class NpcShopProxy : Proxy
 
 	private void rShopInfo(object evt)
 	{
-		Proto51400301 msg = FactionVsProxy.read<Proto51400301>(evt);
+		Proto51400301 msg = MsgUtil.read<Proto51400301>(evt);
 		if (msg == null)
 			return;
 		List<object> list = new List<object>();

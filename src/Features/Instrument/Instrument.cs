@@ -56,7 +56,7 @@ public class InstrumentProxy : Proxy
 	/// <summary>Keeps the instruments and sends a card for each of the five.</summary>
 	private void rInstrumentInfo(object bc)
 	{
-		Proto51403801 m = FactionVsProxy.read<Proto51403801>(bc);
+		Proto51403801 m = MsgUtil.read<Proto51403801>(bc);
 		if (m == null)
 			return;
 		foreach (ProtoMagicAppliancesInfo info in m.list)
@@ -81,7 +81,7 @@ public class InstrumentProxy : Proxy
 
 	private void rInstrumentSmelt(object bc)
 	{
-		Proto51403802 msg = FactionVsProxy.read<Proto51403802>(bc);
+		Proto51403802 msg = MsgUtil.read<Proto51403802>(bc);
 		if (msg == null)
 			return;
 		InstrumentUtil.setInfo(msg.info);
@@ -90,7 +90,7 @@ public class InstrumentProxy : Proxy
 
 	private void rInstrumentSeal(object bc)
 	{
-		Proto51403803 msg = FactionVsProxy.read<Proto51403803>(bc);
+		Proto51403803 msg = MsgUtil.read<Proto51403803>(bc);
 		if (msg != null)
 			SendNotification("rInstrumentSeal", msg);
 	}
@@ -103,7 +103,7 @@ public class InstrumentProxy : Proxy
 
 	private void aNewInstrument(object bc)
 	{
-		Proto81403801 msg = FactionVsProxy.read<Proto81403801>(bc);
+		Proto81403801 msg = MsgUtil.read<Proto81403801>(bc);
 		if (msg != null)
 			SendNotification(GameCommand.SHOW_INSTRUMENT_NEW, msg);
 	}

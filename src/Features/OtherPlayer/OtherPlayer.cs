@@ -15,8 +15,8 @@ public class OtherPlayerInforProxy : Proxy
 	public OtherPlayerInforProxy () : base (NAME)
 	{
 		con = ConnectionManager.getConnection ("default");
-		MsgUtil.addEventListener ("50100156", bc => FactionVsProxy.reply<Proto50100156> (bc, "rOtherInfo"));
-		MsgUtil.addEventListener ("50100031", bc => FactionVsProxy.reply<Proto50100031> (bc, "rOtherPetInfo"));
+		MsgUtil.addEventListener ("50100156", bc => MsgUtil.reply<Proto50100156> (bc, "rOtherInfo"));
+		MsgUtil.addEventListener ("50100031", bc => MsgUtil.reply<Proto50100031> (bc, "rOtherPetInfo"));
 	}
 
 	public void sOtherInfo ()

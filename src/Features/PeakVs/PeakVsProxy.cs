@@ -43,11 +43,11 @@ public class PeakVsProxy : Proxy
 
 	public PeakVsProxy () : base (NAME)
 	{
-		MsgUtil.addEventListener ("50101505", bc => FactionVsProxy.reply<Proto50101505> (bc, "rPeakRequestList"));
-		MsgUtil.addEventListener ("50101510", bc => FactionVsProxy.reply<Proto50101510> (bc, "rPeakTeamDetail"));
-		MsgUtil.addEventListener ("50101511", bc => { Proto50101511 m = FactionVsProxy.read<Proto50101511> (bc); if (m != null) SendNotification ("rPeakMyBidInfo", m.bet_list); });
-		MsgUtil.addEventListener ("50101512", bc => { Proto50101512 m = FactionVsProxy.read<Proto50101512> (bc); if (m != null) SendNotification ("rPeakWorthRank", m.worth_list); });
-		MsgUtil.addEventListener ("50101520", bc => FactionVsProxy.reply<Proto50101520> (bc, "rPeakMyRecord"));
+		MsgUtil.addEventListener ("50101505", bc => MsgUtil.reply<Proto50101505> (bc, "rPeakRequestList"));
+		MsgUtil.addEventListener ("50101510", bc => MsgUtil.reply<Proto50101510> (bc, "rPeakTeamDetail"));
+		MsgUtil.addEventListener ("50101511", bc => { Proto50101511 m = MsgUtil.read<Proto50101511> (bc); if (m != null) SendNotification ("rPeakMyBidInfo", m.bet_list); });
+		MsgUtil.addEventListener ("50101512", bc => { Proto50101512 m = MsgUtil.read<Proto50101512> (bc); if (m != null) SendNotification ("rPeakWorthRank", m.worth_list); });
+		MsgUtil.addEventListener ("50101520", bc => MsgUtil.reply<Proto50101520> (bc, "rPeakMyRecord"));
 		MsgUtil.addEventListener ("80101506", rEliminate);
 		MsgUtil.addEventListener ("80101507", rPromot);
 		MsgUtil.addEventListener ("80101508", rPair);
@@ -56,7 +56,7 @@ public class PeakVsProxy : Proxy
 	/// <summary>The knockout round's HUD, made by its first push in the knockout scene.</summary>
 	private void rEliminate (object bc)
 	{
-		Proto80101506 m = FactionVsProxy.read<Proto80101506> (bc);
+		Proto80101506 m = MsgUtil.read<Proto80101506> (bc);
 		if (m == null || !FuBenUtil.isPeakEliminate ())
 			return;
 		PeakVSData.isEnroll = m.is_enroll == 1;
@@ -67,7 +67,7 @@ public class PeakVsProxy : Proxy
 
 	private void rPromot (object bc)
 	{
-		Proto80101507 m = FactionVsProxy.read<Proto80101507> (bc);
+		Proto80101507 m = MsgUtil.read<Proto80101507> (bc);
 		if (m == null || !FuBenUtil.isPeakPromot ())
 			return;
 		if (PeakVsPromotPanel.instance == null)
@@ -78,7 +78,7 @@ public class PeakVsProxy : Proxy
 	/// <summary>A match found: the window shows both teams (the own team's leader first) until the fight.</summary>
 	private void rPair (object bc)
 	{
-		Proto80101508 m = FactionVsProxy.read<Proto80101508> (bc);
+		Proto80101508 m = MsgUtil.read<Proto80101508> (bc);
 		if (m == null || m.self_teamer_list.Count == 0)
 			return;
 		PeakVSData.pairData = m;

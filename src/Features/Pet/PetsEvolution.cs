@@ -13,10 +13,10 @@ public class PetsEvolutionProxy : Proxy
 	public PetsEvolutionProxy () : base (NAME)
 	{
 		con = ConnectionManager.getConnection ("default");
-		MsgUtil.addEventListener ("51400502", bc => FactionVsProxy.reply<Proto51400502> (bc, "rGetPetList"));
-		MsgUtil.addEventListener ("51400528", bc => FactionVsProxy.reply<Proto51400528> (bc, "rPetsEvolution"));
-		MsgUtil.addEventListener ("51400527", bc => FactionVsProxy.reply<Proto51400527> (bc, "rPetsReset"));
-		MsgUtil.addEventListener ("51400529", bc => FactionVsProxy.reply<Proto51400529> (bc, "rChoosePets"));
+		MsgUtil.addEventListener ("51400502", bc => MsgUtil.reply<Proto51400502> (bc, "rGetPetList"));
+		MsgUtil.addEventListener ("51400528", bc => MsgUtil.reply<Proto51400528> (bc, "rPetsEvolution"));
+		MsgUtil.addEventListener ("51400527", bc => MsgUtil.reply<Proto51400527> (bc, "rPetsReset"));
+		MsgUtil.addEventListener ("51400529", bc => MsgUtil.reply<Proto51400529> (bc, "rChoosePets"));
 	}
 
 	public void send (string name, object body)

@@ -16,7 +16,7 @@ public class RankingProxy : Proxy
 	{
 		con = ConnectionManager.getConnection ("default");
 		MsgUtil.addEventListener ("50100701", rGetRankList);
-		MsgUtil.addEventListener ("50100702", bc => FactionVsProxy.reply<Proto50100702> (bc, "rGetRankModel"));
+		MsgUtil.addEventListener ("50100702", bc => MsgUtil.reply<Proto50100702> (bc, "rGetRankModel"));
 	}
 
 	/// <summary>{rankType, isFirstTime}: 0 asks for the board's first page and makes it the selected board, 1 for its next page.</summary>

@@ -11,8 +11,8 @@ public class RechargeLuckyProxy : Proxy
 	{
 		con = ConnectionManager.getConnection("default");
 		MsgUtil.addEventListener("50100043", rRechargeLuckyInfo);
-		MsgUtil.addEventListener("51400014", bc => FactionVsProxy.reply<Proto51400014>(bc, "rShowLuckyShop"));
-		MsgUtil.addEventListener("51400015", bc => FactionVsProxy.reply<Proto51400015>(bc, "rBuyLuckyShop"));
+		MsgUtil.addEventListener("51400014", bc => MsgUtil.reply<Proto51400014>(bc, "rShowLuckyShop"));
+		MsgUtil.addEventListener("51400015", bc => MsgUtil.reply<Proto51400015>(bc, "rBuyLuckyShop"));
 	}
 
 	public void sRechargeLuckyInfo() { con.sendMsg(new BaseCmd(10100043)); }

@@ -10,11 +10,11 @@ public class RedEnvelopeProxy : Proxy
 	public RedEnvelopeProxy() : base(NAME)
 	{
 		con = ConnectionManager.getConnection("default");
-		MsgUtil.addEventListener("50100081", bc => FactionVsProxy.reply<Proto50100081>(bc, "rOpenRedEnvelope"));
-		MsgUtil.addEventListener("50100082", bc => FactionVsProxy.reply<Proto50100082>(bc, "rRedEnvelopeDetail"));
-		MsgUtil.addEventListener("50100083", bc => FactionVsProxy.reply<Proto50100083>(bc, "rOpenRedEnvelopeRecord"));
-		MsgUtil.addEventListener("50100084", bc => FactionVsProxy.reply<Proto50100084>(bc, "rNatchRedEnvelope"));
-		MsgUtil.addEventListener("80100081", bc => FactionVsProxy.reply<Proto80100081>(bc, "rRedEnvelopeStateChange"));
+		MsgUtil.addEventListener("50100081", bc => MsgUtil.reply<Proto50100081>(bc, "rOpenRedEnvelope"));
+		MsgUtil.addEventListener("50100082", bc => MsgUtil.reply<Proto50100082>(bc, "rRedEnvelopeDetail"));
+		MsgUtil.addEventListener("50100083", bc => MsgUtil.reply<Proto50100083>(bc, "rOpenRedEnvelopeRecord"));
+		MsgUtil.addEventListener("50100084", bc => MsgUtil.reply<Proto50100084>(bc, "rNatchRedEnvelope"));
+		MsgUtil.addEventListener("80100081", bc => MsgUtil.reply<Proto80100081>(bc, "rRedEnvelopeStateChange"));
 	}
 
 	public void sOpenRedEnvelopeWindow()

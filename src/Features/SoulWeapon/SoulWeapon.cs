@@ -16,8 +16,8 @@ public class SoulWeaponProxy : Proxy
 	public SoulWeaponProxy() : base(NAME)
 	{
 		con = ConnectionManager.getConnection("default");
-		MsgUtil.addEventListener("51403401", bc => FactionVsProxy.reply<Proto51403401>(bc, "rSoulWeaponInfo"));
-		MsgUtil.addEventListener("51403404", bc => FactionVsProxy.reply<Proto51403404>(bc, "rSoulWeaponSkillInfo"));
+		MsgUtil.addEventListener("51403401", bc => MsgUtil.reply<Proto51403401>(bc, "rSoulWeaponInfo"));
+		MsgUtil.addEventListener("51403404", bc => MsgUtil.reply<Proto51403404>(bc, "rSoulWeaponSkillInfo"));
 	}
 
 	internal void sSoulWeaponInfo()

@@ -73,11 +73,11 @@ public class SpanLadderProxy : Proxy
 
 	public SpanLadderProxy () : base (NAME)
 	{
-		MsgUtil.addEventListener ("50102000", bc => { Proto50102000 m = FactionVsProxy.read<Proto50102000> (bc); if (m != null) SpanLadderUtil.isOpen = m.left_tick > 0; toWindow (m); });
-		MsgUtil.addEventListener ("50102001", bc => toWindow (FactionVsProxy.read<Proto50102001> (bc)));
-		MsgUtil.addEventListener ("50102004", bc => toWindow (FactionVsProxy.read<Proto50102004> (bc)));
+		MsgUtil.addEventListener ("50102000", bc => { Proto50102000 m = MsgUtil.read<Proto50102000> (bc); if (m != null) SpanLadderUtil.isOpen = m.left_tick > 0; toWindow (m); });
+		MsgUtil.addEventListener ("50102001", bc => toWindow (MsgUtil.read<Proto50102001> (bc)));
+		MsgUtil.addEventListener ("50102004", bc => toWindow (MsgUtil.read<Proto50102004> (bc)));
 		MsgUtil.addEventListener ("50102005", bc => { if (((ByteCode)bc).getErrorCode () == 0) toWindow (true); });
-		MsgUtil.addEventListener ("50102006", bc => toWindow (FactionVsProxy.read<Proto50102006> (bc)));
+		MsgUtil.addEventListener ("50102006", bc => toWindow (MsgUtil.read<Proto50102006> (bc)));
 		MsgUtil.addEventListener ("80102001", rResult);
 		MsgUtil.addEventListener ("80102002", rFightInfo);
 		MsgUtil.addEventListener ("80102003", rFightPlayers);
@@ -91,7 +91,7 @@ public class SpanLadderProxy : Proxy
 
 	private void rFightInfo (object bc)
 	{
-		Proto80102002 m = FactionVsProxy.read<Proto80102002> (bc);
+		Proto80102002 m = MsgUtil.read<Proto80102002> (bc);
 		if (m == null || m.role_info.Count < 2)
 			return;
 		SpanLadderUtil.fightInfoData = m;
@@ -105,14 +105,14 @@ public class SpanLadderProxy : Proxy
 
 	private void rFightPlayers (object bc)
 	{
-		SpanLadderUtil.fightPlayersData = FactionVsProxy.read<Proto80102003> (bc);
+		SpanLadderUtil.fightPlayersData = MsgUtil.read<Proto80102003> (bc);
 		if (fightPanel != null)
 			fightPanel.updateData ();
 	}
 
 	private void rResult (object bc)
 	{
-		Proto80102001 m = FactionVsProxy.read<Proto80102001> (bc);
+		Proto80102001 m = MsgUtil.read<Proto80102001> (bc);
 		if (m == null)
 			return;
 		if (fightPanel != null) {

@@ -11,10 +11,10 @@ public class SpoorProxy : Proxy
 	public SpoorProxy () : base (NAME)
 	{
 		con = ConnectionManager.getConnection ("default");
-		MsgUtil.addEventListener ("51403204", bc => FactionVsProxy.reply<Proto51403204> (bc, "rSpoorInfo"));
-		MsgUtil.addEventListener ("51403202", bc => { Proto51403202 m = FactionVsProxy.read<Proto51403202> (bc); if (m != null) SendNotification ("rWearSpoor", m.id); });
-		MsgUtil.addEventListener ("51403203", bc => { Proto51403203 m = FactionVsProxy.read<Proto51403203> (bc); if (m != null) SendNotification ("rSetSpoorIllusion", m.id); });
-		MsgUtil.addEventListener ("51403205", bc => FactionVsProxy.reply<Proto51403205> (bc, "aSpoorIllusionInfo"));
+		MsgUtil.addEventListener ("51403204", bc => MsgUtil.reply<Proto51403204> (bc, "rSpoorInfo"));
+		MsgUtil.addEventListener ("51403202", bc => { Proto51403202 m = MsgUtil.read<Proto51403202> (bc); if (m != null) SendNotification ("rWearSpoor", m.id); });
+		MsgUtil.addEventListener ("51403203", bc => { Proto51403203 m = MsgUtil.read<Proto51403203> (bc); if (m != null) SendNotification ("rSetSpoorIllusion", m.id); });
+		MsgUtil.addEventListener ("51403205", bc => MsgUtil.reply<Proto51403205> (bc, "aSpoorIllusionInfo"));
 	}
 
 	internal void sSpoorInfo ()

@@ -75,14 +75,14 @@ public class TreasureProxy : Proxy
 	public TreasureProxy() : base(NAME)
 	{
 		con = ConnectionManager.getConnection("default");
-		MsgUtil.addEventListener("51400902", bc => FactionVsProxy.reply<Proto51400902>(bc, "rTreasurePanelInfo"));
-		MsgUtil.addEventListener("51400903", bc => FactionVsProxy.reply<Proto51400903>(bc, "rTreasureRecord"));
-		MsgUtil.addEventListener("51403502", bc => FactionVsProxy.reply<Proto51403502>(bc, "rTreasureHuntRecord"));
-		MsgUtil.addEventListener("51400154", bc => FactionVsProxy.reply<Proto51400154>(bc, "rGetTreasureInfo"));
-		MsgUtil.addEventListener("51400155", bc => FactionVsProxy.reply<Proto51400155>(bc, "rRefurbishTreasure"));
-		MsgUtil.addEventListener("51400156", bc => FactionVsProxy.reply<Proto51400156>(bc, "rBuyTreasure"));
-		MsgUtil.addEventListener("51403501", bc => { Proto51403501 m = FactionVsProxy.read<Proto51403501>(bc); if (m != null) SendNotification("rTreasureHuntInfo", TreasureHuntUtil.msg = m); });
-		MsgUtil.addEventListener("80100120", bc => { Proto80100120 m = FactionVsProxy.read<Proto80100120>(bc); if (m != null) SendNotification("rTreasureRefurbishInfo", TreasurePavilionWindow._data120 = m); });
+		MsgUtil.addEventListener("51400902", bc => MsgUtil.reply<Proto51400902>(bc, "rTreasurePanelInfo"));
+		MsgUtil.addEventListener("51400903", bc => MsgUtil.reply<Proto51400903>(bc, "rTreasureRecord"));
+		MsgUtil.addEventListener("51403502", bc => MsgUtil.reply<Proto51403502>(bc, "rTreasureHuntRecord"));
+		MsgUtil.addEventListener("51400154", bc => MsgUtil.reply<Proto51400154>(bc, "rGetTreasureInfo"));
+		MsgUtil.addEventListener("51400155", bc => MsgUtil.reply<Proto51400155>(bc, "rRefurbishTreasure"));
+		MsgUtil.addEventListener("51400156", bc => MsgUtil.reply<Proto51400156>(bc, "rBuyTreasure"));
+		MsgUtil.addEventListener("51403501", bc => { Proto51403501 m = MsgUtil.read<Proto51403501>(bc); if (m != null) SendNotification("rTreasureHuntInfo", TreasureHuntUtil.msg = m); });
+		MsgUtil.addEventListener("80100120", bc => { Proto80100120 m = MsgUtil.read<Proto80100120>(bc); if (m != null) SendNotification("rTreasureRefurbishInfo", TreasurePavilionWindow._data120 = m); });
 	}
 
 	public void send(string name, object body)

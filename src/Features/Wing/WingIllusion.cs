@@ -32,7 +32,7 @@ public class WingIllusionProxy : Proxy
 
 	private void rGetWingIllusion (object evt)
 	{
-		Proto51401904 msg = FactionVsProxy.read<Proto51401904> (evt);
+		Proto51401904 msg = MsgUtil.read<Proto51401904> (evt);
 		if (msg == null)
 			return;
 		unlocked.Clear ();
@@ -44,14 +44,14 @@ public class WingIllusionProxy : Proxy
 
 	private void rSelectWingIllusion (object evt)
 	{
-		Proto51401905 msg = FactionVsProxy.read<Proto51401905> (evt);
+		Proto51401905 msg = MsgUtil.read<Proto51401905> (evt);
 		if (msg != null)
 			SendNotification ("rSelectWingIllusion", msg.id);
 	}
 
 	private void aWingIllusion (object evt)
 	{
-		Proto80401306 msg = FactionVsProxy.read<Proto80401306> (evt);
+		Proto80401306 msg = MsgUtil.read<Proto80401306> (evt);
 		if (msg == null)
 			return;
 		SendNotification ("aWingIllusion", msg);
