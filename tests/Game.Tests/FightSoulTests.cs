@@ -9,16 +9,12 @@ public class FightSoulTests
 	// Elements 1..5 at levels 2, 1, 1, 1, 5; the lowest mastery process is 1.
 	const string Info = "\"11403410\": [{\"id\": 51403410, \"fields\": {\"value\": 900, \"soul_info\": [{\"id\": 1, \"lvl\": 2, \"process\": 2}, {\"id\": 2, \"lvl\": 1, \"process\": 1}, {\"id\": 3, \"lvl\": 1, \"process\": 3}, {\"id\": 4, \"lvl\": 1, \"process\": 2}, {\"id\": 5, \"lvl\": 5, \"process\": 2}]}}]";
 
-	static string text (GameHarness game, string name)
-	{
-		return game.Find (name).GetComponent<UILabel> ().text;
-	}
 
 	static GameHarness open (string script)
 	{
 		GameHarness game = new GameHarness (script);
 		game.Open ("FightSoulWindow");
-		Assert.True (game.Until (() => text (game, "lblFSValue") != ""));
+		Assert.True (game.Until (() => game.Text ("lblFSValue") != ""));
 		return game;
 	}
 
@@ -35,12 +31,12 @@ public class FightSoulTests
 	public void OpenShowsValueElementsSumsAndTheFirstElement ()
 	{
 		GameHarness game = open (Info);
-		Assert.Equal ("900", text (game, "lblFSValue"));
-		Assert.Equal ("2级", text (game, "image0/lblLvl"));
-		Assert.Equal ("5级", text (game, "image3/lblLvl"));
-		Assert.Equal ("攻击：+30\n命中：+5\n暴击：+10\n生命：+600", text (game, "lblProp"));
-		Assert.Equal ("防御：+60\n闪避：+5\n抗暴：+5", text (game, "fightSoulPanel/lblProp2"));
-		Assert.Equal ("金魂", text (game, "lblName1"));
+		Assert.Equal ("900", game.Text ("lblFSValue"));
+		Assert.Equal ("2级", game.Text ("image0/lblLvl"));
+		Assert.Equal ("5级", game.Text ("image3/lblLvl"));
+		Assert.Equal ("攻击：+30\n命中：+5\n暴击：+10\n生命：+600", game.Text ("lblProp"));
+		Assert.Equal ("防御：+60\n闪避：+5\n抗暴：+5", game.Text ("fightSoulPanel/lblProp2"));
+		Assert.Equal ("金魂", game.Text ("lblName1"));
 		close (game);
 	}
 
@@ -49,12 +45,12 @@ public class FightSoulTests
 	{
 		GameHarness game = open (Info);
 		game.Click ("image4");
-		Assert.Equal ("木魂", text (game, "lblName2"));
-		Assert.Equal ("Lv1", text (game, "lblLv1"));
-		Assert.Equal ("Lv2", text (game, "lblLv2"));
-		Assert.Contains ("200源力值", text (game, "lblCost"));
-		Assert.Equal ("生命：+100\n抗暴：+5", text (game, "lblProp1"));
-		Assert.Equal ("生命：+200\n抗暴：+10", text (game, "fightSoulUpgradePanel/lblProp2"));
+		Assert.Equal ("木魂", game.Text ("lblName2"));
+		Assert.Equal ("Lv1", game.Text ("lblLv1"));
+		Assert.Equal ("Lv2", game.Text ("lblLv2"));
+		Assert.Contains ("200源力值", game.Text ("lblCost"));
+		Assert.Equal ("生命：+100\n抗暴：+5", game.Text ("lblProp1"));
+		Assert.Equal ("生命：+200\n抗暴：+10", game.Text ("fightSoulUpgradePanel/lblProp2"));
 		close (game);
 	}
 
@@ -65,12 +61,12 @@ public class FightSoulTests
 		game.Click ("image4");
 		game.Click ("fightSoulUpgradePanel/升级");
 		Assert.Equal (2, ((Proto11403412)game.Request (11403412)).id);
-		Assert.True (game.Until (() => text (game, "lblFSValue") == "700"));
-		Assert.Equal ("2级", text (game, "image4/lblLvl"));
-		Assert.Equal ("Lv3", text (game, "lblLv2"));
-		Assert.EndsWith ("生命：+700", text (game, "lblProp"));
+		Assert.True (game.Until (() => game.Text ("lblFSValue") == "700"));
+		Assert.Equal ("2级", game.Text ("image4/lblLvl"));
+		Assert.Equal ("Lv3", game.Text ("lblLv2"));
+		Assert.EndsWith ("生命：+700", game.Text ("lblProp"));
 		game.Click ("masterImage.");
-		Assert.Equal ("[ffd000]圣纹精通·二阶[-]", text (game, "itemNameText"));
+		Assert.Equal ("[ffd000]圣纹精通·二阶[-]", game.Text ("itemNameText"));
 		close (game);
 	}
 
@@ -86,11 +82,11 @@ public class FightSoulTests
 		}
 		GameHarness game = open (Info + ", \"11403411\": [{\"id\": 51403411, \"fields\": {\"value\": 1650}}]");
 		game.Click ("AllSelect");
-		Assert.Equal ("可获得源力值:750\n可获得经验值:150", text (game, "lblTips"));
+		Assert.Equal ("可获得源力值:750\n可获得经验值:150", game.Text ("lblTips"));
 		game.Click ("btnRefine");
 		Assert.Equal (new[] { 0, 1 }, ((Proto11403411)game.Request (11403411)).index);
-		Assert.True (game.Until (() => text (game, "lblFSValue") == "1650"));
-		Assert.Equal ("可获得源力值:0\n可获得经验值:0", text (game, "lblTips"));
+		Assert.True (game.Until (() => game.Text ("lblFSValue") == "1650"));
+		Assert.Equal ("可获得源力值:0\n可获得经验值:0", game.Text ("lblTips"));
 		close (game);
 	}
 
@@ -99,15 +95,15 @@ public class FightSoulTests
 	{
 		GameHarness game = open (Info);
 		game.Click ("masterImage.");
-		Assert.Equal ("[ffd000]圣纹精通·一阶[-]", text (game, "itemNameText"));
-		Assert.Equal ("[ff8000]精通效果:[-]\n[00ff00]当前所有圣纹+5%[-]\n[ff8000]下一级效果:[-]\n[00ff00]当前所有圣纹+10%[-]\n[ff0000]所有圣纹等阶等于2级时激活[-]", text (game, "desLabel"));
+		Assert.Equal ("[ffd000]圣纹精通·一阶[-]", game.Text ("itemNameText"));
+		Assert.Equal ("[ff8000]精通效果:[-]\n[00ff00]当前所有圣纹+5%[-]\n[ff8000]下一级效果:[-]\n[00ff00]当前所有圣纹+10%[-]\n[ff0000]所有圣纹等阶等于2级时激活[-]", game.Text ("desLabel"));
 		Assert.Null (game.Find ("lblDisable"));
 		FightSoulMasterWindow.instance.destroy ();
 		game.Frames (1);
 		FightSoulMasterWindow.getInstance ().showWindow (0);
 		game.Frames (2);
 		Assert.NotNull (game.Find ("lblDisable"));
-		Assert.EndsWith ("等于1级时激活[-]", text (game, "desLabel"));
+		Assert.EndsWith ("等于1级时激活[-]", game.Text ("desLabel"));
 		close (game);
 	}
 
@@ -128,7 +124,7 @@ public class FightSoulTests
 		UICamera.Click (box);
 		game.Frames (5);
 		Assert.Equal (new[] { 1 }, FightSoulPanel.refineList);
-		Assert.Equal ("可获得源力值:200\n可获得经验值:40", text (game, "lblTips"));
+		Assert.Equal ("可获得源力值:200\n可获得经验值:40", game.Text ("lblTips"));
 		Assert.Equal ("全选", game.Find ("AllSelect").GetComponent<Button> ().getText ());
 		game.Click ("AllSelect");
 		game.Frames (5);

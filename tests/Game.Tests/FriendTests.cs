@@ -6,17 +6,13 @@ public class FriendTests
 	const string Recom = "\"connect\": [{\"id\": 80100109, \"fields\": {\"role_id\": 42, \"icon_id\": 2, \"name\": \"Amy\"}}], ";
 	const string Ask = "\"connect\": [{\"id\": 80100110, \"fields\": {\"name\": \"Bob\", \"icon_id\": 3, \"role_id\": 9, \"level\": 1005}}]";
 
-	static string text (GameHarness game, string name)
-	{
-		return game.Find (name).GetComponent<UILabel> ().text;
-	}
 
 	[Fact]
 	public void ARecommendationOpensTheWindowAndTheAcceptedAnswerClosesIt ()
 	{
 		using (GameHarness game = new GameHarness (Recom + "\"10100158\": [{\"id\": 50100158}]")) {
 			Assert.True (game.Until (() => game.Find ("nameLabel") != null));
-			Assert.Equal ("Amy", text (game, "nameLabel"));
+			Assert.Equal ("Amy", game.Text ("nameLabel"));
 			Assert.Equal ("u1_f", game.Find ("careerIcon").GetComponent<UISprite> ().spriteName);
 			game.Click ("addBtn");
 			Assert.Equal (1, ((Proto10100158)game.Request (10100158)).type);
@@ -52,9 +48,9 @@ public class FriendTests
 			Assert.True (game.Until (() => game.Find ("topRight/icon1") != null));
 			game.Click ("icon1");
 			Assert.Null (game.Find ("icon1"));
-			Assert.Equal ("Bob请求添加您为好友", text (game, "lbl_Title"));
-			Assert.Equal ("Bob", text (game, "lbl_Name"));
-			Assert.Equal ("1转5级", text (game, "lbl_Level"));
+			Assert.Equal ("Bob请求添加您为好友", game.Text ("lbl_Title"));
+			Assert.Equal ("Bob", game.Text ("lbl_Name"));
+			Assert.Equal ("1转5级", game.Text ("lbl_Level"));
 			Assert.Equal ("u2_f", game.Find ("sp_FriendIcon").GetComponent<UISprite> ().spriteName);
 			game.Click ("btn_Accept");
 			Proto10100159 add = (Proto10100159)game.Request (10100159);
@@ -70,7 +66,7 @@ public class FriendTests
 		using (GameHarness game = new GameHarness (Ask)) {
 			Assert.True (game.Until (() => game.Find ("icon1") != null));
 			game.Click ("icon1");
-			Assert.Equal ("Bob", text (game, "lbl_Name"));
+			Assert.Equal ("Bob", game.Text ("lbl_Name"));
 			game.Click ("btn_Refuce");
 			game.Frames (20);
 			Assert.Null (game.Find ("lbl_Name"));

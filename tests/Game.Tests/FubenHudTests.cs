@@ -20,10 +20,6 @@ public class FubenHudTests
 		Assert.True (game.Until (() => PlayerData.getInstance ().data.sceneId == scene));
 	}
 
-	static string Text (GameHarness game, string name)
-	{
-		return game.Find (name).GetComponent<UILabel> ().text;
-	}
 
 	static string[] Texts (string root)
 	{
@@ -37,15 +33,15 @@ public class FubenHudTests
 		using (GameHarness game = new GameHarness (Enter (24110) + ", " + state)) {
 			Go (game, 24110);
 			Assert.True (game.Until (() => game.Find ("BuryGodInfoPanel/lblLeftTime") != null && Texts ("BuryGodInfoPanel").Count (t => t == "1/1") == 3));
-			Assert.Equal ("天琊迷宫", Text (game, "BuryGodInfoPanel/lblName"));
+			Assert.Equal ("天琊迷宫", game.Text ("BuryGodInfoPanel/lblName"));
 			Assert.Equal (2, Texts ("BuryGodInfoPanel").Count (t => t == "0/1"));
-			Assert.True (game.Until (() => Text (game, "BuryGodInfoPanel/lblLeftTime") == "剩余时间 2:04", 35));
+			Assert.True (game.Until (() => game.Text ("BuryGodInfoPanel/lblLeftTime") == "剩余时间 2:04", 35));
 			GameObject pause = new GameObject ("pause");
 			pause.AddComponent<FubenCountDownPanel2> ();
 			game.Frames (60);
-			Assert.Equal ("剩余时间 2:04", Text (game, "BuryGodInfoPanel/lblLeftTime"));
+			Assert.Equal ("剩余时间 2:04", game.Text ("BuryGodInfoPanel/lblLeftTime"));
 			Object.Destroy (pause);
-			Assert.True (game.Until (() => Text (game, "BuryGodInfoPanel/lblLeftTime") == "剩余时间 2:03", 35));
+			Assert.True (game.Until (() => game.Text ("BuryGodInfoPanel/lblLeftTime") == "剩余时间 2:03", 35));
 			UILabel[] bosses = game.Find ("BuryGodInfoPanel").GetComponentsInChildren<UILabel> ().Where (l => l.text.StartsWith ("[ff00ff]")).ToArray ();
 			UICamera.Click (bosses [0].gameObject);
 			Assert.NotEqual (new Vector2 (2045, 4620), GlobalVar.player.target);
@@ -60,12 +56,12 @@ public class FubenHudTests
 		string state = "\"10400903\": [{\"id\": 50400903, \"fields\": {\"current_wave\": 2, \"total_wave\": 10, \"left_sec\": 300, \"total_sec\": 600, \"hatch_cond\": 20, \"killed_monster\": 5, \"hatch_sort\": 508000086}}, {\"id\": 80400902, \"fields\": {\"killed_monster\": 7, \"hatch_cond\": 30, \"hatch_sort\": 508000095}}]";
 		using (GameHarness game = new GameHarness (Enter (23010) + ", " + state + Exit)) {
 			Go (game, 23010);
-			Assert.True (game.Until (() => game.Find ("DemonInfoPanel/lblKillNum") != null && Text (game, "DemonInfoPanel/lblKillNum") == "累计击杀虫卵:7"));
-			Assert.Equal ("当前波数:2/10", Text (game, "DemonInfoPanel/lblWave"));
-			Assert.Equal ("高级魔兽", Text (game, "DemonInfoPanel/lblNextBossName"));
-			Assert.Equal ("卵化条件:累计击杀30只以上虫卵", Text (game, "DemonInfoPanel/lblDetail"));
+			Assert.True (game.Until (() => game.Find ("DemonInfoPanel/lblKillNum") != null && game.Text ("DemonInfoPanel/lblKillNum") == "累计击杀虫卵:7"));
+			Assert.Equal ("当前波数:2/10", game.Text ("DemonInfoPanel/lblWave"));
+			Assert.Equal ("高级魔兽", game.Text ("DemonInfoPanel/lblNextBossName"));
+			Assert.Equal ("卵化条件:累计击杀30只以上虫卵", game.Text ("DemonInfoPanel/lblDetail"));
 			Assert.Equal ("508000011", game.Find ("DemonInfoPanel/508000009").GetComponent<UISprite> ().spriteName);
-			Assert.True (game.Until (() => Text (game, "DemonInfoPanel/lblLeftTime") == "剩余时间 4:59", 35));
+			Assert.True (game.Until (() => game.Text ("DemonInfoPanel/lblLeftTime") == "剩余时间 4:59", 35));
 			AppFacade.getInstance ().SendNotification ("sFubenExit");
 			Assert.True (game.Until (() => game.Find ("DemonInfoPanel") == null));
 		}
@@ -79,8 +75,8 @@ public class FubenHudTests
 			AppFacade.getInstance ().SendNotification ("sEnterFieldFuben");
 			Assert.True (game.Until (() => game.Find ("FubenStarPanel/star1") != null && game.Received (10400903) == 1));
 			Assert.True (game.Until (() => game.Find ("FubenStarPanel/star1").GetComponent<UISprite> ().spriteName == "star_2", 20));
-			Assert.Equal ("40秒内通关可得2星", Text (game, "FubenStarPanel/lblDesc"));
-			Assert.True (game.Until (() => Text (game, "FubenStarPanel/lblDesc") == "通关可得1星", 32 * 30));
+			Assert.Equal ("40秒内通关可得2星", game.Text ("FubenStarPanel/lblDesc"));
+			Assert.True (game.Until (() => game.Text ("FubenStarPanel/lblDesc") == "通关可得1星", 32 * 30));
 			Assert.Equal ("star_2", game.Find ("FubenStarPanel/star2").GetComponent<UISprite> ().spriteName);
 			Assert.Equal ("star_1", game.Find ("FubenStarPanel/star3").GetComponent<UISprite> ().spriteName);
 		}
@@ -92,7 +88,7 @@ public class FubenHudTests
 		using (GameHarness game = new GameHarness ("\"10400901\": [{\"id\": 80400908}]")) {
 			AppFacade.getInstance ().SendNotification ("sFubenInfo");
 			Assert.True (game.Until (() => game.Find ("fubenFail/content/desLabel") != null));
-			Assert.Equal ("5秒后退出副本", Text (game, "fubenFail/content/desLabel"));
+			Assert.Equal ("5秒后退出副本", game.Text ("fubenFail/content/desLabel"));
 			Assert.True (FuBenUtil.isfail);
 			game.Frames (5 * 30);
 			Assert.True (game.Until (() => game.Received (10400905) == 1));
@@ -133,21 +129,21 @@ public class FubenHudTests
 			ThingUtil.addAnimal (new AnData { roleId = 9001, hp = 50, maxHp = 100 });
 			ThingUtil.addAnimal (new AnData { roleId = 9002, hp = 25, maxHp = 100 });
 			Go (game, 40010);
-			Assert.True (game.Until (() => game.Find ("MountainKingInfoPanel/lblTitle") != null && Text (game, "MountainKingInfoPanel/lblTitle") == "剩余时间 01:01:40"));
+			Assert.True (game.Until (() => game.Find ("MountainKingInfoPanel/lblTitle") != null && game.Text ("MountainKingInfoPanel/lblTitle") == "剩余时间 01:01:40"));
 			string[] texts = Texts ("MountainKingInfoPanel");
 			Assert.Equal (new[] { "50%", "已召唤", "敌方", "25%", "" }, texts.Skip (5).Take (5));
 			Assert.Equal (new[] { "我方占领", "敌方占领", "未占领" }, texts.Skip (13).Take (3));
-			Assert.True (game.Until (() => Text (game, "MountainKingInfoPanel/lblTitle") == "剩余时间 01:01:39", 35));
+			Assert.True (game.Until (() => game.Text ("MountainKingInfoPanel/lblTitle") == "剩余时间 01:01:39", 35));
 			game.Click ("MountainKingInfoPanel/point2");
 			Assert.Equal (new Vector2 (3000, 2000), GlobalVar.player.target);
 			GlobalVar.player.data.px = 3500;
 			UICamera.Click (game.Find ("MountainKingInfoPanel").GetComponentsInChildren<UILabel> ().Single (l => l.text == "50%").gameObject);
 			Assert.Equal (new object[] { new Vector2 (1500, 950), new Vector2 (800, 900) }, GlobalVar.player.path.ToArray ());
-			Assert.Equal ("1  Tester  30", Text (game, "MountainKingWindow/content/rank0"));
+			Assert.Equal ("1  Tester  30", game.Text ("MountainKingWindow/content/rank0"));
 			AppFacade.getInstance ().SendNotification ("sExchallengeFuben", new List<int> { 40010, 0, 0 });
-			Assert.True (game.Until (() => Text (game, "MountainKingInfoPanel/lblTitle") == "剩余时间 01:01:40"));
+			Assert.True (game.Until (() => game.Text ("MountainKingInfoPanel/lblTitle") == "剩余时间 01:01:40"));
 			game.Frames (45);
-			Assert.Equal ("剩余时间 01:01:39", Text (game, "MountainKingInfoPanel/lblTitle"));
+			Assert.Equal ("剩余时间 01:01:39", game.Text ("MountainKingInfoPanel/lblTitle"));
 			AppFacade.getInstance ().SendNotification ("sFubenExit");
 			Assert.True (game.Until (() => game.Find ("MountainKingInfoPanel") == null));
 		}

@@ -54,6 +54,12 @@ public sealed class GameHarness : IDisposable
 		return GameObject.Find (name);
 	}
 
+	/// <summary>The text of the label on the active object with that name.</summary>
+	public string Text (string name)
+	{
+		return Find (name).GetComponent<UILabel> ().text;
+	}
+
 	public void Click (string name)
 	{
 		GameObject go = Find (name);

@@ -5,9 +5,8 @@ using Xunit;
 
 public class GiftTests
 {
-	static string Text (GameHarness g, string name) { return g.Find (name).GetComponent<UILabel> ().text; }
 	static string BtnText (GameHarness g, string name) { return g.Find (name).GetComponent<Button> ().getText (); }
-	static string[] Names (GameHarness g, int n) { return Enumerable.Range (0, n).Select (i => Text (g, "RedPackInfoItem" + i + "/lbl_name")).ToArray (); }
+	static string[] Names (GameHarness g, int n) { return Enumerable.Range (0, n).Select (i => g.Text ("RedPackInfoItem" + i + "/lbl_name")).ToArray (); }
 
 	// Three envelopes (5 claimed, 7 and 9 claimable), sent twice: the second reply must not duplicate rows.
 	const string List = "{\"id\": 50100081, \"fields\": {\"drawed_num\": 2, \"red_packet_list\": [{\"ID\": 5, \"status\": 1, \"count\": 0, \"money\": 50, \"role_name\": \"A\"}, {\"ID\": 7, \"status\": 0, \"count\": 3, \"money\": 70, \"role_name\": \"B\"}, {\"ID\": 9, \"status\": 0, \"count\": 1, \"money\": 90, \"role_name\": \"C\"}]}}";
@@ -29,7 +28,7 @@ public class GiftTests
 	public void RedEnvelopesListClaimableFirstThenByIdDescending ()
 	{
 		Envelopes ("", "", g => {
-			Assert.Equal ("次数: 2", Text (g, "lbl_leftcount"));
+			Assert.Equal ("次数: 2", g.Text ("lbl_leftcount"));
 			Assert.Equal (new[] { "C", "B", "A" }, Names (g, 3));
 			Assert.False (g.Until (() => g.Find ("RedPackInfoItem3") != null, 100));
 			Assert.Equal ("抢", BtnText (g, "RedPackInfoItem1/btn"));
@@ -43,10 +42,10 @@ public class GiftTests
 		Envelopes (", \"10100084\": [{\"id\": 50100084, \"fields\": {\"left_times\": 1, \"red_packet_id\": 9, \"change_status\": 1}}]", "", g => {
 			g.Click ("RedPackInfoItem0/btn");
 			Assert.Equal (9, ((Proto10100084)g.Request (10100084)).red_packet_id);
-			Assert.True (g.Until (() => Text (g, "lbl_leftcount") == "次数: 1"));
+			Assert.True (g.Until (() => g.Text ("lbl_leftcount") == "次数: 1"));
 			Assert.Equal (new[] { "B", "C", "A" }, Names (g, 3));
 			Assert.True (g.Until (() => g.Find ("lbl_result") != null));
-			Assert.Equal ("抢到C的红包: 90", Text (g, "lbl_result"));
+			Assert.Equal ("抢到C的红包: 90", g.Text ("lbl_result"));
 		});
 	}
 
@@ -57,7 +56,7 @@ public class GiftTests
 			g.Click ("RedPackInfoItem2/btn");
 			Assert.Equal (5, ((Proto10100082)g.Request (10100082)).red_packet_id);
 			Assert.True (g.Until (() => g.Find ("lbl_result") != null));
-			Assert.Equal ("X: 30\nY: 20", Text (g, "lbl_result"));
+			Assert.Equal ("X: 30\nY: 20", g.Text ("lbl_result"));
 		});
 	}
 
@@ -66,7 +65,7 @@ public class GiftTests
 	{
 		Envelopes (", \"10100083\": [{\"id\": 50100083, \"fields\": {\"red_packet_list\": [{\"role_name\": \"B\", \"money\": 7}]}}]", "", g => {
 			g.Click ("recordBtn");
-			Assert.True (g.Until (() => g.Find ("lbl_records") != null && Text (g, "lbl_records") == "B: 7"));
+			Assert.True (g.Until (() => g.Find ("lbl_records") != null && g.Text ("lbl_records") == "B: 7"));
 		});
 	}
 
@@ -203,10 +202,10 @@ public class GiftTests
 	public void ExchangeShowsTheServersFigures ()
 	{
 		ExchangeWindow (g => {
-			Assert.Equal ("当前经验: 480 (不足)", Text (g, "current_exp"));
-			Assert.Equal ("当前修为: 100", Text (g, "current_behaviour"));
-			Assert.Equal ("500经验兑换10修为", Text (g, "exp_to_behaviour"));
-			Assert.Equal ("剩余次数: 3", Text (g, "last_num"));
+			Assert.Equal ("当前经验: 480 (不足)", g.Text ("current_exp"));
+			Assert.Equal ("当前修为: 100", g.Text ("current_behaviour"));
+			Assert.Equal ("500经验兑换10修为", g.Text ("exp_to_behaviour"));
+			Assert.Equal ("剩余次数: 3", g.Text ("last_num"));
 			Assert.Contains (HtmlUtil.Color ("修为丹", "00b4ff"), g.Find ("201402701").GetComponentsInChildren<UILabel> ().Select (l => l.text));
 		});
 	}
@@ -217,10 +216,10 @@ public class GiftTests
 		ExchangeWindow (g => {
 			g.Click ("btn_exchange");
 			g.Request (11402703);
-			Assert.True (g.Until (() => Text (g, "last_num") == "剩余次数: 2"));
-			Assert.Equal ("当前修为: 110", Text (g, "current_behaviour"));
-			Assert.Equal ("当前经验: 500", Text (g, "current_exp"));
-			Assert.Equal ("兑换成功", Text (g, "alertLabel"));
+			Assert.True (g.Until (() => g.Text ("last_num") == "剩余次数: 2"));
+			Assert.Equal ("当前修为: 110", g.Text ("current_behaviour"));
+			Assert.Equal ("当前经验: 500", g.Text ("current_exp"));
+			Assert.Equal ("兑换成功", g.Text ("alertLabel"));
 		});
 	}
 
@@ -230,11 +229,11 @@ public class GiftTests
 		ExchangeWindow (g => {
 			g.Click ("201402701/购买");
 			Assert.Equal (201402701, ((Proto11402705)g.Request (11402705)).item_id);
-			Assert.True (g.Until (() => Text (g, "current_behaviour") == "当前修为: 130"));
-			Assert.Equal ("购买成功, 获得20修为", Text (g, "alertLabel"));
+			Assert.True (g.Until (() => g.Text ("current_behaviour") == "当前修为: 130"));
+			Assert.Equal ("购买成功, 获得20修为", g.Text ("alertLabel"));
 			g.Click ("201402702/购买");
 			Assert.True (g.Until (() => g.Find ("desLabel") != null));
-			Assert.Equal ("元宝不足, 是否充值?", Text (g, "desLabel"));
+			Assert.Equal ("元宝不足, 是否充值?", g.Text ("desLabel"));
 			Assert.Equal (1, g.Received (11402705));
 			g.Find ("myAlert").GetComponent<MyAlert> ().destroy ();
 		});
@@ -274,7 +273,7 @@ public class GiftTests
 	{
 		Hunter (HunterInfo (120, 100), g => {
 			g.Click ("rule");
-			Assert.Equal ("[044d83]活动期间击败怪物获得积分, 积分可在商店兑换奖励[-]", Text (g, "tipsContent"));
+			Assert.Equal ("[044d83]活动期间击败怪物获得积分, 积分可在商店兑换奖励[-]", g.Text ("tipsContent"));
 			g.Click ("enter");
 			g.Request (11403901);
 			Assert.True (g.Until (() => g.Find ("HunterPanel") != null && g.Find ("Hunter") == null));
@@ -286,15 +285,15 @@ public class GiftTests
 	{
 		Hunter (HunterInfo (120, 100), g => {
 			g.Click ("enter");
-			Assert.True (g.Until (() => g.Find ("lblSelfText") != null && Text (g, "lblSelfText") == "120"));
-			Assert.Equal ("Tester  120", Text (g, "HunterPanelItem0/lblItem"));
+			Assert.True (g.Until (() => g.Find ("lblSelfText") != null && g.Text ("lblSelfText") == "120"));
+			Assert.Equal ("Tester  120", g.Text ("HunterPanelItem0/lblItem"));
 			g.Click ("btnTool");
-			Assert.Equal ("3", Text (g, "lblSelfText"));
-			Assert.Equal ("网  3", Text (g, "HunterPanelItem0/lblItem"));
+			Assert.Equal ("3", g.Text ("lblSelfText"));
+			Assert.Equal ("网  3", g.Text ("HunterPanelItem0/lblItem"));
 			g.Click ("btnBackTool");
 			Assert.Null (g.Find ("lblSelfText"));
-			Assert.Equal ("C  1", Text (g, "HunterPanelItem0/lblItem"));
-			Assert.True (g.Until (() => Text (g, "lblLeftTime") == "活动剩余时间:00:01:37"));
+			Assert.Equal ("C  1", g.Text ("HunterPanelItem0/lblItem"));
+			Assert.True (g.Until (() => g.Text ("lblLeftTime") == "活动剩余时间:00:01:37"));
 		});
 	}
 
@@ -305,9 +304,9 @@ public class GiftTests
 			g.Click ("enter");
 			Assert.True (g.Until (() => HunterPanel.instance != null));
 			AppFacade.getInstance ().SendNotification ("sLoveGiftInfo");
-			Assert.True (g.Until (() => g.Find ("lblSelfText") != null && Text (g, "lblSelfText") == "130"));
+			Assert.True (g.Until (() => g.Find ("lblSelfText") != null && g.Text ("lblSelfText") == "130"));
 			g.Frames (91);
-			Assert.Equal ("活动剩余时间:00:01:37", Text (g, "lblLeftTime"));
+			Assert.Equal ("活动剩余时间:00:01:37", g.Text ("lblLeftTime"));
 		});
 	}
 
@@ -336,13 +335,13 @@ public class GiftTests
 			g.Click ("shop");
 			Assert.Equal (5, ((Proto11400301)g.Request (11400301)).shop_id);
 			Assert.True (g.Until (() => g.Find ("HunterShopItem1") != null));
-			Assert.Equal (HtmlUtil.Color ("猎魔令", "c800ff"), Text (g, "HunterShopItem0/lblName"));
-			Assert.Equal ("300", Text (g, "HunterShopItem0/lblPrice"));
-			Assert.Equal ("战勋点数：0", Text (g, "lblScore"));
+			Assert.Equal (HtmlUtil.Color ("猎魔令", "c800ff"), g.Text ("HunterShopItem0/lblName"));
+			Assert.Equal ("300", g.Text ("HunterShopItem0/lblPrice"));
+			Assert.Equal ("战勋点数：0", g.Text ("lblScore"));
 			Assert.True (g.Until (() => g.Received (11400301) == 2));
 			PlayerData.getInstance ().data.moneyData.medal = 50;
 			AppFacade.getInstance ().SendNotification (GameCommand.UPDATE_MONEY);
-			Assert.Equal ("战勋点数：50", Text (g, "lblScore"));
+			Assert.Equal ("战勋点数：50", g.Text ("lblScore"));
 			Assert.True (g.Until (() => g.Received (11400301) == 3));
 			g.Open ("HunterShop", -1);
 		});
@@ -365,7 +364,7 @@ public class GiftTests
 	public void FashionBoxCellsShowTheOutfitsAndAClickPreviewsOne ()
 	{
 		FashionBox (g => {
-			Assert.Equal (HtmlUtil.Color ("青云时装", "ff9600"), Text (g, "BoxToolPanelItem0/equipNameLabel"));
+			Assert.Equal (HtmlUtil.Color ("青云时装", "ff9600"), g.Text ("BoxToolPanelItem0/equipNameLabel"));
 			Assert.Null (g.Find ("BoxToolPanelItem0/alreadyHave"));
 			Assert.NotNull (g.Find ("BoxToolPanelItem1/alreadyHave"));
 			g.Click ("BoxToolPanelItem0");
@@ -380,9 +379,9 @@ public class GiftTests
 	{
 		FashionBox (g => {
 			g.Click ("BoxToolPanelItem1/batchAdd");
-			Assert.True (g.Until (() => g.Find ("desLabel") != null && Text (g, "desLabel") == "已经激活了相同的时装，确定获取该时装吗？"));
+			Assert.True (g.Until (() => g.Find ("desLabel") != null && g.Text ("desLabel") == "已经激活了相同的时装，确定获取该时装吗？"));
 			g.Click ("myAlert/content/button");
-			Assert.True (g.Until (() => g.Find ("desLabel") != null && Text (g, "desLabel") == "确认选择这件时装吗？"));
+			Assert.True (g.Until (() => g.Find ("desLabel") != null && g.Text ("desLabel") == "确认选择这件时装吗？"));
 			Assert.Equal (0, g.Received (11404002));
 			g.Click ("myAlert/content/button");
 			Assert.Equal (130000102, ((Proto11404002)g.Request (11404002)).fashion_id);
@@ -396,7 +395,7 @@ public class GiftTests
 		FashionBox (g => {
 			g.Click ("BoxToolPanelItem0/batchAdd");
 			Assert.True (g.Until (() => g.Find ("desLabel") != null));
-			Assert.Equal ("确认选择这件时装吗？", Text (g, "desLabel"));
+			Assert.Equal ("确认选择这件时装吗？", g.Text ("desLabel"));
 			g.Click ("myAlert/content/button");
 			Assert.Equal (130000101, ((Proto11404002)g.Request (11404002)).fashion_id);
 		});
@@ -429,10 +428,10 @@ public class GiftTests
 		string script = "\"11400902\": [{\"id\": 51400902, \"fields\": {\"cost_one\": [10, 100], \"cost_ten\": [90, 1000], \"cost_fifty\": [400, 5000]}}]"
 			+ ", \"11400903\": [{\"id\": 51400903, \"fields\": " + Records ("A", "B") + "}]";
 		Treasure ("Treasure", script, g => {
-			Assert.True (g.Until (() => Text (g, "lblCostFiftyTimes") == "400" && Text (g, "lblRecord") != ""));
-			Assert.Equal ("10", Text (g, "lblCostOnce"));
+			Assert.True (g.Until (() => g.Text ("lblCostFiftyTimes") == "400" && g.Text ("lblRecord") != ""));
+			Assert.Equal ("10", g.Text ("lblCostOnce"));
 			Assert.Contains ("赠送1000铜钱", g.Find ("btnDrawTenTimes").GetComponentsInChildren<UILabel> ().Select (l => l.text));
-			Assert.Equal (Line ("开启宝箱获得", "B", "金钥匙", "c800ff") + Line ("开启宝箱获得", "A", "藏宝图", "00b4ff"), Text (g, "lblRecord"));
+			Assert.Equal (Line ("开启宝箱获得", "B", "金钥匙", "c800ff") + Line ("开启宝箱获得", "A", "藏宝图", "00b4ff"), g.Text ("lblRecord"));
 			g.Request (11400901);
 			// A free draw, a second press of the same button within a second (dropped), ten draws; a second on, one draw.
 			TreasureWindow.freeDraw = true;
@@ -458,10 +457,10 @@ public class GiftTests
 	public void TreasureHuntShowsCostsBraveValueAndRecordAndDraws ()
 	{
 		Treasure ("TreasureHunt", Hunt + ", \"11403502\": [{\"id\": 51403502, \"fields\": " + Records ("C") + "}]", g => {
-			Assert.True (g.Until (() => g.Find ("lblRecord") != null && Text (g, "lblRecord") != ""));
-			Assert.Equal ("20", Text (g, "lblCostOnce"));
-			Assert.Equal ("勇者, 来寻宝吧!", Text (g, "lblTalk"));
-			Assert.Equal (Line ("寻宝获得", "C", "藏宝图", "00b4ff"), Text (g, "lblRecord"));
+			Assert.True (g.Until (() => g.Find ("lblRecord") != null && g.Text ("lblRecord") != ""));
+			Assert.Equal ("20", g.Text ("lblCostOnce"));
+			Assert.Equal ("勇者, 来寻宝吧!", g.Text ("lblTalk"));
+			Assert.Equal (Line ("寻宝获得", "C", "藏宝图", "00b4ff"), g.Text ("lblRecord"));
 			Assert.Contains ("勇气值:7", g.Find ("TreasureHunt").GetComponentsInChildren<UILabel> ().Select (l => l.text));
 			g.Click ("btnDrawTenTimes");
 			Assert.Equal (10, ((Proto11403503)g.Request (11403503)).type);
@@ -475,10 +474,10 @@ public class GiftTests
 	public void TreasureHuntReopenedGetsItsRecordAgain ()
 	{
 		Treasure ("TreasureHunt", Hunt + ", \"11403502\": [{\"id\": 51403502, \"fields\": " + Records ("C") + "}]", g => {
-			Assert.True (g.Until (() => g.Find ("lblRecord") != null && Text (g, "lblRecord") != ""));
+			Assert.True (g.Until (() => g.Find ("lblRecord") != null && g.Text ("lblRecord") != ""));
 			g.Click ("closeBtn");
 			g.Open ("TreasureHunt");
-			Assert.True (g.Until (() => g.Received (11403502) == 2 && g.Find ("lblRecord") != null && Text (g, "lblRecord") != ""));
+			Assert.True (g.Until (() => g.Received (11403502) == 2 && g.Find ("lblRecord") != null && g.Text ("lblRecord") != ""));
 		});
 	}
 
@@ -510,24 +509,24 @@ public class GiftTests
 			+ ", \"11400155\": [{\"id\": 51400155, \"fields\": {\"count\": 1, " + Slots (90) + "}}]"
 			+ ", \"11400156\": [{\"id\": 51400156, \"fields\": {" + Slots (80) + "}}]";
 		Treasure ("TreasurePavilionWindow", script, g => {
-			Assert.True (g.Until (() => g.Find ("treasureItem0/lblSale") != null && Text (g, "treasureItem0/lblSale") == "100" && Text (g, "lblRecord") != ""));
-			Assert.Equal ("20", Text (g, "lbl_once_cost"));
-			Assert.Matches (@"^\[u\]\[ff0000\]刷新时间:(01:00:00|00:59:5\d)\[-\]$", Text (g, "lbl_refresh_time"));
-			Assert.Equal ("[ff0000]2[-][52360b]/5[-]", Text (g, "frequencyLabel2"));
-			Assert.Equal (Line ("在宝阁购得", "D", "藏宝图", "00b4ff"), Text (g, "lblRecord"));
+			Assert.True (g.Until (() => g.Find ("treasureItem0/lblSale") != null && g.Text ("treasureItem0/lblSale") == "100" && g.Text ("lblRecord") != ""));
+			Assert.Equal ("20", g.Text ("lbl_once_cost"));
+			Assert.Matches (@"^\[u\]\[ff0000\]刷新时间:(01:00:00|00:59:5\d)\[-\]$", g.Text ("lbl_refresh_time"));
+			Assert.Equal ("[ff0000]2[-][52360b]/5[-]", g.Text ("frequencyLabel2"));
+			Assert.Equal (Line ("在宝阁购得", "D", "藏宝图", "00b4ff"), g.Text ("lblRecord"));
 			Assert.Equal (Color.gray, g.Find ("treasureItem1").GetComponentInChildren<ToolImage> ().icon.color);
 			g.Click ("refreshBtn");
 			g.Click ("refreshBtn");
 			Assert.Equal (1, ((Proto11400155)g.Request (11400155)).type);
-			Assert.True (g.Until (() => Text (g, "treasureItem0/lblSale") == "90"));
+			Assert.True (g.Until (() => g.Text ("treasureItem0/lblSale") == "90"));
 			Assert.Equal (1, g.Received (11400155));
 			g.Click ("purchaseBtn");
 			Assert.True (g.Until (() => g.Find ("desLabel") != null));
-			Assert.Equal ("确定花费160元宝购买全部宝物吗?", Text (g, "desLabel"));
+			Assert.Equal ("确定花费160元宝购买全部宝物吗?", g.Text ("desLabel"));
 			g.Click ("myAlert/content/button");
 			Proto11400156 buy = (Proto11400156)g.Request (11400156);
 			Assert.Equal (0, buy.type + buy.index + buy.item_id);
-			Assert.True (g.Until (() => Text (g, "treasureItem0/lblSale") == "80"));
+			Assert.True (g.Until (() => g.Text ("treasureItem0/lblSale") == "80"));
 		});
 	}
 }

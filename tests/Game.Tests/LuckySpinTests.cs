@@ -10,10 +10,6 @@ public class LuckySpinTests
 		"\"item_list\": [{\"id\": 205910001}, {\"id\": 205910002}, {\"id\": 205910003}, {\"id\": 205910004}, {\"id\": 205910005, \"amount\": 3}, {\"id\": 205910006}, {\"id\": 205910007}, {\"id\": 205910008}]}}, " +
 		"{\"id\": 81400911, \"fields\": {\"type\": 0, \"record_list\": [{\"name\": \"A\", \"id\": 205910001, \"amount\": 2}, {\"name\": \"B\", \"id\": 205910005, \"amount\": 1}]}}]";
 
-	static string text (GameHarness game, string name)
-	{
-		return game.Find (name).GetComponent<UILabel> ().text;
-	}
 
 	static bool lit (GameHarness game, int slot)
 	{
@@ -26,21 +22,21 @@ public class LuckySpinTests
 		using (GameHarness game = new GameHarness (Info)) {
 			game.Open ("SpinPurchase");
 			Assert.Equal (0, ((Proto10101801)game.Request (10101801)).type);
-			Assert.True (game.Until (() => text (game, "lblSpinTime") == "剩余转盘次数:5"));
+			Assert.True (game.Until (() => game.Text ("lblSpinTime") == "剩余转盘次数:5"));
 			Assert.Equal (new[] { 1, 1 }, LuckySpinConfig.openList);
-			Assert.Equal ("活动时间:11月15日06时13分~11月22日04时53分", text (game, "lblTimeActivity"));
-			Assert.Equal ("剩余时间:0天01:00:00", text (game, "lblTimeSurplus"));
-			Assert.Equal ("活动期间角色累计消费[00ff00][u]100元宝[/u][-]，获得一次抽奖次数", text (game, "lblDetail"));
-			Assert.Equal ("抽1次 10", text (game, "luckyOneBtn/UILabel"));
-			Assert.Equal ("抽10次 90", text (game, "luckyTenBtn/UILabel"));
-			Assert.Equal ("抽50次", text (game, "luckyFiveTenBtn/UILabel"));
-			Assert.Equal ("3", text (game, "tool4/ToolImage/UILabel"));
+			Assert.Equal ("活动时间:11月15日06时13分~11月22日04时53分", game.Text ("lblTimeActivity"));
+			Assert.Equal ("剩余时间:0天01:00:00", game.Text ("lblTimeSurplus"));
+			Assert.Equal ("活动期间角色累计消费[00ff00][u]100元宝[/u][-]，获得一次抽奖次数", game.Text ("lblDetail"));
+			Assert.Equal ("抽1次 10", game.Text ("luckyOneBtn/UILabel"));
+			Assert.Equal ("抽10次 90", game.Text ("luckyTenBtn/UILabel"));
+			Assert.Equal ("抽50次", game.Text ("luckyFiveTenBtn/UILabel"));
+			Assert.Equal ("3", game.Text ("tool4/ToolImage/UILabel"));
 			Assert.NotNull (game.Find ("tool7/ToolImage/205910008"));
 			Assert.NotNull (game.Find ("ButtonList/SpinRecharge"));
 			game.Frames (31);
-			Assert.Equal ("剩余时间:0天00:59:59", text (game, "lblTimeSurplus"));
-			Assert.True (game.Until (() => text (game, "lblRecord") != ""));
-			Assert.Equal ("[00ff00]B[-]转出了[00ff00]小鱼干[-]×1\n[00ff00]A[-]转出了[ff9600]金砖[-]×2\n", text (game, "lblRecord"));
+			Assert.Equal ("剩余时间:0天00:59:59", game.Text ("lblTimeSurplus"));
+			Assert.True (game.Until (() => game.Text ("lblRecord") != ""));
+			Assert.Equal ("[00ff00]B[-]转出了[00ff00]小鱼干[-]×1\n[00ff00]A[-]转出了[ff9600]金砖[-]×2\n", game.Text ("lblRecord"));
 		}
 	}
 
@@ -50,12 +46,12 @@ public class LuckySpinTests
 		string script = Info + ", \"10101802\": [{\"id\": 50101802, \"fields\": {\"type1\": 0, \"left_time\": 4, \"item_index_list\": [6, 3]}}]";
 		using (GameHarness game = new GameHarness (script)) {
 			game.Open ("SpinPurchase");
-			Assert.True (game.Until (() => text (game, "lblSpinTime") == "剩余转盘次数:5"));
+			Assert.True (game.Until (() => game.Text ("lblSpinTime") == "剩余转盘次数:5"));
 			game.Click ("luckyOneBtn");
 			Proto10101802 spin = (Proto10101802)game.Request (10101802);
 			Assert.Equal (0, spin.type1);
 			Assert.Equal (0, spin.type2);
-			Assert.True (game.Until (() => text (game, "lblSpinTime") == "剩余转盘次数:4"));
+			Assert.True (game.Until (() => game.Text ("lblSpinTime") == "剩余转盘次数:4"));
 			Assert.False (LuckySpinConfig.canClick);
 			Assert.True (game.Until (() => LuckySpinConfig.canClick, 2000));
 			Assert.True (lit (game, 6) && lit (game, 3) && !lit (game, 4));
@@ -73,7 +69,7 @@ public class LuckySpinTests
 	{
 		using (GameHarness game = new GameHarness (Info + ", \"10101802\": [{\"id\": 50101802, \"code\": 3}]")) {
 			game.Open ("SpinPurchase");
-			Assert.True (game.Until (() => text (game, "lblSpinTime") == "剩余转盘次数:5"));
+			Assert.True (game.Until (() => game.Text ("lblSpinTime") == "剩余转盘次数:5"));
 			game.Click ("luckyTenBtn");
 			game.Request (10101802);
 			Assert.True (game.Until (() => LuckySpinConfig.canClick));

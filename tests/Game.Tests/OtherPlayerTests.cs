@@ -10,10 +10,6 @@ public class OtherPlayerTests
 		"\"skill_set\": [2001], \"sky_soul\": 19, \"earth_soul\": 0, \"life_soul\": 5, \"attack\": 300, \"sky_value\": 11, \"life_value\": 33, \"earth_value\": 22, " +
 		"\"mount_grade\": 3, \"mount_shape\": 305, \"beast_sort\": 21}}]";
 
-	static string text (GameHarness game, string name)
-	{
-		return game.Find (name).GetComponent<UILabel> ().text;
-	}
 
 	static GameHarness open (string script)
 	{
@@ -28,17 +24,17 @@ public class OtherPlayerTests
 	{
 		using (GameHarness game = open (Info + "\"level\": 2035}}]")) {
 			Assert.Equal (42, ((Proto10100156)game.Request (10100156)).role_id);
-			Assert.True (game.Until (() => text (game, "forceText") == "12345"));
-			Assert.Equal ("[FFFFFF]Zed[-]", text (game, "nameText"));
-			Assert.Equal ("攻击：100-200", text (game, "attackText"));
-			Assert.Equal ("生命：5000", text (game, "hpText"));
-			Assert.Equal ("等级：2转35级", text (game, "lvlText"));
-			Assert.Equal ("职业：法师", text (game, "profession"));
-			Assert.Equal ("仙盟：天下", text (game, "factionNameText"));
-			Assert.Equal ("风攻击：1.5-2.5", text (game, "attackLabel0"));
-			Assert.Equal ("冰防御：0-4", text (game, "defenceLabel4"));
+			Assert.True (game.Until (() => game.Text ("forceText") == "12345"));
+			Assert.Equal ("[FFFFFF]Zed[-]", game.Text ("nameText"));
+			Assert.Equal ("攻击：100-200", game.Text ("attackText"));
+			Assert.Equal ("生命：5000", game.Text ("hpText"));
+			Assert.Equal ("等级：2转35级", game.Text ("lvlText"));
+			Assert.Equal ("职业：法师", game.Text ("profession"));
+			Assert.Equal ("仙盟：天下", game.Text ("factionNameText"));
+			Assert.Equal ("风攻击：1.5-2.5", game.Text ("attackLabel0"));
+			Assert.Equal ("冰防御：0-4", game.Text ("defenceLabel4"));
 			Assert.Equal ("vip4", game.Find ("vipSprite").GetComponent<UISprite> ().spriteName);
-			Assert.Equal ("疾风斩", text (game, "skill102/label"));
+			Assert.Equal ("疾风斩", game.Text ("skill102/label"));
 			Assert.Equal ("group", game.Find ("skill102/group").GetComponent<UISprite> ().spriteName);
 		}
 	}
@@ -47,10 +43,10 @@ public class OtherPlayerTests
 	public void LevelsUnderAThousandCareerThreeAndNoGuildHaveTheirOwnTexts ()
 	{
 		using (GameHarness game = open (Info.Replace ("\"career\": 2", "\"career\": 3").Replace ("\"league_id\": 3", "\"league_id\": 0") + "\"level\": 999}}]")) {
-			Assert.True (game.Until (() => text (game, "forceText") == "12345"));
-			Assert.Equal ("等级：999级", text (game, "lvlText"));
-			Assert.Equal ("职业：弓手", text (game, "profession"));
-			Assert.Equal ("仙盟：无", text (game, "factionNameText"));
+			Assert.True (game.Until (() => game.Text ("forceText") == "12345"));
+			Assert.Equal ("等级：999级", game.Text ("lvlText"));
+			Assert.Equal ("职业：弓手", game.Text ("profession"));
+			Assert.Equal ("仙盟：无", game.Text ("factionNameText"));
 		}
 	}
 
@@ -60,23 +56,23 @@ public class OtherPlayerTests
 		using (GameHarness game = open (Pet)) {
 			game.Click ("tab1");
 			Assert.Equal (42, ((Proto10100031)game.Request (10100031)).role_id);
-			Assert.True (game.Until (() => text (game, "capabilitylab") == "战力：9000"));
-			Assert.Equal ("资质：2500", text (game, "aptitudeLab"));
-			Assert.Equal ("[00deff]Fluffy", text (game, "petNameLab"));
-			Assert.Equal ("嗜血", text (game, "PetSkillCell20/skillName"));
-			Assert.Equal ("120", text (game, "gongjiGrowAdd"));
+			Assert.True (game.Until (() => game.Text ("capabilitylab") == "战力：9000"));
+			Assert.Equal ("资质：2500", game.Text ("aptitudeLab"));
+			Assert.Equal ("[00deff]Fluffy", game.Text ("petNameLab"));
+			Assert.Equal ("嗜血", game.Text ("PetSkillCell20/skillName"));
+			Assert.Equal ("120", game.Text ("gongjiGrowAdd"));
 			Assert.Equal ("petSoulStar3", game.Find ("Tempfeather2").GetComponent<UISprite> ().spriteName);
 			Assert.Equal ("petSoulStar2", game.Find ("Tempfeather3").GetComponent<UISprite> ().spriteName);
 			Assert.Null (game.Find ("Tempfeather8"));
-			Assert.Equal ("无", text (game, "landSoulText"));
+			Assert.Equal ("无", game.Text ("landSoulText"));
 			Assert.Null (game.Find ("skySoulText"));
-			Assert.Equal ("11", text (game, "gongjiSoulAdd"));
-			Assert.Equal ("22", text (game, "mingzhongSoulAdd"));
-			Assert.Equal ("33", text (game, "baojiSoulAdd"));
-			Assert.Equal ("三阶", text (game, "m_lvlLab"));
-			Assert.Equal ("赤焰兽", text (game, "m_nameLab"));
-			Assert.Equal ("速度：30%", text (game, "m_speedLab"));
-			Assert.Equal ("闪避：45", text (game, "m_dodgeLab"));
+			Assert.Equal ("11", game.Text ("gongjiSoulAdd"));
+			Assert.Equal ("22", game.Text ("mingzhongSoulAdd"));
+			Assert.Equal ("33", game.Text ("baojiSoulAdd"));
+			Assert.Equal ("三阶", game.Text ("m_lvlLab"));
+			Assert.Equal ("赤焰兽", game.Text ("m_nameLab"));
+			Assert.Equal ("速度：30%", game.Text ("m_speedLab"));
+			Assert.Equal ("闪避：45", game.Text ("m_dodgeLab"));
 			Assert.Null (game.Find ("nameText"));
 		}
 	}

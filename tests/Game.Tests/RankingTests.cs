@@ -14,10 +14,6 @@ public class RankingTests
 		return List + ", \"10100702\": [{\"id\": 50100702, \"fields\": {" + fields + "}}]";
 	}
 
-	static string text (GameHarness game, string name)
-	{
-		return game.Find (name).GetComponent<UILabel> ().text;
-	}
 
 	static GameHarness open (string script, bool rows = true)
 	{
@@ -35,10 +31,10 @@ public class RankingTests
 			Proto10100701 req = (Proto10100701)game.Request (10100701);
 			Assert.Equal (1, req.rank_type);
 			Assert.Equal (0, req.is_first_time);
-			Assert.Equal ("Ann", text (game, "RankingListCell0/nameLabel"));
-			Assert.Equal ("99", text (game, "RankingListCell0/valueLabel"));
-			Assert.Equal ("等级", text (game, "TitleLabel"));
-			Assert.Equal ("2", text (game, "Model/New Game Object/rankLabel"));
+			Assert.Equal ("Ann", game.Text ("RankingListCell0/nameLabel"));
+			Assert.Equal ("99", game.Text ("RankingListCell0/valueLabel"));
+			Assert.Equal ("等级", game.Text ("TitleLabel"));
+			Assert.Equal ("2", game.Text ("Model/New Game Object/rankLabel"));
 			Assert.True (game.Until (() => game.Find ("tab4") != null));
 			Assert.Equal ("rank_mount", game.Find ("tab4/image").GetComponent<UISprite> ().spriteName);
 			Assert.True (game.Find ("tab1").GetComponent<RankImageCell> ().isSelected);
@@ -50,8 +46,8 @@ public class RankingTests
 	{
 		using (GameHarness game = open ("\"10100701\": [{\"id\": 50100701, \"fields\": {\"rank_type\": 3}}]", false)) {
 			Assert.True (game.Until (() => game.Find ("alertLabel") != null));
-			Assert.Equal ("已全部显示", text (game, "alertLabel"));
-			Assert.Equal ("未上榜", text (game, "Model/New Game Object/rankLabel"));
+			Assert.Equal ("已全部显示", game.Text ("alertLabel"));
+			Assert.Equal ("未上榜", game.Text ("Model/New Game Object/rankLabel"));
 			Assert.Null (game.Find ("RankingListCell0"));
 		}
 	}
@@ -63,7 +59,7 @@ public class RankingTests
 			game.Find ("dragList").GetComponent<UIDraggablePanel> ().onDragFinished ();
 			Assert.True (game.Until (() => game.Find ("RankingListCell3") != null));
 			Assert.Equal (1, ((Proto10100701)game.Request (10100701)).is_first_time);
-			Assert.Equal ("Ann", text (game, "RankingListCell2/nameLabel"));
+			Assert.Equal ("Ann", game.Text ("RankingListCell2/nameLabel"));
 
 			Assert.True (game.Until (() => game.Find ("tab4") != null));
 			game.Click ("tab4");
@@ -112,7 +108,7 @@ public class RankingTests
 			game.Click ("RankingListCell1");
 			Assert.True (game.Until (() => RankModelPanel.instance.player.model is UsData));
 			game.Click ("send_flower");
-			Assert.Equal ("不能给自己送花", text (game, "alertLabel"));
+			Assert.Equal ("不能给自己送花", game.Text ("alertLabel"));
 			PlayerData.getInstance ().data.lvl = 1;
 			game.Click ("be_friend");
 			game.Frames (20);

@@ -10,10 +10,6 @@ public class RebateTests
 		"\"11400007\": [{\"id\": 51400007, \"fields\": {\"act_detail\": {\"sub_value\": 300, \"content\": \"充值返利\", " +
 		"\"start_tick\": 1700000000, \"stop_tick\": 1700600000, \"reward_info\": [{\"cond\": [1, 25, 1000]}]}}}]";
 
-	static string text (GameHarness game, string name)
-	{
-		return game.Find (name).GetComponent<UILabel> ().text;
-	}
 
 	[Fact]
 	public void OpenShowsTheActivityOfThePushedIndexAndChargeIsRefusedWhileClosed ()
@@ -21,15 +17,15 @@ public class RebateTests
 		using (GameHarness game = new GameHarness (Script)) {
 			game.Open ("RebateWindow");
 			Assert.Equal (4, ((Proto11400007)game.Request (11400007)).act_index);
-			Assert.True (game.Until (() => text (game, "des") != ""));
-			Assert.Equal ("充值返利", text (game, "des"));
-			Assert.Equal ("活动时间：11月15日06:13 - 2023年11月22日04:53", text (game, "activityDate"));
-			Assert.Equal ("再充值700元宝即可获得返利（可重复获得）", text (game, "reflushDate"));
+			Assert.True (game.Until (() => game.Text ("des") != ""));
+			Assert.Equal ("充值返利", game.Text ("des"));
+			Assert.Equal ("活动时间：11月15日06:13 - 2023年11月22日04:53", game.Text ("activityDate"));
+			Assert.Equal ("再充值700元宝即可获得返利（可重复获得）", game.Text ("reflushDate"));
 			Assert.Equal (new Vector3 (825, -216, 0), game.Find ("rebate5").transform.localPosition);
 			Assert.Equal (new Vector3 (795, -216, 0), game.Find ("rebate2").transform.localPosition);
 
 			game.Click ("chargebutton");
-			Assert.Equal ("充值暂未开放", text (game, "alertLabel"));
+			Assert.Equal ("充值暂未开放", game.Text ("alertLabel"));
 			Assert.Null (game.Find ("RebateWindow"));
 		}
 	}
@@ -41,7 +37,7 @@ public class RebateTests
 			game.Open ("RebateWindow");
 			game.Request (11400007);
 			game.Frames (20);
-			Assert.Equal ("", text (game, "des"));
+			Assert.Equal ("", game.Text ("des"));
 			StringWriter log = new StringWriter ();
 			TextWriter was = Console.Out;
 			Console.SetOut (log);

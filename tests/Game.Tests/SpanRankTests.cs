@@ -12,10 +12,6 @@ public class SpanRankTests
 		"\"10100041\": [{\"id\": 50100041, \"fields\": {\"total_page\": 3, \"pre_page\": 0, \"self\": {\"rank\": 0, \"value\": 500}, " +
 		"\"rank_info\": [{\"rank\": 1, \"name\": \"A\", \"value\": 900}, {\"rank\": 4, \"name\": \"B\", \"value\": 0}]}}]";
 
-	static string text (GameHarness game, string name)
-	{
-		return game.Find (name).GetComponent<UILabel> ().text;
-	}
 
 	[Fact]
 	public void OpenShowsTimesAndTheFirstPageThenPagesRuleRechargeAndClose ()
@@ -28,15 +24,15 @@ public class SpanRankTests
 			Proto10100041 page = (Proto10100041)game.Request (10100041);
 			Assert.Equal (0, page.page);
 			Assert.Equal (5, page.size);
-			Assert.True (game.Until (() => text (game, "lblPage") != ""));
-			Assert.Contains ("[00ff00]06时26分40秒", text (game, "lblTime"));
-			Assert.EndsWith ("3天11:20:00[-]", text (game, "lblTime"));
-			Assert.Equal ("1/3", text (game, "lblPage"));
-			Assert.Equal ("我的充值：500", text (game, "lblRecharge"));
-			Assert.Equal ("我的排名：未上榜", text (game, "lblRanking"));
-			Assert.Equal ("A", text (game, "SpanRankListCell_0/lblName"));
-			Assert.Equal ("900", text (game, "SpanRankListCell_0/lblRecharge"));
-			Assert.Equal ("", text (game, "SpanRankListCell_1/lblRecharge"));
+			Assert.True (game.Until (() => game.Text ("lblPage") != ""));
+			Assert.Contains ("[00ff00]06时26分40秒", game.Text ("lblTime"));
+			Assert.EndsWith ("3天11:20:00[-]", game.Text ("lblTime"));
+			Assert.Equal ("1/3", game.Text ("lblPage"));
+			Assert.Equal ("我的充值：500", game.Text ("lblRecharge"));
+			Assert.Equal ("我的排名：未上榜", game.Text ("lblRanking"));
+			Assert.Equal ("A", game.Text ("SpanRankListCell_0/lblName"));
+			Assert.Equal ("900", game.Text ("SpanRankListCell_0/lblRecharge"));
+			Assert.Equal ("", game.Text ("SpanRankListCell_1/lblRecharge"));
 			// The bracket 1..3 holds rank 1, not rank 4; only the listed item 205910005 glows.
 			Transform final = game.Find ("SpanRankListCell_0/dragList/SpanRankListItem0/itemImage/205910006").transform.parent;
 			Assert.Equal ("10", final.Find ("UILabel").GetComponent<UILabel> ().text);
@@ -49,7 +45,7 @@ public class SpanRankTests
 			Assert.True (game.Until (() => game.Received (10100041) == 2));
 			Assert.Equal (1, ((Proto10100041)game.Request (10100041)).page);
 			game.Click ("lblRule");
-			Assert.Equal ("规则", text (game, "tipsContent"));
+			Assert.Equal ("规则", game.Text ("tipsContent"));
 			game.Click ("closeBtn");
 			Assert.Null (game.Find ("SpanRank"));
 		}
@@ -60,9 +56,9 @@ public class SpanRankTests
 	{
 		using (GameHarness game = new GameHarness (Open)) {
 			game.Open ("SpanRank");
-			Assert.True (game.Until (() => text (game, "lblTime") != ""));
+			Assert.True (game.Until (() => game.Text ("lblTime") != ""));
 			game.Frames (70);
-			Assert.EndsWith ("3天11:19:58[-]", text (game, "lblTime"));
+			Assert.EndsWith ("3天11:19:58[-]", game.Text ("lblTime"));
 			StringWriter log = new StringWriter ();
 			TextWriter was = Console.Out;
 			Console.SetOut (log);

@@ -13,10 +13,6 @@ public class SpoorTests
 		return root.GetComponentsInChildren<UILabel> ().Any (l => l.text == text);
 	}
 
-	static string text (GameHarness game, string name)
-	{
-		return game.Find (name).GetComponent<UILabel> ().text;
-	}
 
 	static GameHarness open (string script)
 	{
@@ -41,14 +37,14 @@ public class SpoorTests
 	{
 		GameHarness game = open ("");
 		GameObject panel = game.Find ("SpoorPanel");
-		Assert.Equal ("312", text (game, "SpoorPanel/lblForce"));
-		Assert.Equal ("生命：300\n攻击：30\n防御：30\n暴击：15\n抗暴：15\n命中：15\n闪避：15[-]", text (game, "SpoorPanel/lblProp"));
+		Assert.Equal ("312", game.Text ("SpoorPanel/lblForce"));
+		Assert.Equal ("生命：300\n攻击：30\n防御：30\n暴击：15\n抗暴：15\n命中：15\n闪避：15[-]", game.Text ("SpoorPanel/lblProp"));
 		Assert.Equal (3, Enumerable.Range (0, 10).Count (i => game.Find ("SpoorPanel/star" + i).GetComponent<UISprite> ().spriteName == "petSoulStar3"));
 		Assert.True (shows (panel, "120.5/500"));
 		Assert.True (shows (panel, "消耗：[00b4ff]足迹石[-]×[ff0000]5[-]"));
 		Assert.True (shows (panel, "4000"));
 		Assert.False (game.Find ("autoUseBox").GetComponent<CheckBox> ().Selected);
-		Assert.Equal ("一阶已激活", text (game, "SpoorModel/label"));
+		Assert.Equal ("一阶已激活", game.Text ("SpoorModel/label"));
 		close (game);
 	}
 
@@ -95,15 +91,15 @@ public class SpoorTests
 		game.Click ("btnIllusion");
 		Assert.True (game.Until (() => game.Find ("SpoorIllusionListPage1") != null));
 		game.Frames (2);
-		string[] times = Enumerable.Range (0, 4).Select (i => text (game, "SpoorIllusionListPage0/SpoorIllusionItem" + i + "/lblLeftTime")).ToArray ();
+		string[] times = Enumerable.Range (0, 4).Select (i => game.Text ("SpoorIllusionListPage0/SpoorIllusionItem" + i + "/lblLeftTime")).ToArray ();
 		Assert.Equal (new[] { "未解锁", "[00ff00]1天2时3分[-]", "[ff8844]永久[-]", "" }, times);
 		Assert.True (game.Find ("SpoorIllusionListPage0/SpoorIllusionItem3").GetComponentsInChildren<UIAtlasSimpleBg> ().Any (s => s.Url.Contains ("overdue")));
 		Assert.Single (game.Find ("SpoorIllusionListPage1").GetComponentsInChildren<SpoorIllusionItem> ());
-		Assert.Equal ("流星", text (game, "lblName"));
+		Assert.Equal ("流星", game.Text ("lblName"));
 		Assert.Equal ("卸下", game.Find ("btnSet").GetComponent<Button> ().getText ());
-		Assert.Equal ("寒冰", text (game, "SpoorIllusionNewGet/lblSpoorName"));
+		Assert.Equal ("寒冰", game.Text ("SpoorIllusionNewGet/lblSpoorName"));
 		game.Click ("SpoorIllusionListPage0/SpoorIllusionItem1");
-		Assert.Equal ("寒冰", text (game, "lblName"));
+		Assert.Equal ("寒冰", game.Text ("lblName"));
 		game.Click ("btnSet");
 		Assert.Equal (2002, ((Proto11403203)game.Request (11403203)).id);
 		Assert.True (game.Until (() => game.Find ("btnSet").GetComponent<Button> ().getText () == "卸下"));

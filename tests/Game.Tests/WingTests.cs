@@ -10,10 +10,6 @@ public class WingTests
 	const string Wear = ", \"11401905\": [{\"id\": 51401905, \"fields\": {\"id\": 1001}}], " +
 		"\"11401906\": [{\"id\": 80401306, \"fields\": {\"id\": 1003, \"unlock\": true, \"curr_lvl\": 3, \"curr_exp\": 10}}]";
 
-	static string text (GameHarness game, string name)
-	{
-		return game.Find (name).GetComponent<UILabel> ().text;
-	}
 
 	static GameHarness open (int first = 0)
 	{
@@ -28,13 +24,13 @@ public class WingTests
 	{
 		using (GameHarness game = open ()) {
 			Assert.Equal (1, game.Received (11401904));
-			Assert.Equal ("幻化等级：2", text (game, "lblWingLvl"));
-			Assert.Equal ("150/400", text (game, "bar/label"));
-			Assert.Equal ("凤凰之翼", text (game, "wingItem1003/lblName"));
-			Assert.Equal ("未解锁", text (game, "wingItem1003/lblState"));
+			Assert.Equal ("幻化等级：2", game.Text ("lblWingLvl"));
+			Assert.Equal ("150/400", game.Text ("bar/label"));
+			Assert.Equal ("凤凰之翼", game.Text ("wingItem1003/lblName"));
+			Assert.Equal ("未解锁", game.Text ("wingItem1003/lblState"));
 			Assert.NotNull (game.Find ("wingIllusionListPage1/wingItem1005"));
-			Assert.Equal ("恶魔之翼", text (game, "lblWingName"));
-			Assert.Equal ("取消幻化", text (game, "btnIllusionText"));
+			Assert.Equal ("恶魔之翼", game.Text ("lblWingName"));
+			Assert.Equal ("取消幻化", game.Text ("btnIllusionText"));
 			Assert.Equal (1002, wingIllusionWindow.currShowId);
 			Assert.Null (game.Find ("wingIllusionNewGet"));
 		}
@@ -45,18 +41,18 @@ public class WingTests
 	{
 		using (GameHarness game = open ()) {
 			game.Click ("wingItem1001");
-			Assert.Equal ("天使之翼", text (game, "lblWingName"));
-			Assert.Equal ("幻化", text (game, "btnIllusionText"));
+			Assert.Equal ("天使之翼", game.Text ("lblWingName"));
+			Assert.Equal ("幻化", game.Text ("btnIllusionText"));
 			game.Click ("btnIllusion");
 			Assert.Equal (1001, ((Proto11401905)game.Request (11401905)).id);
-			Assert.True (game.Until (() => text (game, "btnIllusionText") == "取消幻化"));
+			Assert.True (game.Until (() => game.Text ("btnIllusionText") == "取消幻化"));
 			game.Click ("btnIllusion");
-			Assert.Equal ("幻化", text (game, "btnIllusionText"));
+			Assert.Equal ("幻化", game.Text ("btnIllusionText"));
 			Assert.True (game.Until (() => game.Find ("lblGet") != null));
-			Assert.Equal ("恭喜获得：[00ff00]凤凰之翼[-]", text (game, "lblGet"));
-			Assert.Equal ("", text (game, "wingItem1003/lblState"));
-			Assert.Equal ("幻化等级：3", text (game, "lblWingLvl"));
-			Assert.Equal ("天使之翼", text (game, "lblWingName"));
+			Assert.Equal ("恭喜获得：[00ff00]凤凰之翼[-]", game.Text ("lblGet"));
+			Assert.Equal ("", game.Text ("wingItem1003/lblState"));
+			Assert.Equal ("幻化等级：3", game.Text ("lblWingLvl"));
+			Assert.Equal ("天使之翼", game.Text ("lblWingName"));
 			Assert.Equal (1, game.Received (11401906));
 		}
 	}
@@ -65,9 +61,9 @@ public class WingTests
 	public void ANewSkinInTheReplyIsShownAndAnnouncedAndPagingStopsAtTheLastPage ()
 	{
 		using (GameHarness game = open (1005)) {
-			Assert.Equal ("雷霆之翼", text (game, "lblWingName"));
+			Assert.Equal ("雷霆之翼", game.Text ("lblWingName"));
 			Assert.True (game.Until (() => game.Find ("lblGet") != null));
-			Assert.Equal ("恭喜获得：[00ff00]雷霆之翼[-]", text (game, "lblGet"));
+			Assert.Equal ("恭喜获得：[00ff00]雷霆之翼[-]", game.Text ("lblGet"));
 			game.Click ("btnOk");
 			Assert.False (game.Find ("btnPageUp").GetComponent<Button> ().enable);
 			game.Click ("btnPageDown");
@@ -81,9 +77,9 @@ public class WingTests
 	{
 		using (GameHarness game = open ()) {
 			game.Click ("gradeAttributeBtn");
-			Assert.Equal ("生命：1000", text (game, "lblNowProp0"));
-			Assert.Equal ("1500", text (game, "lblNextProp0"));
-			Assert.Equal ("韧性：18", text (game, "lblNowProp6"));
+			Assert.Equal ("生命：1000", game.Text ("lblNowProp0"));
+			Assert.Equal ("1500", game.Text ("lblNextProp0"));
+			Assert.Equal ("韧性：18", game.Text ("lblNowProp6"));
 			StringWriter log = new StringWriter ();
 			TextWriter was = Console.Out;
 			Console.SetOut (log);
