@@ -26,6 +26,20 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void WindowOpenedByItsClassNameIsTheModulesAndClosesByItsOwnButton()
+	{
+		using (GameHarness h = new GameHarness())
+		{
+			h.Open("RedEnvelopWindow");
+			Popup win = ModuleConfig.getInstance().getModule("RedEnvelope", true);
+			Assert.Equal("RedEnvelopWindow", win.name);
+			h.Click("RedEnvelopWindow/content/closeBtn");
+			Assert.NotNull(h.Request(10100085));
+			Assert.Null(h.Find("RedEnvelopWindow"));
+		}
+	}
+
+	[Fact]
 	public void UnknownAndOutsideModulesAreReportedNotThrown()
 	{
 		StringWriter log = new StringWriter();

@@ -36,6 +36,7 @@ public class ModuleConfig
 		{ "HunterRank", null }, { "HunterAward", null }, { "ItemDetail", null }, { "fubenOver", null },
 	};
 
+	/// <summary>The open windows by class name, so that a module's two names reach the same window.</summary>
 	readonly Dictionary<string, Popup> open = new Dictionary<string, Popup> ();
 
 	public static ModuleConfig getInstance ()
@@ -49,14 +50,16 @@ public class ModuleConfig
 	public Popup getModule (string name, bool open)
 	{
 		Popup win;
-		if (this.open.TryGetValue (name, out win) && win != null && win.isShow)
-			return win;
-		if (!open)
-			return null;
 		// A name not in the table is a window's class name.
 		string cls;
 		bool known = modules.TryGetValue (name, out cls);
-		Type type = known && cls == null ? null : typeof (Popup).Assembly.GetType (known ? cls : name);
+		if (!known)
+			cls = name;
+		if (cls != null && this.open.TryGetValue (cls, out win) && win != null && win.isShow)
+			return win;
+		if (!open)
+			return null;
+		Type type = cls == null ? null : typeof (Popup).Assembly.GetType (cls);
 		if (type == null || !typeof (Popup).IsAssignableFrom (type)) {
 			if (known)
 				Debug.Log ("menuOpen: module " + name + " is not in this build");
@@ -66,7 +69,7 @@ public class ModuleConfig
 		}
 		win = (Popup)new GameObject (name).AddComponent (type);
 		win.moduleName = name;
-		this.open [name] = win;
+		this.open [cls] = win;
 		win.show ();
 		return win;
 	}
@@ -74,8 +77,9 @@ public class ModuleConfig
 	public void close (string name)
 	{
 		Popup win = getModule (name, false);
-		this.open.Remove (name);
-		if (win != null)
+		if (win != null) {
+			this.open.Remove (win.GetType ().FullName);
 			win.destroy ();
+		}
 	}
 }
