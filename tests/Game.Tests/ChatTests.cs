@@ -24,24 +24,11 @@ public class ChatTests
 		}
 	}
 
-	static ChannelChange menu (out ChatWindow chat)
-	{
-		GameObject go = new GameObject ("chat");
-		chat = go.AddComponent<ChatWindow> ();
-		for (int i = 0; i < 5; i++)
-			go = UICreate.createGameObject (go);
-		go.name = "channelBtn";
-		go.AddComponent<UISlicedSprite> ();
-		return go.AddComponent<ChannelChange> ();
-	}
-
 	[Fact]
 	public void TheChannelButtonTogglesTheShieldBoxesExceptOnCrossServerMaps ()
 	{
 		using (GameHarness game = new GameHarness ()) {
-			ChatWindow chat;
-			menu (out chat);
-			game.Frames (2);
+			game.Open ("ChatWindow");
 			Assert.Null (game.Find ("checkbox_World"));
 			game.Click ("channelBtn");
 			Assert.Equal ("世界", game.Find ("checkbox_World").GetComponent<CheckBox> ().label.text);

@@ -3,10 +3,23 @@ using PureMVC.Patterns;
 using Proto;
 using UnityEngine;
 
-/// <summary>The chat window is another part of the program; here only the channel that ChannelChange switches it to.</summary>
-public class ChatWindow : MonoBehaviour
+/// <summary>
+/// The chat window is another part of the program; here only its channel button (ChannelChange on a sliced
+/// sprite, five parents under the window, where ChannelChange looks for it) and the channel it switches to.
+/// </summary>
+public class ChatWindow : Window
 {
 	public int channel;
+
+	protected override void OnStart ()
+	{
+		GameObject go = content;
+		for (int i = 0; i < 3; i++)
+			go = UICreate.createGameObject (go);
+		go = UICreate.create<UISlicedSprite> (go).gameObject;
+		go.name = "channelBtn";
+		go.AddComponent<ChannelChange> ();
+	}
 
 	public void OpenOtherChatWindow (int channel)
 	{
