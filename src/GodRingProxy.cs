@@ -99,8 +99,9 @@ public class GodRingProxy : Proxy
 		ByteCode byteCode = (ByteCode)evt;
 		if (byteCode.getErrorCode() != 0)
 			return;
-		// A successful equip reopens the GodRing module to show the change.
+		// A successful equip reopens the GodRing module and asks its info again, to show the change.
 		AppFacade.getInstance().SendNotification("menuOpen", new ModuleParam("GodRing", 0, 1, null));
+		AppFacade.getInstance().SendNotification("sGodRingInfo");
 	}
 
 	private void aShowCastingMoreTips(object evt)

@@ -24,6 +24,7 @@ public class GameWorld : MonoBehaviour
 		if (!listening) {
 			listening = true;
 			MsgUtil.addEventListener ("50100001", new MsgUtil.funcDelegate (rLogin));
+			MsgUtil.addEventListener ("80100003", new MsgUtil.funcDelegate (rPackUpdate));
 		}
 		try {
 			ConnectionManager.connect (serverPort);
@@ -38,7 +39,7 @@ public class GameWorld : MonoBehaviour
 		ConnectionManager.update ();
 	}
 
-	/// <summary>The login reply: the player's role.</summary>
+	/// <summary>The login reply: the player's role, what it wears and its bag.</summary>
 	private static void rLogin (object body)
 	{
 		ByteCode bc = body as ByteCode;
@@ -59,6 +60,20 @@ public class GameWorld : MonoBehaviour
 		role.moneyData.gold = msg.gold;
 		role.moneyData.bind_gold = msg.bind_gold;
 		role.moneyData.medal = msg.medal;
+		role.clothId = msg.clothId;
+		role.spoorId = msg.spoorId;
+		role.camp_id = msg.camp_id;
+		foreach (ProtoItem item in msg.items)
+			PackListUtil.getInstance ().update (item);
 		UICreate.create<TaskPanel> (DataUtils.getTaskTrackGo);
+	}
+
+	/// <summary>Bag slots changed: what a job spent or gained.</summary>
+	private static void rPackUpdate (object body)
+	{
+		Proto80100003 msg = MsgUtil.read<Proto80100003> (body);
+		if (msg != null)
+			foreach (ProtoItem item in msg.items)
+				PackListUtil.getInstance ().update (item);
 	}
 }

@@ -1,8 +1,9 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Proto
 {
-	/// <summary>The login reply (request: BaseCmd 10100001): the player's role.</summary>
+	/// <summary>The login reply (request: BaseCmd 10100001): the player's role, what it wears and its bag.</summary>
 	[ProtoContract]
 	public class Proto50100001
 	{
@@ -19,5 +20,16 @@ namespace Proto
 		[ProtoMember(11)] public long bind_gold;
 		[ProtoMember(12)] public long medal;
 		[ProtoMember(13)] public int hp;
+		[ProtoMember(14)] public List<ProtoItem> items = new List<ProtoItem>();
+		[ProtoMember(15)] public int clothId;
+		[ProtoMember(16)] public int spoorId;
+		[ProtoMember(17)] public int camp_id;
+	}
+
+	/// <summary>Bag slots changed (push): each slot's item and new count, 0 emptying it.</summary>
+	[ProtoContract]
+	public class Proto80100003
+	{
+		[ProtoMember(1)] public List<ProtoItem> items = new List<ProtoItem>();
 	}
 }

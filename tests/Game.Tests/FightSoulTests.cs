@@ -71,22 +71,18 @@ public class FightSoulTests
 	}
 
 	[Fact]
-	public void RefineSendsTheCheckedBagSlotsAndShowsTheNewValue ()
+	public void RefineSendsTheCheckedBagSlotsOfTheLoginsBagAndTheSpentItemsLeaveIt ()
 	{
-		Hashtable bag = PackListUtil.getInstance ().getDataProvides (0);
-		for (int i = 0; i < 2; i++) {
-			ToolVO vo = MoreUtil.PackVo ("20150000" + (i + 1));
-			vo.index = i;
-			vo.counts = 3;
-			bag [i] = vo;
-		}
-		GameHarness game = open (Info + ", \"11403411\": [{\"id\": 51403411, \"fields\": {\"value\": 1650}}]");
+		string items = "[{\"id\": 201500001, \"amount\": AMOUNT, \"index\": 0}, {\"id\": 201500002, \"amount\": AMOUNT, \"index\": 1}]";
+		string login = GameHarness.Login.Replace ("\"bind_gold\": 50", "\"bind_gold\": 50, \"items\": " + items.Replace ("AMOUNT", "3"));
+		GameHarness game = open (login + ", " + Info + ", \"11403411\": [{\"id\": 80100003, \"fields\": {\"items\": " + items.Replace ("AMOUNT", "0") + "}}, {\"id\": 51403411, \"fields\": {\"value\": 1650}}]");
 		game.Click ("AllSelect");
 		Assert.Equal ("可获得源力值:750\n可获得经验值:150", game.Text ("lblTips"));
 		game.Click ("btnRefine");
 		Assert.Equal (new[] { 0, 1 }, ((Proto11403411)game.Request (11403411)).index);
 		Assert.True (game.Until (() => game.Text ("lblFSValue") == "1650"));
-		Assert.Equal ("可获得源力值:0\n可获得经验值:0", game.Text ("lblTips"));
+		Assert.Equal (0, PackListUtil.getInstance ().currCounts);
+		Assert.Empty (FightSoulUtil.getRefineList ());
 		close (game);
 	}
 

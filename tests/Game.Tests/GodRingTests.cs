@@ -65,30 +65,24 @@ public class GodRingTests
 	}
 
 	[Fact]
-	public void NewRingPromptOpensGodRingWhereTheRingIsWorn()
+	public void NewRingPromptOpensGodRingWhereTheRingIsWornAndTheWornRingLeavesTheBag()
 	{
-		ToolVO ring = MoreUtil.PackVo("130000002");
-		ring.counts = 1;
-		PackListUtil.getInstance().getDataProvides(0)[3] = ring;
-		string push = "\"connect\": [{\"id\": 81400113, \"fields\": {\"ring_id\": 130000002, \"item_bind\": 1}}]";
-		try
+		string bag = "{\"id\": 80100003, \"fields\": {\"items\": [{\"id\": 130000002, \"amount\": AMOUNT, \"index\": 3}]}}";
+		string push = "\"connect\": [" + bag.Replace("AMOUNT", "1") + ", {\"id\": 81400113, \"fields\": {\"ring_id\": 130000002, \"item_bind\": 1}}]";
+		using (GameHarness h = new GameHarness(push + ", " + Info + ", \"11403304\": [" + bag.Replace("AMOUNT", "0") + ", {\"id\": 51403304}]"))
 		{
-			using (GameHarness h = new GameHarness(push + ", " + Info + ", \"11403304\": [{\"id\": 51403304}]"))
-			{
-				Assert.True(h.Until(() => h.Find("NewBieEquip/content/btnEquip") != null));
-				Assert.Equal("立刻穿戴", texts(h, "NewBieEquip/content/btnEquip")[0]);
-				h.Click("NewBieEquip/content/btnEquip");
-				// The ring of the prompt is selected: it lies in the bag, so it can be worn.
-				Assert.True(h.Until(() => h.Find("GodRing/content/btnWear") != null));
-				h.Click("GodRing/content/btnWear");
-				Proto11403304 wear = (Proto11403304)h.Request(11403304);
-				Assert.Equal(130000002, wear.ring_id);
-				Assert.Equal(3, wear.pack_index);
-			}
-		}
-		finally
-		{
-			PackListUtil.getInstance().getDataProvides(0).Remove(3);
+			Assert.True(h.Until(() => h.Find("NewBieEquip/content/btnEquip") != null));
+			Assert.Equal("立刻穿戴", texts(h, "NewBieEquip/content/btnEquip")[0]);
+			h.Click("NewBieEquip/content/btnEquip");
+			// The ring of the prompt is selected: it lies in the bag, so it can be worn.
+			Assert.True(h.Until(() => h.Find("GodRing/content/btnWear") != null));
+			h.Click("GodRing/content/btnWear");
+			Proto11403304 wear = (Proto11403304)h.Request(11403304);
+			Assert.Equal(130000002, wear.ring_id);
+			Assert.Equal(3, wear.pack_index);
+			// The open window asks again and no longer lists the ring as one in the bag.
+			Assert.True(h.Until(() => h.Received(11403301) == 3 && h.Find("GodRing/content/ring130000002") == null));
+			Assert.Null(h.Find("GodRing/content/btnWear"));
 		}
 	}
 
