@@ -32,6 +32,9 @@ namespace Proto
 	[ProtoContract] public class ProtoHunterItem { [ProtoMember(1)] public string name; [ProtoMember(2)] public int value; }
 	[ProtoContract] public class Proto11400301 { [ProtoMember(1)] public int shop_id; }
 	[ProtoContract] public class Proto51400301 { [ProtoMember(1)] public int shop_id; [ProtoMember(2)] public List<ProtoMallItem> item_list = new List<ProtoMallItem>(); }
+	[ProtoContract] public class Proto11400302 { [ProtoMember(1)] public int shop_id; [ProtoMember(2)] public int item_id; }
+	/// <summary>A buy in an NPC shop: the medals left.</summary>
+	[ProtoContract] public class Proto51400302 { [ProtoMember(1)] public int medal; }
 	[ProtoContract] public class Proto11404002 { [ProtoMember(1)] public int fashion_id; }
 	[ProtoContract] public class Proto81404001 { [ProtoMember(1)] public int fashion_index; [ProtoMember(2)] public List<ProtoFashionBox> fashion_list = new List<ProtoFashionBox>(); }
 	[ProtoContract] public class ProtoFashionBox { [ProtoMember(1)] public int fashion_id; [ProtoMember(2)] public int is_owner; }

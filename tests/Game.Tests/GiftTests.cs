@@ -328,9 +328,10 @@ public class GiftTests
 	}
 
 	[Fact]
-	public void MedalShopFromTheLobbyListsItemsAndTheMedalsAndRefreshesOnMoney ()
+	public void MedalShopFromTheLobbyListsItemsAndTheMedalsAndABuyShowsTheMedalsLeft ()
 	{
-		string shop = "\"11400301\": [{\"id\": 51400301, \"fields\": {\"shop_id\": 5, \"item_list\": [{\"item_id\": 201403901, \"cur_price\": 300}, {\"item_id\": 201402701, \"cur_price\": 80}]}}]";
+		string shop = "\"11400301\": [{\"id\": 51400301, \"fields\": {\"shop_id\": 5, \"item_list\": [{\"item_id\": 201403901, \"cur_price\": 300}, {\"item_id\": 201402701, \"cur_price\": 80}]}}], " +
+			"\"11400302\": [{\"id\": 51400302, \"fields\": {\"medal\": 50}}]";
 		Hunter ("], " + shop.Substring (0, shop.Length - 1), g => {
 			g.Click ("shop");
 			Assert.Equal (5, ((Proto11400301)g.Request (11400301)).shop_id);
@@ -339,9 +340,11 @@ public class GiftTests
 			Assert.Equal ("300", g.Text ("HunterShopItem0/lblPrice"));
 			Assert.Equal ("战勋点数：0", g.Text ("lblScore"));
 			Assert.True (g.Until (() => g.Received (11400301) == 2));
-			PlayerData.getInstance ().data.moneyData.medal = 50;
-			AppFacade.getInstance ().SendNotification (GameCommand.UPDATE_MONEY);
-			Assert.Equal ("战勋点数：50", g.Text ("lblScore"));
+			g.Click ("HunterShopItem0/btnBuy");
+			Proto11400302 buy = (Proto11400302)g.Request (11400302);
+			Assert.Equal (5, buy.shop_id);
+			Assert.Equal (201403901, buy.item_id);
+			Assert.True (g.Until (() => g.Text ("lblScore") == "战勋点数：50"));
 			Assert.True (g.Until (() => g.Received (11400301) == 3));
 			g.Open ("HunterShop", -1);
 		});

@@ -38,7 +38,8 @@ public class HunterShopItem : DragListCell
 	}
 }
 
-/// <summary>The NPC shops' lists: S_GETNPCSHOPINFO(shop id) asks (11400301), the reply (51400301) goes out as R_BUYBACK_OTHERLIST, ShopItemVOs priced in goldPrice.</summary>
+/// <summary>The NPC shops' lists: S_GETNPCSHOPINFO(shop id) asks (11400301), the reply (51400301) goes out as R_BUYBACK_OTHERLIST, ShopItemVOs priced in goldPrice.
+/// A buy (11400302, shop and item): the reply (51400302) sets the medals left and goes out as UPDATE_MONEY, on which the medal shop shows them and asks for its list again.</summary>
 public class NpcShopProxy : Proxy
 {
 	public new const string NAME = "NpcShopProxy";
@@ -48,11 +49,26 @@ public class NpcShopProxy : Proxy
 	{
 		con = ConnectionManager.getConnection("default");
 		MsgUtil.addEventListener("51400301", rShopInfo);
+		MsgUtil.addEventListener("51400302", rBuy);
 	}
 
 	public void sGetNpcShopInfo(int shopId)
 	{
 		con.sendMsg(new Proto11400301 { shop_id = shopId });
+	}
+
+	public void sBuyNpcShopItem(int shopId, int itemId)
+	{
+		con.sendMsg(new Proto11400302 { shop_id = shopId, item_id = itemId });
+	}
+
+	private void rBuy(object evt)
+	{
+		Proto51400302 msg = MsgUtil.read<Proto51400302>(evt);
+		if (msg == null)
+			return;
+		PlayerData.getInstance().data.moneyData.medal = msg.medal;
+		SendNotification(GameCommand.UPDATE_MONEY);
 	}
 
 	private void rShopInfo(object evt)

@@ -31,7 +31,7 @@ public class RechargeLuckyProxy : Proxy
 	}
 }
 
-/// <summary>Routes the recharge lottery's and lucky shop's requests to RechargeLuckyProxy.</summary>
+/// <summary>Routes the recharge lottery's and lucky shop's requests to RechargeLuckyProxy, and a buy in another shop to NpcShopProxy.</summary>
 public class RechargeLuckyCommand : SimpleCommand
 {
 	public override void Execute(PureMVC.Interfaces.INotification notification)
@@ -44,6 +44,7 @@ public class RechargeLuckyCommand : SimpleCommand
 			case "sBuyShopItem":
 				ShopItemVO vo = notification.Body as ShopItemVO;
 				if (vo.shopType.ToString() == ShopConfig.LUCKY_PRICE) proxy.sBuyLuckyShop(int.Parse(vo.id));
+				else (Facade.RetrieveProxy(NpcShopProxy.NAME) as NpcShopProxy).sBuyNpcShopItem(vo.shopType, int.Parse(vo.id));
 				break;
 		}
 	}
