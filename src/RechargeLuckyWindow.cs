@@ -202,6 +202,7 @@ public class RechargeLuckyWindow : Window {
         if (awardsStatus > 0)
         {
             RechargeLuckyRankPanel.getInstance();
+            AppFacade.getInstance().SendNotification("sRechargeLuckyPrize");
         }
         else
         {

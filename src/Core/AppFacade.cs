@@ -49,6 +49,7 @@ public class AppFacade : Facade
 		RegisterCommand("sLottery", typeof(LuckySpinCommand));
 		RegisterCommand("sCloseSpinWindow", typeof(LuckySpinCommand));
 		RegisterCommand("sRechargeLuckyInfo", typeof(RechargeLuckyCommand));
+		RegisterCommand("sRechargeLuckyPrize", typeof(RechargeLuckyCommand));
 		RegisterCommand(GameCommand.S_SHOW_LUCKYSHOP, typeof(RechargeLuckyCommand));
 		RegisterCommand("sBuyShopItem", typeof(RechargeLuckyCommand));
 		RegisterProxy(new LuckySpinProxy());

@@ -26,6 +26,8 @@ namespace Proto
 		[ProtoMember(9)] public int awards_tick;
 		[ProtoMember(10)] public List<ProtoItem> awards = new List<ProtoItem>();
 	}
+	/// <summary>The recharge lottery's winners: each one's name and prize.</summary>
+	[ProtoContract] public class Proto50100044 { [ProtoMember(1)] public List<ProtoDivineRecord> record = new List<ProtoDivineRecord>(); }
 	[ProtoContract]
 	public class Proto50100081
 	{

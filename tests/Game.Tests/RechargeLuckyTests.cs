@@ -80,13 +80,16 @@ public class RechargeLuckyTests
 	[Fact]
 	public void ADrawnLotteryShowsItsWinnersAndClosesWhenItsTimeIsUp ()
 	{
-		using (GameHarness game = new GameHarness (info (1, 1))) {
+		string winners = "\"10100044\": [{\"id\": 50100044, \"fields\": {\"record\": [{\"name\": \"Bob\", \"id\": 205910005, \"amount\": 2}, {\"name\": \"Ann\", \"id\": 205910001, \"amount\": 1}]}}]";
+		using (GameHarness game = new GameHarness (info (1, 1) + ", " + winners)) {
 			game.Open ("RechargeLucky");
 			Assert.True (game.Until (() => game.Text ("lblPrizeCount") != ""));
 			Assert.Equal ("查看中奖", game.Text ("btnCharge/label"));
 			Assert.StartsWith ("领奖剩余：", game.Text ("lblCountDown"));
 			game.Click ("btnCharge");
-			Assert.NotNull (game.Find ("RechargeLuckyRankPanel"));
+			game.Request (10100044);
+			Assert.True (game.Until (() => game.Text ("lblRows") != ""));
+			Assert.Equal ("Ann: [ff9600]金砖[-]×1\nBob: [00ff00]小鱼干[-]×2", game.Text ("lblRows"));
 			Assert.True (game.Until (() => game.Find ("RechargeLucky") == null, 100));
 			Assert.Equal ("活动已结束", game.Text ("alertLabel"));
 		}

@@ -1,7 +1,8 @@
+using System.Collections;
 using PureMVC.Patterns;
 using Proto;
 
-/// <summary>The recharge lottery's info and the lucky-points shop: requests, and replies as notifications.</summary>
+/// <summary>The recharge lottery's info, its winners and the lucky-points shop: requests, and replies as notifications.</summary>
 public class RechargeLuckyProxy : Proxy
 {
 	public new const string NAME = "RechargeLuckyProxy";
@@ -11,11 +12,14 @@ public class RechargeLuckyProxy : Proxy
 	{
 		con = ConnectionManager.getConnection("default");
 		MsgUtil.addEventListener("50100043", rRechargeLuckyInfo);
+		MsgUtil.addEventListener("50100044", rRechargeLuckyPrize);
 		MsgUtil.addEventListener("51400014", bc => MsgUtil.reply<Proto51400014>(bc, "rShowLuckyShop"));
 		MsgUtil.addEventListener("51400015", bc => MsgUtil.reply<Proto51400015>(bc, "rBuyLuckyShop"));
 	}
 
 	public void sRechargeLuckyInfo() { con.sendMsg(new BaseCmd(10100043)); }
+
+	public void sRechargeLuckyPrize() { con.sendMsg(new BaseCmd(10100044)); }
 
 	public void sShowLuckyShop() { con.sendMsg(new BaseCmd(11400014)); }
 
@@ -29,6 +33,18 @@ public class RechargeLuckyProxy : Proxy
 		if (bc.getErrorCode() == 0)
 			SendNotification("rRechargeLuckyInfo", MsgUtil.unSerialize(bc.getBody(), typeof(Proto50100043)));
 	}
+
+	/// <summary>The winners as RechargeLuckyWindow.setPrizeInfo hands them on: each winner's name to the prize ("item×amount").</summary>
+	void rRechargeLuckyPrize(object o)
+	{
+		Proto50100044 msg = MsgUtil.read<Proto50100044>(o);
+		if (msg == null)
+			return;
+		Hashtable prizes = new Hashtable();
+		foreach (ProtoDivineRecord r in msg.record)
+			prizes[r.name] = ToolUtil.makeMaterialString(r.id.ToString(), r.amount);
+		SendNotification("rRechargeLuckyPrize", prizes);
+	}
 }
 
 /// <summary>Routes the recharge lottery's and lucky shop's requests to RechargeLuckyProxy, and a buy in another shop to NpcShopProxy.</summary>
@@ -40,6 +56,7 @@ public class RechargeLuckyCommand : SimpleCommand
 		switch (notification.Name)
 		{
 			case "sRechargeLuckyInfo": proxy.sRechargeLuckyInfo(); break;
+			case "sRechargeLuckyPrize": proxy.sRechargeLuckyPrize(); break;
 			case GameCommand.S_SHOW_LUCKYSHOP: proxy.sShowLuckyShop(); break;
 			case "sBuyShopItem":
 				ShopItemVO vo = notification.Body as ShopItemVO;
@@ -64,12 +81,14 @@ public class RechargeLuckyMediator : PureMVC.Patterns.Mediator
 
 	public override System.Collections.Generic.IList<string> ListNotificationInterests()
 	{
-		return new[] { "rRechargeLuckyInfo" };
+		return new[] { "rRechargeLuckyInfo", "rRechargeLuckyPrize" };
 	}
 
 	public override void HandleNotification(PureMVC.Interfaces.INotification notification)
 	{
-		(ViewComponent as RechargeLuckyWindow).setData(notification.Body as Proto50100043);
+		RechargeLuckyWindow view = ViewComponent as RechargeLuckyWindow;
+		if (notification.Name == "rRechargeLuckyPrize") view.setPrizeInfo(notification.Body as Hashtable);
+		else view.setData(notification.Body as Proto50100043);
 	}
 }
 
