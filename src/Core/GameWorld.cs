@@ -25,6 +25,8 @@ public class GameWorld : MonoBehaviour
 			listening = true;
 			MsgUtil.addEventListener ("50100001", new MsgUtil.funcDelegate (rLogin));
 			MsgUtil.addEventListener ("80100003", new MsgUtil.funcDelegate (rPackUpdate));
+			MsgUtil.addEventListener ("80400912", new MsgUtil.funcDelegate (AssemblyCSharp.ThingUtil.rThings));
+			MsgUtil.addEventListener ("80400913", new MsgUtil.funcDelegate (AssemblyCSharp.ThingUtil.rRemoveThings));
 		}
 		try {
 			ConnectionManager.connect (serverPort);

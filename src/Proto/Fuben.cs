@@ -69,6 +69,23 @@ namespace Proto
 	[ProtoContract] public class Proto10400911 { [ProtoMember(1)] public int id; }
 	[ProtoContract] public class Proto10400929 { [ProtoMember(1)] public int property; }
 	[ProtoContract] public class Proto80400901 { [ProtoMember(1)] public int scene_id; }
+	/// <summary>Things put on the scene, or changed (push).</summary>
+	[ProtoContract] public class Proto80400912 { [ProtoMember(1)] public List<ProtoThing> thing_list = new List<ProtoThing>(); }
+	[ProtoContract]
+	public class ProtoThing
+	{
+		[ProtoMember(1)] public long id;
+		[ProtoMember(2)] public int kind;
+		[ProtoMember(3)] public string cid;
+		[ProtoMember(4)] public string name;
+		[ProtoMember(5)] public long flag;
+		[ProtoMember(6)] public int hp;
+		[ProtoMember(7)] public int max_hp;
+		[ProtoMember(8)] public int x;
+		[ProtoMember(9)] public int y;
+	}
+	/// <summary>Things gone from the scene (push).</summary>
+	[ProtoContract] public class Proto80400913 { [ProtoMember(1)] public List<long> ids = new List<long>(); }
 	[ProtoContract] public class Proto80401602 { [ProtoMember(1)] public List<ProtoMountainKingRank> rank_list = new List<ProtoMountainKingRank>(); }
 	[ProtoContract] public class ProtoMountainKingRank { [ProtoMember(1)] public string name; [ProtoMember(2)] public int score; }
 	[ProtoContract]

@@ -95,6 +95,25 @@ namespace AssemblyCSharp
 			things.Remove (id);
 			Object.Destroy (t.self);
 		}
+
+		/// <summary>Things the server puts on the scene or changes (80400912): each is placed anew as it is sent.</summary>
+		public static void rThings (object body)
+		{
+			Proto.Proto80400912 msg = MsgUtil.read<Proto.Proto80400912> (body);
+			if (msg != null)
+				foreach (Proto.ProtoThing t in msg.thing_list)
+					addAnimal (new AnData { roleId = t.id, kind = t.kind, cid = t.cid, srcCid = t.cid, nickname = t.name, flag = t.flag,
+						hp = t.hp, maxHp = t.max_hp, px = t.x, py = t.y });
+		}
+
+		/// <summary>Things gone from the scene (80400913).</summary>
+		public static void rRemoveThings (object body)
+		{
+			Proto.Proto80400913 msg = MsgUtil.read<Proto.Proto80400913> (body);
+			if (msg != null)
+				foreach (long id in msg.ids)
+					removeThing (id);
+		}
 	}
 
 	/// <summary>Tab targeting: each call gives the next thing of a kind, in turn.</summary>

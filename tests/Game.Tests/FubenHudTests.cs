@@ -122,12 +122,11 @@ public class FubenHudTests
 	[Fact]
 	public void MountainKingShowsCampsPointsAndTimeWalksRoutesAndRanks ()
 	{
-		string info = ", {\"id\": 80401601, \"fields\": {\"boss_id\": [9001, 9002], \"summon\": [1, 0], \"gather_info\": [{\"obj_value\": 1}, {\"obj_value\": 2}, {\"obj_value\": 0}], \"left_tick\": 3700}}"
+		string things = ", {\"id\": 80400912, \"fields\": {\"thing_list\": [{\"id\": 9001, \"kind\": 2, \"hp\": 50, \"max_hp\": 100}, {\"id\": 9002, \"kind\": 2, \"hp\": 25, \"max_hp\": 100}]}}";
+		string info = things + ", {\"id\": 80401601, \"fields\": {\"boss_id\": [9001, 9002], \"summon\": [1, 0], \"gather_info\": [{\"obj_value\": 1}, {\"obj_value\": 2}, {\"obj_value\": 0}], \"left_tick\": 3700}}"
 			+ ", {\"id\": 80401602, \"fields\": {\"rank_list\": [{\"name\": \"Tester\", \"score\": 30}, {\"name\": \"Rival\", \"score\": 20}]}}";
-		using (GameHarness game = new GameHarness (Enter (40010, info) + Exit)) {
-			PlayerData.getInstance ().data.camp_id = 1;
-			ThingUtil.addAnimal (new AnData { roleId = 9001, hp = 50, maxHp = 100 });
-			ThingUtil.addAnimal (new AnData { roleId = 9002, hp = 25, maxHp = 100 });
+		string login = GameHarness.Login.Replace ("\"bind_gold\": 50", "\"bind_gold\": 50, \"camp_id\": 1");
+		using (GameHarness game = new GameHarness (login + ", " + Enter (40010, info) + Exit)) {
 			Go (game, 40010);
 			Assert.True (game.Until (() => game.Find ("MountainKingInfoPanel/lblTitle") != null && game.Text ("MountainKingInfoPanel/lblTitle") == "剩余时间 01:01:40"));
 			string[] texts = Texts ("MountainKingInfoPanel");

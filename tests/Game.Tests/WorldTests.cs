@@ -5,13 +5,17 @@ using Xunit;
 public class WorldTests
 {
 	[Fact]
-	public void ThingAddedByIdIsFoundAndRemoved ()
+	public void ServerPutsAThingOnTheSceneAndTakesItAway ()
 	{
-		EngineLoop.Reset ();
-		ThingUtil.addAnimal (new AnData { roleId = 7001, kind = AnKind.MONSTER, cid = "506000031" });
-		Assert.Equal ("506000031", ThingUtil.getThingById (7001).data.cid);
-		ThingUtil.removeThing (7001);
-		Assert.Null (ThingUtil.getThingById (7001));
+		string put = "\"connect\": [{\"id\": 80400912, \"fields\": {\"thing_list\": [{\"id\": 7001, \"kind\": 2, \"cid\": \"506000031\", \"name\": \"神兽\", \"x\": 300, \"y\": 400}]}}]";
+		using (GameHarness game = new GameHarness (put + ", \"10400905\": [{\"id\": 80400913, \"fields\": {\"ids\": [7001]}}]")) {
+			Assert.True (game.Until (() => ThingUtil.getThingById (7001) != null));
+			ThingPlayer t = ThingUtil.getThingById (7001);
+			Assert.Equal ("神兽", t.data.nickname);
+			Assert.Equal (new Vector3 (300, 0, 400), t.self.transform.localPosition);
+			AppFacade.getInstance ().SendNotification ("sFubenExit");
+			Assert.True (game.Until (() => ThingUtil.getThingById (7001) == null));
+		}
 	}
 
 	[Fact]
