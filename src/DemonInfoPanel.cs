@@ -138,7 +138,7 @@ public class DemonInfoPanel : MonoBehaviour {
 				lblLeftTime.text = string.Format(LanUtil.getValue("105302"), leftCount/60, leftCount%60);
 		}
 
-		// Each call registers onFresh again. onFresh stops only once leftCount reaches 0.
+		AssemblyCSharp.TimeManager.remove(new TimeVo.TimeFunc(onFresh));
 		AssemblyCSharp.TimeManager.add(new TimeVo.TimeFunc(onFresh));
 	}
 

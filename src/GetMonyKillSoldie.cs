@@ -64,7 +64,7 @@ public class GetMonyKillSoldie : MonoBehaviour
             {
                 string title = LanUtil.getValue(110814);  //title
                 string content = LanUtil.getValue(110815);  //内容
-                TipsPanel.getInstance().ShowWindow(title, content, 425, 300, 20, 0, 0, true);
+                TipsPanel.getInstance().ShowWindow(content, title, 425, 300, 20, 0, 0, true);
             }, "mall");
         btnChoose.setText("规则", true);
         btnChoose.setSize(75, 35);

@@ -704,7 +704,7 @@ public class SDKInterface : MonoBehaviour {
 
 				break;
 			case (int)AssemblyCSharp.Cmd_Auto_Hang.TASK:
-                if (TaskCell.Instance != null) TaskCell.Instance.onClick();
+                if (TaskCell2.Instance != null) TaskCell2.Instance.onClick(null);
 				break;
 			}
 		}

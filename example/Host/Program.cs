@@ -33,13 +33,16 @@ static class Program
 					Print (root.transform, "");
 				break;
 			case "key":
-				// key F4, key LeftShift+T: the keys before the last are held while the last is pressed and released.
+				// key F4, key LeftShift+T: the keys before the last are held while the last goes down in one frame
+				// and up in the next.
 				string[] keys = arg.Split ('+');
 				foreach (string k in keys)
-					(k == keys [keys.Length - 1] ? Input.keysUp : Input.keysHeld).Add ((KeyCode)Enum.Parse (typeof (KeyCode), k));
+					(k == keys [keys.Length - 1] ? Input.keysDown : Input.keysHeld).Add ((KeyCode)Enum.Parse (typeof (KeyCode), k));
+				Frames (1);
+				Input.keysUp.Add ((KeyCode)Enum.Parse (typeof (KeyCode), keys [keys.Length - 1]));
 				Frames (1);
 				Input.keysHeld.Clear ();
-				Frames (29);
+				Frames (28);
 				break;
 			case "frames":
 				int n;

@@ -21,7 +21,7 @@ public static class LoginGiftDataCenter
 	}
 }
 
-/// <summary>The tracked task's row, which the platform's TASK key taps: onClick hands its object to onSelect.</summary>
+/// <summary>A task row by another name: the platform's TASK key taps the tracker's row, TaskCell2.Instance.</summary>
 public class TaskCell : MonoBehaviour
 {
 	public static TaskCell Instance;

@@ -163,22 +163,4 @@ public class FactionVsTests
 			Assert.Null (FactionVsInfoPanel.instance);
 		}
 	}
-
-	[Fact]
-	public void PromotionPanelShowsTheRoundsAndCountdownAndOpensTheContestAndTheRecord ()
-	{
-		using (GameHarness game = new GameHarness ("\"10109999\": [{\"id\": 80101507, \"fields\": {\"promot_turns\": 4, \"stop_turns\": 8, \"left_tick\": 65, \"is_start\": 1}}]")) {
-			PlayerData.getInstance ().data.sceneId = 70301;
-			Spy spy = new Spy ("menuOpen");
-			Poke ();
-			Assert.True (game.Until (() => game.Find ("FactionVsPromotPanel") != null));
-			game.Frames (2);
-			game.Click ("100000045");
-			game.Click ("FactionVsPromotPanel/chatInput");
-			game.Frames (30);
-			Assert.Equal (new[] { "正在进行4强比赛", "您的战队未进入8强" }, Texts (game.Find ("FactionVsPromotPanel")).Skip (1).Take (2));
-			Assert.StartsWith ("剩余时间:", Texts (game.Find ("FactionVsPromotPanel")) [3]);
-			Assert.Equal (new object[] { "peakVS", "peakVsRecord" }, spy.sent);
-		}
-	}
 }

@@ -62,6 +62,12 @@ public class FubenHudTests
 			Assert.Equal ("卵化条件:累计击杀30只以上虫卵", game.Text ("DemonInfoPanel/lblDetail"));
 			Assert.Equal ("508000011", game.Find ("DemonInfoPanel/508000009").GetComponent<UISprite> ().spriteName);
 			Assert.True (game.Until (() => game.Text ("DemonInfoPanel/lblLeftTime") == "剩余时间 4:59", 35));
+			// Entering the dungeon's scene again sets the time anew; the countdown keeps one tick a second.
+			AppFacade.getInstance ().SendNotification ("sExchallengeFuben", new List<int> { 23010, 0, 0 });
+			Assert.True (game.Until (() => game.Text ("DemonInfoPanel/lblLeftTime") != "剩余时间 4:59"));
+			Assert.True (game.Until (() => game.Text ("DemonInfoPanel/lblLeftTime") == "剩余时间 4:59", 35));
+			game.Frames (30);
+			Assert.Equal ("剩余时间 4:58", game.Text ("DemonInfoPanel/lblLeftTime"));
 			AppFacade.getInstance ().SendNotification ("sFubenExit");
 			Assert.True (game.Until (() => game.Find ("DemonInfoPanel") == null));
 		}
@@ -110,7 +116,7 @@ public class FubenHudTests
 			Assert.Contains ("[ff00ff]紫色宝珠：3/4[-]", Texts ("GetMonyKillSoldie").Single (t => t.StartsWith ("[ffffff]")));
 			Assert.True (game.Until (() => Texts ("GetMonyKillSoldie").Contains ("剩余时间:01:05"), 35));
 			game.Click ("GetMonyKillSoldie/batchAdd");
-			Assert.True (game.Find ("tipsTitle") != null);
+			Assert.Equal ("赏金猎人", game.Text ("tipsTitle"));
 			UICamera.Click (game.Find ("GetMonyKillSoldie").GetComponentsInChildren<UILabel> ().Single (l => l.text == "[u]赏金猎人[/u]").gameObject);
 			Assert.Equal (804000701, WorldMapUtil.endPoint.thingId);
 			Assert.Equal (new Vector2 (4606, 1210), GlobalVar.player.target);
@@ -126,7 +132,8 @@ public class FubenHudTests
 		string info = things + ", {\"id\": 80401601, \"fields\": {\"boss_id\": [9001, 9002], \"summon\": [1, 0], \"gather_info\": [{\"obj_value\": 1}, {\"obj_value\": 2}, {\"obj_value\": 0}], \"left_tick\": 3700}}"
 			+ ", {\"id\": 80401602, \"fields\": {\"rank_list\": [{\"name\": \"Tester\", \"score\": 30}, {\"name\": \"Rival\", \"score\": 20}]}}";
 		string login = GameHarness.Login.Replace ("\"bind_gold\": 50", "\"bind_gold\": 50, \"camp_id\": 1");
-		using (GameHarness game = new GameHarness (login + ", " + Enter (40010, info) + Exit)) {
+		string exit = Exit.Replace ("}]", "}, {\"id\": 80400913, \"fields\": {\"ids\": [9001, 9002]}}]");
+		using (GameHarness game = new GameHarness (login + ", " + Enter (40010, info) + exit)) {
 			Go (game, 40010);
 			Assert.True (game.Until (() => game.Find ("MountainKingInfoPanel/lblTitle") != null && game.Text ("MountainKingInfoPanel/lblTitle") == "剩余时间 01:01:40"));
 			string[] texts = Texts ("MountainKingInfoPanel");

@@ -172,18 +172,14 @@ public class SdkTests
 	{
 		SDKInterface sdk = start();
 		Heard heard = listen("change_monster", "showExpPanel", "hideOrShowBottom");
-		TaskCell cell = new GameObject("task").AddComponent<TaskCell>();
-		GameObject tapped = null;
-		cell.onSelect = go => tapped = go;
 		NpcTalkPopup talk = new GameObject("NpcTalkPopup").AddComponent<NpcTalkPopup>();
 		talk.show();
 		MainPanel.isShowIconState = true;
 		ExpPanel.isShow = false;
-		foreach (Cmd_Auto_Hang key in new[] { Cmd_Auto_Hang.TALK, Cmd_Auto_Hang.EXP, Cmd_Auto_Hang.SKILL, Cmd_Auto_Hang.TASK })
+		foreach (Cmd_Auto_Hang key in new[] { Cmd_Auto_Hang.TALK, Cmd_Auto_Hang.EXP, Cmd_Auto_Hang.SKILL })
 			sdk.OnPress(((int)key).ToString());
 		EngineLoop.Frame();
 		Assert.True(NpcTalkPopup.instance == null);
-		Assert.Same(cell.gameObject, tapped);
 		Assert.Equal(new[] { "showExpPanel 10", "hideOrShowBottom False", "change_monster" }, heard.got);
 	}
 

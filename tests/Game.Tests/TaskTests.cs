@@ -48,6 +48,18 @@ public class TaskTests
 	}
 
 	[Fact]
+	public void PadsTaskKeyTapsTheTrackedRow ()
+	{
+		string script = "\"10300101\": [{\"id\": 50300101, \"fields\": {\"task_list\": [" + Task (3001, 2) + ", " + Task (1001, 1) + "]}}]";
+		using (GameHarness game = new GameHarness (script)) {
+			Assert.True (game.Until (() => game.Find ("TaskPanel") != null && Rows (game).Length == 4, 200));
+			game.Find ("SDKInterface").GetComponent<SDKInterface> ().OnPress (((int)Cmd_Auto_Hang.TASK).ToString ());
+			Assert.Equal (new Vector2 (3000, 4000), GlobalVar.player.target);
+			Assert.Equal (RolePlayer.NPC_TALK, GlobalVar.player.action);
+		}
+	}
+
+	[Fact]
 	public void RowClickOpensSendsOrWalksByTheQuest ()
 	{
 		string script = "\"10300101\": [{\"id\": 50300101, \"fields\": {\"task_list\": [" + string.Join (", ", new[] {

@@ -42,7 +42,7 @@ public class FactionVsCommand : SimpleCommand
 	}
 }
 
-/// <summary>The guild contest: bets, rankings, records, and the scene's pushes to its HUD, result and promotion panels.</summary>
+/// <summary>The guild contest: bets, rankings, records, and the scene's pushes to its HUD and result.</summary>
 public class FactionVsProxy : Proxy
 {
 	public new const string NAME = "FactionVsProxy";
@@ -59,7 +59,6 @@ public class FactionVsProxy : Proxy
 		MsgUtil.addEventListener ("80400323", bc => { Proto80400323 m = MsgUtil.read<Proto80400323> (bc); if (m != null && FactionVsInfoPanel.instance != null) FactionVsInfoPanel.instance.changeBody (m); });
 		MsgUtil.addEventListener ("80400324", rCombatResult);
 		MsgUtil.addEventListener ("80400325", rInfo);
-		MsgUtil.addEventListener ("80101507", rPromot);
 	}
 
 	internal void send<T> (T msg)
@@ -127,15 +126,5 @@ public class FactionVsProxy : Proxy
 		if (FactionVsInfoPanel.instance == null)
 			UICreate.create<FactionVsInfoPanel> (DataUtils.getMainUIGo, -380, 200);
 		FactionVsInfoPanel.instance.setData (m);
-	}
-
-	private void rPromot (object bc)
-	{
-		Proto80101507 m = MsgUtil.read<Proto80101507> (bc);
-		if (m == null || !FuBenUtil.isFactionVS ())
-			return;
-		if (FactionVsPromotPanel.instance == null)
-			UICreate.create<FactionVsPromotPanel> (DataUtils.getMainUIGo, 440, 60);
-		FactionVsPromotPanel.instance.setData (m);
 	}
 }

@@ -28,6 +28,9 @@ public class TaskCell2 : MonoBehaviour
 		lblDesc.text = vo.childList.Count > 0 ? vo.childList [0].progress + "/" + vo.childList [0].total : "";
 	}
 
+	/// <summary>The tracked row, the quest tracker's first, which the platform's TASK key taps.</summary>
+	public static TaskCell2 Instance { get { return TaskPanel.instance == null ? null : TaskPanel.instance.GetComponentInChildren<TaskCell2> (); } }
+
 	public void onClick (GameObject g)
 	{
 		if (onSelect != null)
