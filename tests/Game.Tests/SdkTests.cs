@@ -92,7 +92,7 @@ public class SdkTests
 		Assert.Equal("1.3.0.0", SDKInterface.sdkConfigVersion);
 		Assert.False(SDKInterface.IsDontNeedEffect);
 		Assert.True(SDKInterface.IsNeedLoginOut && SDKInterface.IsNeedShowCenter);
-		Assert.Equal("107149", SettingVO.UserCenterTxtStr);
+		Assert.Equal("用户中心", SettingVO.UserCenterTxtStr);
 	}
 
 	[Fact]
