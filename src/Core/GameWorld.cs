@@ -65,8 +65,7 @@ public class GameWorld : MonoBehaviour
 		role.clothId = msg.clothId;
 		role.spoorId = msg.spoorId;
 		role.camp_id = msg.camp_id;
-		foreach (ProtoItem item in msg.items)
-			PackListUtil.getInstance ().update (item);
+		PackListUtil.getInstance ().update (msg.items);
 		UICreate.create<TaskPanel> (DataUtils.getTaskTrackGo);
 	}
 
@@ -75,7 +74,6 @@ public class GameWorld : MonoBehaviour
 	{
 		Proto80100003 msg = MsgUtil.read<Proto80100003> (body);
 		if (msg != null)
-			foreach (ProtoItem item in msg.items)
-				PackListUtil.getInstance ().update (item);
+			PackListUtil.getInstance ().update (msg.items);
 	}
 }

@@ -89,18 +89,20 @@ public class PackListUtil
 		return pack;
 	}
 
-	/// <summary>A bag slot as the server sends it: its item and count; a count of 0 empties the slot.</summary>
-	public void update (Proto.ProtoItem item)
+	/// <summary>Bag slots as the server sends them: each slot's item and count; a count of 0 empties the slot.</summary>
+	public void update (List<Proto.ProtoItem> items)
 	{
 		Hashtable bag = getDataProvides (PackType.bag);
-		bag.Remove (item.index);
-		if (item.amount == 0)
-			return;
-		ToolVO vo = MoreUtil.PackVo (item.id.ToString ());
-		vo.index = item.index;
-		vo.counts = item.amount;
-		vo.bind = item.bind;
-		bag [item.index] = vo;
+		foreach (Proto.ProtoItem item in items) {
+			bag.Remove (item.index);
+			if (item.amount == 0)
+				continue;
+			ToolVO vo = MoreUtil.PackVo (item.id.ToString ());
+			vo.index = item.index;
+			vo.counts = item.amount;
+			vo.bind = item.bind;
+			bag [item.index] = vo;
+		}
 	}
 
 	/// <summary>The bag's item in slot index.</summary>
