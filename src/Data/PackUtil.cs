@@ -78,7 +78,7 @@ public class PackListUtil
 	}
 
 	/// <summary>The slots used in the bag.</summary>
-	public int currCounts { get { return getDataProvides (PackType.bag).Count; } }
+	public int currCounts { get { return getBagItems ().Count; } }
 
 	/// <summary>The items of a pack by slot index (0, 1, ...).</summary>
 	public Hashtable getDataProvides (int packType)
@@ -89,12 +89,15 @@ public class PackListUtil
 		return pack;
 	}
 
-	/// <summary>Bag slots as the server sends them: each slot's item and count; a count of 0 empties the slot.</summary>
+	/// <summary>Bag slots as the server sends them: each slot's item and count; a count of 0 empties the slot.
+	/// The bag table holds every slot from 0 to the highest sent, an empty one holding null.</summary>
 	public void update (List<Proto.ProtoItem> items)
 	{
 		Hashtable bag = getDataProvides (PackType.bag);
 		foreach (Proto.ProtoItem item in items) {
-			bag.Remove (item.index);
+			for (int i = bag.Count; i <= item.index; i++)
+				bag [i] = null;
+			bag [item.index] = null;
 			if (item.amount == 0)
 				continue;
 			ToolVO vo = MoreUtil.PackVo (item.id.ToString ());
@@ -103,6 +106,16 @@ public class PackListUtil
 			vo.bind = item.bind;
 			bag [item.index] = vo;
 		}
+	}
+
+	/// <summary>The items in the bag's filled slots.</summary>
+	public List<ToolVO> getBagItems ()
+	{
+		List<ToolVO> list = new List<ToolVO> ();
+		foreach (ToolVO vo in getDataProvides (PackType.bag).Values)
+			if (vo != null)
+				list.Add (vo);
+		return list;
 	}
 
 	/// <summary>The bag's item in slot index.</summary>
@@ -115,7 +128,7 @@ public class PackListUtil
 	public ToolVO getVoInBag (string id)
 	{
 		ToolVO vo = MoreUtil.PackVo (id);
-		foreach (ToolVO t in getDataProvides (PackType.bag).Values)
+		foreach (ToolVO t in getBagItems ())
 			if (t.id == id) {
 				vo.counts += t.counts;
 				vo.index = t.index;

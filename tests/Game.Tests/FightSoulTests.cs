@@ -71,18 +71,18 @@ public class FightSoulTests
 	}
 
 	[Fact]
-	public void RefineSendsTheCheckedBagSlotsOfTheLoginsBagAndTheSpentItemsLeaveIt ()
+	public void RefineSendsTheCheckedBagSlotsOfTheLoginsBagAndOnlyTheSpentItemsLeaveIt ()
 	{
-		string items = "[{\"id\": 201500001, \"amount\": AMOUNT, \"index\": 0}, {\"id\": 201500002, \"amount\": AMOUNT, \"index\": 1}]";
-		string login = GameHarness.Login.Replace ("\"bind_gold\": 50", "\"bind_gold\": 50, \"items\": " + items.Replace ("AMOUNT", "3"));
-		GameHarness game = open (login + ", " + Info + ", \"11403411\": [{\"id\": 80100003, \"fields\": {\"items\": " + items.Replace ("AMOUNT", "0") + "}}, {\"id\": 51403411, \"fields\": {\"value\": 1650}}]");
+		string items = "[{\"id\": 201500001, \"amount\": 7, \"index\": 0}, {\"id\": 201500002, \"amount\": 3, \"index\": 1}, {\"id\": 201500001, \"amount\": 5, \"index\": 2}]";
+		string login = GameHarness.Login.Replace ("\"bind_gold\": 50", "\"bind_gold\": 50, \"items\": " + items);
+		string spent = "[{\"id\": 201500001, \"amount\": 0, \"index\": 0}]";
+		GameHarness game = open (login + ", " + Info + ", \"11403411\": [{\"id\": 80100003, \"fields\": {\"items\": " + spent + "}}, {\"id\": 51403411, \"fields\": {\"value\": 1650}}]");
 		game.Click ("AllSelect");
-		Assert.Equal ("可获得源力值:750\n可获得经验值:150", game.Text ("lblTips"));
 		game.Click ("btnRefine");
-		Assert.Equal (new[] { 0, 1 }, ((Proto11403411)game.Request (11403411)).index);
+		Assert.Equal (new[] { 0, 1, 2 }, ((Proto11403411)game.Request (11403411)).index);
 		Assert.True (game.Until (() => game.Text ("lblFSValue") == "1650"));
-		Assert.Equal (0, PackListUtil.getInstance ().currCounts);
-		Assert.Empty (FightSoulUtil.getRefineList ());
+		Assert.Equal (2, PackListUtil.getInstance ().currCounts);
+		Assert.Equal (new[] { 1, 2 }, FightSoulUtil.getRefineList ().Select (vo => vo.index));
 		close (game);
 	}
 

@@ -77,14 +77,14 @@ public class GodRingWindow : Window
 		bagSlots.Clear();
 		foreach (ProtoGodRing r in msg.ring_info)
 			rings.Add(toData(r));
-		foreach (DictionaryEntry e in PackListUtil.getInstance().getDataProvides(PackType.bag))
+		foreach (ToolVO vo in PackListUtil.getInstance().getBagItems())
 		{
-			int ringId = int.Parse(((ToolVO)e.Value).id);
+			int ringId = int.Parse(vo.id);
 			if (GodRingUtil.getGodRingType(ringId) > 0)
 			{
 				GodRingData d = new GodRingData { id = ringId };
 				rings.Add(d);
-				bagSlots[d] = (int)e.Key;
+				bagSlots[d] = vo.index;
 			}
 		}
 		foreach (Button b in ringBtns)

@@ -139,7 +139,7 @@ public partial class InstrumentUtil
 	{
 		List<InstrumentVO> list = new List<InstrumentVO>();
 		int itemType = JsonUtil.getInt(getConfig(), "item_type");
-		foreach (ToolVO vo in PackListUtil.getInstance().getDataProvides(Const.PackType.bag).Values)
+		foreach (ToolVO vo in PackListUtil.getInstance().getBagItems())
 			if (vo.type == itemType)
 				list.Add(InstrumentVO.of(vo));
 		list.Sort((a, b) => a.index - b.index);
