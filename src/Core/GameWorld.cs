@@ -66,6 +66,8 @@ public class GameWorld : MonoBehaviour
 		role.spoorId = msg.spoorId;
 		role.camp_id = msg.camp_id;
 		PackListUtil.getInstance ().update (msg.items);
+		// The role's player is on the scene, found by its id as the others are.
+		AssemblyCSharp.RolePlayer.getInstance ();
 		UICreate.create<TaskPanel> (DataUtils.getTaskTrackGo);
 	}
 

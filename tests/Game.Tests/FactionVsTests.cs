@@ -137,16 +137,12 @@ public class FactionVsTests
 	[Fact]
 	public void SceneHudShowsResourcesCountsDownLinksTheCaptureAndRenamesCrystalsAndBeasts ()
 	{
-		string pushes = "\"10109999\": [{\"id\": 80400325, \"fields\": {\"left_time\": 3, \"league_list\": " + Guilds.Replace (", {\"id\": 0}", "") + "}}, "
+		string things = "{\"id\": 80400912, \"fields\": {\"thing_list\": [{\"id\": 500, \"kind\": 4, \"cid\": \"x\", \"x\": 100}, {\"id\": 501, \"kind\": 2, \"cid\": \"506000031\", \"flag\": 11}]}}";
+		string pushes = "\"10109999\": [{\"id\": 80400901, \"fields\": {\"scene_id\": 70301}}, " + things + ", {\"id\": 80400325, \"fields\": {\"left_time\": 3, \"league_list\": " + Guilds.Replace (", {\"id\": 0}", "") + "}}, "
 			+ "{\"id\": 80400323, \"fields\": {\"league\": 11, \"id\": 500}}, {\"id\": 80400322, \"fields\": {\"state\": 1, \"role\": 7, \"id\": 500}}]";
-		using (GameHarness game = new GameHarness (pushes)) {
+		using (GameHarness game = new GameHarness (GameHarness.Login.Replace ("\"bind_gold\": 50", "\"bind_gold\": 50, \"hp\": 100") + ", " + pushes)) {
 			RoleData role = PlayerData.getInstance ().data;
-			role.sceneId = 70301;
-			role.hp = 100;
 			role.factionVo.name = "天音";
-			ThingUtil.addAnimal (new AnData { roleId = 500, kind = AnKind.COLLECT, cid = "x", px = 100 });
-			ThingUtil.addAnimal (new AnData { roleId = 501, kind = AnKind.MONSTER, cid = "506000031", flag = 11 });
-			GlobalVar.player.data.px = 0;
 			Poke ();
 			Assert.True (game.Until (() => game.Find ("New Game Object/7") != null));
 			game.Frames (1);
