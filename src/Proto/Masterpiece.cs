@@ -62,6 +62,7 @@ namespace Proto
 		[ProtoMember(1)] public int shape;
 		[ProtoMember(2)] public int lvl;
 		[ProtoMember(3)] public int degree;
+		[ProtoMember(4)] public List<ClothInsertInfo> insert = new List<ClothInsertInfo>();
 	}
 	[ProtoContract]
 	public class Proto51401721

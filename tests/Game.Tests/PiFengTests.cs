@@ -88,16 +88,19 @@ public class PiFengTests
 	}
 
 	[Fact]
-	public void CarvingListsBagCarvingsAndPutsTheClickedOneInItsHole ()
+	public void CarvingShowsTheInfosHolesListsBagCarvingsAndPutsTheClickedOneInItsHole ()
 	{
 		Hashtable bag = PackListUtil.getInstance ().getDataProvides (0);
 		ToolVO vo = MoreUtil.PackVo ("201600101");
 		vo.index = 5;
 		vo.counts = 2;
 		bag [0] = vo;
-		GameHarness game = open (", \"11401722\": [{\"id\": 51401722, \"fields\": {\"insert\": [{\"id\": 201600101, \"index\": 1}]}}]");
+		string carved = "{\"id\": 201600201, \"index\": 2}";
+		GameHarness game = open (", " + Info.Replace ("300}", "300, \"insert\": [" + carved + "]}") + ", \"11401722\": [{\"id\": 51401722, \"fields\": {\"insert\": [{\"id\": 201600101, \"index\": 1}, " + carved + "]}}]");
 		game.Click ("btnCarving");
 		Assert.True (game.Until (() => game.Find ("hole4") != null));
+		Assert.True (shows (game.Find ("hole1"), "守护雕纹"));
+		Assert.Equal ("100", game.Find ("PiFengCarving/force/lblForce").GetComponent<UILabel> ().text);
 		Assert.True (shows (game.Find ("hole3"), "6级解锁"));
 		CarvingItemCell cell = game.Find ("PiFengCarving").GetComponentsInChildren<CarvingItemCell> ().Single ();
 		Assert.True (shows (cell.gameObject, "[00b4ff]雕纹 * 进攻[-]"));
@@ -106,7 +109,7 @@ public class PiFengTests
 		Assert.Equal (new[] { 5, 1, 1 }, new[] { sent.pkg_index, sent.hole_index, sent.type });
 		Assert.True (game.Until (() => shows (game.Find ("hole0"), "[00ff00]攻击：50\n")));
 		Assert.True (shows (game.Find ("hole0"), "进攻雕纹"));
-		Assert.True (shows (game.Find ("PiFengCarving"), "100"));
+		Assert.Equal ("200", game.Find ("PiFengCarving/force/lblForce").GetComponent<UILabel> ().text);
 		close (game);
 	}
 }

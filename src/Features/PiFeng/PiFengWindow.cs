@@ -4,13 +4,13 @@ using UnityEngine;
 
 /// <summary>
 /// The cloak window (module "PiFeng"): the level-up panel, the looks and the button to the carving window.
-/// The info reply gives the cloak's look, level and progress; the upgrade reply its new level and progress.
+/// The info reply gives the cloak's look, level, progress and carvings; the upgrade reply its new level and progress.
 /// </summary>
 public class PiFengWindow : Window
 {
 	private static PiFengWindow instance;
 	public static ProtoFairyAct currAct;
-	/// <summary>The carvings in the holes, as the last carving reply gave them.</summary>
+	/// <summary>The carvings in the holes, as the last info or carving reply gave them.</summary>
 	public static List<ClothInsertInfo> clothInfo;
 	public PiFengPanel pifengPanel;
 	public PiFengModel pifengModel;
@@ -43,6 +43,7 @@ public class PiFengWindow : Window
 	{
 		Proto51401720 msg = body as Proto51401720;
 		currAct = new ProtoFairyAct { id = msg.shape, lvl = msg.lvl, process = msg.degree };
+		clothInfo = msg.insert;
 		pifengPanel.setData (currAct);
 		pifengModel.loadModel ();
 		pifengModel.setText ();
