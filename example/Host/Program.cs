@@ -36,6 +36,10 @@ static class Program
 				// key F4, key LeftShift+T: the keys before the last are held while the last goes down in one frame
 				// and up in the next.
 				string[] keys = arg.Split ('+');
+				if (!Array.TrueForAll (keys, k => Enum.TryParse<KeyCode> (k, out _))) {
+					Console.WriteLine ("no key named " + arg);
+					break;
+				}
 				foreach (string k in keys)
 					(k == keys [keys.Length - 1] ? Input.keysDown : Input.keysHeld).Add ((KeyCode)Enum.Parse (typeof (KeyCode), k));
 				Frames (1);

@@ -80,7 +80,7 @@ public class RechargeLuckyTests
 	[Fact]
 	public void ADrawnLotteryShowsItsWinnersAndClosesWhenItsTimeIsUp ()
 	{
-		string winners = "\"10100044\": [{\"id\": 50100044, \"fields\": {\"record\": [{\"name\": \"Bob\", \"id\": 205910005, \"amount\": 2}, {\"name\": \"Ann\", \"id\": 205910001, \"amount\": 1}]}}]";
+		string winners = "\"10100044\": [{\"id\": 50100044, \"fields\": {\"record\": [{\"name\": \"Bob\", \"id\": 205910005, \"amount\": 2}, {\"name\": \"Ann\", \"id\": 205910001, \"amount\": 1}, {\"name\": \"Bob\", \"id\": 205910001, \"amount\": 3}]}}]";
 		using (GameHarness game = new GameHarness (info (1, 1) + ", " + winners)) {
 			game.Open ("RechargeLucky");
 			Assert.True (game.Until (() => game.Text ("lblPrizeCount") != ""));
@@ -89,7 +89,7 @@ public class RechargeLuckyTests
 			game.Click ("btnCharge");
 			game.Request (10100044);
 			Assert.True (game.Until (() => game.Text ("lblRows") != ""));
-			Assert.Equal ("Ann: [ff9600]金砖[-]×1\nBob: [00ff00]小鱼干[-]×2", game.Text ("lblRows"));
+			Assert.Equal ("Bob: [00ff00]小鱼干[-]×2\nAnn: [ff9600]金砖[-]×1\nBob: [ff9600]金砖[-]×3", game.Text ("lblRows"));
 			Assert.True (game.Until (() => game.Find ("RechargeLucky") == null, 100));
 			Assert.Equal ("活动已结束", game.Text ("alertLabel"));
 		}

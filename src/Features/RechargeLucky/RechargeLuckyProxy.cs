@@ -34,15 +34,15 @@ public class RechargeLuckyProxy : Proxy
 			SendNotification("rRechargeLuckyInfo", MsgUtil.unSerialize(bc.getBody(), typeof(Proto50100043)));
 	}
 
-	/// <summary>The winners as RechargeLuckyWindow.setPrizeInfo hands them on: each winner's name to the prize ("item×amount").</summary>
+	/// <summary>The winners as RechargeLuckyWindow.setPrizeInfo hands them on: by the record's place in the reply, "name: item×amount".</summary>
 	void rRechargeLuckyPrize(object o)
 	{
 		Proto50100044 msg = MsgUtil.read<Proto50100044>(o);
 		if (msg == null)
 			return;
 		Hashtable prizes = new Hashtable();
-		foreach (ProtoDivineRecord r in msg.record)
-			prizes[r.name] = ToolUtil.makeMaterialString(r.id.ToString(), r.amount);
+		for (int i = 0; i < msg.record.Count; i++)
+			prizes[i] = msg.record[i].name + ": " + ToolUtil.makeMaterialString(msg.record[i].id.ToString(), msg.record[i].amount);
 		SendNotification("rRechargeLuckyPrize", prizes);
 	}
 }

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>The recharge lottery's winners, one row per entry of the table it is given (key: value).</summary>
+/// <summary>The recharge lottery's winners, one row per entry of the table it is given (0, 1, ...), in that order.</summary>
 public class RechargeLuckyRankPanel : Window
 {
 	private static RechargeLuckyRankPanel instance;
@@ -38,9 +38,8 @@ public class RechargeLuckyRankPanel : Window
 	private void fill()
 	{
 		List<string> lines = new List<string>();
-		foreach (DictionaryEntry e in data)
-			lines.Add(e.Key + ": " + e.Value);
-		lines.Sort();
+		for (int i = 0; i < data.Count; i++)
+			lines.Add((string)data[i]);
 		rows.text = string.Join("\n", lines);
 	}
 }
