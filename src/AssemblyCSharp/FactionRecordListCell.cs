@@ -40,8 +40,16 @@ namespace AssemblyCSharp
 			if (data.opponet.Count > 0)
 			{
 				lblName1.text = data.opponet[0];
-				if (data.opponet.Count > 1) lblName2.text = data.opponet[1];
-				else lblName1.transform.localPosition = new UnityEngine.Vector3(-65, 12);
+				if (data.opponet.Count > 1)
+				{
+					lblName2.text = data.opponet[1];
+					lblName1.transform.localPosition = new UnityEngine.Vector3(-65, 29, 0);
+				}
+				else
+				{
+					lblName2.text = "";
+					lblName1.transform.localPosition = new UnityEngine.Vector3(-65, 12);
+				}
 			}
 			// Result codes: 0 not started, 1 loss, 2 win, 3 in progress. The color is set only for
 			// loss and win, so other codes keep their previous color.
