@@ -51,12 +51,15 @@ namespace AssemblyCSharp
 				return;
 			}
 			lblRound.text = string.Format("第{0}局", data["turns"]);
+			lblResult1.gameObject.SetActive(true);
+			lblResult2.gameObject.SetActive(true);
+			lblState.gameObject.SetActive(false);
 			lblResult1.text = Convert.ToBoolean(data["leftResult"]) ? "胜" : "负";
 			lblResult2.text = Convert.ToBoolean(data["leftResult"]) ? "负" : "胜";
 			lblResult1.color = lblResult1.text == "胜" ? UnityEngine.Color.green : UnityEngine.Color.red;
 			lblResult2.color = lblResult2.text == "胜" ? UnityEngine.Color.green : UnityEngine.Color.red;
 			// A result of 0 hides both win/loss labels and shows "in progress" instead. Labels
-			// hidden here are not shown again by this method.
+			// hidden here are shown again above when the row is reused for another game.
 			if (Convert.ToInt64(data["result"]) == 0)
 			{
 				lblResult1.gameObject.SetActive(false);
