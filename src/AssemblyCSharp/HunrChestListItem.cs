@@ -49,11 +49,12 @@ namespace AssemblyCSharp
 			if(v == null) return;
 			
 			List<ToolVO> list = v as List<ToolVO>;
+			if(list == null) list = new List<ToolVO> { v as ToolVO };
 			
-			// The list may hold at most ten entries, one for each image created in createChildren.
-			for(int i=0; i<list.Count; i++)
+			// At most ten entries are shown, one for each image created in createChildren.
+			for(int i=0; i<imageList.Count; i++)
 			{
-				imageList[i].Value = list[i];
+				imageList[i].Value = i < list.Count ? list[i] : null;
 			}
 		}
 
