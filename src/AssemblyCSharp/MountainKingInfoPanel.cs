@@ -255,11 +255,11 @@ public class MountainKingInfoPanel : MonoBehaviour
 				GlobalVar.player.changePath();
 				ArrayList array = MoveUtil.gotoPoint (myPosition, newPoint2);
 				ArrayList array2 = MoveUtil.gotoPoint (newPoint2, newPoint);
-				// The second path starts at the waypoint, which is already the last node of the
-				// first path, so that node is dropped to avoid repeating it.
-				array2.RemoveAt (0);
-				array.AddRange (array2);
-				if (array != null) {
+				if (array != null && array2 != null) {
+					// The second path starts at the waypoint, which is already the last node of the
+					// first path, so that node is dropped to avoid repeating it.
+					array2.RemoveAt (0);
+					array.AddRange (array2);
 					// The first node is the player's current position, so it is removed before
 					// walking.
 					array.RemoveAt (0);
@@ -414,8 +414,8 @@ public class MountainKingInfoPanel : MonoBehaviour
 		{
 			// Reading index [1] assumes that any non-empty list holds both camps; the same
 			// assumption applies to summon (2 entries) and gather_info (3 entries).
-			MountainKingInfoPanel.getInstance().setBossBlood (msg.boss_id [0], 1); 
-			MountainKingInfoPanel.getInstance().setBossBlood (msg.boss_id [1], 2); 
+			setBossBlood (msg.boss_id [0], 1); 
+			setBossBlood (msg.boss_id [1], 2); 
 		}
 		if(msg.summon.Count > 0)
 		{
