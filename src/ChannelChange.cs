@@ -142,8 +142,11 @@ public class ChannelChange : MonoBehaviour
     void OnDisable()
     {
         // Closes the panel and shrinks the collider when the object is disabled, so it does not
-        // reappear open later; this also returns early on a cross-server map.
+        // reappear open later; this also applies on a cross-server map.
         if (content.gameObject.activeSelf)
-            showOrHide(null);
+        {
+            content.SetActive(false);
+            bc.size = new Vector3(80, 50);
+        }
     }
 }
