@@ -15,6 +15,10 @@ public class FactionTeamTitle : MonoBehaviour
 
 	private void initUI()
 	{
+		if (grid != null)
+		{
+			return;
+		}
 		grid = UICreate.createUISprite(gameObject, "single_grid", 0, 0);
 		grid.SetDimensions(76, 76);
 		lblName = UICreate.createNormalLabel(gameObject, "", 46, 30, 200, 30, 20);
@@ -23,7 +27,7 @@ public class FactionTeamTitle : MonoBehaviour
 	}
 
 	/// <summary>
-	/// initUI rebuilds the grid and labels on every call, and the icon is attached to the first
+	/// initUI builds the grid and labels on the first call only, and the icon is attached to that
 	/// grid only.
 	/// </summary>
 	public void setData(Proto50101510 data)
