@@ -56,9 +56,12 @@ public class GodRingTests
 			// Ten upgrades at level 1 cost 10 x 2 stones, none in the bag.
 			Assert.Contains("消耗：[00b4ff]铸炼石[-]×[ff0000]20[-]", texts(h, "GodRingUpgradePanel"));
 			h.Click("GodRingUpgradePanel/btnUpgrade");
+			// Short of stones: nothing is sent until the prompt is confirmed, which buys them.
+			Assert.False(h.Until(() => h.Received(11403303) > 0, 30));
+			h.Click("NoMoreTipsWindow/content/" + MyAlert.OK_STR);
 			Proto11403303 sent = (Proto11403303)h.Request(11403303);
 			Assert.Equal(1, sent.select_type);
-			Assert.Equal(0, sent.auto_buy);
+			Assert.Equal(1, sent.auto_buy);
 			Assert.True(h.Until(() => text(h, "GodRingUpgradePanel/lblLvl") == "神戒等级：[ffcc00]2"));
 			Assert.True(h.Until(() => h.Find("GodRingCrit/critLabel") != null));
 		}
@@ -105,6 +108,7 @@ public class GodRingTests
 			Assert.True(h.Until(() => text(h, "GodRingPanel/lblForce") == "194"));
 			h.Click("GodRingPanel/btnUpgrade");
 			h.Click("GodRingUpgradePanel/btnUpgrade");
+			h.Click("NoMoreTipsWindow/content/" + MyAlert.OK_STR);
 			h.Request(11403303);
 			h.Until(() => false, 30);
 			Assert.Equal("神戒等级：[ffcc00]1", text(h, "GodRingUpgradePanel/lblLvl"));
