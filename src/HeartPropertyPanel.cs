@@ -170,11 +170,11 @@ public class HeartPropertyPanel : MonoBehaviour
         if (getLackByGold() > 0 && autoUseBox.Selected == false)
         {
             bool noMore = false;
-            // When the player has ticked "don't ask again" for this popup, a short upgrade is sent
-            // without auto-buy and the server reply decides the result.
+            // When the player has ticked "don't ask again" for this popup, the confirmed action
+            // (auto-buy and upgrade) is taken directly.
             if (NoMoreTipsWindow.tipsDic2.TryGetValue("masterpiece", out noMore) == true && noMore == true)
             {
-                upgrade();
+                autoAndUpgrade();
             }
             else
             {

@@ -57,6 +57,19 @@ public class HeartTests
 	}
 
 	[Fact]
+	public void UpgradeShortOfFruitWithThePromptMutedBuysAtOnce()
+	{
+		NoMoreTipsWindow.tipsDic2["masterpiece"] = true;
+		using (GameHarness h = open(Info))
+		{
+			h.Click("HeartPropertyPanel/btnUpgrade");
+			Assert.Equal(1, ((Proto11403102)h.Request(11403102)).auto_buy);
+			Assert.Null(h.Find("NoMoreTipsWindow"));
+		}
+		NoMoreTipsWindow.tipsDic2.Clear();
+	}
+
+	[Fact]
 	public void SkillWindowShowsTheSkillUpgradesItAndClosingAsksForTheHeart()
 	{
 		string skill = "\"11403104\": [{\"id\": 51403102, \"fields\": {\"skill_level\": 2, \"cost_item\": 5}}], \"11403103\": [{\"id\": 51403103}]";
