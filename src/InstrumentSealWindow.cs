@@ -391,6 +391,10 @@ public class InstrumentSealWindow : Window {
 				NoMoreTipsWindow.boxShow=false;
 				NoMoreTipsWindow.showPopup("InstrumentSeal", string.Format(LanUtil.getValue("100521"),costGold,MoneyConfig.MONEY_TYPE_ARR[3]),
 				                           sendHandleMsg,null, LanUtil.getValue("100522"), LanUtil.getValue(105494));
+			}else{
+				isClickNoMore=true;
+				sendHandleMsg();
+				isSend=true;
 			}
 		}else{
 			isClickNoMore=false;
