@@ -224,8 +224,8 @@ public class LuckySpinPanel : MonoBehaviour
             // A cost of 0 leaves that button without a price or currency icon.
             if (list[i] == 0)
                 continue;
-            // Adds the cost to the current text, so each SetData call appends another cost.
-            buttonList[i].setText(buttonList[i].getText() + " " + list[i]);
+            // Puts the cost after the button's base text, replacing any cost set by an earlier call.
+            buttonList[i].setText(buttonList[i].getText().Split(' ')[0] + " " + list[i]);
             buttonList[i].FontSize = 20;
             buttonList[i].label.transform.localPosition = new Vector3(-12, 0, 0);
             StartCoroutine(CreateIcon(buttonList[i]));
@@ -241,6 +241,13 @@ public class LuckySpinPanel : MonoBehaviour
         // Waits one frame so the label width is settled before the icon is placed at its right
         // edge.
         yield return 1;
+
+        Transform existing = btn.label.transform.Find("money_3");
+        if (existing != null)
+        {
+            existing.localPosition = new Vector3(btn.label.width / 2, 0, 0);
+            yield break;
+        }
 
         var bindCurrency = UICreate.createUISprite(btn.label.gameObject, "money_3", 47, 0, null);
         bindCurrency.depth = 5;
