@@ -197,11 +197,12 @@ public class MasterpieceSoulPropPanel : MonoBehaviour
             {
                 NoMoreTipsWindow.boxShow = true;
                 NoMoreTipsWindow.showPopup("materpieceSoul", string.Format(LanUtil.getValue(110958), getLackByGold()), autoAndUpgrade, null, LanUtil.getValue(107426), LanUtil.getValue(107427));
+                return;
             }
         }
 
-        // Upgrade is sent here whether or not the popup opened, so it goes out without auto-buy;
-        // confirming the popup sends a second request with auto-buy on.
+        // Upgrade is sent here only when the popup did not open; when it opened, confirming it
+        // sends the request with auto-buy on.
         Upgrade();
     }
 

@@ -107,8 +107,9 @@ public class MasterpieceTests
 		game.Click ("skill2");
 		Assert.Equal ("[00ff00]+10\n[-]", game.Text ("MasterpieceSoulPropPanel/lblNextProp"));
 		game.Click ("MasterpieceSoulPropPanel/btnUpgrade");
+		game.Click ("NoMoreTipsWindow/content/" + MyAlert.OK_STR);
 		Proto11401711 sent = (Proto11401711)game.Request (11401711);
-		Assert.Equal (new[] { 3002, 0 }, new[] { sent.skill_id, sent.auto_buy });
+		Assert.Equal (new[] { 3002, 1 }, new[] { sent.skill_id, sent.auto_buy });
 		Assert.True (game.Until (() => game.Text ("MasterpieceSoulPropPanel/lblLvl") == "LV:2"));
 		close (game);
 	}
