@@ -66,9 +66,8 @@ public class MasterpieceSoulSkill : MonoBehaviour
     /// </summary>
     public void refresh()
     {
-        // Unlock is checked against the first skill_info entry's level, unlike Start, which uses
-        // currAct.
-        if (MasterpieceWindow.data.skill_info[0].lvl >= unLockLvl
+        // Unlock is checked against the artifact level in currAct, as in Start.
+        if (MasterpieceWindow.currAct.lvl >= unLockLvl
             && unlockLbl != null)
         {
             unlockLbl.gameObject.SetActive(false);
