@@ -94,9 +94,9 @@ public class MoneyCatNumTween : MonoBehaviour
         }
         else
         {
-            // This branch adds the sprite count without multiplying by _distance, unlike the
-            // branch above.
-            height = _sprites.Count + (_targetNum - _startNum) * _distance + _sprites.Count * _distance * _moveTime;
+            // This branch adds one extra full cycle, so the column still rolls upward to the
+            // lower digit.
+            height = _sprites.Count * _distance + (_targetNum - _startNum) * _distance + _sprites.Count * _distance * _moveTime;
         }
 
         tweenMove.from = transform.localPosition;
