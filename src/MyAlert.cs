@@ -181,6 +181,8 @@ public class MyAlert : Window
 		if (callback != null) {
 			callback ();
 		}
+		// Cleared so destroy does not treat a confirm as a close.
+		closeBack = null;
 		destroy ();
 	}
 
