@@ -712,10 +712,9 @@ public class OtherCutePanel : MonoBehaviour,ITabbed
 
 		int count = (JsonUtil.getMiniObject(growUpData, "aptitude") as List<object>).Count;
 		// This walks the aptitude thresholds from the highest index down and stops at the first
-		// one the ability meets. Index 0 is never tested, so below threshold 1 the name label
-		// keeps whatever text it already had. The index also picks from nameColor, which has six
-		// entries, so the aptitude list must not go past six.
-		for (int i = count - 1; i > 0; i--) 
+		// one the ability meets, testing down to index 0. The index also picks from nameColor,
+		// which has six entries, so the aptitude list must not go past six.
+		for (int i = count - 1; i >= 0; i--) 
 		{
 			if(obj.ability >= JsonUtil.getInt(growUpData, "aptitude." + i))
 			{

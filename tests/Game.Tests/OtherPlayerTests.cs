@@ -76,4 +76,14 @@ public class OtherPlayerTests
 			Assert.Null (game.Find ("nameText"));
 		}
 	}
+
+	[Fact]
+	public void APetUnderTheSecondAptitudeHasItsNameInTheFirstColor ()
+	{
+		using (GameHarness game = open (Pet.Replace ("\"ability\": 2500", "\"ability\": 500"))) {
+			game.Click ("tab1");
+			Assert.True (game.Until (() => game.Text ("aptitudeLab") == "资质：500"));
+			Assert.Equal ("[ffffff]Fluffy", game.Text ("petNameLab"));
+		}
+	}
 }
