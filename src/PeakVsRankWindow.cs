@@ -75,7 +75,7 @@ public class PeakVsRankWindow : Window
     }
     /// <summary>
     /// The first reply fills the empty list and later replies are appended. The list only scrolls
-    /// when the incoming page has more than 9 rows.
+    /// when it holds more than 9 rows in total.
     /// </summary>
     public void setData(List<ProtoTravPeakWorth> data)
     {
@@ -92,8 +92,8 @@ public class PeakVsRankWindow : Window
         {
             lstRank.addNewData(list);
         }
-        // Checks this page's size, not the total, so a short final page disables dragging.
-        lstRank.dragable(list.Count > 9);
+        // Checks the total number of rows across all loaded pages.
+        lstRank.dragable(lstRank.list.items.Count > 9);
 
 		 
     }
