@@ -181,9 +181,8 @@ public class SDKInterface : MonoBehaviour {
 			Pay (serverFlag + " " + money + " " +goldNum);
 			break;
 		case SDKPlatformType.quick:
-			// Integer division money/goldNum is 0 whenever goldNum is 10 or more (60/600 = 0), and
-			// goldNum 0 throws DivideByZeroException.
-			Pay (goldNum+" "+money + " " + serverFlag + " " +money/goldNum);
+			// The last field is the gold-per-money exchange ratio.
+			Pay (goldNum+" "+money + " " + serverFlag + " " +EXCHANGE_RATE);
 			break;
 		case SDKPlatformType.qianqi:
 			Pay (money*100 + " " + serverFlag);
