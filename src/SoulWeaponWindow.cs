@@ -85,6 +85,7 @@ public class SoulWeaponWindow : Window {
         LoadManager.getInstance().removeResource(UrlManager.ModelPath("masterpiece", "uiatlas"));
         LoadManager.getInstance().removeResource(UrlManager.ModelPath("heart", "uiatlas"));
         LoadManager.getInstance().removeResource(UrlManager.ModelPath("soulweapon", "uiatlas"));
+        critCount = 0;
         base.destroy();
     }
     #endregion
@@ -172,7 +173,7 @@ public class SoulWeaponWindow : Window {
     #endregion
 
     /// <summary>
-    /// Static and never decremented, so each new crit waits 0.2 s longer than the last.
+    /// Static count of crits still queued, so each new crit waits 0.2 s longer per queued one.
     /// </summary>
     public static int critCount = 0;
     internal void showCritTips(Proto81400110 msg) {
@@ -183,6 +184,8 @@ public class SoulWeaponWindow : Window {
         yield return new WaitForSeconds(0.2f * critCount);
         GodRingCrit go = UICreate.create<GodRingCrit>(content, 0, 0).GetComponent<GodRingCrit>();
         go.init(msg);
+        yield return new WaitForSeconds(0.2f);
+        critCount--;
     }
 
     #region 技能图标类
