@@ -136,10 +136,11 @@ public class SpoorPanel : MonoBehaviour
                 NoMoreTipsWindow.boxShow = true;
                 NoMoreTipsWindow.showPopup("spoor", string.Format(LanUtil.getValue(110958), getLackByGold()), autoAndUpgrade, null,
                     LanUtil.getValue(107426), LanUtil.getValue(107427));
+                return;
             }
         }
-        // The request is sent even when the popup is shown, carrying the current checkbox state;
-        // accepting the popup sends a second request with gold allowed.
+        // When no popup is shown, the request is sent carrying the current checkbox state;
+        // accepting the popup sends the request with gold allowed.
         Upgrade();
     }
 
