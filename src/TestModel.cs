@@ -106,13 +106,15 @@ public class TestModel : MonoBehaviour
 
     void Update()
     {
-        // float.Parse throws on text that is not a number, so scale2 must hold a number every
-        // frame.
-        this.gameObject.transform.localScale = Vector3.one * float.Parse(scale2); 
+        // Scale is applied only when scale2 holds a number; otherwise the last scale is kept.
+        float s;
+        if (float.TryParse(scale2, out s))
+            this.gameObject.transform.localScale = Vector3.one * s; 
         
-        // Position is applied only when all three fields are non-empty.
-        if (x != "" && y != "" && z != "")
-            this.gameObject.transform.localPosition = new Vector3(float.Parse(x), float.Parse(y), float.Parse(z));
+        // Position is applied only when all three fields hold numbers.
+        float px, py, pz;
+        if (float.TryParse(x, out px) && float.TryParse(y, out py) && float.TryParse(z, out pz))
+            this.gameObject.transform.localPosition = new Vector3(px, py, pz);
 
         if (rx != "" && ry != "" && rz != "")
         {
