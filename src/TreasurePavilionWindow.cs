@@ -784,7 +784,8 @@ public class TreasurePavilionWindow : Window
         if (frequencyLabel3 != null)
             frequencyLabel3.text = string.Format( LanUtil.getValue(111009),PlayerInfoUtil.ChangeLvl(data.lvl));
 
-        setRecord(data.record);
+        if (lbl_record != null)
+            setRecord(data.record);
     }
 
     public void setRecord(List<ProtoDivineRecord> list)
