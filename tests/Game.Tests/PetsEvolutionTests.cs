@@ -67,10 +67,11 @@ public class PetsEvolutionTests
 	{
 		using (GameHarness game = open ()) {
 			game.Click ("btnUpgrade");
+			Assert.Contains ("材料不足，是否花费60元宝自动购买？", texts (game, "NoMoreTipsWindow"));
+			game.Click ("NoMoreTipsWindow/content/" + MyAlert.OK_STR);
 			Proto11400528 req = (Proto11400528)game.Request (11400528);
 			Assert.Equal (1, req.type);
-			Assert.Equal (0, req.auto_buy);
-			Assert.Contains ("材料不足，是否花费60元宝自动购买？", texts (game, "NoMoreTipsWindow"));
+			Assert.Equal (1, req.auto_buy);
 			Assert.True (game.Until (() => game.Find ("lblForm") != null));
 			Assert.Equal ("获得新外观：第2形态", game.Find ("lblForm").GetComponent<UILabel> ().text);
 			Assert.True (game.Find ("GUI_CWJINHUA_shine").activeSelf);
@@ -137,6 +138,7 @@ public class PetsEvolutionTests
 			Assert.Equal (2, game.Received (11400502));
 			game.Click ("leftArrow");
 			game.Click ("btnUpgrade");
+			game.Click ("NoMoreTipsWindow/content/" + MyAlert.OK_STR);
 			Assert.True (game.Until (() => texts (game, "rightObject").Contains ("生命：1300\n攻击：130\n命中：5[-]")));
 		}
 	}
