@@ -156,8 +156,8 @@ public class MasterpiecePanel:MonoBehaviour
 	
 	private void upgrade(GameObject go)
 	{
-		// When gold would be needed and auto-buy is off, the popup can offer to enable auto-buy,
-		// but the request below is still sent either way.
+		// When gold would be needed and auto-buy is off, the popup offers to enable auto-buy, and
+		// confirming it sends the request; with the popup muted, auto-buy is enabled at once.
 		if(getLackByGold() > 0 && !autoUseBox.Selected)
 		{
 			bool noMoreShow = false;
@@ -165,8 +165,9 @@ public class MasterpiecePanel:MonoBehaviour
 			{
 				NoMoreTipsWindow.boxShow = true;
 				NoMoreTipsWindow.showPopup("masterpiece",string.Format(LanUtil.getValue(110958),getLackByGold()),autoAndUpgrade,null,LanUtil.getValue(107426),LanUtil.getValue(107427));
+				return;
 			}
-			
+			autoUseBox.Selected = true;
 		}
 		
 		Upgrade();

@@ -143,8 +143,7 @@ public class PiFengPanel : MonoBehaviour {
 	
 	/// <summary>
 	/// When gold would be needed and auto-buy is off, a prompt is shown unless "pifeng" was
-	/// muted. The request is still sent right away either way, and confirming the prompt turns
-	/// auto-buy on and sends it a second time.
+	/// muted, and confirming it (or having muted it) turns auto-buy on and sends the request.
 	/// </summary>
 	void upgrade(GameObject go){
 		if(act.lvl >= MAX_LVL) return;
@@ -153,7 +152,9 @@ public class PiFengPanel : MonoBehaviour {
 			if(!NoMoreTipsWindow.tipsDic2.TryGetValue("pifeng",out toggle) || !toggle){
 				NoMoreTipsWindow.boxShow = true;
 				NoMoreTipsWindow.showPopup("pifeng",string.Format(LanUtil.getValue(110958),getLackByGold()),autoAndUpgrade,null,LanUtil.getValue(107426),LanUtil.getValue(107427));
+				return;
 			}
+			autoUseBox.Selected = true;
 		}
 		Upgrade();
 	}

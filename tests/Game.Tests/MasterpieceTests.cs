@@ -59,9 +59,10 @@ public class MasterpieceTests
 	{
 		GameHarness game = open (12, ", \"11401708\": [{\"id\": 51401708, \"fields\": {\"fairy_info\": {\"id\": 1, \"lvl\": 13, \"process\": 100}}}]");
 		game.Click ("masterpiecePanel/btnUpgrade");
-		Proto11401708 sent = (Proto11401708)game.Request (11401708);
-		Assert.Equal (new[] { 0, 1 }, new[] { sent.auto_buy, sent.pre_act_id });
 		Assert.True (shows (game.Find ("NoMoreTipsWindow"), "材料不足，是否花费30元宝自动购买？"));
+		game.Click ("NoMoreTipsWindow/content/" + MyAlert.OK_STR);
+		Proto11401708 sent = (Proto11401708)game.Request (11401708);
+		Assert.Equal (new[] { 1, 1 }, new[] { sent.auto_buy, sent.pre_act_id });
 		Assert.True (game.Until (() => game.Text ("lblQuality") == "二阶三星"));
 		Assert.True (shows (game.Find ("masterpiecePanel"), "100/1000"));
 		close (game);

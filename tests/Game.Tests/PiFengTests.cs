@@ -56,13 +56,14 @@ public class PiFengTests
 		GameHarness game = open (", \"11401721\": [{\"id\": 51401721, \"fields\": {\"lvl\": 10, \"degree\": 0}}]");
 		NoMoreTipsWindow.tipsDic2 ["masterpiece"] = true;
 		game.Click ("btnUpgrade");
-		Assert.Equal (0, ((Proto11401721)game.Request (11401721)).auto_buy);
 		GameObject prompt = game.Find ("NoMoreTipsWindow");
 		Assert.True (shows (prompt, "材料不足，是否花费40元宝自动购买？"));
-		Assert.True (game.Until (() => shows (game.Find ("PiFengPanel"), "已满级")));
+		// Nothing is sent until the prompt is confirmed, and then once, buying what is short.
+		Assert.False (game.Until (() => game.Received (11401721) > 0, 30));
 		game.Click ("NoMoreTipsWindow/content/" + MyAlert.OK_STR);
-		Assert.True (game.Until (() => game.Received (11401721) == 2));
 		Assert.Equal (1, ((Proto11401721)game.Request (11401721)).auto_buy);
+		Assert.True (game.Until (() => shows (game.Find ("PiFengPanel"), "已满级")));
+		Assert.Equal (1, game.Received (11401721));
 		close (game);
 	}
 
