@@ -259,8 +259,9 @@ public class GodRingUpgradePanel : MonoBehaviour
     {
 
         // If the premium currency cost is above zero and auto-use is off, a confirm popup is
-        // offered unless the player chose not to see it again for "GodRing". When the popup is
-        // shown, the request waits for the player's confirmation.
+        // offered unless the player chose not to see it again for "GodRing", which takes the
+        // popup's answer, auto-use. When the popup is shown, the request waits for the
+        // player's confirmation.
         if (getLackByGold() > 0 && !autoUseBox.Selected)
         {
             bool dontShow = false;
@@ -271,6 +272,7 @@ public class GodRingUpgradePanel : MonoBehaviour
                 NoMoreTipsWindow.showPopup("GodRing", string.Format(LanUtil.getValue(110958), getLackByGold()), autoAndUpgrade, null, LanUtil.getValue(107426), LanUtil.getValue(107427));
                 return;
             }
+            autoUseBox.Selected = true;
         }
 
         Upgrade();

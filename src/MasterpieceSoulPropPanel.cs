@@ -188,7 +188,8 @@ public class MasterpieceSoulPropPanel : MonoBehaviour
         int cost = JsonUtil.getInt(MasterpieceUtil.getConfig(), "skill_id." + (act.id % 10 - 1) + ".0");
 
         // The confirm popup is only offered when materials or coins are short, auto-buy is off,
-        // and "do not show again" has not been ticked for this key.
+        // and "do not show again" has not been ticked for this key; ticked, it takes the popup's
+        // answer, auto-buy.
         if (getLackByGold() > 0 && !autoUseBox.Selected
             && MasterpieceWindow.currAct.lvl >= cost)
         {
@@ -199,6 +200,7 @@ public class MasterpieceSoulPropPanel : MonoBehaviour
                 NoMoreTipsWindow.showPopup("materpieceSoul", string.Format(LanUtil.getValue(110958), getLackByGold()), autoAndUpgrade, null, LanUtil.getValue(107426), LanUtil.getValue(107427));
                 return;
             }
+            autoUseBox.Selected = true;
         }
 
         // Upgrade is sent here only when the popup did not open; when it opened, confirming it

@@ -127,7 +127,7 @@ public class SpoorPanel : MonoBehaviour
     private void upgrade(GameObject go)
     {
         // When something is missing and gold is not allowed, a confirmation popup is offered
-        // unless "spoor" was marked as not to ask again in tipsDic2.
+        // unless "spoor" was marked as not to ask again in tipsDic2, which takes its answer, gold.
         if (getLackByGold() > 0 && !autoUseBox.Selected)
         {
             bool tip = false;
@@ -138,6 +138,7 @@ public class SpoorPanel : MonoBehaviour
                     LanUtil.getValue(107426), LanUtil.getValue(107427));
                 return;
             }
+            autoUseBox.Selected = true;
         }
         // When no popup is shown, the request is sent carrying the current checkbox state;
         // accepting the popup sends the request with gold allowed.

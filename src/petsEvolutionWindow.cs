@@ -909,7 +909,7 @@ public class petsEvolutionWindow : Window
         {
             bool b_select = false;
             // The confirmation is skipped once the player ticked "don't show again" for
-            // "petsEvolution". Accepting it turns on auto-buy.
+            // "petsEvolution", and auto-buy is turned on as accepting it would.
             if (!NoMoreTipsWindow.tipsDic2.TryGetValue("petsEvolution", out b_select) || b_select == false)
             {
                 NoMoreTipsWindow.boxShow = true;
@@ -918,6 +918,7 @@ public class petsEvolutionWindow : Window
                     autoAndUpgrade, null, LanUtil.getValue(107426), LanUtil.getValue(107427));
                 return;
             }
+            autoUseBox.Selected = true;
         }
         Upgrade();
     }
