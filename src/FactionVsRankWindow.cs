@@ -50,8 +50,8 @@ public class FactionVsRankWindow : Window
 
 		if (lstRank.list.items.Count == 0) lstRank.setListData(lt);
 		else lstRank.addNewData(lt);
-        // Dragging is enabled only past nine rows.
-        lstRank.dragable(lt.Count > 9);
+        // Dragging is enabled only past nine rows, counting every page loaded.
+        lstRank.dragable(lstRank.list.items.Count > 9);
 	}
 
 	public void refreshCallBack()
