@@ -47,7 +47,7 @@ public class FubenStarPanel : MonoBehaviour
         // because onTimer would divide by total.
         if (total != 0)
         {
-            LoadManager.getInstance().LoadModuleResource(UrlManager.ModuleAtlasPath("fubenAtlas").Replace("?", ""), (LoadRequest.DownCompleteDelegate)initUI);
+            LoadManager.getInstance().LoadModuleResource(UrlManager.ModuleAtlasPath("fubenAtlas").Replace("?", ""), initUI);
             TimeManager.add(onTimer);
         }
         // check runs even without a countdown, so the panel still goes away when the player leaves

@@ -36,7 +36,7 @@ public class GetMonyKillSoldie : MonoBehaviour
     private void Start()
     {
         gameObject.name = "GetMonyKillSoldie";
-		LoadManager.getInstance().LoadModuleResource(UrlManager.ModuleAtlasPath("fubenAtlas").Replace("?", ""), (LoadRequest.DownCompleteDelegate)initUI);
+		LoadManager.getInstance().LoadModuleResource(UrlManager.ModuleAtlasPath("fubenAtlas").Replace("?", ""), initUI);
     }
 
     private void initUI(LoadParam param)

@@ -141,7 +141,7 @@ public class SacrificeInfoPanel : MonoBehaviour {
 					MyAlert.cancelEnable = true;
 					MyAlert.OK_STR = LanUtil.getValue(101909);
 					MyAlert.CANCEL_STR = LanUtil.getValue(101910);
-					MyAlert.getInstance ().showWindow (LanUtil.getValue(102217), (MyAlert.ConfirmCallback)this.ShowRechargeWindow);
+					MyAlert.getInstance ().showWindow (LanUtil.getValue(102217), this.ShowRechargeWindow);
 				} else {
 					bool a = true;
 					// Shows the prompt when no choice is stored for this key, or when the stored
@@ -150,7 +150,7 @@ public class SacrificeInfoPanel : MonoBehaviour {
 					{
 						string str = string.Format(LanUtil.getValue(102215), SacrificeUtil.normal_consume - PlayerData.getInstance().data.moneyData.bind_gold);
 						NoMoreTipsWindow.boxShow = true;
-						NoMoreTipsWindow.showPopup ("SacrificeBindGoldNotEnough", str, (NoMoreTipsWindow.OKCallback)this.SendNormalSacrificeRequest,null, LanUtil.getValue (100205) ,LanUtil.getValue(102216));
+						NoMoreTipsWindow.showPopup ("SacrificeBindGoldNotEnough", str, this.SendNormalSacrificeRequest,null, LanUtil.getValue (100205) ,LanUtil.getValue(102216));
 					}
 					else SendNormalSacrificeRequest();
 				}
