@@ -383,10 +383,10 @@ public class InstrumentSealWindow : Window {
 		// Without auto-buy and with a gold shortfall, a confirm popup is shown unless the player
 		// chose not to be asked again; confirming sends the request with auto-buy on.
 		if(!autoUseBox.Selected && costGold>0){
-			bool b=true;
+			bool noMoreShow=true;
 			// A missing entry counts the same as false, so the popup shows until the player opts
 			// out.
-			if(!NoMoreTipsWindow.tipsDic2.TryGetValue("InstrumentSeal",out b) || !b){
+			if(!NoMoreTipsWindow.tipsDic2.TryGetValue("InstrumentSeal",out noMoreShow) || !noMoreShow){
 				isClickNoMore=true;
 				NoMoreTipsWindow.boxShow=false;
 				NoMoreTipsWindow.showPopup("InstrumentSeal", string.Format(LanUtil.getValue("100521"),costGold,MoneyConfig.MONEY_TYPE_ARR[3]),

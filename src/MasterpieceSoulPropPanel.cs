@@ -193,8 +193,8 @@ public class MasterpieceSoulPropPanel : MonoBehaviour
         if (getLackByGold() > 0 && !autoUseBox.Selected
             && MasterpieceWindow.currAct.lvl >= cost)
         {
-            bool isshow;
-            if (!NoMoreTipsWindow.tipsDic2.TryGetValue("materpieceSoul", out isshow) || !isshow)
+            bool noMoreShow;
+            if (!NoMoreTipsWindow.tipsDic2.TryGetValue("materpieceSoul", out noMoreShow) || !noMoreShow)
             {
                 NoMoreTipsWindow.boxShow = true;
                 NoMoreTipsWindow.showPopup("materpieceSoul", string.Format(LanUtil.getValue(110958), getLackByGold()), autoAndUpgrade, null, LanUtil.getValue(107426), LanUtil.getValue(107427));

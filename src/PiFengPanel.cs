@@ -148,8 +148,8 @@ public class PiFengPanel : MonoBehaviour {
 	void upgrade(GameObject go){
 		if(act.lvl >= MAX_LVL) return;
 		if(getLackByGold() > 0 && !autoUseBox.Selected){
-			bool toggle = false;
-			if(!NoMoreTipsWindow.tipsDic2.TryGetValue("pifeng",out toggle) || !toggle){
+			bool noMoreShow = false;
+			if(!NoMoreTipsWindow.tipsDic2.TryGetValue("pifeng",out noMoreShow) || !noMoreShow){
 				NoMoreTipsWindow.boxShow = true;
 				NoMoreTipsWindow.showPopup("pifeng",string.Format(LanUtil.getValue(110958),getLackByGold()),autoAndUpgrade,null,LanUtil.getValue(107426),LanUtil.getValue(107427));
 				return;

@@ -143,10 +143,10 @@ public class SacrificeInfoPanel : MonoBehaviour {
 					MyAlert.CANCEL_STR = LanUtil.getValue(101910);
 					MyAlert.getInstance ().showWindow (LanUtil.getValue(102217), this.ShowRechargeWindow);
 				} else {
-					bool a = true;
+					bool noMoreShow = true;
 					// Shows the prompt when no choice is stored for this key, or when the stored
 					// value is false; "don't show again" sends at once.
-					if(!NoMoreTipsWindow.tipsDic2.TryGetValue("SacrificeBindGoldNotEnough", out a) || !a)
+					if(!NoMoreTipsWindow.tipsDic2.TryGetValue("SacrificeBindGoldNotEnough", out noMoreShow) || !noMoreShow)
 					{
 						string str = string.Format(LanUtil.getValue(102215), SacrificeUtil.normal_consume - PlayerData.getInstance().data.moneyData.bind_gold);
 						NoMoreTipsWindow.boxShow = true;

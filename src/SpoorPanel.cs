@@ -130,8 +130,8 @@ public class SpoorPanel : MonoBehaviour
         // unless "spoor" was marked as not to ask again in tipsDic2, which takes its answer, gold.
         if (getLackByGold() > 0 && !autoUseBox.Selected)
         {
-            bool tip = false;
-            if (!NoMoreTipsWindow.tipsDic2.TryGetValue("spoor", out tip) || !tip)
+            bool noMoreShow = false;
+            if (!NoMoreTipsWindow.tipsDic2.TryGetValue("spoor", out noMoreShow) || !noMoreShow)
             {
                 NoMoreTipsWindow.boxShow = true;
                 NoMoreTipsWindow.showPopup("spoor", string.Format(LanUtil.getValue(110958), getLackByGold()), autoAndUpgrade, null,
