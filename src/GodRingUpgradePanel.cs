@@ -272,7 +272,8 @@ public class GodRingUpgradePanel : MonoBehaviour
                 NoMoreTipsWindow.showPopup("GodRing", string.Format(LanUtil.getValue(110958), getLackByGold()), autoAndUpgrade, null, LanUtil.getValue(107426), LanUtil.getValue(107427));
                 return;
             }
-            autoUseBox.Selected = true;
+            autoAndUpgrade();
+            return;
         }
 
         Upgrade();

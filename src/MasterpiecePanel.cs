@@ -167,7 +167,8 @@ public class MasterpiecePanel:MonoBehaviour
 				NoMoreTipsWindow.showPopup("masterpiece",string.Format(LanUtil.getValue(110958),getLackByGold()),autoAndUpgrade,null,LanUtil.getValue(107426),LanUtil.getValue(107427));
 				return;
 			}
-			autoUseBox.Selected = true;
+			autoAndUpgrade();
+			return;
 		}
 		
 		Upgrade();

@@ -200,7 +200,8 @@ public class MasterpieceSoulPropPanel : MonoBehaviour
                 NoMoreTipsWindow.showPopup("materpieceSoul", string.Format(LanUtil.getValue(110958), getLackByGold()), autoAndUpgrade, null, LanUtil.getValue(107426), LanUtil.getValue(107427));
                 return;
             }
-            autoUseBox.Selected = true;
+            autoAndUpgrade();
+            return;
         }
 
         // Upgrade is sent here only when the popup did not open; when it opened, confirming it

@@ -154,7 +154,8 @@ public class PiFengPanel : MonoBehaviour {
 				NoMoreTipsWindow.showPopup("pifeng",string.Format(LanUtil.getValue(110958),getLackByGold()),autoAndUpgrade,null,LanUtil.getValue(107426),LanUtil.getValue(107427));
 				return;
 			}
-			autoUseBox.Selected = true;
+			autoAndUpgrade();
+			return;
 		}
 		Upgrade();
 	}

@@ -138,7 +138,8 @@ public class SpoorPanel : MonoBehaviour
                     LanUtil.getValue(107426), LanUtil.getValue(107427));
                 return;
             }
-            autoUseBox.Selected = true;
+            autoAndUpgrade();
+            return;
         }
         // When no popup is shown, the request is sent carrying the current checkbox state;
         // accepting the popup sends the request with gold allowed.

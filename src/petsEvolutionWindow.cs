@@ -918,7 +918,8 @@ public class petsEvolutionWindow : Window
                     autoAndUpgrade, null, LanUtil.getValue(107426), LanUtil.getValue(107427));
                 return;
             }
-            autoUseBox.Selected = true;
+            autoAndUpgrade();
+            return;
         }
         Upgrade();
     }
