@@ -16,7 +16,7 @@ public class ArrowControl {
     public void task() {
         type = "task";
         if (gameTask == null)
-            LoadManager.getInstance().LoadSceneUnity3d(UrlManager.ModelPath("GUI_xinshou_jiantou", "effects"), loadBodyComplete, null, null, null, LoadPriority.TOP);
+            LoadManager.getInstance().LoadSceneUnity3d(UrlManager.ModelPath("GUI_xinshou_jiantou", "effects"), loadBodyComplete, type, null, null, LoadPriority.TOP);
 
     }
 
@@ -26,7 +26,7 @@ public class ArrowControl {
     public void skill1() {
         type = "skill1";
         if (gameSkill == null)
-            LoadManager.getInstance().LoadSceneUnity3d(UrlManager.ModelPath("GUI_xinshou_jiantou", "effects"), loadBodyComplete, null, null, null, LoadPriority.TOP);
+            LoadManager.getInstance().LoadSceneUnity3d(UrlManager.ModelPath("GUI_xinshou_jiantou", "effects"), loadBodyComplete, type, null, null, LoadPriority.TOP);
 
 
     }
@@ -34,7 +34,7 @@ public class ArrowControl {
     public void skill2() {
         type = "skill2";
         if (gameSkill == null)
-            LoadManager.getInstance().LoadSceneUnity3d(UrlManager.ModelPath("GUI_xinshou_jiantou", "effects"), loadBodyComplete, null, null, null, LoadPriority.TOP);
+            LoadManager.getInstance().LoadSceneUnity3d(UrlManager.ModelPath("GUI_xinshou_jiantou", "effects"), loadBodyComplete, type, null, null, LoadPriority.TOP);
         else {
 
             gameSkill.transform.eulerAngles = new Vector3(45, 180, 180);
@@ -46,7 +46,7 @@ public class ArrowControl {
     public void skill3() {
         type = "skill3";
         if (gameSkill == null)
-            LoadManager.getInstance().LoadSceneUnity3d(UrlManager.ModelPath("GUI_xinshou_jiantou", "effects"), loadBodyComplete, null, null, null, LoadPriority.TOP);
+            LoadManager.getInstance().LoadSceneUnity3d(UrlManager.ModelPath("GUI_xinshou_jiantou", "effects"), loadBodyComplete, type, null, null, LoadPriority.TOP);
         else {
             gameSkill.transform.eulerAngles = new Vector3(45, 180, 180);
             gameSkill.transform.localPosition = new Vector3(-108, -111, -100);
@@ -54,9 +54,10 @@ public class ArrowControl {
     }
 
     /// <summary>
-    /// type is read when loading ends, so a later call before then changes where this arrow goes.
+    /// Each load carries the type it was asked for, so a later call before it ends does not move this arrow.
     /// </summary>
     public void loadBodyComplete(LoadParam param) {
+        string type = (string)param.customParam;
         g = UnityEngine.Object.Instantiate(param.assetbundle.Load("GUI_xinshou_jiantou", typeof(GameObject))) as GameObject;
         if (type == "task") {
             g.transform.parent = DataUtils.getTaskTrackGo.transform;

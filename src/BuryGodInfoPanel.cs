@@ -257,7 +257,7 @@ using AssemblyCSharp;
 			instance = null;
 			// The atlas texture is kept while the fubenOver module exists, which still draws from
 			// it.
-			if(ModuleConfig.getInstance().getModule("fubenOver",false) == null)
+			if(atlas != null && ModuleConfig.getInstance().getModule("fubenOver",false) == null)
 			{
 				Resources.UnloadAsset(atlas.texture);
 				Destroy(atlas.texture);

@@ -216,7 +216,7 @@ public class DemonInfoPanel : MonoBehaviour {
 		instance = null;
 		// The atlas texture is unloaded only when the fubenOver module is not open, since that
 		// module may still be drawing from it.
-		if(null == ModuleConfig.getInstance().getModule("fubenOver", false)){
+		if(null != atlas && null == ModuleConfig.getInstance().getModule("fubenOver", false)){
 			Resources.UnloadAsset(atlas.texture);
 			Destroy(atlas.texture);
 		}

@@ -125,9 +125,8 @@ public class MyAlert : Window
 	protected override void OnLaterStart ()
 	{
 		base.OnLaterStart ();
-		// A non-zero ReaderQValue from showWindow skips the default render queue.
-		if (ReaderQValue == 0)
-			this.updateReaderQ (3460);
+		// A non-zero ReaderQValue from showWindow takes the place of the default render queue.
+		this.updateReaderQ (ReaderQValue == 0 ? 3460 : ReaderQValue);
 		this.setPanelLocation (new Vector3 (0, 0, -150f));
 		setLocation (-w / 2, h / 2, -400f);
 		z = -500;

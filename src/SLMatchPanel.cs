@@ -311,6 +311,8 @@ public class SLMatchPanel : MonoBehaviour, ITabbed, ISetData {
 		if(matchGroup.gameObject.activeSelf) AppFacade.getInstance().SendNotification("sSpanLadderCancelMatch");
 		FrameTimerManager.getInstance("default").remove(startMatch);
 		FrameTimerManager.getInstance("default").remove(setLeftTime);
+		FrameTimerManager.getInstance("default").remove(enterScene);
+		FrameTimerManager.getInstance("default").remove(tickMatchSucceed);
 	}
 	
 	public bool isCreated() {

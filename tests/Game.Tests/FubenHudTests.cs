@@ -70,6 +70,12 @@ public class FubenHudTests
 			Assert.Equal ("剩余时间 4:58", game.Text ("DemonInfoPanel/lblLeftTime"));
 			AppFacade.getInstance ().SendNotification ("sFubenExit");
 			Assert.True (game.Until (() => game.Find ("DemonInfoPanel") == null));
+			// A HUD gone before its atlas has loaded goes without an error.
+			Assert.DoesNotContain ("Error", HelperTests.Log (() => {
+				Go (game, 23010);
+				Object.Destroy (DemonInfoPanel.instance.gameObject);
+				game.Frames (3);
+			}));
 		}
 	}
 

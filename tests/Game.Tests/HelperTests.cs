@@ -26,7 +26,7 @@ public class HelperTests
 		Input.keysHeld.Clear ();
 	}
 
-	static string Log (Action a)
+	internal static string Log (Action a)
 	{
 		StringWriter log = new StringWriter ();
 		TextWriter was = Console.Out;
@@ -45,12 +45,12 @@ public class HelperTests
 		EngineLoop.Reset ();
 		ArrowControl arrows = ArrowControl.getInstance ();
 		arrows.task ();
-		EngineLoop.Run (2);
-		arrows.task ();
 		arrows.skill1 ();
 		EngineLoop.Run (2);
+		arrows.task ();
+		EngineLoop.Run (2);
 		Transform task = DataUtils.getTaskTrackGo.transform, skill = DataUtils.getSkillGo.transform;
-		Assert.Equal (1, task.childCount);
+		Assert.Equal (new[] { 1, 1 }, new[] { task.childCount, skill.childCount });
 		Assert.Equal (new Vector3 (-165, -79, -100), task.GetChild (0).localPosition);
 		Assert.Equal (new Vector3 (-20, -70, -100), skill.GetChild (0).localPosition);
 		arrows.skill2 ();

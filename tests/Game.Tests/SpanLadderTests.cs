@@ -31,6 +31,12 @@ public class SpanLadderTests
 			Assert.Equal ("匹配成功，9秒后进入战斗", Text (game.Find ("SpanLadder"), "lblMatchSucceed"));
 			game.Frames (60);
 			Assert.Equal ("赛季剩余时间:01:59:56", Text (game.Find ("SpanLadder"), "lblLeftTimes"));
+			// Closed during the countdown, the panel's timers stop with it.
+			UILabel succeed = game.Find ("lblMatchSucceed").GetComponent<UILabel> ();
+			string shown = succeed.text;
+			game.Click ("SpanLadderParent/frameGo/closeButton");
+			game.Frames (31);
+			Assert.Equal (shown, succeed.text);
 		}
 	}
 
